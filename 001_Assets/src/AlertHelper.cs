@@ -5,7 +5,7 @@ using Assets.Scripts.Localization;
 using Assets.Scripts.Utils;
 using UnityEngine;
 using Consts = Irrelevant.Assets.Scripts.GuiMenu.Consts;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using static Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
 using System;
 using System.Collections.Generic;
 

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Assets.Scripts.World.Players.PilotData.FreeBonus;
 using Assets.Scripts.Localization;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using static Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
 using UnityEngine;
 using Assets.Scripts.World.Players.PilotData.UpgradeBonus;
 

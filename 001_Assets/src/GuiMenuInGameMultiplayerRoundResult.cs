@@ -19,7 +19,6 @@ using Irrelevant.Assets.Scripts;
 using Assets.Scripts.World.Players.PilotData.VipStatus;
 
 using Irrelevant.Assets.Scripts.GuiMenu;
-using PhotonPlayer = Irrelevant.Photon.PhotonPlayer;
 using Assets.Resources.Objects.Helicopters.Scripts;
 using GameCenterUtils.Models;
 using TournamentUtils.Models;

@@ -2,7 +2,7 @@ using System;
 using Assets.Scripts.Localization;
 using UnityEngine;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using static Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
 
 public static partial class GuiMenuInGameMultiplayerStatistics
 {

@@ -1,7 +1,7 @@
 using Assets.Scripts.Localization;
 using UnityEngine;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using static Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
 
 /// <summary>
 /// Shown between rounds. It counts down to the next round and lets the player pick which helicopter

@@ -1,6 +1,6 @@
 using System;
 using Assets.Scripts.Localization;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using static Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
 
 public static class GuiMenuInGamePause
 {

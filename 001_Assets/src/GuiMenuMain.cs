@@ -3,6 +3,7 @@ using System;
 using Assets.Resources.Objects.Helicopters.Scripts.Info;
 using Assets.Resources.Objects.Missions.Scripts.MissionDescriptions;
 using Assets.Scripts;
+using Assets.Scripts.GuiMenu;
 using Assets.Scripts.Device;
 using Assets.Scripts.Localization;
 using Assets.Scripts.Utils;

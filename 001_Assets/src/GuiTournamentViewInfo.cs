@@ -6,7 +6,7 @@ using Assets.Scripts.Localization;
 using Assets.Scripts.Utils.StoreKit;
 using Assets.Scripts.World.Players.PilotData.Rank;
 using Assets.Scripts.World.Players.PilotData.VipStatus;
-using Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+using static Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
 using TournamentUtils.Models;
 using UnityEngine;
 using Assets.Scripts.Utils.Price;

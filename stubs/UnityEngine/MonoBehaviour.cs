@@ -1,0 +1,163 @@
+// Stand-in for the Unity engine (not available here): UnityEngine.MonoBehaviour, a game script: messages, coroutines and Invoke.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool engineAwoken;
+		internal bool engineStarted;
+		internal bool engineEnabled;
+		internal bool engineDestroying;
+
+		public bool useGUILayout { get; set; }
+
+		internal override void RefreshState()
+		{
+			GameObject owner = gameObject;
+			if (owner == null || !owner.engineInScene || engineDestroyed || engineDestroying)
+			{
+				return;
+			}
+			if (owner.activeInHierarchy && !engineAwoken)
+			{
+				engineAwoken = true;
+				Messenger.Send(this, "Awake", null);
+				if (engineDestroyed)
+				{
+					return;
+				}
+			}
+			bool active = owner.activeInHierarchy;
+			if (!active)
+			{
+				StopAllCoroutines();
+			}
+			bool shouldBeEnabled = engineAwoken && active && enabled;
+			if (shouldBeEnabled && !engineEnabled)
+			{
+				engineEnabled = true;
+				Messenger.Send(this, "OnEnable", null);
+			}
+			else if (!shouldBeEnabled && engineEnabled)
+			{
+				engineEnabled = false;
+				Messenger.Send(this, "OnDisable", null);
+			}
+		}
+
+		// Runs the enumerator at once up to its first yield, then once per frame as its yields allow.
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return StartCoroutineNamed(routine, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			IEnumerator routine = Messenger.CallForResult(this, methodName, value) as IEnumerator;
+			if (routine == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be engineStarted!");
+				return null;
+			}
+			return StartCoroutineNamed(routine, methodName);
+		}
+
+		private Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)
+		{
+			if (routine == null)
+			{
+				return null;
+			}
+			if (gameObject != null && gameObject.engineInScene && !gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be engineStarted because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			Coroutine coroutine = new Coroutine(this, routine, methodName);
+			EngineHost.AddCoroutine(coroutine);
+			coroutine.Advance();
+			return coroutine;
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine coroutine in EngineHost.CoroutinesOf(this))
+			{
+				if (coroutine.MethodName == methodName)
+				{
+					coroutine.Stop();
+				}
+			}
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			foreach (Coroutine coroutine in EngineHost.CoroutinesOf(this))
+			{
+				if (coroutine.Routine == routine)
+				{
+					coroutine.Stop();
+				}
+			}
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine != null)
+			{
+				routine.Stop();
+			}
+		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine coroutine in EngineHost.CoroutinesOf(this))
+			{
+				coroutine.Stop();
+			}
+		}
+
+		// Invoke: calls the named method (no argument) after a delay in game time.
+		public void Invoke(string methodName, float time)
+		{
+			EngineHost.AddInvoke(this, methodName, time, -1f);
+		}
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			EngineHost.AddInvoke(this, methodName, time, repeatRate);
+		}
+
+		public void CancelInvoke()
+		{
+			EngineHost.CancelInvokes(this, null);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			EngineHost.CancelInvokes(this, methodName);
+		}
+
+		public bool IsInvoking()
+		{
+			return EngineHost.IsInvoking(this, null);
+		}
+
+		public bool IsInvoking(string methodName)
+		{
+			return EngineHost.IsInvoking(this, methodName);
+		}
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+	}
+}

@@ -1,0 +1,330 @@
+// Stand-in for the Unity engine (not available here): UnityEngine.Resources, loading prefabs and data files by path.
+//
+// Where: the folder "Resources" beside the running program (the Game project copies 001_Assets/Resources/** there),
+// else 001_Assets/Resources found by walking up from the program's folder (the source tree).
+//
+// A prefab is a plain text file <path>.prefab, one statement a line; blank lines and lines starting with # are skipped.
+// A statement without a path applies to the prefab's root object; with a path, to that child (created as needed):
+//     name: HelicopterBase                  the root's name (default: the file's name)
+//     child: Model/Body                     a child object (and Model on the way)
+//     component: Helicopter                 a component on the root, by class name (simple or full), any loaded assembly
+//     component Model/Body: MeshRenderer    a component on a child
+//     tag Model/Body: Player                tag; likewise "layer <path>: 4" and "inactive <path>: true"
+//     set Model/Body: BoxCollider.size = 1 2 3
+//                                           a field of a component of that object: a game script's public or
+//                                           [SerializeField] field (what Instantiate keeps), an engine component's
+//                                           field or property. Values: numbers, true/false, enum members, text,
+//                                           "x y" / "x y z" vectors, "r g b a" colours, or "@" (the prefab's root) /
+//                                           "@Model/Body" (an object of the prefab: the GameObject, its Transform or
+//                                           its component of the field's type)
+// Loading a prefab gives an inactive template (not in the scene, no messages) that Object.Instantiate clones.
+//
+// A path with no prefab gives: a TextAsset when a data file <path>.txt/.json/.xml/.bytes exists (bytes for .bytes);
+// otherwise a blank placeholder of the type asked for: Texture2D 64x64 (also when no type is given), Material,
+// AudioClip, Font, an empty template GameObject (for GameObject or a component type, holding that component);
+// TextAsset without a data file gives null. Loads are cached: the same path gives the same object.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		private static readonly string[] DataExtensions = { ".txt", ".json", ".xml", ".bytes" };
+		private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+		private static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
+		private static string rootFolder;
+
+		public static Object Load(string path)
+		{
+			return Load(path, typeof(Object));
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return Load(path, typeof(T)) as T;
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			string key = systemTypeInstance.FullName + "|" + path;
+			Object cached;
+			if (cache.TryGetValue(key, out cached) && cached != null)
+			{
+				return cached;
+			}
+			Object loaded = LoadUncached(path, systemTypeInstance);
+			cache[key] = loaded;
+			return loaded;
+		}
+
+		internal static void Reset()
+		{
+			cache.Clear();
+			templates.Clear();
+			rootFolder = null;
+		}
+
+		private static Object LoadUncached(string path, Type type)
+		{
+			string file = Path.Combine(Root(), path.Replace('/', Path.DirectorySeparatorChar));
+			string shortName = path.Substring(path.LastIndexOf('/') + 1);
+			bool asObject = type == typeof(Object);
+			bool asComponent = typeof(Component).IsAssignableFrom(type);
+			if ((asObject || asComponent || type == typeof(GameObject)) && File.Exists(file + ".prefab"))
+			{
+				GameObject template;
+				if (!templates.TryGetValue(path, out template))
+				{
+					template = LoadPrefab(path, file + ".prefab", shortName);
+					templates[path] = template;
+				}
+				return asComponent ? template.GetComponent(type) : template;
+			}
+			if (asObject || type == typeof(TextAsset))
+			{
+				foreach (string extension in DataExtensions)
+				{
+					if (File.Exists(file + extension))
+					{
+						if (extension == ".bytes")
+						{
+							return new TextAsset(shortName, File.ReadAllBytes(file + extension));
+						}
+						return new TextAsset(shortName, File.ReadAllText(file + extension));
+					}
+				}
+			}
+			if (type == typeof(TextAsset))
+			{
+				return null;
+			}
+			if (asObject || type == typeof(Texture) || type == typeof(Texture2D))
+			{
+				Texture2D texture = new Texture2D(64, 64);
+				texture.name = shortName;
+				return texture;
+			}
+			if (type == typeof(GameObject) || asComponent)
+			{
+				GameObject blank = new GameObject(shortName, false);
+				if (asComponent)
+				{
+					return blank.AddComponentInternal(type, false);
+				}
+				return blank;
+			}
+			if (type == typeof(AudioClip))
+			{
+				return new AudioClip(shortName, 0f);
+			}
+			if (type == typeof(Font))
+			{
+				return new Font(shortName);
+			}
+			if (typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+			{
+				Object blankObject = (Object)Activator.CreateInstance(type);
+				blankObject.name = shortName;
+				return blankObject;
+			}
+			return null;
+		}
+
+		private static string Root()
+		{
+			if (rootFolder != null)
+			{
+				return rootFolder;
+			}
+			string beside = Path.Combine(AppContext.BaseDirectory, "Resources");
+			if (Directory.Exists(beside))
+			{
+				rootFolder = beside;
+				return rootFolder;
+			}
+			for (DirectoryInfo folder = new DirectoryInfo(AppContext.BaseDirectory); folder != null; folder = folder.Parent)
+			{
+				string candidate = Path.Combine(folder.FullName, "001_Assets", "Resources");
+				if (Directory.Exists(candidate))
+				{
+					rootFolder = candidate;
+					return rootFolder;
+				}
+			}
+			rootFolder = beside;
+			return rootFolder;
+		}
+
+		private static GameObject LoadPrefab(string path, string file, string shortName)
+		{
+			GameObject root = new GameObject(shortName, false);
+			int lineNumber = 0;
+			foreach (string rawLine in File.ReadAllLines(file))
+			{
+				lineNumber++;
+				string line = rawLine.Trim();
+				if (line.Length == 0 || line.StartsWith("#"))
+				{
+					continue;
+				}
+				int colon = line.IndexOf(':');
+				if (colon < 0)
+				{
+					throw new FormatException(path + ".prefab line " + lineNumber + ": no ':'");
+				}
+				string head = line.Substring(0, colon).Trim();
+				string value = line.Substring(colon + 1).Trim();
+				string keyword = head;
+				string childPath = null;
+				int space = head.IndexOf(' ');
+				if (space > 0)
+				{
+					keyword = head.Substring(0, space);
+					childPath = head.Substring(space + 1).Trim();
+				}
+				GameObject target = childPath == null ? root : Child(root, childPath);
+				switch (keyword)
+				{
+					case "name":
+						target.name = value;
+						break;
+					case "child":
+						Child(target, value);
+						break;
+					case "component":
+						Type type = GameObject.FindComponentType(value);
+						if (type == null)
+						{
+							throw new FormatException(path + ".prefab line " + lineNumber + ": no component class " + value);
+						}
+						target.AddComponentInternal(type, false);
+						break;
+					case "tag":
+						target.tag = value;
+						break;
+					case "layer":
+						target.layer = int.Parse(value, CultureInfo.InvariantCulture);
+						break;
+					case "inactive":
+						target.SetActive(!bool.Parse(value));
+						break;
+					case "set":
+						SetMember(root, target, value, path + ".prefab line " + lineNumber);
+						break;
+					default:
+						throw new FormatException(path + ".prefab line " + lineNumber + ": unknown statement " + keyword);
+				}
+			}
+			return root;
+		}
+
+		private static GameObject Child(GameObject root, string childPath)
+		{
+			Transform step = root.transform;
+			foreach (string part in childPath.Split('/'))
+			{
+				Transform next = step.Find(part);
+				if (next == null)
+				{
+					GameObject created = new GameObject(part, false);
+					created.transform.SetParentInternal(step);
+					next = created.transform;
+				}
+				step = next;
+			}
+			return step.gameObject;
+		}
+
+		// "Component.member = value"
+		private static void SetMember(GameObject root, GameObject target, string statement, string where)
+		{
+			int equals = statement.IndexOf('=');
+			int dot = statement.IndexOf('.');
+			if (equals < 0 || dot < 0 || dot > equals)
+			{
+				throw new FormatException(where + ": expected Component.member = value");
+			}
+			string componentName = statement.Substring(0, dot).Trim();
+			string memberName = statement.Substring(dot + 1, equals - dot - 1).Trim();
+			string text = statement.Substring(equals + 1).Trim();
+			Component component = target.GetComponent(componentName);
+			if (component == null)
+			{
+				throw new FormatException(where + ": no component " + componentName + " on " + target.name);
+			}
+			for (Type type = component.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(memberName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (field != null && type.Namespace != "UnityEngine" && !field.IsPublic && !field.IsDefined(typeof(SerializeField), true))
+				{
+					throw new FormatException(where + ": " + componentName + "." + memberName + " is neither public nor [SerializeField], so Instantiate would not keep it");
+				}
+				if (field != null)
+				{
+					field.SetValue(component, ParseValue(root, text, field.FieldType, where));
+					return;
+				}
+				// A game script's property is not kept by Instantiate (as in Unity), so only engine components take one.
+				PropertyInfo property = type.GetProperty(memberName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (property != null && property.CanWrite && type.Namespace == "UnityEngine")
+				{
+					property.SetValue(component, ParseValue(root, text, property.PropertyType, where), null);
+					return;
+				}
+			}
+			throw new FormatException(where + ": " + componentName + " has no member " + memberName);
+		}
+
+		private static object ParseValue(GameObject root, string text, Type type, string where)
+		{
+			if (text.StartsWith("@"))
+			{
+				GameObject referenced = text.Length == 1 ? root : Child(root, text.Substring(1));
+				if (type == typeof(GameObject))
+				{
+					return referenced;
+				}
+				if (type == typeof(Transform))
+				{
+					return referenced.transform;
+				}
+				return referenced.GetComponent(type);
+			}
+			if (type == typeof(string))
+			{
+				return text;
+			}
+			if (type.IsEnum)
+			{
+				return Enum.Parse(type, text);
+			}
+			string[] parts = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (type == typeof(Vector2))
+			{
+				return new Vector2(Number(parts[0]), Number(parts[1]));
+			}
+			if (type == typeof(Vector3))
+			{
+				return new Vector3(Number(parts[0]), Number(parts[1]), Number(parts[2]));
+			}
+			if (type == typeof(Color))
+			{
+				return new Color(Number(parts[0]), Number(parts[1]), Number(parts[2]), parts.Length > 3 ? Number(parts[3]) : 1f);
+			}
+			if (type == typeof(bool) || type == typeof(int) || type == typeof(float) || type == typeof(double) || type == typeof(long))
+			{
+				return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+			}
+			throw new FormatException(where + ": cannot set a " + type.Name + " from text");
+		}
+
+		private static float Number(string text)
+		{
+			return float.Parse(text, CultureInfo.InvariantCulture);
+		}
+	}
+}

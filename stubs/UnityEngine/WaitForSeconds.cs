@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine (not available here): UnityEngine.WaitForSeconds, a coroutine waits this long in game time.
+namespace UnityEngine
+{
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		public WaitForSeconds(float seconds)
+		{
+			Seconds = seconds;
+		}
+
+		internal float Seconds { get; private set; }
+	}
+}
