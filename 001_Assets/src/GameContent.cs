@@ -14,17 +14,15 @@ using Assets.Scripts.Utils.GameVideo;
 using Assets.Scripts.Utils.Network;
 using Assets.Scripts.World;
 using Assets.Scripts.World.GameModes;
+using Assets.Scripts.World.Players;
 using Irrelevant.Assets.Scripts.GUI;
 using Irrelevant.Assets.Scripts.Skins;
 using Irrelevant.Assets.Scripts.Utils.Network;
-using P31.ClashOfPilots;
 using Photon;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Irrelevant.Assets.Scripts.Menu;
 using Irrelevant.Assets.Scripts.Utils;
-using Irrelevant.Assets.Scripts.Utils.Singletons;
-using Level = Assets.Scripts.World.Level;
 
 public class GameContent : UnityBehaviour
 {
@@ -39,6 +37,8 @@ public class GameContent : UnityBehaviour
 	private static RaycastHit hit;
 	private static LayerMask layerMask;
 	private static int layermask;
+	// The layers the world's own collisions test (Barrel, BulletWeapon): Water and Default, as in RaycastDownHit.
+	public static int ClientMask { get { return ( 1 << LayerMask.NameToLayer( "Water" ) ) | ( 1 << LayerMask.NameToLayer( "Default" ) ); } }
 
 	public GameObject AutoAimingRocket;
 	public GameObject AutoAimingRocketSimple;
@@ -132,7 +132,7 @@ public class GameContent : UnityBehaviour
 			{
 				switch (Options.GameType)
 				{
-					case GameType.FreeForAll:
+					case GameType.Deathmatch:
 						Profile.Pilot.DeathMatchLeft++;
 						break;
 				}
@@ -283,7 +283,7 @@ public class GameContent : UnityBehaviour
 		{
 			switch ( Options.GameType )
 			{
-				case GameType.FreeForAll:
+				case GameType.Deathmatch:
 					Profile.Pilot.DeathMatchJoined++;
 					break;
 			}
@@ -927,17 +927,17 @@ public class GameContent : UnityBehaviour
 		var go = InstantiateObject( "Objects/Helicopters/Prefabs/HelicopterBasePrefab", position, rotation );
 		var h = go.GetComponent<Helicopter>();
 		// Training always puts the player on the Greens.
-		h.Init( Profile.Pilot.HelicopterModelType, Profile.Pilot.Helicopter.SelectedSkin, PlayerFactory.UserId, Profile.Pilot.Name, PlayerFactory.IsTrainingLoaded ? Team.Greens : PlayerFactory.PlayerTeam, Profile.Pilot.Rank, Profile.UserId, Profile.FBUserId, Profile.Pilot.HasVipStatus, true, Profile.Pilot.Helicopter.StickerId );
+		h.Init( Profile.Pilot.HelicopterModelType, Profile.Pilot.Helicopter.SelectedSkin, PlayerFactory.UserId, Profile.Pilot.Name, PlayerFactory.IsTrainingLoaded ? Team.Team1 : PlayerFactory.PlayerTeam, Profile.Pilot.Rank, Profile.UserId, Profile.FBUserId, Profile.Pilot.HasVipStatus, true, Profile.Pilot.Helicopter.StickerId );
 		h.StoreHelicopterOptions();
 
 		SetCameraView( h );
 
 		Player = go;
-		Irrelevant.Assets.Scripts.Utils.Singletons.CommonGameObject.Instance.AudioListenerObject = (GameObject)Instantiate( Resources.Load( "Objects/AudioObjects/Prefabs/AudioListenerObject" ) );
+		CommonGameObject.Instance.AudioListenerObject = (GameObject)Instantiate( Resources.Load( "Objects/AudioObjects/Prefabs/AudioListenerObject" ) );
 		// The listener rides the craft body at zero offset, so audio is heard from the player's
 		// position.
-		Irrelevant.Assets.Scripts.Utils.Singletons.CommonGameObject.Instance.AudioListenerObject.transform.parent = h.Model.Body.parent;
-		Irrelevant.Assets.Scripts.Utils.Singletons.CommonGameObject.Instance.AudioListenerObject.transform.localPosition = new Vector3( 0, 0, 0 );
+		CommonGameObject.Instance.AudioListenerObject.transform.parent = h.Model.Body.parent;
+		CommonGameObject.Instance.AudioListenerObject.transform.localPosition = new Vector3( 0, 0, 0 );
 	}
 
 	private void InstantiateSpectator()
@@ -948,9 +948,9 @@ public class GameContent : UnityBehaviour
 			canLoadHelicopter = false;
 			IsHelicopterInstantiated = true;
 
-			Irrelevant.Assets.Scripts.Utils.Singletons.CommonGameObject.Instance.AudioListenerObject = (GameObject)Instantiate( Resources.Load( "Objects/AudioObjects/Prefabs/AudioListenerObject" ) );
-			Irrelevant.Assets.Scripts.Utils.Singletons.CommonGameObject.Instance.AudioListenerObject.transform.parent = Camera.main.transform;
-			Irrelevant.Assets.Scripts.Utils.Singletons.CommonGameObject.Instance.AudioListenerObject.transform.localPosition = new Vector3( 0, 0, 0 );
+			CommonGameObject.Instance.AudioListenerObject = (GameObject)Instantiate( Resources.Load( "Objects/AudioObjects/Prefabs/AudioListenerObject" ) );
+			CommonGameObject.Instance.AudioListenerObject.transform.parent = Camera.main.transform;
+			CommonGameObject.Instance.AudioListenerObject.transform.localPosition = new Vector3( 0, 0, 0 );
 		}
 	}
 

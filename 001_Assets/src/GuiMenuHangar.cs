@@ -10,7 +10,6 @@ using Assets.Scripts.World.Players.PilotData.Skins;
 using Assets.Scripts.World.Players.PilotData.VipStatus;
 using Assets.Scripts.World.Players.PilotData.UpgradeBonus;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using SecurityModel;
 using UnityEngine;
 using UnityUtils.Secure;
 

@@ -9,7 +9,6 @@ using Assets.Scripts.World;
 using Assets.Scripts.World.Players.PilotData.UpgradeBonus;
 using Assets.Scripts.World.Players.Rewards;
 using Plugins.GameCenter;
-using Plugins.Licensing;
 using UnityEngine;
 
 using Assets.Scripts.Localization;
@@ -664,7 +663,7 @@ public static class GuiMenuInGameMultiplayerRoundResult
                         // storage together; otherwise a restart in between could pay the prize
                         // again.
                         Profile.SynchronizeWithPlayerPrefsImmediately();
-                        NetworkManager.LogMoney(Assets.Scripts.Utils.Network.Enums.MoneyHistoryType.TournamentReward, string.Empty, rewardGold, true, debitCreditCardAccount: false, comment: string.Empty);
+                        NetworkManager.LogMoney(Enums.MoneyHistoryType.TournamentReward, string.Empty, rewardGold, true, debitCreditCardAccount: false, comment: string.Empty);
                     }
                 }
             }
@@ -876,10 +875,10 @@ public static class GuiMenuInGameMultiplayerRoundResult
         if (bonus == UpgradeBonus.Silver)
         {
             Profile.Pilot.Money += priceInGold;
-            NetworkManager.LogMoney(Assets.Scripts.Utils.Network.Enums.MoneyHistoryType.BoostPurchase, string.Empty, priceInGold, credit: false, debitCreditCardAccount: false, comment: "Bought SilverBoost");
+            NetworkManager.LogMoney(Enums.MoneyHistoryType.BoostPurchase, string.Empty, priceInGold, credit: false, debitCreditCardAccount: false, comment: "Bought SilverBoost");
         }
 
-        if (bonus == UpgradeBonus.Experience)
+        if (bonus == UpgradeBonus.Xp)
         {
             Profile.Pilot.Experience += priceInGold;
         }

@@ -4,7 +4,6 @@ using System.Linq;
 using Assets.Scripts.Localization;
 using Assets.Scripts.Utils.Network;
 using Irrelevant.Assets.Scripts.GuiMenu;
-using Irrelevant.Assets.Scripts.GuiMenu.Resources.Scripts.GuiMenu;
 using Irrelevant.Assets.Scripts.Utils.Network;
 using UnityEngine;
 using ServerType=Assets.Scripts.Utils.Network.ServerType;

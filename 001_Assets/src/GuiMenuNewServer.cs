@@ -42,7 +42,7 @@ public static class GuiMenuNewServer
     {
         switch (gameType)
         {
-            case GameType.DeathMatch:
+            case GameType.Deathmatch:
                 return LocalizationManager.ToLocalizedString(LocalizationKey.DeathMatch);
         }
         return string.Empty;
@@ -134,7 +134,7 @@ public static class GuiMenuNewServer
                 Options.MaxPlayersWithoutServerCurrent = Mathf.RoundToInt(players) - 1;
             }
 
-            Options.GameType = GameType.DeathMatch;
+            Options.GameType = GameType.Deathmatch;
 
             float timeSec = Options.GameTime;
             // Formats as m:ss. For example, 210 s shows as "3:30".

@@ -135,7 +135,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 				timer -= Time.unscaledDeltaTime;
 				if (timer <= 0f)
 				{
-					if (currentGame.Status == TournamentGameStatus.Paused || currentGame.Status == TournamentGameStatus.Releasing)
+					if (currentGame.Status == TournamentGameStatus.Created || currentGame.Status == TournamentGameStatus.Started)
 					{
 						timer = 10f;
 						DateTime dateTime = DateTime.SpecifyKind(currentGame.StartTime, DateTimeKind.Utc).ToLocalTime();
@@ -153,7 +153,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 						UILabel component2 = base.transform.FindChild("Label Start Time").GetComponent<UILabel>();
 						// A paused game always shows time to start. A releasing game switches to
 						// time to end (start plus Duration seconds) once its start has passed.
-						if (currentGame.Status == TournamentGameStatus.Paused || dateTime > dateTime2)
+						if (currentGame.Status == TournamentGameStatus.Created || dateTime > dateTime2)
 						{
 							GuiTournamentLocalizer.LocalizeLabel(component, LocalizationKey.GameInfo);
 							GuiTournamentLocalizer.LocalizeLabel(component2, string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.TimeToStart), num));
@@ -215,7 +215,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 			num++;
 		}
 		int num2 = sortedList.Count - 10;
-		using (SortedList<DateTime, string>.Enumerator enumerator = sortedList.GetEnumerator())
+		using (IEnumerator<KeyValuePair<DateTime, string>> enumerator = sortedList.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{

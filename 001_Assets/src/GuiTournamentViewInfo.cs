@@ -178,14 +178,14 @@ public class GuiTournamentViewInfo : MonoBehaviour
         btnRefresh.ButtonClickEvent -= OnButtonPlayersClick;
         btnRefresh.ButtonClickEvent += OnButtonPlayersClick;
         // No players button for History or Ended tournaments.
-        btnRefresh.gameObject.SetActive(tournament.Status != TournamentStatus.History && tournament.Status != TournamentStatus.Ended);
+        btnRefresh.gameObject.SetActive(tournament.Status != TournamentStatus.Finished && tournament.Status != TournamentStatus.CancelledNotEnoughPlayers);
 
         var btnPress = baseTransform.FindChild("Button Tree").GetComponent<ButtonBehavior>();
         btnPress.ButtonClickEvent -= OnButtonTreeClick;
         btnPress.ButtonClickEvent += OnButtonTreeClick;
         // The tree button is hidden for Ended and WaitingForRegistration, and whenever
         // NextRoundLevel is 10 or more.
-        btnPress.gameObject.SetActive(tournament.Status != TournamentStatus.Ended && tournament.Status != TournamentStatus.WaitingForRegistration && tournament.NextRoundLevel < 10);
+        btnPress.gameObject.SetActive(tournament.Status != TournamentStatus.CancelledNotEnoughPlayers && tournament.Status != TournamentStatus.Created && tournament.NextRoundLevel < 10);
 
         // Hidden by default. LoadRequirements shows it again only when the required helicopter is
         // missing during registration.
@@ -290,7 +290,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
         player2 = null;
         player3 = null;
 
-        if (currentTournament != null && currentTournament.Status == TournamentStatus.History && currentTournament.Games != null)
+        if (currentTournament != null && currentTournament.Status == TournamentStatus.Finished && currentTournament.Games != null)
         {
 
             var firstLabel = objectHistoryInfo.transform.FindChild("Label Name 1").GetComponent<UILabel>();
@@ -441,7 +441,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
     private void LoadPlayerListButton(Tournament tournament)
     {
         var playerListLabel = baseTransform.FindChild("Button Players").FindChild("Label").GetComponent<UILabel>();
-        if (tournament.Status == TournamentStatus.History)
+        if (tournament.Status == TournamentStatus.Finished)
         {
             playerListLabel.text = string.Empty;
             if (tournament.Players != null)
@@ -509,7 +509,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
         {
             switch (currentTournament.Region.Value)
             {
-                case Region.NorthAmerica:
+                case Region.American:
                 regionSprite.spriteName = "MenuFlagUs";
                     break;
 
@@ -518,7 +518,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
                     break;
 
                 case Region.Asia:
-                case Region.AsiaEast:
+                case Region.Japan:
                 regionSprite.spriteName = "MenuFlagAsia";
                     break;
 
@@ -556,7 +556,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
 
                 var helicopterModelType = (HelicopterModelType) currentTournament.Requirements.HelicopterModelType;
 
-                if (currentTournament.Status == TournamentStatus.History || CheckHelicopterModel(helicopterModelType))
+                if (currentTournament.Status == TournamentStatus.Finished || CheckHelicopterModel(helicopterModelType))
                 {
                     color = white;
                 }
@@ -570,7 +570,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
 
                 // Offered only while registration is open and the model is not owned. This runs
                 // again after a purchase, which hides the button.
-                objectButtonBuyHelicopter.SetActive(currentTournament.Status == TournamentStatus.WaitingForRegistration && !CheckHelicopterModel(helicopterModelType));
+                objectButtonBuyHelicopter.SetActive(currentTournament.Status == TournamentStatus.Created && !CheckHelicopterModel(helicopterModelType));
                 objectButtonBuyHelicopter.GetComponent<UIButton>().isEnabled = !StoreKitManager.IsPurchaseInProcess;
             }
         }
@@ -584,7 +584,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
                 string color;
 
                 // && binds tighter than ||, so this reads History || (min && max).
-                if (currentTournament.Status == TournamentStatus.History || CheckMinExperience((int) currentTournament.Requirements.MinExperience) && CheckMaxExperience((int) currentTournament.Requirements.MaxExperience))
+                if (currentTournament.Status == TournamentStatus.Finished || CheckMinExperience((int) currentTournament.Requirements.MinExperience) && CheckMaxExperience((int) currentTournament.Requirements.MaxExperience))
                 {
                     color = white;
                 }
@@ -606,7 +606,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
                 string white = "[F0F0F0]";
                 string color;
 
-                if (currentTournament.Status == TournamentStatus.History || CheckMinExperience((int) currentTournament.Requirements.MinExperience))
+                if (currentTournament.Status == TournamentStatus.Finished || CheckMinExperience((int) currentTournament.Requirements.MinExperience))
                 {
                     color = white;
                 }
@@ -627,7 +627,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
             string white = "[F0F0F0]";
             string color;
 
-            if (currentTournament.Status == TournamentStatus.History || CheckMaxExperience((int) currentTournament.Requirements.MaxExperience))
+            if (currentTournament.Status == TournamentStatus.Finished || CheckMaxExperience((int) currentTournament.Requirements.MaxExperience))
             {
                 color = white;
             }
@@ -651,7 +651,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
                 string white = "[F0F0F0]";
                 string color;
 
-                if (currentTournament.Status == TournamentStatus.History || CheckMinFlightTime((int) currentTournament.Requirements.MinFlightTime) && CheckMaxFlightTime((int) currentTournament.Requirements.MaxFlightTime))
+                if (currentTournament.Status == TournamentStatus.Finished || CheckMinFlightTime((int) currentTournament.Requirements.MinFlightTime) && CheckMaxFlightTime((int) currentTournament.Requirements.MaxFlightTime))
                 {
                     color = white;
                 }
@@ -672,7 +672,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
                 string white = "[F0F0F0]";
                 string color;
 
-                if (currentTournament.Status == TournamentStatus.History || CheckMinFlightTime((int) currentTournament.Requirements.MinFlightTime))
+                if (currentTournament.Status == TournamentStatus.Finished || CheckMinFlightTime((int) currentTournament.Requirements.MinFlightTime))
                 {
                     color = white;
                 }
@@ -693,7 +693,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
             string white = "[F0F0F0]";
             string color;
 
-            if (currentTournament.Status == TournamentStatus.History || CheckMaxFlightTime((int) currentTournament.Requirements.MaxFlightTime))
+            if (currentTournament.Status == TournamentStatus.Finished || CheckMaxFlightTime((int) currentTournament.Requirements.MaxFlightTime))
             {
                 color = white;
             }
@@ -730,7 +730,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
                 string white = "[F0F0F0]";
                 string color;
 
-                if (currentTournament.Status == TournamentStatus.History || CheckPrice((int)currentTournament.Requirements.Price.GetValueOrDefault()))
+                if (currentTournament.Status == TournamentStatus.Finished || CheckPrice((int)currentTournament.Requirements.Price.GetValueOrDefault()))
                 {
                     color = white;
                 }
@@ -753,7 +753,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
         {
             if (currentTournament.Requirements.HelicopterModelType != null)
             {
-                if (currentTournament.Status != TournamentStatus.History)
+                if (currentTournament.Status != TournamentStatus.Finished)
                 {
                     LoadTestDrive((HelicopterModelType) currentTournament.Requirements.HelicopterModelType);
                 }
@@ -877,7 +877,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
 
         switch (currentTournament.Status)
         {
-            case TournamentStatus.WaitingForRegistration:
+            case TournamentStatus.Created:
             ShowDefaultInfo();
             LoadRequirements();
             defaultTimeLabel.text = string.Empty;
@@ -949,7 +949,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
 
             break;
 
-            case TournamentStatus.Gaming:
+            case TournamentStatus.Active:
             ShowDefaultInfo();
             LoadRequirements();
             GuiTournamentLocalizer.LocalizeLabel(defaultTimeLabel, LocalizationKey.InProgress);

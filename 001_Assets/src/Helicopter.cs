@@ -1393,7 +1393,7 @@ public class Helicopter : UnityBehaviour
             this.Audio.pitch = Mathf.Lerp(1 - base_height, 1.3f - 4f * base_height, base_speed);
             this.Audio.panLevel = 1;
             this.Audio.spread = 0;
-            if (GuiManager.Instance != null && GuiManager.Instance.CameraView != CameraView.Cockpit)
+            if (GuiManager.Instance != null && GuiManager.Instance.CameraView != CameraState.InCockpit)
             {
                 this.Audio.panLevel = 0;
                 this.Audio.spread = 360;

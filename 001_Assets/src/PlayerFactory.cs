@@ -7,6 +7,7 @@ using Assets.Resources.Objects.Missions.Scripts.MissionInitializeClasses;
 using Assets.Resources.Objects.Missions.Scripts.MissionInitializeClasses.Trainings;
 using Assets.Resources.Scripts.SuggestPeaceDescriptions;
 using Assets.Scripts;
+using Assets.Scripts.GuiMenu;
 using Assets.Scripts.GameServers;
 using Assets.Scripts.GameServers.AutoLoading;
 using Assets.Scripts.GameServers.AutoLoading.Network;
@@ -19,15 +20,11 @@ using Assets.Scripts.Utils;
 using Assets.Scripts.Utils.Note;
 using Assets.Scripts.Utils.Notifications;
 using Assets.Scripts.Utils.Encripted;
-using Assets.Scripts.Utils.Localization.Enums;
 using Assets.Scripts.Utils.Network;
 using Assets.Scripts.Utils.StoreKit;
 using Assets.Scripts.Utils.Tournaments;
 using Assets.Scripts.World.Players;
 using ExitGames.Client.Photon;
-using Facebook.MiniJSON;
-using P31RestKit;
-using P31RestKit.Request;
 using Photon.Utils.Log;
 using Irrelevant.Assets.Scripts.Mathematic;
 using Irrelevant.Assets.Scripts.Utils;
@@ -35,11 +32,9 @@ using Irrelevant.Assets.Scripts.Utils.Extensions;
 using Irrelevant.Assets.Scripts.World;
 using Irrelevant.Assets.Scripts.World.Missions;
 using Scripts.Utils;
-using Smooth.Pools;
 using TournamentUtils.Models;
 using UnityEngine;
 using Action = System.Action;
-using Logger = Photon.Utils.Log.Logger;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
@@ -199,7 +194,7 @@ public class PlayerFactory : UnityBehaviour
 	/// </summary>
 	public static void ClearGameData()
 	{
-		Options.GameType = GameType.DeathMatch;
+		Options.GameType = GameType.Deathmatch;
 		UserNames.Clear();
 		UserStartDetails = new UserStartDetails();
 		FacebookBinding.IsPostingScreenOnFacebook = false;

@@ -5,7 +5,6 @@ using System.Linq;
 using Assets.ExitGames.Client.Photon.LoadBalancing;
 using Assets.Scripts.Utils.GameVideo;
 using Assets.Scripts.Utils.Network;
-using Irrelevant.Assets.Scripts.Armory;
 using Irrelevant.Assets.Scripts.World.Projectile;
 using Scripts.Utils;
 

@@ -118,7 +118,7 @@ public class ShuttleStart : UnityBehaviour
         {
             // The fly loop starts only after the launch clip has had time to finish, measured from
             // ignition.
-            if (AudioSources.Instance.Sources[AudioManager.AudioSrc.ShuttleLaunch].length < ShuttleIgnitionTime)
+            if (AudioSources.Instance.Sources[Assets.Scripts.AudioManager.AudioSrc.ShuttleLaunch].length < ShuttleIgnitionTime)
             {
                 AudioManager.StartPlayLoop(AudioEvent.ShuttleFly, 1.0f, true, 7);
                 LoopedClipStartPlay = true;

@@ -17,11 +17,8 @@ using Assets.Scripts.World.Players.PilotData.UpgradeBonus;
 using Com.Google.Android.Vending.Expansion.Downloader;
 using Irrelevant.Assets.Scripts.Utils;
 using Newtonsoft.Json.Linq;
-using Plugins.LorroBexCenter.Web;
 using Plugins.GameCenter.Web;
-using UnityCommonsSDK.Scripts.WebUtils;
 using UnityEngine;
-using UnityUtils.SocialNetworks;
 using Irrelevant.Assets.Scripts.Extensions.Comparers;
 
 /** responsible for managing the process associated with purchasing iTunes StoreKitManager products */

@@ -5,6 +5,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.GuiMenu
 {
+    using GUI = UnityEngine.GUI;
     /// <summary>
     /// Logo and promotion banner each follow the sequence NotVisible, FadeIn, steady, FadeOut,
     /// NotVisible. Timers run in unscaled seconds and reset to 0 on every phase change.

@@ -8,6 +8,7 @@ using UnityEngine;
 
 namespace Assets.Scripts.GuiMenu
 {
+	using GUI = UnityEngine.GUI;
 	/// <summary>
 	/// Static state of the armory screen. level is the keyboard and gamepad focus row, 1 to 3: row
 	/// 1 switches tabs, row 2 moves selectedIndexDurationButton between 1 and 3, row 3 ignores left
@@ -536,9 +537,9 @@ namespace Assets.Scripts.GuiMenu
 
 		private static void OnBuyArmoryItemClick(object[] objects)
 		{
-			AlertHelper.AddAlert("Message Header", "Buy items?", isCancelButtonHave: true,
-					callbackOnSuccess: OnBuySuccess, objectsOnSuccess: objects,
-					callbackOnCancel: OnBuyRefuse, objectsOnCancel: objects);
+			AlertHelper.AddAlert("Message Header", "Buy items?", isConfirmationButNotNotification: true,
+					onOkClickParam: OnBuySuccess, parametersOkParam: objects,
+					onCancelClickParam: OnBuyRefuse, parametersCancelParam: objects);
 		}
 
 		private static void OnArmoryClick(object[] objects)

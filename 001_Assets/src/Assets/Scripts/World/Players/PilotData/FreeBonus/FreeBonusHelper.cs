@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Plugins.Analytics;
 using Assets.Resources.Objects.Helicopters.Scripts;
-using Assets.Scripts.Menu;
 using Assets.Scripts.World.Players.PilotData.UpgradeBonus;
 using Enums;
 using GameCenterUtils;

@@ -1,0 +1,62 @@
+using System;
+
+namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
+{
+	/// <summary>
+	/// The base-defence mission: one stage (MissionDefenceMain) in which the player keeps the base
+	/// alive with three lives. That stage ends only when the base is destroyed or the third life is
+	/// lost, so its end loses the mission; the condition that wins it is not in this code.
+	/// </summary>
+	public class MissionDescriptionDefence : MissionDescriptionBase
+	{
+		/// <summary>
+		/// The map is not named by the mission's own code; the first map of the menu's list is used.
+		/// </summary>
+		private const Level DefenceLevel = Level.MexicanGulf;
+
+		public override string Key
+		{
+			get { return "Defence"; }
+		}
+
+		public override Level Level
+		{
+			get { return DefenceLevel; }
+		}
+
+		public override string ShortName
+		{
+			get { return Localize("MissionDefence"); }
+		}
+
+		public override string Description
+		{
+			get { return Localize("MissionDefenceDescription"); }
+		}
+
+		public override string Bonus1Label
+		{
+			get { return Localize("MissionDefenceBonus1"); }
+		}
+
+		public override string Bonus2Label
+		{
+			get { return Localize("MissionDefenceBonus2"); }
+		}
+
+		public override float GetMissionExperience()
+		{
+			throw new NotImplementedException("issue 7: the experience of the defence mission");
+		}
+
+		protected override MissionStateBase[] CreateMissionStates()
+		{
+			return new MissionStateBase[] { new MissionDefenceMain() };
+		}
+
+		protected override void OnLastStateEnded()
+		{
+			OnMissionLose();
+		}
+	}
+}

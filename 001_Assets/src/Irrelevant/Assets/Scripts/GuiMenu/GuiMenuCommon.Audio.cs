@@ -1,0 +1,33 @@
+using UnityEngine;
+
+namespace Irrelevant.Assets.Scripts.GuiMenu
+{
+	public static partial class GuiMenuCommon
+	{
+		/// <summary>The menus' click sound, played by one audio source kept across levels.</summary>
+		public static class Audio
+		{
+			private static AudioSource source;
+			private static AudioClip clickClip;
+
+			public static void OnClick()
+			{
+				if (source == null)
+				{
+					GameObject audioObject = new GameObject("GuiMenuCommonAudio");
+					UnityEngine.Object.DontDestroyOnLoad(audioObject);
+					source = audioObject.AddComponent<AudioSource>();
+					source.playOnAwake = false;
+					source.loop = false;
+				}
+				if (clickClip == null)
+				{
+					clickClip = UnityEngine.Resources.Load(global::Assets.Scripts.AudioManager.AudioSrc.MenuClick, typeof(AudioClip)) as AudioClip;
+				}
+
+				source.clip = clickClip;
+				source.Play();
+			}
+		}
+	}
+}

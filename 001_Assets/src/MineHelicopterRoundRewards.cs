@@ -1,0 +1,55 @@
+using Assets.Scripts.World.Players.Rewards;
+
+/// <summary>
+/// The own helicopter's rewards for one regular round: it counts every helicopter the own one shoots
+/// down (bots included) and, when the round ends, pays the rewards earned from that count and from
+/// RoundRewards' tally.
+/// </summary>
+public class MineHelicopterRoundRewards
+{
+	private const int KillSeriesLength = 3;
+	private const int HunterKills = 5;
+
+	private int killedHelicopters;
+
+	public void KillHelicopter(Helicopter helicopter)
+	{
+		killedHelicopters++;
+	}
+
+	/// <summary>
+	/// Pays each reward earned in the round once (RewardHelper keeps them for the round result screen).
+	/// </summary>
+	public void CheckRewards()
+	{
+		if (RoundRewards.LeaderKills > 0)
+		{
+			RewardHelper.GiveReward(new LeaderKillerReward());
+		}
+
+		if (RoundRewards.RevengeKills > 0)
+		{
+			RewardHelper.GiveReward(new RevengeReward());
+		}
+
+		if (RoundRewards.BestKillSeries >= KillSeriesLength)
+		{
+			RewardHelper.GiveReward(new KillSeriesReward());
+		}
+
+		if (RoundRewards.StrongerOpponentKills > 0)
+		{
+			RewardHelper.GiveReward(new StrongerOpponentReward());
+		}
+
+		if (killedHelicopters >= HunterKills)
+		{
+			RewardHelper.GiveReward(new HunterReward());
+		}
+
+		if (killedHelicopters > 0 && RoundRewards.Deaths == 0 && RoundRewards.DamageTaken * 2 < RoundRewards.MaxHitPoints)
+		{
+			RewardHelper.GiveReward(new SurvivorReward());
+		}
+	}
+}

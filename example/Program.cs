@@ -1,0 +1,104 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The engine's part: starts the engine stand-in on the boot level, then reads commands, one a
+/// line, until quit or the end of the input:
+///   frames N      run N frames
+///   click X Y     a left click at (X, Y), top-left origin
+///   key NAME      a key (a KeyCode name) pressed for one frame
+///   hold NAME N   a key held for N frames
+///   type TEXT     text typed in one frame
+///   screen        print what the last OnGUI pass showed, one line each
+///   quit          stop
+/// </summary>
+public static class Program
+{
+	public static void Main()
+	{
+		EngineHost.Start(GameStart.BuildLevel, GameStart.BootLevel);
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0)
+			{
+				continue;
+			}
+			if (line == "quit")
+			{
+				break;
+			}
+			try
+			{
+				Run(line);
+			}
+			catch (FormatException e)
+			{
+				Console.WriteLine("? " + e.Message);
+			}
+			catch (ArgumentException e)
+			{
+				Console.WriteLine("? " + e.Message);
+			}
+			if (EngineHost.QuitRequested)
+			{
+				break;
+			}
+		}
+	}
+
+	private static void Run(string line)
+	{
+		int space = line.IndexOf(' ');
+		string command = space < 0 ? line : line.Substring(0, space);
+		string rest = space < 0 ? string.Empty : line.Substring(space + 1).Trim();
+		string[] words = rest.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		switch (command)
+		{
+			case "frames":
+				EngineHost.Frames(Number(words, 0));
+				break;
+			case "click":
+				EngineHost.Click(Number(words, 0), Number(words, 1));
+				break;
+			case "key":
+				EngineHost.Key(Key(words));
+				break;
+			case "hold":
+				EngineHost.Hold(Key(words), Number(words, 1));
+				break;
+			case "type":
+				EngineHost.Type(rest);
+				break;
+			case "screen":
+				foreach (string shown in EngineHost.Screen())
+				{
+					Console.WriteLine(shown);
+				}
+				break;
+			default:
+				throw new FormatException("unknown command: " + command);
+		}
+	}
+
+	private static int Number(string[] words, int index)
+	{
+		if (index >= words.Length)
+		{
+			throw new FormatException("a number is missing");
+		}
+		return int.Parse(words[index], CultureInfo.InvariantCulture);
+	}
+
+	private static KeyCode Key(string[] words)
+	{
+		if (words.Length == 0)
+		{
+			throw new FormatException("a key name is missing");
+		}
+		return (KeyCode)Enum.Parse(typeof(KeyCode), words[0], true);
+	}
+}
