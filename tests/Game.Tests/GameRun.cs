@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Runs the game as the example does: the engine stand-in on the boot level, with a fresh data
+	/// folder, then frames, clicks and keys, and reads back the screen record.
+	/// </summary>
+	public static class GameRun
+	{
+		/// <summary>
+		/// A first start on a new device (a fresh data folder), or a restart on the same one. Run it
+		/// inside Isolated.Run, so the game's static state is new, as in a new process.
+		/// </summary>
+		public static void Start(string platform = null, bool restart = false)
+		{
+			if (!restart)
+			{
+				string dataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(dataFolder);
+				Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataFolder);
+			}
+			Environment.SetEnvironmentVariable("UNITY_PLATFORM", platform);
+			Environment.SetEnvironmentVariable("UNITY_LOG", "0");
+			EngineHost.Start(GameStart.BuildLevel, GameStart.BootLevel);
+			Frames(30);
+		}
+
+		public static void Frames(int count)
+		{
+			EngineHost.Frames(count);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		public static IList<string> Screen()
+		{
+			return EngineHost.Screen();
+		}
+
+		public static bool Shows(string text)
+		{
+			return GUI.LastPass.Any(record => record.Text == text);
+		}
+
+		/// <summary>
+		/// Clicks the middle of the button under the first label (or button) showing this text.
+		/// </summary>
+		public static void Click(string text)
+		{
+			GuiRecord shown = GUI.LastPass.FirstOrDefault(record => record.Text == text);
+			Assert.True(shown != null, "not on screen: " + text + "\n" + string.Join("\n", Screen()));
+			EngineHost.Click(shown.Rect.x + shown.Rect.width / 2, shown.Rect.y + shown.Rect.height / 2);
+			Frames(15);
+		}
+
+		public static void Key(KeyCode key)
+		{
+			EngineHost.Key(key);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
+}
