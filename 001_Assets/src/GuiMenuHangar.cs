@@ -188,7 +188,7 @@ public static class GuiMenuHangar
         float endPosScrollBar = 320;
         StickerSlider.BeginSlider(
                                     screenLeftPosition, screenTopPosition, screenRightPosition, height, startPosScrollBar, endPosScrollBar, 0, 0, screenRightPosition,
-                                    StickersUtils.StickersCount / 2 * itemHeight,
+                                    (StickersUtils.StickersCount + 1) / 2 * itemHeight,
                                     GuiMenuSliderType.Vertical, ScaleType.ScalePosition, ScaleType.ScalePosition);
 
         var stickers = StickersUtils.GetStickersBytesesPrev();
@@ -1833,6 +1833,7 @@ public static class GuiMenuHangar
 
 	private static void OnArmoryClick(object[] objects)
 	{
+		GuiMenuCommon.Click.OnNextDialogClick(GameDialog.Armory);
 	}
 
 	private static void OnSkinClick(object[] skinParam)
@@ -1946,8 +1947,15 @@ public static class GuiMenuHangar
 			ArmoryManager.SelectItem(ArmoryManager.GetDefaultItemForType(currentArmoryItemType), currentArmoryItemType);
 		}
 
-		currentArmoryItemType = ArmoryManager.GetArmoryItemTypeForUpgradeType(helicopterUpgradeType);
-		// The newly opened icon starts on the item already equipped for its armory type.
+		SelectArmorySlot();
+	}
+
+	/// <summary>
+	/// The newly opened icon starts on the item already equipped for its armory type.
+	/// </summary>
+	private static void SelectArmorySlot()
+	{
+		currentArmoryItemType = ArmoryManager.GetArmoryItemTypeForUpgradeType(currentHelicopterUpgradeType);
 		currentArmoryItem = ArmoryManager.GetSelectedItemForType(currentArmoryItemType);
 	}
 
@@ -2099,6 +2107,7 @@ public static class GuiMenuHangar
 
 				GuiMenuHangar.isIconButtonSelected = true;
 			}
+			GuiMenuHangar.SelectArmorySlot();
 		}
 
 		private static void SelectNextSkin()
@@ -2239,6 +2248,7 @@ public static class GuiMenuHangar
 						GuiMenuHangar.isIconButtonSelected = false;
 						break;
 				}
+				GuiMenuHangar.SelectArmorySlot();
 			}
 		}
 
@@ -2294,6 +2304,7 @@ public static class GuiMenuHangar
 					// Entering the icon row opens the current upgrade icon. Any other row clears
 					// it.
 					GuiMenuHangar.isIconButtonSelected = level == 3;
+					GuiMenuHangar.SelectArmorySlot();
 				}
 			}
 		}

@@ -622,9 +622,9 @@ public static class GuiMenuMain
 
         private static void CheckEnterKey()
         {
+            IsEnterKeyPressed = false;
             if (CanPressKey)
             {
-                IsEnterKeyPressed = false;
                 if (Input.GetKeyUp(KeyCode.KeypadEnter)            ||
                     Input.GetKeyUp(KeyCode.Return)                 ||
                     GameControllerApple.IsButtonX ||

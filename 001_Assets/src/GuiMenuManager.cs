@@ -70,12 +70,18 @@ public class GuiMenuManager : MonoBehaviour
 	{
 		GuiMenuCameraHelper.Update();
 		AnimationManager.Update();
-		// The alert takes the keys it answers to, so the screen under it does not see them.
-		if (AlertHelper.Update() || GuiMenuLoadingLevel.IsShowing)
+		if (!GuiMenuLoadingLevel.IsShowing)
 		{
-			return;
+			UpdateDialog();
 		}
+		// The alert answers after the screen: the screens leave the keys alone while an alert is
+		// up, and the main menu marks the Enter that opened one (GuiMenuMain.IsEnterKeyPressed), so
+		// no key is taken by both.
+		AlertHelper.Update();
+	}
 
+	private void UpdateDialog()
+	{
 		if (GuiMenuAvatarSelect.shown)
 		{
 			if (!isAvatarSelectShown)

@@ -57,8 +57,8 @@ public class GuiMenuNotSupportedDevice : UnityBehaviour, Irrelevant.Assets.Scrip
         positionRect.width = texture.width * scaleFactor;
         positionRect.height = texture.height * scaleFactor;
         //creat the position rect relative to the center of the screen
-        positionRect.xMin = (DeviceMultipliers.ScreenWidth - positionRect.width) / 2;
-        positionRect.yMin = (DeviceMultipliers.ScreenHeight - positionRect.height) / 2;
+        positionRect.x = (DeviceMultipliers.ScreenWidth - positionRect.width) / 2;
+        positionRect.y = (DeviceMultipliers.ScreenHeight - positionRect.height) / 2;
 
         GUI.DrawTexture(positionRect, texture);
     }

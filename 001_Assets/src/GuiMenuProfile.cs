@@ -1,4 +1,4 @@
-using System;
+using Assets.Scripts.Device;
 
 /// <summary>
 /// The profile screen's members that the main menu and the store use. The screen itself is not
@@ -9,11 +9,17 @@ public static class GuiMenuProfile
 	/// <summary>The profile screen is to open on its registration form.</summary>
 	public static bool GoToRegisterForm { get; set; }
 
-	/// <summary>The content unlock bought from the profile screen was paid.</summary>
+	/// <summary>
+	/// The content unlock bought from the profile screen was paid: a Lite edition becomes the full
+	/// one (ProfileData.EffectiveVersionType).
+	/// </summary>
 	public static void OnUnlockContentPaid()
 	{
 		GuiMenuMain.IsBuyingUnlock = false;
-		throw new NotImplementedException("issue 6: the profile screen's content unlock");
+		if (Profile.ProfileData.EffectiveVersionType == VersionType.Lite)
+		{
+			Profile.ProfileData.EffectiveVersionType = VersionType.Default;
+		}
 	}
 
 	/// <summary>The content unlock was cancelled or failed: the purchase is no longer under way.</summary>

@@ -26,11 +26,12 @@ public static class MoneyHelper
 	};
 
 	/// <summary>
-	/// The purchase (bank) page has something to offer once the store's products are loaded.
+	/// The purchase dialog (the bank and the other bonuses, where the free bonuses are taken) is
+	/// part of every edition built here; what the bank offers depends on the store's products.
 	/// </summary>
 	public static bool IsPurchasePageAvailable
 	{
-		get { return StoreKitManager.StoreKitProducts.Count > 0; }
+		get { return true; }
 	}
 
 	/// <summary>

@@ -65,5 +65,26 @@ namespace Game.Tests
 			EngineHost.Key(key);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		/// <summary>A left click at (x, y), then the frames a screen switch takes.</summary>
+		public static void ClickAt(float x, float y)
+		{
+			EngineHost.Click(x, y);
+			Frames(15);
+		}
+
+		/// <summary>
+		/// A first start left at the main menu with nothing over it: the tutorial offer refused, and
+		/// the day's bonus page, which opens on a new day, left with Escape.
+		/// </summary>
+		public static void StartAtMainMenu()
+		{
+			Start();
+			Click("No");
+			Frames(30);
+			Assert.Equal(GameDialog.Purchase, DialogsHelper.CurrentDialog);
+			Key(KeyCode.Escape);
+			Frames(15);
+		}
 	}
 }

@@ -454,9 +454,9 @@ namespace Assets.Scripts.GuiMenu
 			style = StyleHelper.LabelStyle;
 			style.normal.textColor = ColorHelper.AlmostWhiteColor;
 			style.alignment = TextAnchor.MiddleRight;
-			// Price is rounded to a whole number for display; the pack size follows the currency
+			// The price charged, with the VIP armory discount; the pack size follows the currency
 			// icon, e.g. " x5".
-			text = Mathf.RoundToInt(ArmoryManager.GetPrice(currentArmoryItem)).ToString();
+			text = ArmoryManager.GetPriceWithDiscount(currentArmoryItem, VipStatusHelper.ArmoryDiscountInPercentages).ToString();
 			LabelHelper.GuiLabel(rect, text, style);
 
 			// Gold/Silver icon

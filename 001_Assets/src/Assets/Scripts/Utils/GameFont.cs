@@ -16,7 +16,7 @@ namespace Assets.Scripts.Utils
         public const string WestFontPathBeginning = "GUI/Fonts/Gost";
         
         public const string ArialUnicode8 = "GUI/Fonts/ArialUnicode8";
-        public const string ArialUnicode12 = "GUI/Fonts/ArialUnicode8";
+        public const string ArialUnicode12 = "GUI/Fonts/ArialUnicode12";
         public const string ArialUnicode15 = "GUI/Fonts/ArialUnicode15";
         public const string ArialUnicode18 = "GUI/Fonts/ArialUnicode18";
         public const string ArialUnicode24 = "GUI/Fonts/ArialUnicode24";
