@@ -527,7 +527,7 @@ public class GameContent : UnityBehaviour
 		// Wear is measured against the value saved by LogEventStartRound and scaled by 100. For
 		// example, 0.80 to 0.75 logs 5.
 		var wear = Mathf.RoundToInt( ( helicopterWear - Profile.Pilot.Helicopter.Wear ) * 100f );
-		Analytics.LogEvent( "Offline", PlayerFactory.IsTrainingFreeFlyMission ? "of_end" : "on_end", level, wear );
+		Analytics.LogEvent( PlayerFactory.IsTrainingFreeFlyMission ? "Offline" : "Online", PlayerFactory.IsTrainingFreeFlyMission ? "of_end" : "on_end", level, wear );
 	}
 
 	public void DefineGameCamera( Camera input )

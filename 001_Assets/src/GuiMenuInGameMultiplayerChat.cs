@@ -1,29 +1,61 @@
+using Assets.Scripts.Localization;
+using Irrelevant.Assets.Scripts.GUI;
+using Irrelevant.Assets.Scripts.GuiMenu;
 using UnityEngine;
 
 /// <summary>
-/// The in-game chat's members that the pause screens and the game call. The chat screen itself
-/// (its message list, typing and sending) is not in this code, so it draws nothing. The pause
-/// between two sent messages counts down; no message is sent without the screen, so it stays 0.
+/// The chat page of the multiplayer pause: the round's last messages (GameContent's chat), a
+/// field for the player's message, sent with Ok or Enter through the RPC relay to every player,
+/// and the pause's icon row. After a message the next one waits a short pause.
 /// </summary>
 public static class GuiMenuInGameMultiplayerChat
 {
+	private const float SendMessagePause = 2f;
+	private const int MessagesShown = 8;
+	private const int LineHeight = 40;
+	private const string FieldName = "ChatMessage";
+
 	private static float timeLeftToSendMessage;
+	private static string message = string.Empty;
+	private static int selectedIndex = 1;
 
 	public static void Awake()
 	{
+		message = string.Empty;
 	}
 
 	public static void OnGui()
 	{
+		GUIStyle style = StyleHelper.LabelStyle;
+		var messages = GameContent.Instance.ChatMessages;
+		var first = Mathf.Max(0, messages.Count - MessagesShown);
+		for (var i = first; i < messages.Count; i++)
+		{
+			var helicopter = PlayerFactory.GetHelicopter(messages[i].UserId);
+			style.normal.textColor = GuiColorManager.GetColorById(messages[i].UserId);
+			var rect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, Consts.MainWindowSmallLeft, 71 + (i - first) * LineHeight, 730, LineHeight);
+			LabelHelper.GuiLabel(rect, (helicopter != null ? helicopter.UserName + ": " : string.Empty) + messages[i].Message, style);
+		}
+
+		GUI.FocusControl(FieldName);
+		GUI.SetNextControlName(FieldName);
+		message = GUI.TextField(RectHelper.CreateScaledRect(ScaleType.ScalePosition, Consts.MainWindowSmallLeft, 420, 520, 60), message);
+		GuiMenuCommon.Draw.DrawBottomCentralButton(LocalizationManager.ToLocalizedString(LocalizationKey.Ok), OnSendClick, 645, 420, 0, 0, true);
+		GuiMenuInGameMultiplayerOptions.DrawIcons(selectedIndex);
 	}
 
 	public static void Update()
 	{
+		if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter))
+		{
+			OnSendClick(null);
+		}
 	}
 
-	/// <summary>The page's pad and keyboard selection (none without the page).</summary>
+	/// <summary>The chat icon is highlighted when the page opens.</summary>
 	public static void SetSelectedIndexToDefault()
 	{
+		selectedIndex = 1;
 	}
 
 	public static void HideKeyboard()
@@ -38,5 +70,17 @@ public static class GuiMenuInGameMultiplayerChat
 		{
 			timeLeftToSendMessage = Mathf.Max(0f, timeLeftToSendMessage - Time.unscaledDeltaTime);
 		}
+	}
+
+	private static void OnSendClick(object[] parameters)
+	{
+		var text = message.Trim();
+		if (text.Length == 0 || timeLeftToSendMessage > 0f)
+		{
+			return;
+		}
+		PlayerFactory.SendChatMessage(text);
+		message = string.Empty;
+		timeLeftToSendMessage = SendMessagePause;
 	}
 }

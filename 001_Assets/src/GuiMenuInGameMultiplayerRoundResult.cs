@@ -232,9 +232,14 @@ public static class GuiMenuInGameMultiplayerRoundResult
                 }
             case 2:
                 {
-                    if (!IsUserCustomServer && !IsTournament)
+                    // Index 2 is Share when the repair is unaffordable and its icon not drawn.
+                    if (!IsUserCustomServer && !IsTournament && MoneyHelper.GetCostOfRepair() <= Profile.Pilot.Money)
                     {
                         OnRepairAndPlayAgainClick();
+                    }
+                    else if (!IsUserCustomServer && !IsTournament && FacebookBinding.IsLoggedIn && !Version.IsWebVK)
+                    {
+                        FacebookHelper.ShareRoundResultOnFacebook();
                     }
                     break;
                 }
@@ -429,9 +434,9 @@ public static class GuiMenuInGameMultiplayerRoundResult
         bool repairAvalileble = true;
         bool moneyEnoughToRepair = MoneyHelper.GetCostOfRepair() <= Profile.Pilot.Money;
         bool needToDrawRepairButton = repairAvalileble && moneyEnoughToRepair;
-        // On a custom server only the Menu button counts. Otherwise Play is counted, and Repair
-        // only when the pilot can pay for the repair.
-        int numberOfButtons = IsUserCustomServer ? 1 : needToDrawRepairButton ? 3 : 2;
+        // On a custom server or in a tournament only the Menu button counts. Otherwise Play is
+        // counted, and Repair only when the pilot can pay for the repair.
+        int numberOfButtons = IsUserCustomServer || IsTournament ? 1 : needToDrawRepairButton ? 3 : 2;
 
         // The selection is clamped before the Share button is counted, so on a pad it cannot rest
         // on Share by this clamp alone.
@@ -490,7 +495,14 @@ public static class GuiMenuInGameMultiplayerRoundResult
 
     private static void DrawResultListOnSlider()
     {
+        if (IsTournament)
+        {
+            DrawResultListOnSliderForTournament();
+        }
+        else
+        {
             DrawResultListOnSliderForMultiplayer();
+        }
     }
 
     /// <summary>

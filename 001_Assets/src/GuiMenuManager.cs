@@ -1,6 +1,7 @@
 using Assets.Scripts.GuiMenu;
 using Assets.Scripts.Localization;
 using Assets.Scripts.Utils;
+using Assets.Scripts.Utils.Network;
 using Irrelevant.Assets.Scripts.GuiMenu;
 using UnityEngine;
 
@@ -46,6 +47,7 @@ public class GuiMenuManager : MonoBehaviour
 	protected void Awake()
 	{
 		Instance = this;
+		PhotonNetworkManager.Connect();
 		CommonGameObject common = CommonGameObject.Instance;
 		if (common != null)
 		{

@@ -67,12 +67,12 @@ public static class NetworkManager
 	}
 
 	/// <summary>
-	/// Joins a Photon game of the kind: a general room, the given personal server, or a
-	/// game-hub server.
+	/// Joins a Photon game of the kind: the given server, or a general room (made when none is
+	/// open); once joined, its map loads.
 	/// </summary>
 	public static void JoinGame(ServerType serverType, ServerInformation server = null)
 	{
-		throw new NotImplementedException("issue 8: connect to Photon and join (or create) a " + serverType + " game, then load its map");
+		PhotonNetworkManager.JoinGame(serverType, server);
 	}
 
 	public static void OpenUrl(string url)

@@ -20,8 +20,9 @@
 // Loading a prefab gives an inactive template (not in the scene, no messages) that Object.Instantiate clones.
 //
 // A path with no prefab gives: a TextAsset when a data file <path>.txt/.json/.xml/.bytes exists (bytes for .bytes);
-// otherwise a blank placeholder of the type asked for: Texture2D 64x64 (also when no type is given), Material,
-// AudioClip, Font, an empty template GameObject (for GameObject or a component type, holding that component);
+// otherwise a blank placeholder of the type asked for: Texture2D 64x64 or the size in <path>.texture (also when no type
+// is given), Material, AudioClip, Font, an empty template GameObject (for GameObject or a component type, holding that
+// component);
 // TextAsset without a data file gives null. Loads are cached: the same path gives the same object.
 using System;
 using System.Collections.Generic;
@@ -104,7 +105,9 @@ namespace UnityEngine
 			}
 			if (asObject || type == typeof(Texture) || type == typeof(Texture2D))
 			{
-				Texture2D texture = new Texture2D(64, 64);
+				// The art's size, where the layout reads it, is in <path>.texture ("width height").
+				string[] size = File.Exists(file + ".texture") ? File.ReadAllText(file + ".texture").Split((char[])null, StringSplitOptions.RemoveEmptyEntries) : new[] { "64", "64" };
+				Texture2D texture = new Texture2D(int.Parse(size[0], CultureInfo.InvariantCulture), int.Parse(size[1], CultureInfo.InvariantCulture));
 				texture.name = shortName;
 				return texture;
 			}

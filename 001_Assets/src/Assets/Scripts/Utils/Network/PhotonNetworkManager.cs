@@ -1,18 +1,25 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.Utils.Network;
 using UnityEngine;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace Assets.Scripts.Utils.Network
 {
 	/// <summary>
-	/// The game's side of Photon: whether a game (a room) is joined and of which kind, the personal
-	/// servers the lobby lists, and leaving a game. While in a game it hands Photon's callbacks
-	/// about the other players on to PlayerFactory.
+	/// The game's side of Photon: the connection, whether a game (a room) is joined and of which
+	/// kind, the personal servers the lobby lists, joining, making and leaving a game. A room's
+	/// settings are its properties listed in the lobby (see ServerInformation); the master of a
+	/// joined room takes them as the game's options and loads its map. While in a game it hands
+	/// Photon's callbacks about the other players on to PlayerFactory.
 	/// </summary>
 	public static class PhotonNetworkManager
 	{
+		private const string StartTimeKey = "sgt";
+
 		private static Action onGameLeft;
+		private static Action onLobbyJoined;
 		private static CallbackListener listener;
 
 		public static bool IsJoinedGame
@@ -54,6 +61,59 @@ namespace Assets.Scripts.Utils.Network
 		}
 
 		/// <summary>
+		/// Connects to Photon (into the lobby) unless connected already.
+		/// </summary>
+		public static void Connect()
+		{
+			ListenToCallbacks();
+			if (!PhotonNetwork.connected)
+			{
+				PhotonNetwork.ConnectUsingSettings(Options.Version);
+			}
+		}
+
+		/// <summary>
+		/// Leaves the game joined, if any, then joins the given server's room, or without one a
+		/// random open room of the kind; when none is open, a general room is made.
+		/// </summary>
+		public static void JoinGame(ServerType serverType, ServerInformation server)
+		{
+			InLobby(delegate
+			{
+				ConnectedToServerType = serverType;
+				if (server != null)
+				{
+					PhotonNetwork.JoinRoom(server.RoomName);
+				}
+				else
+				{
+					PhotonNetwork.JoinRandomRoom(new Hashtable { { ServerInformation.ServerTypeKey, (int)serverType } }, 0);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Leaves the game joined, if any, then makes a room of the kind with these settings and
+		/// joins it; maxConnections is the number of players less one.
+		/// </summary>
+		public static void CreateGame(ServerType serverType, string name, Level map, int gameTime, int gameCost, int maxConnections)
+		{
+			Hashtable properties = new Hashtable
+			{
+				{ ServerInformation.ServerTypeKey, (int)serverType },
+				{ ServerInformation.NameKey, name },
+				{ ServerInformation.MapKey, (int)map },
+				{ ServerInformation.GameTimeKey, gameTime },
+				{ ServerInformation.GameCostKey, gameCost }
+			};
+			InLobby(delegate
+			{
+				ConnectedToServerType = serverType;
+				PhotonNetwork.CreateRoom(null, true, true, maxConnections + 1, properties, ServerInformation.ListedKeys);
+			});
+		}
+
+		/// <summary>
 		/// Leaves the game; onLeft runs once it is left, at once when no game is joined.
 		/// </summary>
 		public static void LeaveGame(Action onLeft)
@@ -86,8 +146,64 @@ namespace Assets.Scripts.Utils.Network
 			}
 		}
 
+		/// <summary>
+		/// Runs action once this machine is in the lobby: after leaving its game, or after
+		/// connecting.
+		/// </summary>
+		private static void InLobby(Action action)
+		{
+			if (PhotonNetwork.connected)
+			{
+				LeaveGame(action);
+				return;
+			}
+			onLobbyJoined = action;
+			Connect();
+		}
+
 		private class CallbackListener : MonoBehaviour
 		{
+			private void OnJoinedLobby()
+			{
+				Action action = onLobbyJoined;
+				onLobbyJoined = null;
+				if (action != null)
+				{
+					action();
+				}
+			}
+
+			/// <summary>
+			/// The room's settings become the game's options; the master loads the map, another
+			/// player takes the round's start time and waits for the master's game info.
+			/// </summary>
+			private void OnJoinedRoom()
+			{
+				Hashtable properties = PhotonNetwork.room.customProperties;
+				Options.GameCost = Parser.To(properties[ServerInformation.GameCostKey], 0);
+				if (!PhotonNetwork.isMasterClient)
+				{
+					Options.StartTime = Parser.To(properties[StartTimeKey], 0d);
+					return;
+				}
+				Options.SelectedLevel = Parser.To(properties[ServerInformation.MapKey], Options.SelectedLevel);
+				Options.GameTime = Parser.To(properties[ServerInformation.GameTimeKey], Options.GameTime);
+				PlayerFactory.LoadGame();
+			}
+
+			/// <summary>
+			/// No open room of the kind: a general room is made with the current options.
+			/// </summary>
+			private void OnPhotonRandomJoinFailed()
+			{
+				CreateGame(ConnectedToServerType, string.Empty, Options.SelectedLevel, Options.GameTime, 0, Options.MaxPlayersWithoutServer);
+			}
+
+			private void OnPhotonJoinRoomFailed()
+			{
+				AlertHelper.AddNotification(LocalizationManager.ToLocalizedString(LocalizationKey.ServerIsInactive));
+			}
+
 			private void OnLeftRoom()
 			{
 				Action onLeft = onGameLeft;

@@ -156,7 +156,7 @@ namespace Assets.Scripts.World.Players
 			UpdateRatingTable();
 			if (AutoLoadedServer.TournamentGame != null)
 			{
-				VideoHelper.StartVideoCapturing(System.IO.Path.Combine("c:\\chaos\\TournamentServer\\Game", AutoLoadedServer.TournamentGame.Id + ".cv"), new VideoHeader()
+				VideoHelper.StartVideoCapturing(System.IO.Path.Combine(Application.persistentDataPath, "Game", AutoLoadedServer.TournamentGame.Id + ".cv"), new VideoHeader()
 				{
 					Map = Options.SelectedLevel,
 					ProtocolVersion = 1,

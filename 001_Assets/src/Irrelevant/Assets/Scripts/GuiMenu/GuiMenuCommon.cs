@@ -1,4 +1,4 @@
-using System;
+using Assets.Scripts.Utils.Network;
 
 namespace Irrelevant.Assets.Scripts.GuiMenu
 {
@@ -18,7 +18,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 		/// </summary>
 		public static void CreateNewServer()
 		{
-			throw new NotImplementedException("issue 8: create a personal Photon room from the NewServer options (Options.NewServerName, SelectedLevel, GameType, GameTime, GameCost, MaxPlayersWithoutServerCurrent) and join it");
+			PhotonNetworkManager.CreateGame(ServerType.Personal, Options.NewServerName, Options.SelectedLevel, Options.GameTime, Options.GameCost, Options.MaxPlayersWithoutServerCurrent);
 		}
 	}
 }

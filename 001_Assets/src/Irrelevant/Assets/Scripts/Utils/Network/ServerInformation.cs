@@ -11,11 +11,16 @@ namespace Irrelevant.Assets.Scripts.Utils.Network
 	/// </summary>
 	public class ServerInformation
 	{
-		private const string ServerTypeKey = "st";
-		private const string NameKey = "sn";
-		private const string MapKey = "map";
-		private const string GameTimeKey = "gt";
-		private const string GameCostKey = "gc";
+		internal const string ServerTypeKey = "st";
+		internal const string NameKey = "sn";
+		internal const string MapKey = "map";
+		internal const string GameTimeKey = "gt";
+		internal const string GameCostKey = "gc";
+
+		/// <summary>
+		/// The room properties the lobby lists, so that a server can be shown before it is joined.
+		/// </summary>
+		internal static readonly string[] ListedKeys = { ServerTypeKey, NameKey, MapKey, GameTimeKey, GameCostKey };
 
 		public ServerInformation(RoomInfo room)
 		{
