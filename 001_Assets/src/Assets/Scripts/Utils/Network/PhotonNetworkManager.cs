@@ -192,7 +192,7 @@ namespace Assets.Scripts.Utils.Network
 			}
 
 			/// <summary>
-			/// No open room of the kind: a general room is made with the current options.
+			/// No open room of the kind: a free one is made with the current options.
 			/// </summary>
 			private void OnPhotonRandomJoinFailed()
 			{

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Utils.Network;
+using Irrelevant.Assets.Scripts.World.Players;
+using TournamentUtils.Models;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+	/// <summary>
+	/// An online round over the Photon stand-in, this machine's player against the bot: the rating,
+	/// the pause menu with its statistics and chat, and the round's end.
+	/// </summary>
+	public class OnlineRoundTests
+	{
+		[Fact]
+		public void ARoundKeepsTheRatingOnTheHudAndPausesWithStatisticsAndChat()
+		{
+			Isolated.Run(() =>
+			{
+				OnlineRun.StartAtMainMenu();
+				OnlineRun.QuickJoin();
+				Helicopter mine = PlayerFactory.GetMineHelicopter();
+				Helicopter bot = PlayerFactory.HelicoptersInScene.First(helicopter => !helicopter.IsMine);
+				int kills = Record(bot.UserOrderNamber).HitCount;
+				PlayerFactory.AddScore(bot.UserOrderNamber, mine.UserOrderNamber, 1);
+				GameRun.Frames(1);
+
+				Assert.Equal(kills + 1, Record(bot.UserOrderNamber).HitCount);
+				Team winner;
+				string leader = PlayerFactory.GetHelicopter(GameContent.Instance.PlayersRating.GetRatingTable(out winner)[0].Key).UserName;
+				Assert.Equal(leader, Top(bot.UserName, "Pilot"));
+				GameRun.Key(KeyCode.Escape);
+				Assert.Equal(leader, Top(bot.UserName, "Pilot"));
+				GameRun.Click("CHAT");
+				EngineHost.Type("hello all");
+				GameRun.Key(KeyCode.Return);
+				Assert.True(GameRun.Shows("Pilot: hello all"));
+				Assert.Equal("hello all", GameContent.Instance.ChatMessages.Last().Message);
+				GameRun.Click("OPTIONS");
+				GameRun.Click("RESUME");
+				Assert.False(GameContent.Instance.IsPaused);
+
+				OnlineRun.LeaveToMenu();
+				Assert.Equal("Menu", Application.loadedLevelName);
+				Assert.False(PhotonNetworkManager.IsJoinedGame);
+			});
+		}
+
+		[Fact]
+		public void AKillMovesTheVictimsWorthACrashTheOwnAndTheSyncedRatingReplacesTheTable()
+		{
+			Isolated.Run(() =>
+			{
+				OnlineRun.StartAtMainMenu();
+				OnlineRun.QuickJoin();
+				int mine = PlayerFactory.GetMineHelicopter().UserOrderNamber;
+				int bot = PlayerFactory.HelicoptersInScene.First(helicopter => !helicopter.IsMine).UserOrderNamber;
+				var rating = GameContent.Instance.PlayersRating;
+				string synced = rating.GetRatingString();
+
+				RatingRecord mineBefore = Record(mine);
+				RatingRecord botBefore = Record(bot);
+				PlayerFactory.AddScore(mine, bot, 1);
+				float worth = Worth(botBefore.Rating);
+				Assert.Equal(mineBefore.Rating + (float)Math.Round(worth, 3), Record(mine).Rating, 3);
+				Assert.Equal(botBefore.Rating + (float)Math.Round(-worth / 2, 3), Record(bot).Rating, 3);
+				Assert.Equal(mineBefore.HitCount + 1, Record(mine).HitCount);
+				Assert.Equal(botBefore.DeathCount + 1, Record(bot).DeathCount);
+
+				RatingRecord afterKill = Record(mine);
+				PlayerFactory.AddScore(mine, 0, 0);
+				Assert.Equal(afterKill.Rating - (float)Math.Round(Worth(afterKill.Rating), 3), Record(mine).Rating, 3);
+				Assert.Equal(afterKill.DeathCount + 1, Record(mine).DeathCount);
+
+				GameContent.Instance.RpcSynkRating(synced, 100f);
+				Assert.Equal(synced, rating.GetRatingString());
+				Assert.Equal(100f, rating.LeftGameTime);
+			});
+		}
+
+		[Fact]
+		public void TheRoundEndsWithItsResultsPaidANewRankShownAndPlayAgainStartsTheNext()
+		{
+			Isolated.Run(() =>
+			{
+				OnlineRun.StartAtMainMenu();
+				Profile.Pilot.Experience = RankHelper.GetMinExperienceForRank(Rank.Corporal) - 1;
+				int money = Profile.Pilot.Money;
+				OnlineRun.QuickJoin();
+				GameRun.Frames(Options.GameTime * 30);
+
+				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseRoundResult, GuiMenuInGamePause.Dialog);
+				Assert.True(GameRun.Shows("New rank achieved"));
+				Assert.Equal(Rank.Corporal, Profile.Pilot.Rank);
+				Assert.True(Profile.Pilot.Money > money);
+				Assert.Contains(Debug.LoggedLines, line => line.StartsWith("Log: Analytics event: Online / on_end"));
+				while (GameRun.Shows("OK"))
+					GameRun.Click("OK");
+				Assert.True(GameRun.Shows("Pilot"));
+				GameRun.Click("PLAY");
+				GameRun.Frames(OnlineRun.LoadFrames);
+
+				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseStatistics, GuiMenuInGamePause.Dialog);
+				Assert.True(GameContent.Instance.PlayersRating.LeftGameTime > Options.GameTime - 5);
+			});
+		}
+
+		[Fact]
+		public void ThePaidRoomsBankGoesToTheLocalWinnerAndMenuLeavesIt()
+		{
+			Isolated.Run(() =>
+			{
+				OnlineRun.StartAtMainMenu();
+				OnlineRun.MakeServer("Pot", Level.AirField, 180, 5, 2);
+				OnlineRun.OpenServerList();
+				GameRun.Click("Pot");
+				GameRun.Click("Join");
+				GameRun.Click("Yes");
+				GameRun.Frames(OnlineRun.LoadFrames + 180 * 30);
+
+				Assert.Equal(20, Profile.Pilot.Gold);
+				Assert.True(GameRun.Shows("You won the paid game and take 5 gold!"));
+				GameRun.Click("OK");
+				Assert.False(GameRun.Shows("PLAY"));
+				GameRun.Click("MAIN MENU");
+				GameRun.Frames(OnlineRun.LoadFrames);
+				Assert.Equal("Menu", Application.loadedLevelName);
+			});
+		}
+
+		[Fact]
+		public void OnATournamentsOwnServerTheRoundEndsWithTheTournamentsPlacesAndItsReplayInTheDataFolder()
+		{
+			Isolated.Run(() =>
+			{
+				OnlineRun.StartAtMainMenu();
+				AutoLoadedServer.TournamentGame = new TournamentGame
+				{
+					Id = 77,
+					RoundLevel = 11,
+					Duration = 1,
+					StartTime = DateTime.UtcNow.AddMinutes(-1),
+					Players = new List<TournamentPlayer> { new TournamentPlayer { UserId = 5001, PilotName = "Ace" } }
+				};
+				OnlineRun.QuickJoin();
+
+				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseRoundResult, GuiMenuInGamePause.Dialog);
+				Assert.True(GameRun.Shows("Ace"));
+				Assert.Equal(480f, GUI.LastPass.First(record => record.Text == "MAIN MENU").Rect.center.x);
+				Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Game", "77.cv")));
+			});
+		}
+
+		private static RatingRecord Record(int userId)
+		{
+			Team winner;
+			RatingRecord record = GameContent.Instance.PlayersRating.GetRatingTable(out winner).First(row => row.Key == userId).Value;
+			return new RatingRecord { Rating = record.Rating, HitCount = record.HitCount, DeathCount = record.DeathCount };
+		}
+
+		/// <summary>
+		/// What a player's rating is worth to the one who shoots him down.
+		/// </summary>
+		private static float Worth(float rating)
+		{
+			return rating > 0 ? 2 - Mathf.Pow(1.4f, -rating) : Mathf.Pow(1.5f, rating);
+		}
+
+		/// <summary>
+		/// Which of two names the screen (the HUD or the statistics) shows higher up.
+		/// </summary>
+		private static string Top(string first, string second)
+		{
+			return GUI.LastPass.Where(record => record.Text == first || record.Text == second).OrderBy(record => record.Rect.y).First().Text;
+		}
+	}
+}
