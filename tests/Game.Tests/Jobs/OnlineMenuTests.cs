@@ -16,7 +16,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				OnlineRun.MakeServer("Bravo", Level.HongKong, 240, 0, 3);
 				OnlineRun.OpenServerList();
 
@@ -38,7 +38,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				OnlineRun.MakeServer("alpha", Level.MexicanGulf, 600, 0, 8);
 				OnlineRun.MakeServer("Bravo", Level.HongKong, 240, 0, 3);
 				OnlineRun.MakeServer("charlie", Level.Islands, 420, 0, 5);
@@ -66,14 +66,14 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				OnlineRun.MakeServer("Gold rush", Level.AirField, 300, 5, 4);
 				Profile.Pilot.Gold = 3;
 				OnlineRun.OpenServerList();
 				GameRun.Click("Gold rush");
 				GameRun.Click("Join");
-				Assert.True(GameRun.Shows("You need 2 more Gold."));
-				GameRun.Click("OK");
+				Assert.True(GameRun.Shows("You need 2 more Gold. Do you want to top up?"));
+				GameRun.Click("No");
 
 				Profile.Pilot.Gold = 20;
 				GameRun.Click("Join");
@@ -95,7 +95,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				Profile.Pilot.Experience = RankHelper.GetMinExperienceForRank(RankHelper.MinRankForCreatingPersonalServers);
 				OnlineRun.OpenServerList();
 				GameRun.Click("Create");
@@ -125,7 +125,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				OnlineRun.MakeServer("Bravo", Level.HongKong, 240, 0, 3);
 				OnlineRun.QuickJoin();
 
@@ -153,12 +153,6 @@ namespace Game.Tests.Jobs
 	internal static class OnlineRun
 	{
 		public const int LoadFrames = 100;
-
-		public static void StartAtMainMenu()
-		{
-			GameRun.Start();
-			GameRun.Click("No");
-		}
 
 		public static void OpenServerList()
 		{

@@ -21,7 +21,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				OnlineRun.QuickJoin();
 				Helicopter mine = PlayerFactory.GetMineHelicopter();
 				Helicopter bot = PlayerFactory.HelicoptersInScene.First(helicopter => !helicopter.IsMine);
@@ -55,7 +55,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				OnlineRun.QuickJoin();
 				int mine = PlayerFactory.GetMineHelicopter().UserOrderNamber;
 				int bot = PlayerFactory.HelicoptersInScene.First(helicopter => !helicopter.IsMine).UserOrderNamber;
@@ -87,7 +87,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				Profile.Pilot.Experience = RankHelper.GetMinExperienceForRank(Rank.Corporal) - 1;
 				int money = Profile.Pilot.Money;
 				OnlineRun.QuickJoin();
@@ -114,7 +114,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				OnlineRun.MakeServer("Pot", Level.AirField, 180, 5, 2);
 				OnlineRun.OpenServerList();
 				GameRun.Click("Pot");
@@ -137,7 +137,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				OnlineRun.StartAtMainMenu();
+				GameRun.StartAtMainMenu();
 				AutoLoadedServer.TournamentGame = new TournamentGame
 				{
 					Id = 77,
