@@ -12,6 +12,9 @@ using UnityEngine;
 /// </summary>
 public class CommonGameObject : MonoBehaviour
 {
+	/// <summary>Users' Facebook pictures older than this many days are fetched again.</summary>
+	private const int FacebookPictureDaysToExpire = 7;
+
 	public static CommonGameObject Instance { get; private set; }
 
 	/// <summary>The command of the push notification that opened the game, if any.</summary>
@@ -68,6 +71,7 @@ public class CommonGameObject : MonoBehaviour
 	{
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
+		GameCenterUserFacebookPictureHelper.DeleteAllExpiredFacebookPictures(FacebookPictureDaysToExpire);
 	}
 
 	protected void Update()

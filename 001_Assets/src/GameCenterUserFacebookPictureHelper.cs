@@ -152,6 +152,18 @@ public static class GameCenterUserFacebookPictureHelper
 
 	public static Texture GetFacebookPictureOfUser(int userId, Action<FacebookAvatar> onFacebookAvatarLoaded = null)
 	{
+		if (facebookAvatarDictionary.ContainsKey(userId))
+		{
+			return GetFacebookPictureOfUser(userId, facebookAvatarDictionary[userId].FacebookUserId, onFacebookAvatarLoaded);
+		}
+		// A user not seen yet: the server gives the Facebook id, then the picture is asked for.
+		if (userId > 0)
+		{
+			GetFacebookIdByUserId(userId, delegate(FacebookAvatar facebookAvatar)
+			{
+				GetFacebookPictureOfUser(userId, facebookAvatar.FacebookUserId, onFacebookAvatarLoaded);
+			});
+		}
 		return null;
 	}
 	#endregion

@@ -49,6 +49,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 		if (game.Status == TournamentGameStatus.Finished)
 		{
 			LoadFinishedGame(game, gridResults);
+			ShowButton(FileWrapper.Exists(Path.Combine(videoFolderPath, game.Id + ".zip")) ? buttonPlay : buttonDownload, true);
 		}
 		else
 		{
@@ -358,7 +359,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 	{
 		// Snapping runs only while nothing is touching or clicking, so it never fights an active
 		// drag.
-		if (Input.touchCount == 0 && !Input.GetMouseButtonDown(0) && countPages > 0)
+		if (Input.touchCount == 0 && !Input.GetMouseButton(0) && countPages > 0)
 		{
 			Vector3 localPosition = anchorResults.localPosition;
 			if (!isPagingAnimation)

@@ -401,7 +401,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
                                                                                                    .GetFacebookPictureOfUser(
                                                                                                        facebookAvatar.
                                                                                                            UserId,
-                                                                                                       null);
+                                                                                                       (Action<FacebookAvatar>) null);
                                                                                            SetPlayerAvatar(
                                                                                                avatarTexture, newPicture);
                                                                                        });

@@ -28,6 +28,7 @@ public static class NetworkManager
 
 	private const string UserServiceUrl = "http://userservice.example/";
 	private const string GameCenterServiceUrl = UserServiceUrl + "GameCenterService.svc/";
+	private const string GameSettingsUrl = "http://game-settings.example/";
 	private const int TimeoutSec = 60;
 	private const string ReceiptDirectory = "receipts";
 
@@ -121,16 +122,20 @@ public static class NetworkManager
 	}
 
 	/// <summary>
-	/// Downloads the file at url to filePath (a file already there is kept unless overwrite), then
-	/// hands state to onLoaded. A failed download is only logged.
+	/// Downloads a user's Facebook picture to filePath (a file already there is kept unless
+	/// overwrite). Once written, the user is no longer loading, the picture is marked as fetched
+	/// (not fetched again until it expires) and onLoaded gets the user. A failed download is only
+	/// logged, and the picture is not asked for again in this run.
 	/// </summary>
-	public static void StartLoadingFileFromWebToDisk<T>(string url, string filePath, bool overwrite, T state, Action<T> onLoaded)
+	public static void StartLoadingFileFromWebToDisk(string url, string filePath, bool overwrite, FacebookAvatar user, Action<FacebookAvatar> onLoaded)
 	{
 		Action loaded = delegate
 		{
+			user.IsFacebookPictureLoading = false;
+			GameCenterUserFacebookPictureHelper.AddCheckedPicture(GameCenterUserFacebookPictureHelper.GetFileNameForUser(user));
 			if (onLoaded != null)
 			{
-				onLoaded(state);
+				onLoaded(user);
 			}
 		};
 		if (!overwrite && File.Exists(filePath))
@@ -251,6 +256,27 @@ public static class NetworkManager
 		{
 			isCheckingAdjournedPurchases = false;
 		}
+	}
+
+	/// <summary>
+	/// Asks the game's server for its options and keeps the price list among them (the option
+	/// "Prices": "id,money,isGold,price,bonus|...") in the profile.
+	/// </summary>
+	public static void LoadPrices()
+	{
+		WebRequestManager.AddWebRequest(GameSettingsUrl + "GetOptions.ashx", TimeoutSec, delegate(WwwRequest sender, string result)
+		{
+			if (sender.HasError)
+			{
+				Logger.lol("GetOptions failed: " + sender.Error);
+				return;
+			}
+			string prices = (string)JObject.Parse(result)["Prices"];
+			if (!string.IsNullOrEmpty(prices))
+			{
+				Profile.ProfileData.PricesString = prices;
+			}
+		});
 	}
 
 	/// <summary>

@@ -14,6 +14,7 @@ public static class Profile
 	private static string fbUserId = string.Empty;
 	private static bool askedToUseGooglePlay;
 	private static bool isUseGooglePlay;
+	private static bool isPriceListRequested;
 
 	/// <summary>
 	/// While set, changes wait for SynchronizeWithPlayerPrefsImmediately instead of being written
@@ -131,10 +132,16 @@ public static class Profile
 	}
 
 	/// <summary>
-	/// The last price list from the game server, kept for when the server cannot be reached.
+	/// The last price list from the game server, kept for when the server cannot be reached. The
+	/// first call of a run asks the server for a fresh one.
 	/// </summary>
 	public static string GetPricesStringFromProfile()
 	{
+		if (!isPriceListRequested)
+		{
+			isPriceListRequested = true;
+			NetworkManager.LoadPrices();
+		}
 		return ProfileData.PricesString;
 	}
 

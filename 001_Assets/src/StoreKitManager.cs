@@ -106,7 +106,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
     {
         get
         {
-            if (Version.Device == UnityUtils.Device.Google_Android_Market)
+            if (Version.Device == UnityUtils.Device.Android)
             {
                 string fullDir = NetworkManager.GetRecieptDirectoryFullPath();
                 var files = DirectoryWrapper.GetFiles(fullDir);
@@ -369,7 +369,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
             else
             {
 
-                if (Version.Device == UnityUtils.Device.Google_Android_Market)
+                if (Version.Device == UnityUtils.Device.Android)
                 {
                     if (consumeQueue.Count == 0 && !consumingInProgress)
                     {
@@ -634,6 +634,9 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
             {
                 LoadProducts();
                 Logger.lol("StoreKitProducts C " + StoreKitProducts.Count);
+                // With the products known, the receipts kept from an earlier run are checked.
+                if (StoreKitProducts.Count > 0)
+                    NetworkManager.CheckAdjournedPurchases();
             }
         }
     }
@@ -1993,7 +1996,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
     private static void purchaseSuccessful(string productIdentifier, string receipt, int quantity)
     {
         DoPurchases(productIdentifier);
-        if (Version.Device == UnityUtils.Device.Google_Android_Market)
+        if (Version.Device == UnityUtils.Device.Android)
         {
             CheckPurchasesForAndroid(productIdentifier, receipt);
         }

@@ -65,5 +65,23 @@ namespace Game.Tests
 			EngineHost.Key(key);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		/// <summary>
+		/// Clicks an NGUI object (found by its path of names, e.g. "Tournament View Info/Button Tree")
+		/// as NGUI delivers a click, then runs 15 frames.
+		/// </summary>
+		public static void ClickNgui(string path)
+		{
+			Assert.True(UICamera.Click(GameObject.Find(path)), "no active NGUI object to click: " + path);
+			Frames(15);
+		}
+
+		/// <summary>
+		/// The text of the NGUI label found by its path of names.
+		/// </summary>
+		public static string Label(string path)
+		{
+			return GameObject.Find(path).GetComponent<UILabel>().text;
+		}
 	}
 }

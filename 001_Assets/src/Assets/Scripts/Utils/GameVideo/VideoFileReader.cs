@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Text;
 using System.Threading;
 using System.Collections.Generic;
@@ -90,11 +91,8 @@ namespace Assets.Scripts.Utils.GameVideo
                                 // 2, leaving buffer 1 current.
                                 isFirstBuffer = true;
                                 ReadVideoFramesBlock(block);
-                                string nextBlock = ReadBlock(videoFramePositions[startFrame + 1]);
-                                if (!string.IsNullOrEmpty(nextBlock))
-                                {
-                                    ReadVideoFramesBlock(nextBlock);
-                                }
+                                // An empty next block (the end) empties buffer 2 and keeps buffer 1 current.
+                                ReadVideoFramesBlock(ReadBlock(videoFramePositions[startFrame + 1]));
                             }   
                             // Assumes each earlier block holds exactly 100 frames, as the writer
                             // flushes them.
@@ -171,8 +169,22 @@ namespace Assets.Scripts.Utils.GameVideo
             }
         }
 
+        /// <summary>
+        /// A downloaded replay is a zip holding the replay file: it is unpacked beside the zip
+        /// (same name, extension .cv), and that file is read.
+        /// </summary>
         static void ExtractVideoFile()
         {
+            if (!videoFilePath.EndsWith(".zip", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+            string extractedPath = Path.ChangeExtension(videoFilePath, ".cv");
+            using (ZipArchive archive = ZipFile.OpenRead(videoFilePath))
+            {
+                archive.Entries[0].ExtractToFile(extractedPath, true);
+            }
+            videoFilePath = extractedPath;
         }
 
         static List<VideoFrame> GetCurrentBuffer()
@@ -245,7 +257,7 @@ namespace Assets.Scripts.Utils.GameVideo
                 do
                 {
                     c = currentStream.ReadByte();
-                    if (c == 10)
+                    if (c == 10 || c == -1)
                     {
                         break;
                     }
@@ -287,11 +299,7 @@ namespace Assets.Scripts.Utils.GameVideo
                         if (!string.IsNullOrEmpty(block1))
                         {
                             ReadVideoFramesBlock(block1);
-                            string block2 = ReadBlock(currentStream.Position);
-                            if (!string.IsNullOrEmpty(block2))
-                            {
-                                ReadVideoFramesBlock(block2);
-                            }
+                            ReadVideoFramesBlock(ReadBlock(currentStream.Position));
                         }
                     }
                 }

@@ -87,43 +87,36 @@ namespace Assets.Scripts.Utils.StoreKit
 		/// <summary>
 		/// Starts buying the product from the platform's store; the store answers through StoreKitManager's
 		/// events. False when nothing was started: a purchase is already running, the device cannot pay,
-		/// or the build has no store (a desktop player).
+		/// or the build has no store plugin (only the iOS and Android builds have one; StoreKitManager is
+		/// switched off outside mobile devices).
 		/// </summary>
 		public bool Purchase()
 		{
-			if (StoreKitManager.IsPurchaseInProcess || string.IsNullOrEmpty(ProductIdentifier))
-			{
-				return false;
-			}
-
-			bool isGooglePlay = Version.IsAndroid && Version.Device == UnityUtils.Device.Google_Android_Market;
-			if (!Version.IsIOs && !isGooglePlay)
-			{
-				if (!Version.IsMobileOs && !Version.IsWeb && !Version.IsMetro)
-				{
-					return false;
-				}
-
-				throw new NotImplementedException("issue 9: purchases through the Amazon, Samsung, Windows Store and web stores");
-			}
-
-			if (!StoreKitManager.CanMakePayments)
+			if (StoreKitManager.IsPurchaseInProcess || string.IsNullOrEmpty(ProductIdentifier) || !(Version.IsIOs || Version.IsAndroid) || !StoreKitManager.CanMakePayments)
 			{
 				return false;
 			}
 
 			IsApplicationPausedAfterProductPurchasing = false;
 			StoreKitManager.IsPurchaseInProcess = true;
-			if (isGooglePlay)
+			if (Version.IsIOs)
+			{
+				StoreKitBinding.PurchaseProduct(ProductIdentifier, 1);
+			}
+			else if (Version.Device == UnityUtils.Device.Amazon_Market)
+			{
+				AmazonIAP.initiatePurchaseRequest(ProductIdentifier);
+			}
+			else if (Version.Device == UnityUtils.Device.SamsungAndroid)
+			{
+				SamsungIAP.Purchase(ProductIdentifier);
+			}
+			else
 			{
 				// Google Play: the inventory query for the product comes first; its answer starts the
 				// purchase (StoreKitManager's queryInventorySucceededEvent handler).
 				StoreKitManager.purchaseQuery = true;
 				GoogleIAB.queryInventory(new[] { ProductIdentifier });
-			}
-			else
-			{
-				StoreKitBinding.PurchaseProduct(ProductIdentifier, 1);
 			}
 
 			return true;

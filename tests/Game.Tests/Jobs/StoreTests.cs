@@ -1,0 +1,111 @@
+using System.IO;
+using System.Linq;
+using Assets.Resources.Objects.Helicopters.Scripts;
+using Assets.Scripts.Utils.StoreKit;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+	public class StoreTests
+	{
+		// The server's price list: a gold pack (100 + 10%), a silver pack, the UH-60 and the 3-day VIP.
+		private const string Prices = "300,100,1,2,10|310,10000,0,1,0|405,0,0,9,0|500,0,0,3,0";
+		private const string IosUh60 = "com.chaosarenagamedefault.uh60";
+		private const string GoogleGold = "com.lorrobexdefault.gold1buy_unmng";
+
+		[Fact]
+		public void ProductsLoadAndOnlyAPaidPurchaseCredits()
+		{
+			Isolated.Run(() =>
+			{
+				GameServerStandIn.SetOption("Prices", Prices);
+				TournamentTests.AddTournament(new { HelicopterModelType = (int)HelicopterModelType.Uh60 });
+				GameRun.Start("IPhonePlayer");
+				StoreKitProduct uh60 = StoreKitManager.StoreKitProducts.Single(p => p.ProductIdentifier == IosUh60);
+				Assert.Equal((int)Product.HelicopterUh60, uh60.ProductId);
+				GameRun.Click("No");
+				GameRun.Click("Back"); // the daily bonus page that opens on a device
+				GameRun.Click("Tournaments");
+
+				GameRun.ClickNgui(TournamentTests.Info + "/Button Buy Helicopter");
+				Assert.EndsWith("Get it now for 0.99 $?", GuiTournamentMessage.Instance.Text);
+				GuiTournamentMessage.Instance.Answer(true);
+				Assert.False(GameObject.Find(TournamentTests.Info + "/Button Buy Helicopter").GetComponent<UIButton>().isEnabled); // started
+				Assert.False(StoreKitManager.IsPurchaseInProcess); // and cancelled
+				Assert.False(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.Uh60));
+
+				StoreKitBinding.CompletePurchaseForTest(IosUh60, 1);
+				Assert.True(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.Uh60));
+			});
+		}
+
+		[Fact]
+		public void AVipPurchaseExtendsTheStatusAndPaysItsBonusesWhichAreLogged()
+		{
+			Isolated.Run(() =>
+			{
+				GameServerStandIn.SetOption("Prices", Prices);
+				GameRun.Start("IPhonePlayer");
+				int silver = Profile.Pilot.Money;
+
+				StoreKitBinding.CompletePurchaseForTest("com.chaosarenagamedefault.vip3", 1);
+
+				Assert.True(Profile.Pilot.HasVipStatus);
+				Assert.Equal(3, Profile.Pilot.VipStatus.Days);
+				Assert.Equal(silver + Profile.Pilot.VipStatus.SilverBonus, Profile.Pilot.Money);
+				Assert.Contains(JArray.Parse(GameServerStandIn.GetMoneyLogJson()), r => (string)r["Item"] == "com.chaosarenagamedefault.vip3");
+			});
+		}
+
+		[Fact]
+		public void OnGooglePlayTheLicenceCheckKeepsPaymentsOffAndAnUnverifiedPurchaseIsTakenBack()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.Start("Android");
+				GameRun.Click("No");
+			});
+			Isolated.Run(() =>
+			{
+				GameServerStandIn.SetOption("Prices", Prices);
+				GameRun.Start("Android", true);
+				Assert.True(GameRun.Shows("This copy of the game is not licensed, so purchases are switched off."));
+				Assert.False(StoreKitManager.StoreKitProducts.First().Purchase());
+
+				int gold = Profile.Pilot.Gold;
+				GoogleIAB.CompletePurchaseForTest(GoogleGold);
+
+				Assert.Equal(gold, Profile.Pilot.Gold);
+				JToken[] log = JArray.Parse(GameServerStandIn.GetMoneyLogJson()).Where(r => (string)r["Item"] == GoogleGold).ToArray();
+				Assert.Equal(new[] { 110, -110 }, log.Select(r => (int)r["Amount"]));
+				GameRun.Frames(2);
+				Assert.True(GameRun.Shows("Your purchase could not be verified and has been taken back."));
+			});
+		}
+
+		[Fact]
+		public void ReceiptsKeptOnDiskAreCheckedAtTheNextStart()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.Start("Android");
+				Profile.Pilot.Gold = 1000;
+				PlayerProfileHelper.StoreProfile(false);
+				string folder = NetworkManager.GetRecieptDirectoryFullPath();
+				File.WriteAllText(Path.Combine(folder, "a"), "{\"Receipt\":\"paid\",\"ProductId\":\"" + GoogleGold + "\"}");
+				File.WriteAllText(Path.Combine(folder, "b"), "{\"Receipt\":\"forged\",\"ProductId\":\"" + GoogleGold + "\"}");
+			});
+			Isolated.Run(() =>
+			{
+				GameServerStandIn.SetOption("Prices", Prices);
+				GameServerStandIn.AddPaidReceipt("paid");
+				GameRun.Start("Android", true);
+
+				Assert.Equal(1000 - 110, Profile.Pilot.Gold);
+				Assert.Empty(Directory.GetFiles(NetworkManager.GetRecieptDirectoryFullPath()));
+			});
+		}
+	}
+}
