@@ -90,7 +90,12 @@ namespace Game.Tests.Jobs
 
 		private static void OpenTournaments()
 		{
-			GameRun.Click("No");
+			if (GameRun.Shows("No"))
+				GameRun.Click("No");
+			GameRun.Frames(30);
+			if (DialogsHelper.CurrentDialog == GameDialog.Purchase)
+				GameRun.Key(KeyCode.Escape); // the day's bonus page
+			GameRun.Frames(15);
 			GameRun.Click("Tournaments");
 		}
 
