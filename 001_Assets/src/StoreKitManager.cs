@@ -1831,6 +1831,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
             {
                 product.BonusValue = storeKitProductFromServer[0].BonusValue;
                 product.ProductId = storeKitProductFromServer[0].ProductId;
+                product.MoneyToBuy = storeKitProductFromServer[0].MoneyToBuy;
             }
         }
     }

@@ -38,6 +38,10 @@ namespace Game.Tests.Jobs
 
 				StoreKitBinding.CompletePurchaseForTest(IosUh60, 1);
 				Assert.True(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.Uh60));
+
+				int gold = Profile.Pilot.Gold;
+				StoreKitBinding.CompletePurchaseForTest(StoreKitManager.StoreKitProducts.Single(p => p.ProductId == (int)Product.OneGoldPosition).ProductIdentifier, 1);
+				Assert.Equal(gold + 110, Profile.Pilot.Gold); // the server's pack: 100 and its 10% bonus
 			});
 		}
 
