@@ -169,8 +169,7 @@ public class Barrel : PhotonUnityBehaviour
         this.angularVelocity.x += Time.unscaledDeltaTime;
         this.angularVelocity.y += Time.unscaledDeltaTime;
         this.angularVelocity.z += Time.unscaledDeltaTime;
-        // Only the x component is used for all three axes.
-        this.Transform.Rotate(this.angularVelocity.x, this.angularVelocity.x, this.angularVelocity.x);
+        this.Transform.Rotate(this.angularVelocity.x, this.angularVelocity.y, this.angularVelocity.z);
         // After emissionTimeOut seconds the particles are pinned to the last position so the smoke
         // stays behind instead of following the barrel.
         if (this.emissionTimeOut < 0)

@@ -354,6 +354,9 @@ public class GameContent : UnityBehaviour
 	public void LoadTrainingLevel()
 	{
 		LoadNetworkLevel();
+		// Free flight is a round against the bot; the tutorial and the missions run their stages.
+		if ( !PlayerFactory.IsTrainingFreeFlyMission )
+			MissionManager.Instance.InitMission();
 	}
 
 	public void OnPauseClick()

@@ -19,6 +19,9 @@ public static class GameStart
 	/// <summary>The maps have no scenery here: each is taken as this many units from its centre each way.</summary>
 	private const float MapHalfSize = 5000f;
 
+	/// <summary>The maps' ceiling, high above the missions' places (the tutorial's bot flies at 150).</summary>
+	private const float MapHeight = 600f;
+
 	public static void BuildLevel(string levelName)
 	{
 		if (levelName == BootLevel)
@@ -70,7 +73,9 @@ public static class GameStart
 
 	private static void BuildMap(Level level)
 	{
-		CreateCamera().AddComponent<CameraThirdPerson>();
+		GameObject cameraObject = CreateCamera();
+		cameraObject.AddComponent<CameraThirdPerson>();
+		cameraObject.AddComponent<FrostEffect>();
 		new GameObject("GuiManager").AddComponent<GuiManager>();
 
 		GameObject contentObject = new GameObject("GameContent");
@@ -78,7 +83,7 @@ public static class GameStart
 		GameContent content = contentObject.AddComponent<GameContent>();
 		content.Map = level;
 		content.MapLimitMin = new Vector3(-MapHalfSize, 0f, -MapHalfSize);
-		content.MapLimitMax = new Vector3(MapHalfSize, MapHalfSize, MapHalfSize);
+		content.MapLimitMax = new Vector3(MapHalfSize, MapHeight, MapHalfSize);
 		content.GuiObject = new GameObject("GameContentGui");
 		content.GuiObject.AddComponent<GameContentGui>();
 		content.GuiObject.SetActive(false);

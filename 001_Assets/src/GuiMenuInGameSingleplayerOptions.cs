@@ -1,18 +1,24 @@
+using Assets.Scripts.Localization;
+using static Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
+
 /// <summary>
-/// The options page of the single-player pause. The page itself is not in this code: it draws
-/// nothing, and Escape (GameContent) resumes the game.
+/// The single-player pause (a mission paused by Escape or the pause button): the icons Resume,
+/// Restart and Main menu. Escape (GameContent) resumes the game too.
 /// </summary>
 public static class GuiMenuInGameSingleplayerOptions
 {
 	public static void OnGui()
 	{
+		Draw.DrawIcon(CommonGameObject.Instance.MenuAndGameTextures["GUI/Textures/Menu3/MenuIconResume"], LocalizationManager.ToLocalizedString(LocalizationKey.Resume).ToUpper(), GuiMenuInGamePause.OnSingleplayerResumeClick, 0, 3);
+		Draw.DrawIcon(CommonGameObject.Instance.MenuAndGameTextures["GUI/Textures/Menu3/MenuIconOptions"], LocalizationManager.ToLocalizedString(LocalizationKey.Restart).ToUpper(), GuiMenuInGamePause.OnSingleplayerRestartClick, 1, 3);
+		Draw.DrawIcon(CommonGameObject.Instance.MenuAndGameTextures["GUI/Textures/Menu3/MenuIconBack"], LocalizationManager.ToLocalizedString(LocalizationKey.MainMenu).ToUpper(), GuiMenuInGamePause.OnSingleplayerMainMenuClick, 2, 3);
 	}
 
 	public static void Update()
 	{
 	}
 
-	/// <summary>The page's pad and keyboard selection (none without the page).</summary>
+	/// <summary>The page's pad and keyboard selection (none: the page takes the mouse).</summary>
 	public static void SetSelectedIndexToDefault()
 	{
 	}

@@ -71,7 +71,7 @@ public class Helicopter : UnityBehaviour
     private Vector3 force = Vector3.zero;
     private bool isLeftBullet = true;
     private bool isLeftRocket = true;
-    private DateTime lastTimestamp = DateTime.Now;
+    private DateTime lastTimestamp = DateTime.UtcNow;
 
     #endregion Fields
 

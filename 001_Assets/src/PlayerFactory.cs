@@ -557,10 +557,10 @@ public class PlayerFactory : UnityBehaviour
 		}
 
 		MissionDescription = missionDescription;
+		PhotonNetworkManager.SetOffline(missionDescription is MissionDescriptionTrainingFreeFly);
 		if (missionDescription is MissionDescriptionTrainingFreeFly)
 		{
-			// Appends to the existing text, so repeated free-fly loads add further hints.
-			GuiMenuLoadingLevel.Description += string.Format("{0}", GetHint());
+			GuiMenuLoadingLevel.Description = string.Format("{0}", GetHint());
 		}
 		else
 		{

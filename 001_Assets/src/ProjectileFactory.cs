@@ -790,7 +790,7 @@ public class ProjectileFactory : UnityBehaviour
                 }
             }
 
-            else
+            else if (projectile != null)
             {
                 InstantiateRocketHitEffect(position, false, projectile.ArmoryItemType);
             }
@@ -1085,8 +1085,8 @@ public class ProjectileFactory : UnityBehaviour
             case ProjectileType.Bullet:
                 switch (armoryItem)
                 {
-                    case ArmoryItem.GunFire: result = GameContent.Instance.BulletUran; break;
-                    case ArmoryItem.GunPiercing: result = GameContent.Instance.BulletRed; break;
+                    case ArmoryItem.GunFire: result = GameContent.Instance.BulletRed; break;
+                    case ArmoryItem.GunPiercing: result = GameContent.Instance.BulletUran; break;
                     case ArmoryItem.GunTracer: result = GameContent.Instance.BulletTrail; break;
                     default: result = GameContent.Instance.Bullet; break; 
                 }
@@ -1114,14 +1114,12 @@ public class ProjectileFactory : UnityBehaviour
 
     private void ShowHelicopterExplosion(GameObject explosion, Vector3 position, int userId = -1)
     {
-        var rot = Quaternion.identity;
-        // Each player's explosion is pitched by their order number in degrees, so order 3 gives a
-        // 3 degree X rotation. Zero or below keeps the identity rotation.
-        if (userId > 0)
+        // The explosion's wave credits what it sets off to the exploded helicopter's player.
+        var explosionNew = ((GameObject)Instantiate(explosion, position, Quaternion.identity)).GetComponent<ExplosionNew>();
+        if (explosionNew != null)
         {
-            rot.eulerAngles = new Vector3(userId, 0, 0);
+            explosionNew.PlayerId = userId;
         }
-        Instantiate(explosion, position, rot);
         AudioManager.Play(AudioEvent.ExplosionHelicopter, position);
     }
     #endregion

@@ -31,7 +31,7 @@ public class ShuttleStart : UnityBehaviour
         if (GameContent.Instance.PlayersRating == null)
             return;
 
-        if (GameContent.Instance.PlayersRating.LeftTime < 30)
+        if (GameContent.Instance.PlayersRating.LeftTime < 30 && !ShuttleLaunched)
             ShuttleLaucnh();
 
         if (ShuttleLaunched)
@@ -40,8 +40,6 @@ public class ShuttleStart : UnityBehaviour
 
     private void ShuttleLaucnh()
     {
-        // Only the first launch activates the exhaust and caches its components; later calls skip
-        // this.
         if (!ParticleSystemObject.active)
         {
             ParticleSystemObject.active = true;

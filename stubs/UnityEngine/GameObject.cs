@@ -189,6 +189,17 @@ namespace UnityEngine
 				}
 			}
 			Component component = (Component)Activator.CreateInstance(componentType, true);
+			// Unity's serializer gives a script's public array fields an empty array, never null.
+			if (component is MonoBehaviour)
+			{
+				foreach (FieldInfo field in componentType.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				{
+					if (field.FieldType.IsArray && !field.IsInitOnly && field.GetValue(component) == null)
+					{
+						field.SetValue(component, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+					}
+				}
+			}
 			component.Attach(this);
 			components.Add(component);
 			if (engineInScene)

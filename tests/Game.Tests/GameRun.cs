@@ -65,5 +65,33 @@ namespace Game.Tests
 			EngineHost.Key(key);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		public static void Hold(KeyCode key, int frames)
+		{
+			EngineHost.Hold(key, frames);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		/// <summary>
+		/// A first start, the training offer refused, then Play, Local: free flight on its map.
+		/// </summary>
+		public static void StartFreeFlight()
+		{
+			Start();
+			Click("No");
+			Click("Play");
+			Click("Local");
+			Frames(60);
+		}
+
+		/// <summary>
+		/// Puts the object on the line of sight of the player's camera, at the distance, where the
+		/// crosshair aims.
+		/// </summary>
+		public static void PlaceAhead(Component thing, float distance)
+		{
+			Transform view = Camera.main.transform;
+			thing.transform.position = view.position + view.forward * distance;
+		}
 	}
 }

@@ -302,6 +302,19 @@ namespace Assets.Scripts.Localization
 		TutorialKeyboardLeft,
 		TutorialKeyboardRight,
 
+		// Missions and their result
+		MissionTutorial,
+		MissionTutorialDescription,
+		MissionDefence,
+		MissionDefenceDescription,
+		MissionDefenceBonus1,
+		MissionDefenceBonus2,
+		MissionComplete,
+		MissionFailed,
+		Experience,
+		NextMission,
+		Restart,
+
 		// Loading-screen hints
 		Hint1,
 		Hint2,

@@ -73,6 +73,20 @@ namespace Assets.Scripts.Utils.Network
 		}
 
 		/// <summary>
+		/// Free flight is a game of this machine alone: Photon's offline mode (left the server
+		/// first) makes it the master client, which starts the round and the bot. Other trainings
+		/// run with it off.
+		/// </summary>
+		public static void SetOffline(bool offline)
+		{
+			if (offline && PhotonNetwork.connected && !PhotonNetwork.offlineMode)
+			{
+				PhotonNetwork.Disconnect();
+			}
+			PhotonNetwork.offlineMode = offline;
+		}
+
+		/// <summary>
 		/// Photon sends its callbacks to the live scripts; this hidden one, kept across levels,
 		/// receives those the game needs.
 		/// </summary>

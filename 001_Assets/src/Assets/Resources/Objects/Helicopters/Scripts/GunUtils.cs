@@ -185,8 +185,9 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                     break;
             }
 
-            // Clamping at zero lets the <= 0 check above pass on the next press.
-            if (IRCFrequence > 0)
+            // Counted down by the own helicopter only, once a frame. Clamping at zero lets the <= 0
+            // check above pass on the next press.
+            if (helicopter.IsMine && IRCFrequence > 0)
             {
                 IRCFrequence -= Time.unscaledDeltaTime;
                 if (IRCFrequence < 0)

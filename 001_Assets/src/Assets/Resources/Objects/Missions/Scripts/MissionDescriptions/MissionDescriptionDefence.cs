@@ -1,5 +1,3 @@
-using System;
-
 namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 {
 	/// <summary>
@@ -44,9 +42,12 @@ namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 			get { return Localize("MissionDefenceBonus2"); }
 		}
 
+		/// <summary>
+		/// A win gives as much experience as its stage earns silver at the difficulty.
+		/// </summary>
 		public override float GetMissionExperience()
 		{
-			throw new NotImplementedException("issue 7: the experience of the defence mission");
+			return GetMissionEarning();
 		}
 
 		protected override MissionStateBase[] CreateMissionStates()

@@ -1,0 +1,111 @@
+using System.Linq;
+using Assets.Resources.Objects.Helicopters.Scripts;
+using Assets.Resources.Objects.Missions.Scripts.MissionDescriptions;
+using Assets.Scripts.Localization;
+using Irrelevant.Assets.Scripts.Menu;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+	public class MissionTests
+	{
+		[Fact]
+		public void TheTutorialTeachesFlyingThenShootingTheBotAndOffersTheDefenceMission()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.Start();
+				GameRun.Click("Yes");
+				GameRun.Frames(60);
+				Assert.IsType<MissionDescriptionTutorial>(PlayerFactory.MissionDescription);
+
+				foreach (KeyCode key in new[] { KeyCode.W, KeyCode.S, KeyCode.A, KeyCode.D })
+				{
+					GameRun.Hold(key, 50);
+				}
+				Assert.True(GameRun.Shows(LocalizationManager.ToLocalizedString(LocalizationKey.LearningBulletEnemy)));
+
+				Helicopter bot = PlayerFactory.HelicoptersInScene.First(helicopter => helicopter.IsAi);
+				string rocketLesson = LocalizationManager.ToLocalizedString(LocalizationKey.LearningMissileEnemy);
+				for (int shot = 0; shot < 30 && !GameRun.Shows(rocketLesson); shot++)
+				{
+					GameRun.PlaceAhead(bot, 250f);
+					GameRun.Hold(KeyCode.Mouse0, 2);
+				}
+				for (int shot = 0; shot < 30 && GameRun.Shows(rocketLesson); shot++)
+				{
+					GameRun.PlaceAhead(bot, 250f);
+					GameRun.Hold(KeyCode.Mouse1, 8);
+				}
+				Assert.True(GameRun.Shows(LocalizationManager.ToLocalizedString(LocalizationKey.LearningAutoAimEnemy)));
+				for (int frame = 0; frame < 150 && !AutoAimingManager.IsAimTaken; frame++)
+				{
+					GameRun.PlaceAhead(bot, 250f);
+					GameRun.Frames(1);
+				}
+				GameRun.Hold(KeyCode.Mouse2, 2);
+				GameRun.Frames(60);
+
+				Assert.True(GameRun.Shows(LocalizationManager.ToLocalizedString(LocalizationKey.MissionComplete)));
+				Assert.True(MissionHelper.IsMissionCompleted("Tutorial", ComplexityDegree.Easy));
+				GameRun.Click("NEXT");
+				GameRun.Frames(60);
+				Assert.IsType<MissionDescriptionDefence>(PlayerFactory.MissionDescription);
+				Assert.Equal(ComplexityDegree.Easy, PlayerFactory.MissionDescription.ComplexityDegree);
+				Assert.NotNull(Object.FindObjectOfType<MainTargetObject>());
+			});
+		}
+
+		[Fact]
+		public void TheDefenceMissionIsLostWithTheThirdCrashAndPaysATenth()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.Start();
+				GameRun.Click("No");
+				long money = Profile.Pilot.Money;
+				// As the missions screen (not in this code) starts a mission.
+				PlayerFactory.LoadTraining(GuiMenuChooseMission.AllMissions[0]);
+				GameRun.Frames(60);
+				Helicopter mine = PlayerFactory.GetMineHelicopter();
+				Assert.True(ShowsLives(3));
+
+				GameRun.Key(KeyCode.Escape);
+				Assert.True(GameRun.Shows("RESTART"));
+				GameRun.Click("RESUME");
+				Assert.False(GameContent.Instance.IsPaused);
+
+				for (int life = 3; life > 0; life--)
+				{
+					for (int descent = 0; descent < 40 && mine.Model.Visible; descent++)
+					{
+						GameRun.Hold(KeyCode.LeftShift, 10);
+					}
+					Assert.True(ShowsLives(life - 1));
+					for (int frame = 0; frame < 400 && !mine.IsActive; frame++)
+					{
+						GameRun.Frames(1);
+					}
+				}
+				GameRun.Frames(40);
+
+				Assert.True(GameRun.Shows(LocalizationManager.ToLocalizedString(LocalizationKey.MissionFailed)));
+				Assert.Equal(money + 1000, Profile.Pilot.Money);
+				Assert.False(MissionHelper.IsMissionCompleted("Defence", ComplexityDegree.Easy));
+				Assert.False(GameRun.Shows("NEXT"));
+				GameRun.Click("RESTART");
+				GameRun.Frames(60);
+				Assert.True(ShowsLives(3));
+			});
+		}
+
+		/// <summary>
+		/// The lives left, shown at the top of the HUD.
+		/// </summary>
+		private static bool ShowsLives(int lives)
+		{
+			return GameRun.Screen().Any(line => line.StartsWith("guitext [") && line.Split(',')[1] == "36" && line.EndsWith("] " + lives));
+		}
+	}
+}
