@@ -52,13 +52,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameRun.Start();
-				ArmoryManager.AddBonus(ArmoryItem.ActiveShield, 1);
-				ArmoryManager.SelectItem(ArmoryItem.ActiveShield, ArmoryItemType.Active);
-				GameRun.Click("No");
-				GameRun.Click("Play");
-				GameRun.Click("Local");
-				GameRun.Frames(60);
+				GameRun.StartFreeFlight();
 				Helicopter mine = PlayerFactory.GetMineHelicopter();
 				HelicopterAI bot = (HelicopterAI)PlayerFactory.HelicoptersInScene.First(helicopter => helicopter.IsAi);
 				bot.SetBotState(HelicopterBotState.Wait);
@@ -86,6 +80,8 @@ namespace Game.Tests.Jobs
 				Assert.Equal(missiles - 1, info.AutoAimingRockets);
 
 				// The shield: R raises it from the one bought.
+				ArmoryManager.AddBonus(ArmoryItem.ActiveShield, 1);
+				ArmoryManager.SelectItem(ArmoryItem.ActiveShield, ArmoryItemType.Active);
 				GameRun.Key(KeyCode.R);
 				Assert.Equal(info.PowerShieldMaxCount.Value, info.ShieldHitPoints);
 				Assert.Equal(0, info.Actives);
@@ -102,6 +98,15 @@ namespace Game.Tests.Jobs
 				ArmoryManager.SelectItem(ArmoryItem.ActiveIRCM, ArmoryItemType.Active);
 				GameRun.Hold(KeyCode.R, 10);
 				Assert.Equal(2, info.Actives);
+
+				// Fire bullets come from their own prefab, the one of their pool.
+				ArmoryManager.AddBonus(ArmoryItem.GunFire, 50);
+				ArmoryManager.SelectItem(ArmoryItem.GunFire, ArmoryItemType.Gun);
+				GameRun.Hold(KeyCode.Mouse0, 2);
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType<ProjectileBase>(), projectile => projectile.name == "BulletRed(Clone)");
+
+				// The explosion of a missile that is gone here already (it reached another player first) is skipped.
+				ProjectileFactory.Instance.RpcShowAutoAimingRockerExplosion(-1, mine.Transform.position);
 			});
 		}
 
