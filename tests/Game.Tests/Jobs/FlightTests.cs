@@ -44,6 +44,12 @@ namespace Game.Tests.Jobs
 				GameRun.Click("Local");
 				Assert.Contains(GuiMenuLoadingLevel.Description, Enumerable.Range(1, 47).Select(number =>
 					LocalizationManager.ToLocalizedString((LocalizationKey)Enum.Parse(typeof(LocalizationKey), "Hint" + number))));
+
+				// When the round's clock runs out, its result is shown.
+				GameRun.Frames(60);
+				GameContent.Instance.PlayersRating.SetLeftTime(1f);
+				GameRun.Frames(60);
+				Assert.True(GameRun.Shows("PLAY"));
 			});
 		}
 

@@ -15,9 +15,12 @@ namespace Assets.Scripts.Utils.Network
 		private static Action onGameLeft;
 		private static CallbackListener listener;
 
+		/// <summary>
+		/// Whether a game of the Photon server is joined (free flight's offline room is none).
+		/// </summary>
 		public static bool IsJoinedGame
 		{
-			get { return PhotonNetwork.room != null; }
+			get { return PhotonNetwork.room != null && !PhotonNetwork.offlineMode; }
 		}
 
 		/// <summary>
@@ -73,9 +76,9 @@ namespace Assets.Scripts.Utils.Network
 		}
 
 		/// <summary>
-		/// Free flight is a game of this machine alone: Photon's offline mode (left the server
-		/// first) makes it the master client, which starts the round and the bot. Other trainings
-		/// run with it off.
+		/// Free flight is a game of this machine alone, in a room of Photon's offline mode (the
+		/// server left first): this machine is its master client, which starts and ends the round
+		/// and makes the bot. Other trainings run with the offline mode off.
 		/// </summary>
 		public static void SetOffline(bool offline)
 		{
@@ -84,6 +87,10 @@ namespace Assets.Scripts.Utils.Network
 				PhotonNetwork.Disconnect();
 			}
 			PhotonNetwork.offlineMode = offline;
+			if (offline && PhotonNetwork.room == null)
+			{
+				PhotonNetwork.CreateRoom(null);
+			}
 		}
 
 		/// <summary>
