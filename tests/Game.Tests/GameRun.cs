@@ -104,5 +104,32 @@ namespace Game.Tests
 		{
 			return GameObject.Find(path).GetComponent<UILabel>().text;
 		}
+
+		public static void Hold(KeyCode key, int frames)
+		{
+			EngineHost.Hold(key, frames);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		/// <summary>
+		/// A first start at the main menu, then Play, Local: free flight on its map.
+		/// </summary>
+		public static void StartFreeFlight()
+		{
+			StartAtMainMenu();
+			Click("Play");
+			Click("Local");
+			Frames(60);
+		}
+
+		/// <summary>
+		/// Puts the object on the line of sight of the player's camera, at the distance, where the
+		/// crosshair aims.
+		/// </summary>
+		public static void PlaceAhead(Component thing, float distance)
+		{
+			Transform view = Camera.main.transform;
+			thing.transform.position = view.position + view.forward * distance;
+		}
 	}
 }

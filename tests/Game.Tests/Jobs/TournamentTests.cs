@@ -254,7 +254,7 @@ namespace Game.Tests.Jobs
 				GameRun.Frames(4);
 				Assert.Equal(x + 20, GameObject.Find("Video 5").transform.position.x);
 				Assert.Contains(UnityEngine.Object.FindObjectsOfType<GUIText>(), t => t.text == "Ace crashed");
-				Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "HelicopterExplosion(Clone)" && t.position == new Vector3(1, 2, 3));
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType<ExplosionNew>(), e => e.transform.position == new Vector3(1, 2, 3));
 
 				GameRun.Frames(60);
 				Assert.False(MissionDescriptionVideo.IsVideoPlay);

@@ -22,9 +22,12 @@ namespace Assets.Scripts.Utils.Network
 		private static Action onLobbyJoined;
 		private static CallbackListener listener;
 
+		/// <summary>
+		/// Whether a game of the Photon server is joined (free flight's offline room is none).
+		/// </summary>
 		public static bool IsJoinedGame
 		{
-			get { return PhotonNetwork.room != null; }
+			get { return PhotonNetwork.room != null && !PhotonNetwork.offlineMode; }
 		}
 
 		/// <summary>
@@ -133,6 +136,24 @@ namespace Assets.Scripts.Utils.Network
 		}
 
 		/// <summary>
+		/// Free flight is a game of this machine alone, in a room of Photon's offline mode (the
+		/// server left first): this machine is its master client, which starts and ends the round
+		/// and makes the bot. Other trainings run with the offline mode off.
+		/// </summary>
+		public static void SetOffline(bool offline)
+		{
+			if (offline && PhotonNetwork.connected && !PhotonNetwork.offlineMode)
+			{
+				PhotonNetwork.Disconnect();
+			}
+			PhotonNetwork.offlineMode = offline;
+			if (offline && PhotonNetwork.room == null)
+			{
+				PhotonNetwork.CreateRoom(null);
+			}
+		}
+
+		/// <summary>
 		/// Photon sends its callbacks to the live scripts; this hidden one, kept across levels,
 		/// receives those the game needs.
 		/// </summary>
@@ -179,6 +200,10 @@ namespace Assets.Scripts.Utils.Network
 			/// </summary>
 			private void OnJoinedRoom()
 			{
+				if (PhotonNetwork.offlineMode)
+				{
+					return; // the offline room of a training is not an online game
+				}
 				Hashtable properties = PhotonNetwork.room.customProperties;
 				Options.GameCost = Parser.To(properties[ServerInformation.GameCostKey], 0);
 				if (!PhotonNetwork.isMasterClient)
