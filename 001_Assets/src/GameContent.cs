@@ -345,6 +345,13 @@ public class GameContent : UnityBehaviour
 			else if ( PhotonNetworkManager.IsJoinedGame )
 				StartRound();
 		}
+		else if ( NetworkManager.IsConnectedToTournamentServer && Options.StartTime > PhotonNetwork.time )
+		{
+			// A tournament game joined before its start waits for it on the wait-for-round screen.
+			Options.NextStartTime = Options.StartTime - PhotonNetwork.time;
+			ShowWaitForRoundDialog();
+			Invoke( "StartRound", (float)Options.NextStartTime );
+		}
 		else
 		{
 			StartRound();

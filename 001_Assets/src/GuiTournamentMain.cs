@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Localization;
+using Assets.Scripts.Utils.Network;
 using Plugins.GameCenter.Web;
 using Plugins.Tournament;
 using TournamentUtils.Models;
@@ -12,7 +13,7 @@ using UnityEngine;
 /// The screen (prefab "GUI/Prefabs/Tournament Main") holds the selected tournament's details
 /// ("Tournament View Info"), the registration button, and a side panel with the players list
 /// ("Players") or the tree of games ("Tree", one "Tournament Tree Game" button per game, which
-/// opens the game's results in a "Tournament View Game Result" panel).
+/// opens the game's results in a "Tournament View Game Result" panel, or plays the pilot's game).
 /// </summary>
 public class GuiTournamentMain : MonoBehaviour
 {
@@ -179,13 +180,24 @@ public class GuiTournamentMain : MonoBehaviour
 				names.Add(player.PilotName);
 			}
 			GuiTournamentLocalizer.LocalizeLabel(item.transform.FindChild("Label").GetComponent<UILabel>(), string.Join(", ", names.ToArray()));
-			item.GetComponent<ButtonBehavior>().ButtonClickEvent += delegate { ShowGame(shown); };
+			item.GetComponent<ButtonBehavior>().ButtonClickEvent += delegate { ShowGame(tournament, shown); };
 		}
 		grid.GetComponent<UIGrid>().Reposition();
 	}
 
-	private void ShowGame(TournamentGame game)
+	/// <summary>
+	/// The pilot's own game of the tournament he plays in, not finished yet, is played; any other
+	/// game shows its players or results.
+	/// </summary>
+	private void ShowGame(Tournament tournament, TournamentGame game)
 	{
+		Tournament current = GuiTournamentUpdater.CurrentTournament;
+		if (current != null && current.Id == tournament.Id && game.Status != TournamentGameStatus.Finished
+			&& game.Players != null && game.Players.Exists(player => player.UserId == Profile.UserId))
+		{
+			PhotonNetworkManager.JoinTournamentGame(game);
+			return;
+		}
 		if (viewGameResult != null)
 		{
 			Destroy(viewGameResult);

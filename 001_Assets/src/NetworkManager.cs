@@ -55,9 +55,10 @@ public static class NetworkManager
 	public static string UpdatePath { get; private set; }
 
 	/// <summary>
-	/// The tournament game the player is in, null outside tournaments.
+	/// The tournament game the player is in, null outside tournaments: set when the player goes
+	/// to play it, cleared when its Photon game is left.
 	/// </summary>
-	public static TournamentGame CurrentTournamentGame { get; private set; }
+	public static TournamentGame CurrentTournamentGame { get; internal set; }
 
 	/// <summary>
 	/// Whether the player is in the Photon game of a tournament.

@@ -54,7 +54,7 @@ public static partial class GameServerStandIn
 	/// <summary>
 	/// Stand-in call: adds or replaces a tournament, given as the JSON of a
 	/// TournamentUtils.Models.Tournament (with its Games, Players, Requirements). A missing or zero
-	/// Id gets a new one. Returns the tournament's id.
+	/// Id gets a new one, which its games carry as their TournamentId. Returns the tournament's id.
 	/// </summary>
 	public static int AddTournament(string tournamentJson)
 	{
@@ -62,6 +62,8 @@ public static partial class GameServerStandIn
 		{
 			JObject tournament = JObject.Parse(tournamentJson);
 			int id = GiveId(tournament);
+			foreach (JObject game in Games(tournament))
+				game["TournamentId"] = id;
 			JObject old = FindById(tournaments, id);
 			if (old != null)
 				tournaments.Remove(old);

@@ -99,6 +99,25 @@ namespace Game.Tests.Jobs
 			GameRun.Click("Tournaments");
 		}
 
+		/// <summary>
+		/// An active tournament with these rules in which the pilot (user 903 on the server) plays
+		/// game 5, a semi-final of one minute against Ace starting in the given seconds, played from
+		/// its tree.
+		/// </summary>
+		private static void PlayOwnGame(object requirements, int startsInSeconds)
+		{
+			Profile.UserId = 903;
+			var pilot = new { UserId = Profile.UserId, Id = 3, PilotName = Profile.Pilot.Name };
+			var game = new { Id = 5, RoundLevel = 2, StatusId = 1, Duration = 1, RoomName = "Spring Cup 5", StartTime = DateTime.UtcNow.AddSeconds(startsInSeconds), Players = new object[] { new { UserId = 901, Id = 1, PilotName = "Ace" }, pilot } };
+			JObject tournament = JObject.Parse(GameServerStandIn.GetTournamentJson(AddTournament(requirements, 2, new[] { game })));
+			((JArray)tournament["Players"]).Add(JObject.FromObject(pilot));
+			GameServerStandIn.AddTournament(tournament.ToString());
+			OpenTournaments();
+			GameRun.ClickNgui(Info + "/Button Tree");
+			GameRun.ClickNgui("Tree/Games Grid/Game 5");
+			GameRun.Frames(OnlineRun.LoadFrames);
+		}
+
 		[Fact]
 		public void TheTournamentsButtonShowsTheTournamentAndJoiningTakesTheEntryFee()
 		{
@@ -193,6 +212,45 @@ namespace Game.Tests.Jobs
 			});
 		}
 	
+		[Fact]
+		public void ATestDriveTournamentsGameIsFlownInTheRequiredHelicopterWithoutOwningIt()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.Start();
+				PlayOwnGame(new { HelicopterModelType = (int)HelicopterModelType.At99, IsHelicopterTestDrive = true }, -5);
+
+				Helicopter mine = PlayerFactory.GetMineHelicopter();
+				Assert.Equal(HelicopterModelType.At99, mine.Model.Type);
+				Assert.Equal(HelicopterModelType.At99, mine.HelicopterModelTypeData.Type);
+				Assert.False(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.At99));
+				Assert.Equal(5, GameContent.Instance.PlayersRating.Tournament.Id);
+			});
+		}
+
+		[Fact]
+		public void ThePilotsGameWaitsForItsStartCountingDownThenTheRoundStarts()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.Start();
+				PlayOwnGame(null, 20);
+
+				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseWaitForRound, GuiMenuInGamePause.Dialog);
+				Func<int> seconds = () => int.Parse(GUI.LastPass.Select(record => record.Text ?? "").First(text => text.StartsWith("The next round starts in ")).Split(' ')[5]);
+				int first = seconds();
+				GameRun.Frames(90);
+				Assert.Equal(first - 3, seconds());
+				Assert.Null(GameContent.Instance.PlayersRating);
+
+				GameRun.Frames(first * 30);
+				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseStatistics, GuiMenuInGamePause.Dialog);
+				Assert.False(GameContent.Instance.GuiObject.activeSelf);
+				Assert.True(GameContent.Instance.PlayersRating.IsTournament);
+				Assert.Equal(Profile.UserId, PlayerFactory.GetMineHelicopter().UserOrderNamber);
+			});
+		}
+
 		[Fact]
 		public void AGamesResultsArePagedAndADragHeldDownIsNotSnappedBack()
 		{

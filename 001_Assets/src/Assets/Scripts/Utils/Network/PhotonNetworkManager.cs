@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.Utils.Network;
+using TournamentUtils.Models;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
@@ -114,6 +115,20 @@ namespace Assets.Scripts.Utils.Network
 		}
 
 		/// <summary>
+		/// Leaves the game joined, if any, then plays the tournament game: joins its room, which no
+		/// lobby lists; the first player to come makes it, with the game's length as round time.
+		/// </summary>
+		public static void JoinTournamentGame(TournamentGame game)
+		{
+			InLobby(delegate
+			{
+				NetworkManager.CurrentTournamentGame = game;
+				ConnectedToServerType = ServerType.General;
+				PhotonNetwork.JoinRoom(game.RoomName);
+			});
+		}
+
+		/// <summary>
 		/// Leaves the game; onLeft runs once it is left, at once when no game is joined.
 		/// </summary>
 		public static void LeaveGame(Action onLeft)
@@ -199,13 +214,24 @@ namespace Assets.Scripts.Utils.Network
 				CreateGame(ConnectedToServerType, string.Empty, Options.SelectedLevel, Options.GameTime, 0, Options.MaxPlayersWithoutServer);
 			}
 
+			/// <summary>
+			/// No open room of the name: a tournament game's room is made, with the current map;
+			/// any other server is gone.
+			/// </summary>
 			private void OnPhotonJoinRoomFailed()
 			{
+				TournamentGame game = NetworkManager.CurrentTournamentGame;
+				if (game != null)
+				{
+					PhotonNetwork.CreateRoom(game.RoomName, false, true, game.Players.Count, new Hashtable { { ServerInformation.MapKey, (int)Options.SelectedLevel }, { ServerInformation.GameTimeKey, game.Duration * 60 } }, null);
+					return;
+				}
 				AlertHelper.AddNotification(LocalizationManager.ToLocalizedString(LocalizationKey.ServerIsInactive));
 			}
 
 			private void OnLeftRoom()
 			{
+				NetworkManager.CurrentTournamentGame = null;
 				Action onLeft = onGameLeft;
 				onGameLeft = null;
 				if (onLeft != null)

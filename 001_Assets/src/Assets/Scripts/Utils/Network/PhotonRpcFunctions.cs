@@ -133,11 +133,18 @@ namespace Assets.Scripts.Utils.Network
 		/// </summary>
 		private class RpcReceiver : MonoBehaviour
 		{
+			/// <summary>
+			/// The round's start ends the wait for it: the wait-for-round screen closes.
+			/// </summary>
 			[RPC]
 			private void RpcStartRound()
 			{
 				if (GameContent.Instance != null)
 				{
+					if (GameContent.Instance.IsWaitingForRound)
+					{
+						GameContent.Instance.DeactivateGui();
+					}
 					GameContent.Instance.RpcStartRound();
 				}
 			}
