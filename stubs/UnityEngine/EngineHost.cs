@@ -65,6 +65,7 @@ namespace UnityEngine
 			quitSent = false;
 			LastOpenedUrl = null;
 			Time.Reset();
+			Random.seed = 0; // the same sequence at every start, so runs repeat exactly
 			Input.Reset();
 			PlayerPrefs.Reset();
 			Resources.Reset();
