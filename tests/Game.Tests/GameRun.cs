@@ -77,9 +77,9 @@ namespace Game.Tests
 		/// A first start left at the main menu with nothing over it: the tutorial offer refused, and
 		/// the day's bonus page, which opens on a new day, left with Escape.
 		/// </summary>
-		public static void StartAtMainMenu()
+		public static void StartAtMainMenu(string platform = null)
 		{
-			Start();
+			Start(platform);
 			Click("No");
 			Frames(30);
 			Assert.Equal(GameDialog.Purchase, DialogsHelper.CurrentDialog);
@@ -130,6 +130,19 @@ namespace Game.Tests
 		{
 			Transform view = Camera.main.transform;
 			thing.transform.position = view.position + view.forward * distance;
+		}
+
+		/// <summary>
+		/// Puts the thing ahead at the distance and holds the fire key for the frames, again until
+		/// done or the tries run out.
+		/// </summary>
+		public static void FireAt(Component thing, float distance, KeyCode key, int frames, int tries, Func<bool> done)
+		{
+			for (int shot = 0; shot < tries && !done(); shot++)
+			{
+				PlaceAhead(thing, distance);
+				Hold(key, frames);
+			}
 		}
 	}
 }

@@ -127,19 +127,11 @@ namespace Game.Tests.Jobs
 				bot.SetBotState(HelicopterBotState.Wait);
 				float fullHitPoints = bot.HelicopterInfo.HitPoints;
 
-				for (int shot = 0; shot < 30 && Profile.Pilot.BulletHitCount == 0; shot++)
-				{
-					GameRun.PlaceAhead(bot, 250f);
-					GameRun.Hold(KeyCode.Mouse0, 2);
-				}
+				GameRun.FireAt(bot, 250f, KeyCode.Mouse0, 2, 30, () => !(Profile.Pilot.BulletHitCount == 0));
 				Assert.Equal(fullHitPoints - Profile.Pilot.BulletHitCount * mine.HelicopterInfo.BulletDamage, bot.HelicopterInfo.HitPoints);
 
 				bot.HelicopterInfo.HitPoints = 1f;
-				for (int shot = 0; shot < 30 && bot.HelicopterInfo.HitPoints > 0f; shot++)
-				{
-					GameRun.PlaceAhead(bot, 250f);
-					GameRun.Hold(KeyCode.Mouse0, 2);
-				}
+				GameRun.FireAt(bot, 250f, KeyCode.Mouse0, 2, 30, () => !(bot.HelicopterInfo.HitPoints > 0f));
 				Team winner;
 				var table = GameContent.Instance.PlayersRating.GetRatingTable(out winner);
 				Assert.Equal(mine.UserOrderNamber, table[0].Key);
@@ -220,20 +212,12 @@ namespace Game.Tests.Jobs
 				Assert.False(destroyed);
 				target.Init(missions.NextMissionObjectIndex, Team.Team2, 20f, missions, false);
 				missions.AddMissionObject(target.UserId, target);
-				for (int shot = 0; shot < 10 && !destroyed; shot++)
-				{
-					GameRun.PlaceAhead(target, 300f);
-					GameRun.Hold(KeyCode.Mouse1, 8);
-				}
+				GameRun.FireAt(target, 300f, KeyCode.Mouse1, 8, 10, () => !(!destroyed));
 				Assert.True(destroyed);
 				Assert.Null(missions.GetMissionObjectById(target.UserId));
 
 				Barrel barrel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Barrel"))).GetComponent<Barrel>();
-				for (int shot = 0; shot < 150 && barrel.HitOwner < 0; shot++)
-				{
-					GameRun.PlaceAhead(barrel, 200f);
-					GameRun.Hold(KeyCode.Mouse0, 2);
-				}
+				GameRun.FireAt(barrel, 200f, KeyCode.Mouse0, 2, 150, () => !(barrel.HitOwner < 0));
 				Assert.Equal(mine.UserOrderNamber, barrel.HitOwner);
 				Vector3 start = barrel.transform.position;
 				GameRun.Frames(10);

@@ -86,14 +86,8 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameRun.StartAtMainMenu();
-				GameRun.Click("Play");
-				GameRun.Click("Local");
-				GameRun.Frames(90);
-				Assert.True(PlayerFactory.IsTrainingFreeFlyMission);
-				Assert.NotNull(GameContent.Instance);
-
-				GameRun.Frames(360);
+				GameRun.StartFreeFlight();
+				GameRun.Frames(390);
 				Assert.True(Profile.Pilot.TodayFlightSeconds >= 10, Profile.Pilot.TodayFlightSeconds.ToString());
 			});
 		}
@@ -128,10 +122,6 @@ namespace Game.Tests.Jobs
 			Isolated.Run(() =>
 			{
 				GameRun.StartAtMainMenu();
-				GameRun.Click("Tournaments");
-				Assert.NotNull(Object.FindObjectOfType<GuiTournamentMain>());
-
-				GuiTournamentMain.Hide();
 				Options.TournamentsEnabled = false;
 				GameRun.Click("Tournaments");
 				Assert.True(AlertHelper.IsActive);

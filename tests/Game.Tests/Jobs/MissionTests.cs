@@ -28,16 +28,8 @@ namespace Game.Tests.Jobs
 
 				Helicopter bot = PlayerFactory.HelicoptersInScene.First(helicopter => helicopter.IsAi);
 				string rocketLesson = LocalizationManager.ToLocalizedString(LocalizationKey.LearningMissileEnemy);
-				for (int shot = 0; shot < 30 && !GameRun.Shows(rocketLesson); shot++)
-				{
-					GameRun.PlaceAhead(bot, 250f);
-					GameRun.Hold(KeyCode.Mouse0, 2);
-				}
-				for (int shot = 0; shot < 30 && GameRun.Shows(rocketLesson); shot++)
-				{
-					GameRun.PlaceAhead(bot, 250f);
-					GameRun.Hold(KeyCode.Mouse1, 8);
-				}
+				GameRun.FireAt(bot, 250f, KeyCode.Mouse0, 2, 30, () => !(!GameRun.Shows(rocketLesson)));
+				GameRun.FireAt(bot, 250f, KeyCode.Mouse1, 8, 30, () => !(GameRun.Shows(rocketLesson)));
 				Assert.True(GameRun.Shows(LocalizationManager.ToLocalizedString(LocalizationKey.LearningAutoAimEnemy)));
 				for (int frame = 0; frame < 150 && !AutoAimingManager.IsAimTaken; frame++)
 				{
@@ -62,8 +54,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameRun.Start();
-				GameRun.Click("No");
+				GameRun.StartAtMainMenu();
 				long money = Profile.Pilot.Money;
 				// As the missions screen (not in this code) starts a mission.
 				PlayerFactory.LoadTraining(GuiMenuChooseMission.AllMissions[0]);

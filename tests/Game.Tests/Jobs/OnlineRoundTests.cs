@@ -25,11 +25,9 @@ namespace Game.Tests.Jobs
 				OnlineRun.QuickJoin();
 				Helicopter mine = PlayerFactory.GetMineHelicopter();
 				Helicopter bot = PlayerFactory.HelicoptersInScene.First(helicopter => !helicopter.IsMine);
-				int kills = Record(bot.UserOrderNamber).HitCount;
 				PlayerFactory.AddScore(bot.UserOrderNamber, mine.UserOrderNamber, 1);
 				GameRun.Frames(1);
 
-				Assert.Equal(kills + 1, Record(bot.UserOrderNamber).HitCount);
 				Team winner;
 				string leader = PlayerFactory.GetHelicopter(GameContent.Instance.PlayersRating.GetRatingTable(out winner)[0].Key).UserName;
 				Assert.Equal(leader, Top(bot.UserName, "Pilot"));

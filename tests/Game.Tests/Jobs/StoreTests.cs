@@ -22,11 +22,9 @@ namespace Game.Tests.Jobs
 			{
 				GameServerStandIn.SetOption("Prices", Prices);
 				TournamentTests.AddTournament(new { HelicopterModelType = (int)HelicopterModelType.Uh60 });
-				GameRun.Start("IPhonePlayer");
+				GameRun.StartAtMainMenu("IPhonePlayer");
 				StoreKitProduct uh60 = StoreKitManager.StoreKitProducts.Single(p => p.ProductIdentifier == IosUh60);
 				Assert.Equal((int)Product.HelicopterUh60, uh60.ProductId);
-				GameRun.Click("No");
-				GameRun.Click("Back"); // the daily bonus page that opens on a device
 				GameRun.Click("Tournaments");
 
 				GameRun.ClickNgui(TournamentTests.Info + "/Button Buy Helicopter");

@@ -88,17 +88,6 @@ namespace Game.Tests.Jobs
 			return text.ToString();
 		}
 
-		private static void OpenTournaments()
-		{
-			if (GameRun.Shows("No"))
-				GameRun.Click("No");
-			GameRun.Frames(30);
-			if (DialogsHelper.CurrentDialog == GameDialog.Purchase)
-				GameRun.Key(KeyCode.Escape); // the day's bonus page
-			GameRun.Frames(15);
-			GameRun.Click("Tournaments");
-		}
-
 		/// <summary>
 		/// An active tournament with these rules in which the pilot (user 903 on the server) plays
 		/// game 5, a semi-final of one minute against Ace starting in the given seconds, played from
@@ -112,7 +101,7 @@ namespace Game.Tests.Jobs
 			JObject tournament = JObject.Parse(GameServerStandIn.GetTournamentJson(AddTournament(requirements, 2, new[] { game })));
 			((JArray)tournament["Players"]).Add(JObject.FromObject(pilot));
 			GameServerStandIn.AddTournament(tournament.ToString());
-			OpenTournaments();
+			GameRun.Click("Tournaments");
 			GameRun.ClickNgui(Info + "/Button Tree");
 			GameRun.ClickNgui("Tree/Games Grid/Game 5");
 			GameRun.Frames(OnlineRun.LoadFrames);
@@ -124,8 +113,8 @@ namespace Game.Tests.Jobs
 			Isolated.Run(() =>
 			{
 				int id = AddTournament();
-				GameRun.Start();
-				OpenTournaments();
+				GameRun.StartAtMainMenu();
+				GameRun.Click("Tournaments");
 
 				Assert.Equal("Spring Cup", GameRun.Label(Info + "/Label Name"));
 				Assert.Equal("Six pilots, one winner", GameRun.Label(Info + "/Label Description"));
@@ -153,10 +142,8 @@ namespace Game.Tests.Jobs
 			{
 				GameServerStandIn.SetOption("Prices", "300,100,1,2,10");
 				int id = AddTournament();
-				GameRun.Start("IPhonePlayer");
+				GameRun.StartAtMainMenu("IPhonePlayer");
 				Profile.Pilot.Gold = 2;
-				GameRun.Click("No");
-				GameRun.Click("Back"); // the daily bonus page that opens on a device
 				GameRun.Click("Tournaments");
 
 				GameRun.ClickNgui("Button Register");
@@ -177,9 +164,9 @@ namespace Game.Tests.Jobs
 			Isolated.Run(() =>
 			{
 				AddTournament(new { HelicopterModelType = (int)HelicopterModelType.Uh1 });
-				GameRun.Start();
+				GameRun.StartAtMainMenu();
 				Profile.Pilot.Money = 100000;
-				OpenTournaments();
+				GameRun.Click("Tournaments");
 				Assert.Equal("[FF1313]Helicopter: Uh1\n[F0F0F0]Entry fee: 5 Gold\n", GameRun.Label(Info + "/Label Requirements List"));
 				Assert.Null(GameObject.Find("Button Register"));
 
@@ -199,8 +186,8 @@ namespace Game.Tests.Jobs
 			Isolated.Run(() =>
 			{
 				int id = AddTournament(new { HelicopterModelType = (int)HelicopterModelType.At99, IsHelicopterTestDrive = true });
-				GameRun.Start();
-				OpenTournaments();
+				GameRun.StartAtMainMenu();
+				GameRun.Click("Tournaments");
 
 				Assert.Null(GameObject.Find(Info + "/Info Default"));
 				Assert.Equal("heli at99", GameObject.Find(Info + "/Info Test Drive/Sprite Helicopter").GetComponent<UISprite>().spriteName);
@@ -217,7 +204,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameRun.Start();
+				GameRun.StartAtMainMenu();
 				PlayOwnGame(new { HelicopterModelType = (int)HelicopterModelType.At99, IsHelicopterTestDrive = true }, -5);
 
 				Helicopter mine = PlayerFactory.GetMineHelicopter();
@@ -233,7 +220,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameRun.Start();
+				GameRun.StartAtMainMenu();
 				PlayOwnGame(null, 20);
 
 				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseWaitForRound, GuiMenuInGamePause.Dialog);
@@ -258,8 +245,8 @@ namespace Game.Tests.Jobs
 			{
 				string[] pilots = Enumerable.Range(1, 10).Select(i => "Pilot" + i).ToArray();
 				AddTournament(null, 3, new[] { FinishedGame(77, 1, pilots) });
-				GameRun.Start();
-				OpenTournaments();
+				GameRun.StartAtMainMenu();
+				GameRun.Click("Tournaments");
 				GameRun.ClickNgui(Info + "/Button Tree");
 				GameRun.ClickNgui("Tree/Games Grid/Game 77");
 
@@ -272,7 +259,7 @@ namespace Game.Tests.Jobs
 				Transform page = grid.parent;
 				EngineHost.Click(480, 300); // the mouse away from the menu's buttons
 				page.localPosition = new Vector3(-30, 0, 0);
-				EngineHost.Hold(KeyCode.Mouse0, 10);
+				GameRun.Hold(KeyCode.Mouse0, 10);
 				Assert.Equal(-27f, page.localPosition.x); // still where it was dragged, but for the release frame
 
 				page.localPosition = new Vector3(-100, 0, 0);
@@ -293,8 +280,8 @@ namespace Game.Tests.Jobs
 					writer.Write(Replay(30));
 				GameServerStandIn.AddGameVideo(77, zip.ToArray());
 				AddTournament(null, 3, new[] { FinishedGame(77, 1, "Ace") });
-				GameRun.Start();
-				OpenTournaments();
+				GameRun.StartAtMainMenu();
+				GameRun.Click("Tournaments");
 				GameRun.ClickNgui(Info + "/Button Tree");
 				GameRun.ClickNgui("Tree/Games Grid/Game 77");
 				Assert.Null(GameObject.Find(GameResult + "/Button Play"));
@@ -351,7 +338,7 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameRun.Start();
+				GameRun.StartAtMainMenu();
 				string folder = Path.Combine(Application.persistentDataPath, "Facebook");
 				Directory.CreateDirectory(folder);
 				File.WriteAllText(Path.Combine(folder, "1001"), "picture of Ace");
@@ -367,7 +354,7 @@ namespace Game.Tests.Jobs
 				AddTournament(null, 3, new[] { FinishedGame(71, 1, "Ace", "Bee"), FinishedGame(72, 2, "Ace", "Bee", "Cid") });
 				GameRun.Start(restart: true);
 				Assert.Equal("|1001|", ProfileDataLocal.ProfileData.FacebookPictures);
-				OpenTournaments();
+				GameRun.Click("Tournaments");
 
 				string history = Info + "/Info History/";
 				Assert.Equal(new[] { "Ace", "Bee", "Cid" }, new[] { 1, 2, 3 }.Select(n => GameRun.Label(history + "Label Name " + n)));

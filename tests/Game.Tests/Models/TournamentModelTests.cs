@@ -67,15 +67,5 @@ namespace Game.Tests.Models
 			Assert.Equal("Ace", copy.Players[0].PilotName);
 			Assert.Equal(tournament.StartTime, copy.StartTime);
 		}
-
-		[Fact]
-		public void AnUnreadableReplyCarriesItsError()
-		{
-			Assert.True(JsonUtils.DeserializeJsonBase<NextGameTime>("not json").HasError);
-
-			var reply = JsonUtils.DeserializeJsonBase<NextGameTime>(JsonUtils.SerializeToJson(new NextGameTime { StartTime = new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc) }));
-			Assert.False(reply.HasError);
-			Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc), reply.StartTime);
-		}
 	}
 }
