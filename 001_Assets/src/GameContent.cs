@@ -18,7 +18,6 @@ using Assets.Scripts.World.Players;
 using Irrelevant.Assets.Scripts.GUI;
 using Irrelevant.Assets.Scripts.Skins;
 using Irrelevant.Assets.Scripts.Utils.Network;
-using Photon;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Irrelevant.Assets.Scripts.Menu;

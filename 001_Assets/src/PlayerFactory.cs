@@ -25,7 +25,6 @@ using Assets.Scripts.Utils.StoreKit;
 using Assets.Scripts.Utils.Tournaments;
 using Assets.Scripts.World.Players;
 using ExitGames.Client.Photon;
-using Photon.Utils.Log;
 using Irrelevant.Assets.Scripts.Mathematic;
 using Irrelevant.Assets.Scripts.Utils;
 using Irrelevant.Assets.Scripts.Utils.Extensions;

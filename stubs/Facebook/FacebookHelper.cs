@@ -4,16 +4,13 @@ using UnityEngine;
 
 public static class FacebookHelper
 {
-	private static bool roundResultWasSharedOnFacebook;
-
 	public static bool RoundResultWasSharedOnFacebook
 	{
-		get { return roundResultWasSharedOnFacebook; }
+		get { return false; }
 	}
 
 	public static void ClearShareFlags()
 	{
-		roundResultWasSharedOnFacebook = false;
 	}
 
 	public static void ShareRoundResultOnFacebook()

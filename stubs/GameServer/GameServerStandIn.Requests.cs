@@ -101,11 +101,7 @@ public static partial class GameServerStandIn
 		handlers.Add(TournamentService + "GetTournaments", GetTournaments);
 		handlers.Add(TournamentService + "GetTournament", GetTournament);
 		handlers.Add(TournamentService + "RegisterUser", RegisterTournamentUser);
-		handlers.Add(GameCenterService + "RegisterUser", RegisterUser);
-		handlers.Add(GameCenterService + "LoginUser", LoginUser);
-		handlers.Add(GameCenterService + "GetFriends", GetFriends);
 		handlers.Add(GameCenterService + "SearchUsersByUserProfileIds", SearchUsersByUserProfileIds);
-		handlers.Add(GameCenterService + "LoadPrivateMessages", LoadPrivateMessages);
 		handlers.Add(GameCenterService + "GetStickers", GetStickers);
 		handlers.Add("/GetUserFacebookCredential.ashx", GetUserFacebookCredential);
 		handlers.Add("/GetArmorySettings.ashx", GetArmorySettings);
@@ -291,55 +287,6 @@ public static partial class GameServerStandIn
 
 	#region Game hub
 
-	private static string RegisterUser(Dictionary<string, string> query, string body)
-	{
-		string name = Require(query, "name");
-		if (FindUserByName(name) != null)
-			return ErrorJson(string.Format("The name {0} is taken", name));
-		var user = new JObject();
-		user["Error"] = null;
-		user["Id"] = NewId();
-		user["Name"] = name;
-		user["Description"] = string.Empty;
-		user["IsOnline"] = true;
-		user["RequestStatus"] = 0;
-		user["UnreadMessagesCount"] = 0;
-		user["UnreadCommandsCount"] = 0;
-		user["FriendRequestsCount"] = 0;
-		user["UnreadGiftsCount"] = 0;
-		user["FBUserId"] = Optional(query, "facebookUserId");
-		user["UserId"] = RequireInt(query, "userProfileId");
-		users.Add(user);
-		return user.ToString(Formatting.None);
-	}
-
-	private static string LoginUser(Dictionary<string, string> query, string body)
-	{
-		string name = Require(query, "name");
-		JObject user = FindUserByName(name);
-		if (user == null)
-			return ErrorJson(string.Format("User {0} not found", name));
-		user["IsOnline"] = true;
-		return user.ToString(Formatting.None);
-	}
-
-	private static string GetFriends(Dictionary<string, string> query, string body)
-	{
-		int userId = RequireInt(query, "userId");
-		var list = new JArray();
-		foreach (JObject user in users)
-		{
-			int id = ReadInt(user, "Id");
-			if (id != userId && AreFriends(userId, id))
-			{
-				JObject friend = (JObject)user.DeepClone();
-				friend["RequestStatus"] = 3;
-				list.Add(friend);
-			}
-		}
-		return list.ToString(Formatting.None);
-	}
-
 	private static string SearchUsersByUserProfileIds(Dictionary<string, string> query, string body)
 	{
 		var profileIds = new List<int>();
@@ -351,18 +298,6 @@ public static partial class GameServerStandIn
 			int profileId = ReadInt(user, "UserId");
 			if (profileId > 0 && profileIds.Contains(profileId))
 				list.Add(user.DeepClone());
-		}
-		return list.ToString(Formatting.None);
-	}
-
-	private static string LoadPrivateMessages(Dictionary<string, string> query, string body)
-	{
-		int userId = RequireInt(query, "userId");
-		var list = new JArray();
-		foreach (JObject message in messages)
-		{
-			if (ReadInt(message, "ToUserId") == userId)
-				list.Add(message.DeepClone());
 		}
 		return list.ToString(Formatting.None);
 	}
@@ -388,23 +323,13 @@ public static partial class GameServerStandIn
 		return CryptoHelper.ServerEncryptDecrypt(facebookUserId);
 	}
 
-	private static JObject FindUserByName(string name)
-	{
-		foreach (JObject user in users)
-		{
-			if (string.Equals(ReadString(user, "Name"), name, StringComparison.OrdinalIgnoreCase))
-				return user;
-		}
-		return null;
-	}
-
 	#endregion
 
 	#region Settings, logs and payments
 
 	private static string GetArmorySettings(Dictionary<string, string> query, string body)
 	{
-		return armorySettings.ToString(Formatting.None);
+		return "[]";
 	}
 
 	private static string GetOptions(Dictionary<string, string> query, string body)
@@ -454,18 +379,8 @@ public static partial class GameServerStandIn
 	/// </summary>
 	private static string VkCreditsCallback(Dictionary<string, string> query, string body)
 	{
-		long orderId;
-		string productId;
 		var answer = new JObject();
-		if (long.TryParse(body.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out orderId) && paidVkOrders.TryGetValue(orderId, out productId))
-		{
-			paidVkOrders.Remove(orderId);
-			answer["response"] = productId;
-		}
-		else
-		{
-			answer["error"] = string.Format("Order {0} is not paid", body.Trim());
-		}
+		answer["error"] = string.Format("Order {0} is not paid", body.Trim());
 		return answer.ToString(Formatting.None);
 	}
 

@@ -16,40 +16,13 @@ public static partial class GameServerStandIn
 
 	private static List<JObject> tournaments = new List<JObject>();
 	private static List<JObject> users = new List<JObject>();
-	private static List<int[]> friends = new List<int[]>();
-	private static List<JObject> messages = new List<JObject>();
 	private static List<JObject> stickers = new List<JObject>();
 	private static Dictionary<int, byte[]> videos = new Dictionary<int, byte[]>();
-	private static JArray armorySettings = new JArray();
 	private static JObject options = new JObject();
 	private static JArray moneyLog = new JArray();
 	private static JArray hackLog = new JArray();
 	private static List<string> paidReceipts = new List<string>();
-	private static Dictionary<long, string> paidVkOrders = new Dictionary<long, string>();
 	private static int lastId;
-
-	/// <summary>
-	/// Stand-in call: forgets every piece of data, as a fresh server.
-	/// </summary>
-	public static void Reset()
-	{
-		lock (Sync)
-		{
-			tournaments = new List<JObject>();
-			users = new List<JObject>();
-			friends = new List<int[]>();
-			messages = new List<JObject>();
-			stickers = new List<JObject>();
-			videos = new Dictionary<int, byte[]>();
-			armorySettings = new JArray();
-			options = new JObject();
-			moneyLog = new JArray();
-			hackLog = new JArray();
-			paidReceipts = new List<string>();
-			paidVkOrders = new Dictionary<long, string>();
-			lastId = 0;
-		}
-	}
 
 	/// <summary>
 	/// Stand-in call: adds or replaces a tournament, given as the JSON of a
@@ -69,19 +42,6 @@ public static partial class GameServerStandIn
 				tournaments.Remove(old);
 			tournaments.Add(tournament);
 			return id;
-		}
-	}
-
-	/// <summary>
-	/// Stand-in call: stores a game's results as the game does with
-	/// TournamentRequests.StoreGameResults (results joined as TournamentGame.SerializeResults does).
-	/// Returns the server's answer (a NextGameTime JSON, or one with Error).
-	/// </summary>
-	public static string AddGameResults(int tournamentId, int roundLevel, string results)
-	{
-		lock (Sync)
-		{
-			return StoreGameResults(results, tournamentId, roundLevel, 0);
 		}
 	}
 
@@ -116,36 +76,6 @@ public static partial class GameServerStandIn
 	}
 
 	/// <summary>
-	/// Stand-in call: makes two hub users (by hub id) friends of each other.
-	/// </summary>
-	public static void AddFriends(int userId, int friendUserId)
-	{
-		lock (Sync)
-		{
-			if (!AreFriends(userId, friendUserId))
-				friends.Add(new int[] { userId, friendUserId });
-		}
-	}
-
-	/// <summary>
-	/// Stand-in call: adds a message, given as the JSON of a GameCenterUtils.Models.Message (ToUserId
-	/// and SentUserId are hub ids). A missing or zero Id gets a new one, a missing CreatedDate the
-	/// server's time. Returns the message's id.
-	/// </summary>
-	public static int AddMessage(string messageJson)
-	{
-		lock (Sync)
-		{
-			JObject message = JObject.Parse(messageJson);
-			int id = GiveId(message);
-			if (message["CreatedDate"] == null || message["CreatedDate"].Type == JTokenType.Null)
-				message["CreatedDate"] = DateTime.UtcNow;
-			messages.Add(message);
-			return id;
-		}
-	}
-
-	/// <summary>
 	/// Stand-in call: adds a sticker, given as the JSON of a GameCenterUtils.Models.Sticker. A
 	/// missing or zero Id gets a new one. Returns the sticker's id.
 	/// </summary>
@@ -157,18 +87,6 @@ public static partial class GameServerStandIn
 			int id = GiveId(sticker);
 			stickers.Add(sticker);
 			return id;
-		}
-	}
-
-	/// <summary>
-	/// Stand-in call: sets the armory settings list the server hands out (a JSON array of
-	/// UnityUtils.ArmorySettings). Until then the list is empty.
-	/// </summary>
-	public static void SetArmorySettings(string armorySettingsJson)
-	{
-		lock (Sync)
-		{
-			armorySettings = JArray.Parse(armorySettingsJson);
 		}
 	}
 
@@ -195,17 +113,6 @@ public static partial class GameServerStandIn
 	}
 
 	/// <summary>
-	/// Stand-in call: makes a VK order paid for the given product. Every other order is unpaid.
-	/// </summary>
-	public static void AddPaidVkOrder(long orderId, string productId)
-	{
-		lock (Sync)
-		{
-			paidVkOrders[orderId] = productId;
-		}
-	}
-
-	/// <summary>
 	/// Stand-in call: the tournament's JSON as the server holds it now, or null.
 	/// </summary>
 	public static string GetTournamentJson(int tournamentId)
@@ -218,18 +125,6 @@ public static partial class GameServerStandIn
 	}
 
 	/// <summary>
-	/// Stand-in call: the hub user's JSON as the server holds it now, or null.
-	/// </summary>
-	public static string GetUserJson(int userId)
-	{
-		lock (Sync)
-		{
-			JObject user = FindById(users, userId);
-			return user == null ? null : user.ToString();
-		}
-	}
-
-	/// <summary>
 	/// Stand-in call: the money log records the game sent, a JSON array in arrival order.
 	/// </summary>
 	public static string GetMoneyLogJson()
@@ -237,17 +132,6 @@ public static partial class GameServerStandIn
 		lock (Sync)
 		{
 			return moneyLog.ToString();
-		}
-	}
-
-	/// <summary>
-	/// Stand-in call: the hack log records the game sent, a JSON array in arrival order.
-	/// </summary>
-	public static string GetHackLogJson()
-	{
-		lock (Sync)
-		{
-			return hackLog.ToString();
 		}
 	}
 
@@ -278,16 +162,6 @@ public static partial class GameServerStandIn
 				return item;
 		}
 		return null;
-	}
-
-	private static bool AreFriends(int userId, int otherUserId)
-	{
-		foreach (int[] pair in friends)
-		{
-			if ((pair[0] == userId && pair[1] == otherUserId) || (pair[0] == otherUserId && pair[1] == userId))
-				return true;
-		}
-		return false;
 	}
 
 	private static int ReadInt(JToken owner, string name)

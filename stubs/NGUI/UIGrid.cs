@@ -14,13 +14,11 @@ public class UIGrid : MonoBehaviour
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool sorted;
-	public bool hideInactive = true;
 
 	/// <summary>
 	/// Places the children cell by cell from the grid's origin, right and down (x grows, y falls), in child
-	/// order or by name when sorted; a line holds maxPerLine cells (0: one line). Horizontal fills rows,
-	/// Vertical fills columns. Inactive children are skipped when hideInactive is on; each keeps its z.
+	/// order; a line holds maxPerLine cells (0: one line). Horizontal fills rows, Vertical fills columns.
+	/// Inactive children are skipped; each keeps its z.
 	/// </summary>
 	public void Reposition()
 	{
@@ -28,14 +26,10 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform child = transform.GetChild(i);
-			if (!hideInactive || child.gameObject.activeSelf)
+			if (child.gameObject.activeSelf)
 			{
 				children.Add(child);
 			}
-		}
-		if (sorted)
-		{
-			children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		}
 		for (int i = 0; i < children.Count; i++)
 		{

@@ -4,17 +4,8 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	private Transform cachedTrans;
-
 	public Transform cachedTransform
 	{
-		get
-		{
-			if (cachedTrans == null)
-			{
-				cachedTrans = transform;
-			}
-			return cachedTrans;
-		}
+		get { return transform; }
 	}
 }

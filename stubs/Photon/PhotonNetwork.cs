@@ -12,72 +12,25 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 /// rooms succeed at once on this machine, which is the master client of the room it is in. The rooms
 /// made in this run stay listed in the lobby after they are left. PUN's callbacks (OnJoinedLobby,
 /// OnCreatedRoom, OnJoinedRoom, OnLeftRoom, ...) are sent as messages to all live MonoBehaviours at the
-/// next frame, from a hidden object kept across levels, unless isMessageQueueRunning is false.
+/// next frame, from a hidden object kept across levels.
 /// </summary>
 public static class PhotonNetwork
 {
-	private const int MaxViewIds = 1000;
 	private const int LoopbackPing = 1;
-	private const string LoopbackAddress = "127.0.0.1:5055";
 
-	private static ClientState state;
+	private static ClientState state = ClientState.PeerCreated;
 	private static bool offline;
-	private static bool messageQueueRunning;
-	private static bool joinLobbyOnConnect;
-	private static bool syncScene;
-	private static int rate;
-	private static int rateOnSerialize;
-	private static int lastViewSubId;
-	private static string address;
 	private static Room currentRoom;
-	private static PhotonPlayer localPlayer;
+	private static PhotonPlayer localPlayer = new PhotonPlayer(-1);
 	private static PhotonHandler handler;
 	private static List<Room> rooms = new List<Room>();
-	private static Dictionary<int, PhotonView> views = new Dictionary<int, PhotonView>();
 	private static List<PendingCallback> pendingCallbacks = new List<PendingCallback>();
-
-	static PhotonNetwork()
-	{
-		ResetStandIn();
-	}
-
-	/// <summary>
-	/// Stand-in call for tests: forgets the rooms, the views and the queued callbacks, and starts again
-	/// disconnected with PUN's default settings.
-	/// </summary>
-	public static void ResetStandIn()
-	{
-		if (handler != null)
-		{
-			UnityEngine.Object.Destroy(handler.gameObject);
-		}
-		handler = null;
-		state = ClientState.PeerCreated;
-		offline = false;
-		messageQueueRunning = true;
-		joinLobbyOnConnect = true;
-		syncScene = false;
-		rate = 20;
-		rateOnSerialize = 10;
-		lastViewSubId = 0;
-		address = null;
-		currentRoom = null;
-		localPlayer = new PhotonPlayer(true, -1, "");
-		rooms.Clear();
-		views.Clear();
-		pendingCallbacks.Clear();
-	}
 
 	#region Connection
 
 	public static bool connected
 	{
 		get { return offline || (state != ClientState.PeerCreated && state != ClientState.Disconnected); }
-	}
-
-	public static ConnectionState connectionState
-	{
-		get { return connected ? ConnectionState.Connected : ConnectionState.Disconnected; }
 	}
 
 	public static ClientState connectionStateDetailed
@@ -92,18 +45,9 @@ public static class PhotonNetwork
 		}
 	}
 
-	public static bool insideLobby
+	private static bool insideLobby
 	{
 		get { return !offline && state == ClientState.JoinedLobby; }
-	}
-
-	/// <summary>
-	/// Whether connecting (and leaving a room) goes on into the lobby. Default true.
-	/// </summary>
-	public static bool autoJoinLobby
-	{
-		get { return joinLobbyOnConnect; }
-		set { joinLobbyOnConnect = value; }
 	}
 
 	/// <summary>
@@ -138,38 +82,9 @@ public static class PhotonNetwork
 		}
 	}
 
-	public static string ServerAddress
-	{
-		get { return connected && !offline ? address : "<not connected>"; }
-	}
-
 	public static bool ConnectUsingSettings(string gameVersion)
 	{
-		return Connect(LoopbackAddress);
-	}
-
-	public static bool ConnectToBestCloudServer(string gameVersion)
-	{
-		return Connect(LoopbackAddress);
-	}
-
-	public static bool ConnectToMaster(string masterServerAddress, int port, string appID, string gameVersion)
-	{
-		return Connect(masterServerAddress + ":" + port);
-	}
-
-	/// <summary>
-	/// Joins the lobby when connected with autoJoinLobby off.
-	/// </summary>
-	public static bool JoinLobby()
-	{
-		if (offline || state != ClientState.ConnectedToMaster)
-		{
-			Debug.LogWarning("JoinLobby() failed. Can only join the lobby when connected to the master server. State: " + connectionStateDetailed);
-			return false;
-		}
-		EnterLobby();
-		return true;
+		return Connect();
 	}
 
 	/// <summary>
@@ -188,7 +103,6 @@ public static class PhotonNetwork
 		}
 		offline = false;
 		state = ClientState.Disconnected;
-		address = null;
 		QueueCallback("OnDisconnectedFromPhoton", null);
 	}
 
@@ -206,33 +120,6 @@ public static class PhotonNetwork
 	public static double time
 	{
 		get { return (double)Time.realtimeSinceStartup; }
-	}
-
-	public static bool isMessageQueueRunning
-	{
-		get { return messageQueueRunning; }
-		set { messageQueueRunning = value; }
-	}
-
-	public static int sendRate
-	{
-		get { return rate; }
-		set { rate = value; }
-	}
-
-	public static int sendRateOnSerialize
-	{
-		get { return rateOnSerialize; }
-		set { rateOnSerialize = value; }
-	}
-
-	/// <summary>
-	/// Kept only: no other client would follow the master's level.
-	/// </summary>
-	public static bool automaticallySyncScene
-	{
-		get { return syncScene; }
-		set { syncScene = value; }
 	}
 
 	/// <summary>
@@ -262,12 +149,6 @@ public static class PhotonNetwork
 		get { return localPlayer; }
 	}
 
-	public static string playerName
-	{
-		get { return localPlayer.name; }
-		set { localPlayer.name = value; }
-	}
-
 	public static PhotonPlayer masterClient
 	{
 		get { return offline || currentRoom != null ? localPlayer : null; }
@@ -281,16 +162,6 @@ public static class PhotonNetwork
 	public static bool isNonMasterClientInRoom
 	{
 		get { return !isMasterClient && currentRoom != null; }
-	}
-
-	public static PhotonPlayer[] playerList
-	{
-		get { return currentRoom != null ? new PhotonPlayer[] { localPlayer } : new PhotonPlayer[0]; }
-	}
-
-	public static PhotonPlayer[] otherPlayers
-	{
-		get { return new PhotonPlayer[0]; }
 	}
 
 	/// <summary>
@@ -315,11 +186,6 @@ public static class PhotonNetwork
 	public static bool CreateRoom(string roomName)
 	{
 		return CreateRoom(roomName, true, true, 0, null, null);
-	}
-
-	public static bool CreateRoom(string roomName, bool isVisible, bool isOpen, int maxPlayers)
-	{
-		return CreateRoom(roomName, isVisible, isOpen, maxPlayers, null, null);
 	}
 
 	/// <summary>
@@ -383,11 +249,6 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	public static bool JoinRandomRoom()
-	{
-		return JoinRandomRoom(null, 0);
-	}
-
 	/// <summary>
 	/// Enters the oldest open, visible room whose lobby-listed properties hold the expected values and,
 	/// unless expectedMaxPlayers is 0, whose maxPlayers is that; OnPhotonRandomJoinFailed when none is.
@@ -420,8 +281,8 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Leaves the room (OnLeftRoom), removing the objects instantiated in it; the room stays listed as it
-	/// was. Back on the master server the lobby is joined again when autoJoinLobby is on.
+	/// Leaves the room (OnLeftRoom); the room stays listed as it was. Back on the master server the lobby
+	/// is joined again.
 	/// </summary>
 	public static bool LeaveRoom()
 	{
@@ -439,134 +300,9 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	/// <summary>
-	/// Only this machine is in the room, so it stays the master client: true for the local player.
-	/// </summary>
-	public static bool SetMasterClient(PhotonPlayer masterClientPlayer)
-	{
-		if (!isMasterClient || currentRoom == null)
-		{
-			Debug.LogError("SetMasterClient() can only be called by the master client in a room.");
-			return false;
-		}
-		return masterClientPlayer != null && masterClientPlayer.isLocal;
-	}
-
-	/// <summary>
-	/// The master closes a player's connection; closing its own disconnects this machine.
-	/// </summary>
-	public static bool CloseConnection(PhotonPlayer kickPlayer)
-	{
-		if (!isMasterClient || currentRoom == null)
-		{
-			Debug.LogError("CloseConnection: Only the masterclient can kick another player.");
-			return false;
-		}
-		if (kickPlayer == null || !kickPlayer.isLocal)
-		{
-			Debug.LogError("CloseConnection: No such player connected!");
-			return false;
-		}
-		Disconnect();
-		return true;
-	}
-
 	#endregion
 
 	#region Views, instantiation and RPCs
-
-	/// <summary>
-	/// A free view id of the local player (actor number * 1000 + n; actor 0 outside a room).
-	/// </summary>
-	public static int AllocateViewID()
-	{
-		int owner = localPlayer.ID > 0 ? localPlayer.ID : 0;
-		for (int i = 1; i < MaxViewIds; i++)
-		{
-			lastViewSubId = lastViewSubId % (MaxViewIds - 1) + 1;
-			int id = owner * MaxViewIds + lastViewSubId;
-			if (!views.ContainsKey(id))
-			{
-				return id;
-			}
-		}
-		throw new Exception("AllocateViewID() failed. User " + owner + " is out of view ids.");
-	}
-
-	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
-	{
-		return Instantiate(prefabName, position, rotation, group, null);
-	}
-
-	/// <summary>
-	/// Instantiates the prefab from Resources, owned by the local player: each PhotonView on it (one is
-	/// added when the prefab has none) gets a new view id, the group and the data; then
-	/// OnPhotonInstantiate(PhotonMessageInfo) is sent to the new object.
-	/// </summary>
-	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
-	{
-		if (currentRoom == null)
-		{
-			Debug.LogError("PhotonNetwork.Instantiate() can only instantiate objects when in a room. Prefab: " + prefabName);
-			return null;
-		}
-		GameObject prefab = Resources.Load(prefabName, typeof(GameObject)) as GameObject;
-		if (prefab == null)
-		{
-			Debug.LogError("PhotonNetwork.Instantiate() can not find prefab with name: " + prefabName + " (in a Resources folder)");
-			return null;
-		}
-		GameObject created = (GameObject)UnityEngine.Object.Instantiate(prefab, position, rotation);
-		PhotonView[] createdViews = created.GetComponentsInChildren<PhotonView>();
-		if (createdViews.Length == 0)
-		{
-			createdViews = new PhotonView[] { created.AddComponent<PhotonView>() };
-		}
-		foreach (PhotonView view in createdViews)
-		{
-			view.ownerId = localPlayer.ID;
-			view.group = group;
-			view.instantiationData = data;
-			view.Instantiated = true;
-			view.viewID = AllocateViewID();
-		}
-		PhotonMessageInfo info = new PhotonMessageInfo(localPlayer, time, createdViews[0]);
-		created.SendMessage("OnPhotonInstantiate", info, SendMessageOptions.DontRequireReceiver);
-		return created;
-	}
-
-	public static void Destroy(PhotonView targetView)
-	{
-		if (targetView == null)
-		{
-			Debug.LogError("Destroy(targetPhotonView) failed, because targetPhotonView is null.");
-			return;
-		}
-		Destroy(targetView.gameObject);
-	}
-
-	/// <summary>
-	/// Removes a networked object: its views leave the register and the object is destroyed.
-	/// </summary>
-	public static void Destroy(GameObject targetGo)
-	{
-		if (targetGo == null)
-		{
-			Debug.LogError("Destroy(targetGo) failed, because targetGo is null.");
-			return;
-		}
-		PhotonView[] goViews = targetGo.GetComponentsInChildren<PhotonView>();
-		if (goViews.Length == 0)
-		{
-			Debug.LogError("Failed to 'network-remove' GameObject because has no PhotonView components: " + targetGo);
-			return;
-		}
-		foreach (PhotonView view in goViews)
-		{
-			UnregisterView(view);
-		}
-		UnityEngine.Object.Destroy(targetGo);
-	}
 
 	/// <summary>
 	/// Destroys the objects that the player instantiated.
@@ -583,7 +319,6 @@ public static class PhotonNetwork
 			Debug.LogError("DestroyPlayerObjects() failed, cause players can only destroy their own GameObjects. A Master Client can destroy anyone's.");
 			return;
 		}
-		DestroyInstantiated(targetPlayer.ID);
 	}
 
 	/// <summary>
@@ -624,52 +359,9 @@ public static class PhotonNetwork
 		return changed;
 	}
 
-	internal static PhotonPlayer FindPlayer(int id)
-	{
-		if (currentRoom != null && id == localPlayer.ID)
-		{
-			return localPlayer;
-		}
-		return null;
-	}
-
-	internal static PhotonView FindView(int viewId)
-	{
-		PhotonView view;
-		if (views.TryGetValue(viewId, out view) && view != null)
-		{
-			return view;
-		}
-		return null;
-	}
-
-	internal static void RegisterView(PhotonView view)
-	{
-		if (view.viewID == 0)
-		{
-			return;
-		}
-		PhotonView known;
-		if (views.TryGetValue(view.viewID, out known) && known != view && known != null)
-		{
-			Debug.LogError("PhotonView ID duplicate found: " + view.viewID + ". New: " + view + " old: " + known);
-		}
-		views[view.viewID] = view;
-	}
-
-	internal static void UnregisterView(PhotonView view)
-	{
-		PhotonView known;
-		if (views.TryGetValue(view.viewID, out known) && (object)known == (object)view)
-		{
-			views.Remove(view.viewID);
-		}
-	}
-
 	/// <summary>
 	/// Runs the [RPC] method of that name on every MonoBehaviour of the view's GameObject whose
-	/// parameters take the arguments (private methods included); a trailing PhotonMessageInfo
-	/// parameter receives who sent it, when and through which view.
+	/// parameters take the arguments (private methods included).
 	/// </summary>
 	internal static void ExecuteRpc(PhotonView view, string methodName, object[] parameters)
 	{
@@ -677,7 +369,6 @@ public static class PhotonNetwork
 		{
 			parameters = new object[0];
 		}
-		PhotonMessageInfo info = new PhotonMessageInfo(localPlayer, time, view);
 		bool nameFound = false;
 		bool invoked = false;
 		foreach (MonoBehaviour behaviour in view.GetComponents<MonoBehaviour>())
@@ -693,14 +384,7 @@ public static class PhotonNetwork
 				{
 					continue;
 				}
-				object[] arguments = parameters;
-				if (method.GetParameters().Length == parameters.Length + 1)
-				{
-					arguments = new object[parameters.Length + 1];
-					parameters.CopyTo(arguments, 0);
-					arguments[parameters.Length] = info;
-				}
-				Invoke(method, behaviour, arguments);
+				Invoke(method, behaviour, parameters);
 				invoked = true;
 				break;
 			}
@@ -739,16 +423,11 @@ public static class PhotonNetwork
 
 	private static bool TakesArguments(ParameterInfo[] declared, object[] parameters)
 	{
-		int count = declared.Length;
-		if (count == parameters.Length + 1 && declared[count - 1].ParameterType == typeof(PhotonMessageInfo))
-		{
-			count--;
-		}
-		else if (count != parameters.Length)
+		if (declared.Length != parameters.Length)
 		{
 			return false;
 		}
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < declared.Length; i++)
 		{
 			Type parameterType = declared[i].ParameterType;
 			if (parameters[i] == null)
@@ -810,18 +489,13 @@ public static class PhotonNetwork
 	{
 		List<PendingCallback> due = new List<PendingCallback>(pendingCallbacks);
 		pendingCallbacks.Clear();
-		for (int i = 0; i < due.Count; i++)
+		foreach (PendingCallback callback in due)
 		{
-			if (!messageQueueRunning)
-			{
-				pendingCallbacks.InsertRange(0, due.GetRange(i, due.Count - i));
-				return;
-			}
-			EngineHost.BroadcastMessageToAll(due[i].MethodName, due[i].Argument);
+			EngineHost.BroadcastMessageToAll(callback.MethodName, callback.Argument);
 		}
 	}
 
-	private static bool Connect(string serverAddress)
+	private static bool Connect()
 	{
 		if (offline)
 		{
@@ -837,7 +511,6 @@ public static class PhotonNetwork
 			Debug.LogWarning("Connecting failed. Can only connect while in state 'Disconnected'. Current state: " + state);
 			return false;
 		}
-		address = serverAddress;
 		QueueCallback("OnConnectedToPhoton", null);
 		EnterMaster();
 		return true;
@@ -846,14 +519,7 @@ public static class PhotonNetwork
 	private static void EnterMaster()
 	{
 		state = ClientState.ConnectedToMaster;
-		if (joinLobbyOnConnect)
-		{
-			EnterLobby();
-		}
-		else
-		{
-			QueueCallback("OnConnectedToMaster", null);
-		}
+		EnterLobby();
 	}
 
 	private static void EnterLobby()
@@ -888,30 +554,8 @@ public static class PhotonNetwork
 	/// </summary>
 	private static void CleanUpRoom()
 	{
-		DestroyInstantiated(null);
 		currentRoom = null;
 		localPlayer.SetId(-1);
-	}
-
-	private static void DestroyInstantiated(int? ownerId)
-	{
-		List<GameObject> doomed = new List<GameObject>();
-		foreach (PhotonView view in new List<PhotonView>(views.Values))
-		{
-			if (view == null || !view.Instantiated || (ownerId.HasValue && view.ownerId != ownerId.Value))
-			{
-				continue;
-			}
-			UnregisterView(view);
-			if (!doomed.Contains(view.gameObject))
-			{
-				doomed.Add(view.gameObject);
-			}
-		}
-		foreach (GameObject go in doomed)
-		{
-			UnityEngine.Object.Destroy(go);
-		}
 	}
 
 	private static Room FindRoom(string roomName)

@@ -9,25 +9,7 @@ public enum PhotonTargets
 	All,
 	Others,
 	MasterClient,
-	AllBuffered,
-	OthersBuffered
-}
-
-public enum ConnectionState
-{
-	Disconnected,
-	Connecting,
-	Connected,
-	Disconnecting,
-	InitializingApplication
-}
-
-public enum ViewSynchronization
-{
-	Off,
-	ReliableDeltaCompressed,
-	Unreliable,
-	UnreliableOnChange
+	AllBuffered
 }
 
 /// <summary>
@@ -41,26 +23,3 @@ public enum CloudServerRegion
 	Japan
 }
 
-/// <summary>
-/// Who sent an RPC or instantiation, when (Photon time, in seconds) and through which view.
-/// </summary>
-public class PhotonMessageInfo
-{
-	private double timeStamp;
-
-	public PhotonPlayer sender;
-
-	public PhotonView photonView;
-
-	internal PhotonMessageInfo(PhotonPlayer player, double timestamp, PhotonView view)
-	{
-		sender = player;
-		timeStamp = timestamp;
-		photonView = view;
-	}
-
-	public double timestamp
-	{
-		get { return timeStamp; }
-	}
-}

@@ -21,29 +21,6 @@ public class Room : RoomInfo
 		listedInLobby = propsToListInLobby != null ? (string[])propsToListInLobby.Clone() : new string[0];
 	}
 
-	public new bool open
-	{
-		get { return openField; }
-		set { openField = value; }
-	}
-
-	public new bool visible
-	{
-		get { return visibleField; }
-		set { visibleField = value; }
-	}
-
-	public new int maxPlayers
-	{
-		get { return maxPlayersField; }
-		set { maxPlayersField = value; }
-	}
-
-	public string[] propertiesListedInLobby
-	{
-		get { return listedInLobby; }
-	}
-
 	/// <summary>
 	/// Merges the given properties (string keys only; a null value removes the key) and announces the
 	/// change to the room with OnPhotonCustomRoomPropertiesChanged(Hashtable changedProperties).

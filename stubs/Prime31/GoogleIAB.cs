@@ -8,7 +8,6 @@ using UnityEngine;
 
 public static class GoogleIAB
 {
-	private const string StandInPrice = "$0.99";
 	private static readonly List<GooglePurchase> Owned = new List<GooglePurchase>();
 	private static int orderCount;
 
@@ -18,14 +17,14 @@ public static class GoogleIAB
 	}
 
 	/// <summary>
-	/// Answers with the purchases held and the details of each product asked for (title = product id).
+	/// Answers with the purchases held and the details of each product asked for.
 	/// </summary>
 	public static void queryInventory(string[] skus)
 	{
 		var details = new List<GoogleSkuInfo>();
 		foreach (string sku in skus)
 		{
-			details.Add(new GoogleSkuInfo(sku, sku, StandInPrice));
+			details.Add(new GoogleSkuInfo(sku));
 		}
 		GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(Owned), details);
 	}

@@ -2,13 +2,9 @@
 public class GoogleSkuInfo
 {
 	public string productId;
-	public string title;
-	public string price;
 
-	public GoogleSkuInfo(string productId, string title, string price)
+	public GoogleSkuInfo(string productId)
 	{
 		this.productId = productId;
-		this.title = title;
-		this.price = price;
 	}
 }

@@ -4,7 +4,7 @@ using System;
 
 public static class SamsungIAP
 {
-	public static event Action<string> PurchaseSucceededEvent;
+	public static event Action<string> PurchaseSucceededEvent; // no purchase is ever paid
 	public static event Action PurchaseFailedEvent;
 
 	public static void Purchase(string itemId)
@@ -12,17 +12,6 @@ public static class SamsungIAP
 		if (PurchaseFailedEvent != null)
 		{
 			PurchaseFailedEvent();
-		}
-	}
-
-	/// <summary>
-	/// Test hook (the only way a purchase pays): raises PurchaseSucceededEvent with the item id.
-	/// </summary>
-	public static void CompletePurchaseForTest(string itemId)
-	{
-		if (PurchaseSucceededEvent != null)
-		{
-			PurchaseSucceededEvent(itemId);
 		}
 	}
 }
