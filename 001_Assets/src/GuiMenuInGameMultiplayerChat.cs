@@ -41,7 +41,7 @@ public static class GuiMenuInGameMultiplayerChat
 		GUI.SetNextControlName(FieldName);
 		message = GUI.TextField(RectHelper.CreateScaledRect(ScaleType.ScalePosition, Consts.MainWindowSmallLeft, 420, 520, 60), message);
 		GuiMenuCommon.Draw.DrawBottomCentralButton(LocalizationManager.ToLocalizedString(LocalizationKey.Ok), OnSendClick, 645, 420, 0, 0, true);
-		GuiMenuInGameMultiplayerOptions.DrawIcons(selectedIndex);
+		GuiMenuInGameMultiplayerStatistics.DrawIcons(ref selectedIndex);
 	}
 
 	public static void Update()

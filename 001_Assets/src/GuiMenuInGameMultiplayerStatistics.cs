@@ -23,7 +23,7 @@ public static partial class GuiMenuInGameMultiplayerStatistics
     public static void OnGui()
     {
         DrawListOfPlayers();
-        DrawIcons();
+        DrawIcons(ref selectedIndex);
     }
 
     public static void Update()
@@ -114,7 +114,7 @@ public static partial class GuiMenuInGameMultiplayerStatistics
         }
     }
 
-    private static void DrawIcons()
+    internal static void DrawIcons(ref int selectedIndex)
     {
         var index = 0;
         // The icon count is 4 without chat and 5 with it; Draw.DrawIcon uses it to lay out the

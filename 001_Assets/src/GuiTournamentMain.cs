@@ -26,11 +26,6 @@ public class GuiTournamentMain : MonoBehaviour
 	private GuiTournamentViewInfo viewInfo;
 	private GameObject viewGameResult;
 
-	/// <summary>
-	/// What the screen shows of the selected tournament.
-	/// </summary>
-	public GuiTournamentViewState ViewState { get; private set; }
-
 	public static void Show()
 	{
 		if (instance == null)
@@ -147,7 +142,6 @@ public class GuiTournamentMain : MonoBehaviour
 
 	private void ShowSidePanel(GuiTournamentViewState viewState)
 	{
-		ViewState = viewState;
 		transform.FindChild("Players").gameObject.SetActive(viewState == GuiTournamentViewState.Players);
 		transform.FindChild("Tree").gameObject.SetActive(viewState == GuiTournamentViewState.Tree);
 		if (viewGameResult != null)

@@ -29,11 +29,6 @@ public class GuiTournamentMessage : MonoBehaviour
 	/// </summary>
 	public string Text { get; private set; }
 
-	/// <summary>
-	/// Whether the box asks Yes or No (else it has OK only).
-	/// </summary>
-	public bool IsQuestion { get; private set; }
-
 	public void ShowOk(string message)
 	{
 		ShowOk(message, null);
@@ -41,12 +36,12 @@ public class GuiTournamentMessage : MonoBehaviour
 
 	public void ShowOk(string message, Action onOk)
 	{
-		Show(message, false, onOk);
+		Show(message, onOk);
 	}
 
 	public void ShowYesNo(string message, Action onYes)
 	{
-		Show(message, true, onYes);
+		Show(message, onYes);
 	}
 
 	/// <summary>
@@ -63,10 +58,9 @@ public class GuiTournamentMessage : MonoBehaviour
 		}
 	}
 
-	private void Show(string message, bool isQuestion, Action onAccepted)
+	private void Show(string message, Action onAccepted)
 	{
 		Text = message;
-		IsQuestion = isQuestion;
 		onAccept = onAccepted;
 		gameObject.SetActive(true);
 	}

@@ -12,13 +12,6 @@ using TournamentUtils.Models;
 /// </summary>
 public class GuiTournamentUpdater
 {
-	/// <summary>
-	/// The tournament service's status ids of a tournament open for registration and of one being
-	/// played (TournamentUtils.Models.TournamentStatus).
-	/// </summary>
-	private const int RegistrationStatusId = 1;
-	private const int GamingStatusId = 2;
-
 	private static GuiTournamentUpdater instance;
 
 	public event Action<object> SelectedTournamentLoaded;
@@ -156,7 +149,7 @@ public class GuiTournamentUpdater
 	/// </summary>
 	private static void UpdateCurrentTournament(Tournament tournament)
 	{
-		bool isPlaying = (tournament.StatusId == RegistrationStatusId || tournament.StatusId == GamingStatusId)
+		bool isPlaying = (tournament.Status == TournamentStatus.Created || tournament.Status == TournamentStatus.Active)
 			&& tournament.Players != null && tournament.Players.Exists(player => player.UserId == Profile.UserId);
 		if (isPlaying)
 		{

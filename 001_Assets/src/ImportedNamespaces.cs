@@ -144,3 +144,7 @@ namespace Assets.Scripts.Utils.StoreKit.Promocode
 namespace Assets.Scripts.World.Logic.RealisticMovement
 {
 }
+
+namespace Assets.Scripts.World.Players.PilotData.Rank
+{
+}

@@ -145,7 +145,7 @@ public class MissionDescriptionVideo : MissionDescriptionBase
 				if (!helicopters.TryGetValue(data.UserId, out model))
 				{
 					string prefabPath = HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(data.HelicopterModel).PrefabPath;
-					model = (GameObject)Instantiate(Resources.Load(prefabPath, typeof(GameObject)), data.Position, data.Rotation);
+					model = InstantiateObject(prefabPath, data.Position, data.Rotation);
 					model.name = "Video " + data.UserId;
 					helicopters.Add(data.UserId, model);
 				}

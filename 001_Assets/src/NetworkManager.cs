@@ -139,7 +139,7 @@ public static class NetworkManager
 				onLoaded(user);
 			}
 		};
-		if (!overwrite && File.Exists(filePath))
+		if (!overwrite && FileWrapper.Exists(filePath))
 		{
 			loaded();
 			return;
@@ -154,10 +154,7 @@ public static class NetworkManager
 	public static string GetRecieptDirectoryFullPath()
 	{
 		string path = Path.Combine(Application.persistentDataPath, ReceiptDirectory);
-		if (!DirectoryWrapper.Exists(path))
-		{
-			DirectoryWrapper.CreateDirectory(path);
-		}
+		DirectoryWrapper.CreateDirectory(path);
 		return path;
 	}
 
@@ -181,7 +178,7 @@ public static class NetworkManager
 
 		Post(UserServiceUrl + "CheckPurchases.ashx", request, delegate(WwwRequest sender, string result)
 		{
-			if (!sender.HasError && receiptPath != null && FileWrapper.Exists(receiptPath))
+			if (!sender.HasError && receiptPath != null)
 			{
 				FileWrapper.Delete(receiptPath);
 			}

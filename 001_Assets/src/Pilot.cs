@@ -71,19 +71,19 @@ public class Pilot
 	public string Name
 	{
 		get { return name; }
-		set { Change(ref name, value); }
+		set { Profile.Change(ref name, value); }
 	}
 
 	public int Avatar
 	{
 		get { return avatar; }
-		set { Change(ref avatar, value); }
+		set { Profile.Change(ref avatar, value); }
 	}
 
 	public int Gold
 	{
 		get { return gold; }
-		set { Change(ref gold, value); }
+		set { Profile.Change(ref gold, value); }
 	}
 
 	/// <summary>
@@ -92,7 +92,7 @@ public class Pilot
 	public int Money
 	{
 		get { return money; }
-		set { Change(ref money, value); }
+		set { Profile.Change(ref money, value); }
 	}
 
 	/// <summary>
@@ -155,7 +155,7 @@ public class Pilot
 	public int LastTournamentCost
 	{
 		get { return lastTournamentCost; }
-		set { Change(ref lastTournamentCost, value); }
+		set { Profile.Change(ref lastTournamentCost, value); }
 	}
 
 	/// <summary>
@@ -164,7 +164,7 @@ public class Pilot
 	public int FuelLevelInBarrel
 	{
 		get { return fuelLevelInBarrel; }
-		set { Change(ref fuelLevelInBarrel, value); }
+		set { Profile.Change(ref fuelLevelInBarrel, value); }
 	}
 
 	public VipStatusBase VipStatus
@@ -238,7 +238,7 @@ public class Pilot
 		}
 
 		ArmoryManager.SetData(boughtHelicopters[index].ArmoryData);
-		Change(ref currentHelicopterIndex, index);
+		Profile.Change(ref currentHelicopterIndex, index);
 	}
 
 	public void AddHelicopter(PilotHelicopter helicopter)
@@ -293,7 +293,7 @@ public class Pilot
 	public string FreeBonusesState
 	{
 		get { return freeBonusesState; }
-		set { Change(ref freeBonusesState, value ?? string.Empty); }
+		set { Profile.Change(ref freeBonusesState, value ?? string.Empty); }
 	}
 
 	/// <summary>
@@ -302,7 +302,7 @@ public class Pilot
 	public DateTime BonusNextDate
 	{
 		get { return bonusNextDate; }
-		set { Change(ref bonusNextDate, value); }
+		set { Profile.Change(ref bonusNextDate, value); }
 	}
 
 	/// <summary>
@@ -311,19 +311,19 @@ public class Pilot
 	public int BonusesCount
 	{
 		get { return bonusesCount; }
-		set { Change(ref bonusesCount, value); }
+		set { Profile.Change(ref bonusesCount, value); }
 	}
 
 	public int TodayFlightSeconds
 	{
 		get { return todayFlightSeconds; }
-		set { Change(ref todayFlightSeconds, value); }
+		set { Profile.Change(ref todayFlightSeconds, value); }
 	}
 
 	public int TodayFragsOnline
 	{
 		get { return todayFragsOnline; }
-		set { Change(ref todayFragsOnline, value); }
+		set { Profile.Change(ref todayFragsOnline, value); }
 	}
 
 	/// <summary>
@@ -375,95 +375,86 @@ public class Pilot
 	public int Crashes
 	{
 		get { return crashes; }
-		set { Change(ref crashes, value); }
+		set { Profile.Change(ref crashes, value); }
 	}
 
 	public int Deaths
 	{
 		get { return deaths; }
-		set { Change(ref deaths, value); }
+		set { Profile.Change(ref deaths, value); }
 	}
 
 	public int DeathMatchJoined
 	{
 		get { return deathMatchJoined; }
-		set { Change(ref deathMatchJoined, value); }
+		set { Profile.Change(ref deathMatchJoined, value); }
 	}
 
 	public int DeathMatchLeft
 	{
 		get { return deathMatchLeft; }
-		set { Change(ref deathMatchLeft, value); }
+		set { Profile.Change(ref deathMatchLeft, value); }
 	}
 
 	public int DeathMatchLost
 	{
 		get { return deathMatchLost; }
-		set { Change(ref deathMatchLost, value); }
+		set { Profile.Change(ref deathMatchLost, value); }
 	}
 
 	public int DeathMatchWonNotOnlyBot
 	{
 		get { return deathMatchWonNotOnlyBot; }
-		set { Change(ref deathMatchWonNotOnlyBot, value); }
+		set { Profile.Change(ref deathMatchWonNotOnlyBot, value); }
 	}
 
 	public int TeamWonNotOnlyBot
 	{
 		get { return teamWonNotOnlyBot; }
-		set { Change(ref teamWonNotOnlyBot, value); }
+		set { Profile.Change(ref teamWonNotOnlyBot, value); }
 	}
 
 	public int VictimWonNotOnlyBot
 	{
 		get { return victimWonNotOnlyBot; }
-		set { Change(ref victimWonNotOnlyBot, value); }
+		set { Profile.Change(ref victimWonNotOnlyBot, value); }
 	}
 
 	public int BulletShotCount
 	{
 		get { return bulletShotCount; }
-		set { Change(ref bulletShotCount, value); }
+		set { Profile.Change(ref bulletShotCount, value); }
 	}
 
 	public int RocketShotCount
 	{
 		get { return rocketShotCount; }
-		set { Change(ref rocketShotCount, value); }
+		set { Profile.Change(ref rocketShotCount, value); }
 	}
 
 	public int AutoRocketShotCount
 	{
 		get { return autoRocketShotCount; }
-		set { Change(ref autoRocketShotCount, value); }
+		set { Profile.Change(ref autoRocketShotCount, value); }
 	}
 
 	public int BulletHitCount
 	{
 		get { return bulletHitCount; }
-		set { Change(ref bulletHitCount, value); }
+		set { Profile.Change(ref bulletHitCount, value); }
 	}
 
 	public int RocketHitCount
 	{
 		get { return rocketHitCount; }
-		set { Change(ref rocketHitCount, value); }
+		set { Profile.Change(ref rocketHitCount, value); }
 	}
 
 	public int AutoRocketHitCount
 	{
 		get { return autoRocketHitCount; }
-		set { Change(ref autoRocketHitCount, value); }
+		set { Profile.Change(ref autoRocketHitCount, value); }
 	}
 
 	#endregion
-
-	private static void Change<T>(ref T field, T value)
-	{
-		if (!EqualityComparer<T>.Default.Equals(field, value))
-		{
-			field = value;
-			Profile.OnDataChanged();
-		}
-	}
 }

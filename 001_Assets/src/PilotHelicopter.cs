@@ -82,14 +82,7 @@ public class PilotHelicopter
 	public Skin SelectedSkin
 	{
 		get { return selectedSkin; }
-		set
-		{
-			if (value != selectedSkin)
-			{
-				selectedSkin = value;
-				Profile.OnDataChanged();
-			}
-		}
+		set { Profile.Change(ref selectedSkin, value); }
 	}
 
 	/// <summary>
@@ -98,14 +91,7 @@ public class PilotHelicopter
 	public int StickerId
 	{
 		get { return stickerId; }
-		set
-		{
-			if (value != stickerId)
-			{
-				stickerId = value;
-				Profile.OnDataChanged();
-			}
-		}
+		set { Profile.Change(ref stickerId, value); }
 	}
 
 	/// <summary>
@@ -114,14 +100,7 @@ public class PilotHelicopter
 	public bool IsBoughtInStore
 	{
 		get { return isBoughtInStore; }
-		set
-		{
-			if (value != isBoughtInStore)
-			{
-				isBoughtInStore = value;
-				Profile.OnDataChanged();
-			}
-		}
+		set { Profile.Change(ref isBoughtInStore, value); }
 	}
 
 	/// <summary>
@@ -156,14 +135,7 @@ public class PilotHelicopter
 	public int FragsInSingleplayer
 	{
 		get { return fragsInSingleplayer; }
-		set
-		{
-			if (value != fragsInSingleplayer)
-			{
-				fragsInSingleplayer = value;
-				Profile.OnDataChanged();
-			}
-		}
+		set { Profile.Change(ref fragsInSingleplayer, value); }
 	}
 
 	/// <summary>
@@ -190,14 +162,7 @@ public class PilotHelicopter
 	public int FragsInTournament
 	{
 		get { return fragsInTournament; }
-		set
-		{
-			if (value != fragsInTournament)
-			{
-				fragsInTournament = value;
-				Profile.OnDataChanged();
-			}
-		}
+		set { Profile.Change(ref fragsInTournament, value); }
 	}
 
 	/// <summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// The player's profile: the pilot, the settings (ProfileData) and the account ids. It is read from
 /// PlayerPrefs on first use; with none stored, a new pilot is made with a first helicopter and
@@ -63,11 +65,7 @@ public static class Profile
 		set
 		{
 			EnsureLoaded();
-			if (userId != value)
-			{
-				userId = value;
-				OnDataChanged();
-			}
+			Change(ref userId, value);
 		}
 	}
 
@@ -84,11 +82,7 @@ public static class Profile
 		set
 		{
 			EnsureLoaded();
-			if (fbUserId != (value ?? string.Empty))
-			{
-				fbUserId = value ?? string.Empty;
-				OnDataChanged();
-			}
+			Change(ref fbUserId, value ?? string.Empty);
 		}
 	}
 
@@ -105,11 +99,7 @@ public static class Profile
 		set
 		{
 			EnsureLoaded();
-			if (askedToUseGooglePlay != value)
-			{
-				askedToUseGooglePlay = value;
-				OnDataChanged();
-			}
+			Change(ref askedToUseGooglePlay, value);
 		}
 	}
 
@@ -123,11 +113,7 @@ public static class Profile
 		set
 		{
 			EnsureLoaded();
-			if (isUseGooglePlay != value)
-			{
-				isUseGooglePlay = value;
-				OnDataChanged();
-			}
+			Change(ref isUseGooglePlay, value);
 		}
 	}
 
@@ -162,6 +148,18 @@ public static class Profile
 		if (isLoaded && !IsLoading && !SynchronizeWithPlayerPrefsOnDemandOnly)
 		{
 			PlayerProfileHelper.StoreProfile(true);
+		}
+	}
+
+	/// <summary>
+	/// Sets a field of the profile or one of its parts, and saves the profile when it changed.
+	/// </summary>
+	internal static void Change<T>(ref T field, T value)
+	{
+		if (!EqualityComparer<T>.Default.Equals(field, value))
+		{
+			field = value;
+			OnDataChanged();
 		}
 	}
 

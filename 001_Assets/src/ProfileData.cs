@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Assets.Scripts.Device;
 using Assets.Scripts.Localization;
 
@@ -28,7 +27,7 @@ public class ProfileData
 	public string GameCenterName
 	{
 		get { return gameCenterName; }
-		set { Change(ref gameCenterName, value ?? string.Empty); }
+		set { Profile.Change(ref gameCenterName, value ?? string.Empty); }
 	}
 
 	/// <summary>
@@ -37,7 +36,7 @@ public class ProfileData
 	public string RateSuggestionShowedLastTime
 	{
 		get { return rateSuggestionShowedLastTime; }
-		set { Change(ref rateSuggestionShowedLastTime, value ?? string.Empty); }
+		set { Profile.Change(ref rateSuggestionShowedLastTime, value ?? string.Empty); }
 	}
 
 	/// <summary>
@@ -46,13 +45,13 @@ public class ProfileData
 	public string RateSuggestionShowedVersion
 	{
 		get { return rateSuggestionShowedVersion; }
-		set { Change(ref rateSuggestionShowedVersion, value ?? string.Empty); }
+		set { Profile.Change(ref rateSuggestionShowedVersion, value ?? string.Empty); }
 	}
 
 	public CloudServerRegion RegionalServerType
 	{
 		get { return regionalServerType; }
-		set { Change(ref regionalServerType, value); }
+		set { Profile.Change(ref regionalServerType, value); }
 	}
 
 	/// <summary>
@@ -61,49 +60,49 @@ public class ProfileData
 	public VersionType EffectiveVersionType
 	{
 		get { return effectiveVersionType; }
-		set { Change(ref effectiveVersionType, value); }
+		set { Profile.Change(ref effectiveVersionType, value); }
 	}
 
 	public bool HdEffects
 	{
 		get { return hdEffects; }
-		set { Change(ref hdEffects, value); }
+		set { Profile.Change(ref hdEffects, value); }
 	}
 
 	public bool HideChat
 	{
 		get { return hideChat; }
-		set { Change(ref hideChat, value); }
+		set { Profile.Change(ref hideChat, value); }
 	}
 
 	public bool IsFacebookBonusTaken
 	{
 		get { return isFacebookBonusTaken; }
-		set { Change(ref isFacebookBonusTaken, value); }
+		set { Profile.Change(ref isFacebookBonusTaken, value); }
 	}
 
 	public Language Language
 	{
 		get { return language; }
-		set { Change(ref language, value); }
+		set { Profile.Change(ref language, value); }
 	}
 
 	public bool UseFlares
 	{
 		get { return useFlares; }
-		set { Change(ref useFlares, value); }
+		set { Profile.Change(ref useFlares, value); }
 	}
 
 	public bool UseVibration
 	{
 		get { return useVibration; }
-		set { Change(ref useVibration, value); }
+		set { Profile.Change(ref useVibration, value); }
 	}
 
 	public int WaterReflectionLevel
 	{
 		get { return waterReflectionLevel; }
-		set { Change(ref waterReflectionLevel, value); }
+		set { Profile.Change(ref waterReflectionLevel, value); }
 	}
 
 	/// <summary>
@@ -112,15 +111,6 @@ public class ProfileData
 	public string PricesString
 	{
 		get { return pricesString; }
-		set { Change(ref pricesString, value ?? string.Empty); }
-	}
-
-	private static void Change<T>(ref T field, T value)
-	{
-		if (!EqualityComparer<T>.Default.Equals(field, value))
-		{
-			field = value;
-			Profile.OnDataChanged();
-		}
+		set { Profile.Change(ref pricesString, value ?? string.Empty); }
 	}
 }

@@ -78,12 +78,12 @@ public static class ProfileHelicopterHelper
 		HelicopterModelTypeDataBase data = HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(helicopterModelType);
 		if (isPaid)
 		{
-			int price = PriceManager.GetPriceWithDiscount(data.Cost, discountInPercentages);
-			if ((data.IsGold ? pilot.Gold : pilot.Money) < price)
+			if (!MoneyHelper.IsEnoughMoneyToBuyHelicopter(helicopterModelType, discountInPercentages))
 			{
 				return;
 			}
 
+			int price = PriceManager.GetPriceWithDiscount(data.Cost, discountInPercentages);
 			if (data.IsGold)
 			{
 				pilot.Gold -= price;

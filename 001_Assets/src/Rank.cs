@@ -20,9 +20,3 @@ public enum Rank
 	LieutenantGeneral = 13,
 	General = 14
 }
-
-// GuiTournamentViewInfo.cs imports this namespace; the rank types themselves are global, so every
-// caller finds them without it.
-namespace Assets.Scripts.World.Players.PilotData.Rank
-{
-}

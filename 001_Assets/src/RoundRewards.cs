@@ -18,8 +18,6 @@ public static class RoundRewards
 
 	public static int Deaths { get; private set; }
 
-	public static int Kills { get; private set; }
-
 	/// <summary>
 	/// The most kills made in a row without being shot down in between.
 	/// </summary>
@@ -51,7 +49,6 @@ public static class RoundRewards
 		killsInRow = 0;
 		DamageTaken = 0;
 		Deaths = 0;
-		Kills = 0;
 		BestKillSeries = 0;
 		LeaderKills = 0;
 		RevengeKills = 0;
@@ -78,7 +75,6 @@ public static class RoundRewards
 	/// </summary>
 	public static void AddKill(bool isLeader, int opponentPlayerId, int opponentRank)
 	{
-		Kills++;
 		killsInRow++;
 		if (killsInRow > BestKillSeries)
 		{

@@ -17,15 +17,13 @@ using UnityUtils.Secure;
 /// <item>/TournamentServiceNew.svc/Tournament/GetTournament?tournamentId: Tournament JSON.</item>
 /// <item>/TournamentServiceNew.svc/Tournament/RegisterUser?tournamentId&amp;userId&amp;pilotName: Tournament JSON.</item>
 /// <item>/TournamentServiceNew.svc/Tournament/GetVideoFileStream?gameId: the replay file's bytes.</item>
-/// <item>/GameCenterService.svc/RegisterUser?name&amp;userProfileId[&amp;facebookUserId], /GameCenterService.svc/LoginUser?name:
-/// User JSON; /GameCenterService.svc/GetFriends?userId, /GameCenterService.svc/SearchUsersByUserProfileIds?userProfileIds=1,2:
-/// JSON array of User; /GameCenterService.svc/LoadPrivateMessages?userId: JSON array of Message;
+/// <item>/GameCenterService.svc/SearchUsersByUserProfileIds?userProfileIds=1,2: JSON array of User;
 /// /GameCenterService.svc/GetStickers: JSON array of Sticker.</item>
 /// <item>/GetUserFacebookCredential.ashx, body: the encrypted profile user id: the encrypted Facebook id ("" if none).</item>
-/// <item>/GetArmorySettings.ashx: JSON array of ArmorySettings. /GetOptions.ashx: JSON object of the options.</item>
+/// <item>/GetArmorySettings.ashx: an empty JSON array (the game keeps its own armory settings). /GetOptions.ashx: JSON object of the options.</item>
 /// <item>/LogMoney.ashx, /LogHackedParameter.ashx, body: a JSON object: the record as stored (with the server's Date).</item>
 /// <item>/CheckPurchases.ashx, body: {"Receipt":..,"ProductId":..}: {"Status":"Valid"|"InvalidPurchase","ProductId":..}.</item>
-/// <item>/VKCreditsCallback.aspx, body: the order id: {"response":productId} when paid, else {"error":..}.</item>
+/// <item>/VKCreditsCallback.aspx, body: the order id: {"error":..} (no order is paid).</item>
 /// </list>
 /// A JSON answer with Error set is the server refusing; an unknown path, a missing parameter or a
 /// missing file is a failed request (the error text is returned through the out parameter).

@@ -5,9 +5,8 @@ using Newtonsoft.Json.Linq;
 
 /// <summary>
 /// The game's web server, held in memory: tournaments with their games, results and videos,
-/// game-hub users, friends, messages and stickers, armory settings, options, the money log and the
-/// hack log, paid receipts and VK orders. What the game stores is what it reads back; server time is
-/// this machine's UTC. The requests reach it through <see cref="Answer"/> (see the Requests part).
+/// game-hub users and stickers, options, the money log and the hack log, and paid receipts. What
+/// the game stores is what it reads back; server time is this machine's UTC. The requests reach it through <see cref="Answer"/> (see the Requests part).
 /// Every data member is a stand-in call: it is not part of the game's API.
 /// </summary>
 public static partial class GameServerStandIn

@@ -15,8 +15,6 @@ namespace Plugins.GameCenter
 		private const string ServiceUrl = "http://userservice.example/GameCenterService.svc/";
 		private const int TimeoutSec = 60;
 
-		private static List<Message> privateMessages = new List<Message>();
-
 		/// <summary>
 		/// The signed-in hub user; null until signed in.
 		/// </summary>
@@ -28,22 +26,11 @@ namespace Plugins.GameCenter
 		public static List<User> Frends { get; private set; }
 
 		/// <summary>
-		/// Fetches the signed-in user's private messages (nothing is asked while signed out).
+		/// Fetches the signed-in user's private messages: nothing to fetch, since signing in to the hub
+		/// is not in this code (MineUser stays null).
 		/// </summary>
 		public static void LoadPrivateMessages()
 		{
-			if (MineUser == null)
-			{
-				return;
-			}
-
-			WebRequestManager.AddWebRequest(ServiceUrl + "LoadPrivateMessages?userId=" + MineUser.Id, TimeoutSec, delegate(WwwRequest sender, string result)
-			{
-				if (!sender.HasError)
-				{
-					privateMessages = JsonUtils.DeserializeJsonList<Message>(result);
-				}
-			});
 		}
 
 		/// <summary>
