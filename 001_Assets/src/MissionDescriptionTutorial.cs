@@ -1,4 +1,5 @@
 using Assets.Resources.Objects.Missions.Scripts.MissionDescriptions;
+using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.GUI.Elements;
 using UnityEngine;
 
@@ -43,12 +44,12 @@ public class MissionDescriptionTutorial : MissionDescriptionBase
 
 	public override string ShortName
 	{
-		get { return Localize("MissionTutorial"); }
+		get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionTutorial); }
 	}
 
 	public override string Description
 	{
-		get { return Localize("MissionTutorialDescription"); }
+		get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionTutorialDescription); }
 	}
 
 	/// <summary>

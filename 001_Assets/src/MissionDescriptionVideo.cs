@@ -39,7 +39,7 @@ public class MissionDescriptionVideo : MissionDescriptionBase
 
 	public override string ShortName
 	{
-		get { return Localize("PlayVideo"); }
+		get { return LocalizationManager.ToLocalizedString(LocalizationKey.PlayVideo); }
 	}
 
 	public override string Description

@@ -305,6 +305,7 @@ namespace Assets.Scripts.Localization
 		// Missions and their result
 		MissionTutorial,
 		MissionTutorialDescription,
+		MissionTrainingFreeFly,
 		MissionDefence,
 		MissionDefenceDescription,
 		MissionDefenceBonus1,

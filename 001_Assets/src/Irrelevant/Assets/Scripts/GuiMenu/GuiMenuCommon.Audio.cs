@@ -8,7 +8,6 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 		public static class Audio
 		{
 			private static AudioSource source;
-			private static AudioClip clickClip;
 
 			public static void OnClick()
 			{
@@ -20,12 +19,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 					source.playOnAwake = false;
 					source.loop = false;
 				}
-				if (clickClip == null)
-				{
-					clickClip = UnityEngine.Resources.Load(global::Assets.Scripts.AudioManager.AudioSrc.MenuClick, typeof(AudioClip)) as AudioClip;
-				}
-
-				source.clip = clickClip;
+				source.clip = global::Assets.Scripts.AudioSources.Instance.GetClip(global::Assets.Scripts.AudioManager.AudioSrc.MenuClick);
 				source.Play();
 			}
 		}

@@ -95,8 +95,6 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 			private const string IconFrameSelectedTexture = "GUI/Textures/Menu3/MenuCornersBold";
 			private const string CheckMarkTexture = "GUI/Textures/Menu3/MenuCompleteBig";
 			private const string NewBadgeTexture = "GUI/Textures/Menu3/MenuTournamentStatusIconNew";
-			private const string CountBadgeTexture = "GUI/Textures/Menu3/MenuGameCenterIconNew";
-			private const string LockTexture = "GUI/Textures/Menu3/CalendarLock";
 			private const string StarTexture = "GUI/Textures/Menu3/MenuStar";
 			private const string LineBackTexture = "GUI/Textures/Menu3/MenuUpgradeLineBack";
 			private const string LineForeTexture = "GUI/Textures/Menu3/MenuUpgradeLineFore";
@@ -136,10 +134,10 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 
 			/// <summary>
 			/// An icon of the bottom row: a frame (bold when selected or pressed), the picture and its
-			/// label under it, or at textTop inside the icon when useTextTop. An inactive or locked
-			/// icon is faded and takes no clicks; otherwise a click calls onClick(parameters). Extras:
-			/// up to five stars (the number rounded), a "new" badge, a check mark, a number badge and
-			/// a hint line under the label.
+			/// label under it, or at textTop inside the icon when useTextTop. An inactive icon is
+			/// faded and takes no clicks; otherwise a click calls onClick(parameters). With drawStars,
+			/// up to five stars (the number rounded). The trailing parameters are passed as their
+			/// defaults by every caller.
 			/// </summary>
 			public static void DrawIcon(Texture icon, string label, Delegates.DelegateWithManyParameters onClick, object[] parameters,
 										int index, int count, bool isSelected = false, bool isPressed = false, bool isActive = true,
@@ -148,7 +146,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 										bool isLocked = false, string hint = null)
 			{
 				int left = GetLeftForIcon(index, count);
-				bool takesClicks = isActive && !isLocked;
+				bool takesClicks = isActive;
 				ColorHelper.SetOpacity(takesClicks ? opacity : opacity * DisabledOpacity);
 
 				Rect rect = IconRowRect(left, 0, IconWidth, IconHeight);
@@ -165,32 +163,9 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 				style.normal.textColor = isSelected ? ColorHelper.OrangeColor : ColorHelper.AlmostWhiteColor;
 				LabelHelper.GuiLabel(IconRowRect(left, labelTop, IconWidth, IconLabelHeight), label, style);
 
-				if (!string.IsNullOrEmpty(hint))
-				{
-					FontHelper.SetFontSize(FontSize.Pt18);
-					style.normal.textColor = ColorHelper.LightGreyColor;
-					LabelHelper.GuiLabel(IconRowRect(left, labelTop + IconLabelHeight - 12, IconWidth, IconLabelHeight), hint, style);
-				}
-
 				if (drawStars)
 				{
 					DrawStars(left, stars);
-				}
-				if (drawCheckMark)
-				{
-					GUI.DrawTexture(IconRowRect(left + 6, IconImageTop, 32, 32), GetTexture(CheckMarkTexture));
-				}
-				if (isLocked)
-				{
-					GUI.DrawTexture(IconRowRect(left + (IconWidth - 48) / 2, IconImageTop + 16, 48, 48), GetTexture(LockTexture));
-				}
-				if (isNew)
-				{
-					GUI.DrawTexture(IconRowRect(left + IconWidth - BadgeSize - 6, 4, BadgeSize, BadgeSize), GetTexture(NewBadgeTexture));
-				}
-				if (badgeNumber > 0)
-				{
-					DrawCountBadge(IconRowRect(left + IconWidth - BadgeSize - 6, isNew ? BadgeSize + 4 : 4, BadgeSize, BadgeSize), badgeNumber);
 				}
 				ColorHelper.ResetOpacity();
 
@@ -216,8 +191,8 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 
 			/// <summary>
 			/// A line of text on an icon of the bottom row (a count, say), at textTop inside the icon
-			/// when useTextTop, else where the label goes; with an optional small picture before it.
-			/// The text is a button too.
+			/// when useTextTop, else where the label goes. The text is a button too. Every caller
+			/// passes no texture and isNew false.
 			/// </summary>
 			public static void DrawStringOnIcon(string text, Texture texture, Delegates.DelegateWithManyParameters onClick, object[] parameters,
 												int index, int count, bool isSelected = false, bool isPressed = false, bool isActive = true,
@@ -229,11 +204,6 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 				ColorHelper.SetOpacity(isActive ? opacity : opacity * DisabledOpacity);
 
 				int textLeft = left + 8;
-				if (texture != null)
-				{
-					GUI.DrawTexture(IconRowRect(textLeft, top, 30, 30), texture);
-					textLeft += 34;
-				}
 				Rect textRect = IconRowRect(textLeft, top, left + IconWidth - 8 - textLeft, 32);
 
 				FontHelper.SetFontSize(isBold ? FontSize.Pt30 : FontSize.Pt24);
@@ -242,10 +212,6 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 				style.normal.textColor = isSelected ? ColorHelper.OrangeColor : (isPressed ? ColorHelper.LightOrangeColor : ColorHelper.AlmostWhiteColor);
 				LabelHelper.GuiLabel(textRect, text, style);
 
-				if (isNew)
-				{
-					GUI.DrawTexture(IconRowRect(left + IconWidth - BadgeSize - 6, top - BadgeSize / 2, BadgeSize, BadgeSize), GetTexture(NewBadgeTexture));
-				}
 				ColorHelper.ResetOpacity();
 
 				if (isActive)
@@ -387,7 +353,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 												 bool enabled = true, bool isPressed = false, bool isSelected = false, bool isNew = false,
 												 int badgeNumber = 0, bool playSound = true, bool drawSeparator = true)
 			{
-				DrawTopButton(x, y, text, onClick, enabled, isPressed, isSelected, isNew, badgeNumber, playSound);
+				DrawTopButton(x, y, text, onClick, enabled, isPressed, isSelected, playSound);
 				if (drawSeparator)
 				{
 					Rect separator = TopButtonRect(x + TopButtonWidth + (TopButtonStep - TopButtonWidth) / 2 - 1, y + 8, 2, TopButtonHeight - 16);
@@ -399,14 +365,14 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 													bool enabled = true, bool isPressed = false, bool isSelected = false, bool isNew = false,
 													int badgeNumber = 0, bool playSound = true)
 			{
-				DrawTopButton(x + TopButtonStep, y, text, onClick, enabled, isPressed, isSelected, isNew, badgeNumber, playSound);
+				DrawTopButton(x + TopButtonStep, y, text, onClick, enabled, isPressed, isSelected, playSound);
 			}
 
 			public static void DrawTopRightButton(int x, int y, string text, Delegates.DelegateWithManyParameters onClick,
 												  bool enabled = true, bool isPressed = false, bool isSelected = false, bool isNew = false,
 												  int badgeNumber = 0, bool playSound = true)
 			{
-				DrawTopButton(x + 2 * TopButtonStep, y, text, onClick, enabled, isPressed, isSelected, isNew, badgeNumber, playSound);
+				DrawTopButton(x + 2 * TopButtonStep, y, text, onClick, enabled, isPressed, isSelected, playSound);
 			}
 
 			/// <summary>
@@ -492,8 +458,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 															  int windowLeft, int windowTop, int leftNotScaleFrom, int topNotScaleFrom,
 															  int leftOffset, int topOffset, TextAnchor alignment)
 			{
-				DrawButton(onClick, parameters, text, windowLeft + leftOffset, windowTop + topOffset, ButtonWidth, ButtonHeight,
-						   leftNotScaleFrom, topNotScaleFrom, alignment, true, false, true, true);
+				DrawRightButtonOnAnyWindow(onClick, parameters, text, windowLeft, windowTop, leftNotScaleFrom, topNotScaleFrom, leftOffset, topOffset, alignment);
 			}
 
 			/// <summary>
@@ -736,8 +701,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 			/// <summary>Opens the purchase dialog on the bank, where the VIP status is sold.</summary>
 			public static void GoToVipMarketPage()
 			{
-				GuiMenuPurchase.CurrentTab = GuiMenuPurchase.Tab.Bank;
-				Click.OnNextDialogClick(GameDialog.Purchase);
+				GoToPurchasePage(null);
 			}
 
 			/// <summary>
@@ -1011,16 +975,6 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 				}
 			}
 
-			private static void DrawCountBadge(Rect rect, int number)
-			{
-				GUI.DrawTexture(rect, GetTexture(CountBadgeTexture));
-				FontHelper.SetFontSize(FontSize.Pt18);
-				GUIStyle style = StyleHelper.LabelStyle;
-				style.alignment = TextAnchor.MiddleCenter;
-				style.normal.textColor = Color.black;
-				LabelHelper.GuiLabel(rect, number.ToString(), style);
-			}
-
 			private static void DrawDropUpContent(int left, int top, Texture icon, string text, Color textColor)
 			{
 				if (icon != null)
@@ -1035,7 +989,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 			}
 
 			private static void DrawTopButton(int left, int top, string text, Delegates.DelegateWithManyParameters onClick,
-											  bool enabled, bool isPressed, bool isSelected, bool isNew, int badgeNumber, bool playSound)
+											  bool enabled, bool isPressed, bool isSelected, bool playSound)
 			{
 				Rect rect = TopButtonRect(left, top, TopButtonWidth, TopButtonHeight);
 				bool clicked = enabled && onClick != null && ButtonHelper.Button(rect, onClick, null, null, null, playSound, false, null);
@@ -1051,14 +1005,6 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 				style.alignment = TextAnchor.MiddleCenter;
 				style.normal.textColor = isPressed ? ColorHelper.OrangeColor : ColorHelper.AlmostWhiteColor;
 				LabelHelper.GuiLabel(rect, text, style);
-				if (isNew)
-				{
-					GUI.DrawTexture(TopButtonRect(left + TopButtonWidth - BadgeSize / 2, top - BadgeSize / 3, BadgeSize, BadgeSize), GetTexture(NewBadgeTexture));
-				}
-				if (badgeNumber > 0)
-				{
-					DrawCountBadge(TopButtonRect(left - BadgeSize / 2, top - BadgeSize / 3, BadgeSize, BadgeSize), badgeNumber);
-				}
 				ColorHelper.ResetOpacity();
 			}
 

@@ -13,8 +13,6 @@ namespace Assets.Scripts.World.Players.Rewards
 	{
 		private const string IconFolder = "GUI/Textures/Rewards/";
 
-		private Texture icon;
-
 		/// <summary>
 		/// The kind's name in the text keys and the picture's name, e.g. "Revenge".
 		/// </summary>
@@ -37,16 +35,7 @@ namespace Assets.Scripts.World.Players.Rewards
 
 		public Texture Icon
 		{
-			get
-			{
-				if (icon == null)
-				{
-					// Resources would name the namespace Assets.Resources here.
-					icon = UnityEngine.Resources.Load<Texture2D>(IconFolder + Kind);
-				}
-
-				return icon;
-			}
+			get { return CommonGameObject.Instance.MenuAndGameTextures[IconFolder + Kind]; }
 		}
 
 		/// <summary>

@@ -184,20 +184,6 @@ namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 			}
 		}
 
-		/// <summary>
-		/// The text of a key; until the text table has the key, its name is shown, as
-		/// LocalizationManager does for a key missing from the table.
-		/// </summary>
-		protected static string Localize(string keyName)
-		{
-			LocalizationKey key;
-			if (Enum.TryParse(keyName, out key))
-			{
-				return LocalizationManager.ToLocalizedString(key);
-			}
-			return keyName;
-		}
-
 		private void OnStateEnded(object sender, EventArgs e)
 		{
 			if (missionStates.Length > 0 && sender == missionStates[missionStates.Length - 1])

@@ -1,3 +1,5 @@
+using Assets.Scripts.Localization;
+
 namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 {
 	/// <summary>
@@ -24,22 +26,22 @@ namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 
 		public override string ShortName
 		{
-			get { return Localize("MissionDefence"); }
+			get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionDefence); }
 		}
 
 		public override string Description
 		{
-			get { return Localize("MissionDefenceDescription"); }
+			get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionDefenceDescription); }
 		}
 
 		public override string Bonus1Label
 		{
-			get { return Localize("MissionDefenceBonus1"); }
+			get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionDefenceBonus1); }
 		}
 
 		public override string Bonus2Label
 		{
-			get { return Localize("MissionDefenceBonus2"); }
+			get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionDefenceBonus2); }
 		}
 
 		/// <summary>

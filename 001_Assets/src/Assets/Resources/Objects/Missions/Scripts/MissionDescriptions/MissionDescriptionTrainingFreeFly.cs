@@ -1,3 +1,4 @@
+using Assets.Scripts.Localization;
 using Irrelevant.Assets.Scripts.Menu;
 
 namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
@@ -20,7 +21,7 @@ namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 
 		public override string ShortName
 		{
-			get { return Localize("MissionTrainingFreeFly"); }
+			get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionTrainingFreeFly); }
 		}
 
 		public override string Description

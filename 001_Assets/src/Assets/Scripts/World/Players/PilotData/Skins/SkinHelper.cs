@@ -12,8 +12,6 @@ namespace Assets.Scripts.World.Players.PilotData.Skins
 	/// </summary>
 	public static class SkinHelper
 	{
-		private static readonly Dictionary<SkinType, Texture> icons = new Dictionary<SkinType, Texture>();
-
 		public static SkinType GetSkinType(Skin skin)
 		{
 			switch (skin)
@@ -52,14 +50,7 @@ namespace Assets.Scripts.World.Players.PilotData.Skins
 
 		public static Texture GetIconForSkinType(SkinType skinType)
 		{
-			Texture icon;
-			if (!icons.TryGetValue(skinType, out icon))
-			{
-				icon = (Texture)UnityEngine.Resources.Load("GUI/Textures/Menu3/MenuSkin" + skinType, typeof(Texture));
-				icons.Add(skinType, icon);
-			}
-
-			return icon;
+			return CommonGameObject.Instance.MenuAndGameTextures["GUI/Textures/Menu3/MenuSkin" + skinType];
 		}
 
 		/// <summary>

@@ -23,7 +23,6 @@ namespace Assets.Scripts.World.Players.PilotData.UpgradeBonus
 		private const string IconFolder = "GUI/Textures/Boosts/";
 		private const int HoursInDay = 24;
 
-		private static readonly Dictionary<UpgradeBonus, Texture> icons = new Dictionary<UpgradeBonus, Texture>();
 		private static Dictionary<UpgradeBonus, DateTime> installedUntil;
 		private static Dictionary<UpgradeBonus, bool> autoBuy;
 
@@ -129,15 +128,7 @@ namespace Assets.Scripts.World.Players.PilotData.UpgradeBonus
 		/// </summary>
 		public static Texture GetIconForUpgradeBonus(UpgradeBonus upgradeBonus)
 		{
-			Texture icon;
-			if (!icons.TryGetValue(upgradeBonus, out icon) || icon == null)
-			{
-				// Resources would name the namespace Assets.Resources here.
-				icon = UnityEngine.Resources.Load<Texture2D>(IconFolder + upgradeBonus);
-				icons[upgradeBonus] = icon;
-			}
-
-			return icon;
+			return CommonGameObject.Instance.MenuAndGameTextures[IconFolder + upgradeBonus];
 		}
 
 		private static bool BuyForOneDay(UpgradeBonus upgradeBonus, int discountInPercentages)
