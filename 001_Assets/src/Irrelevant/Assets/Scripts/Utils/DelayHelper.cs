@@ -37,6 +37,11 @@ namespace Irrelevant.Assets.Scripts.Utils
 		/// <summary>Counts the delays down; the handlers that are due run in the order they were added.</summary>
 		private static void Tick(float deltaTime)
 		{
+			if (actions.Count == 0)
+			{
+				return;
+			}
+
 			List<DelayedAction> dueActions = new List<DelayedAction>();
 			foreach (DelayedAction delayedAction in actions)
 			{
