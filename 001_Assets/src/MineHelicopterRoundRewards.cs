@@ -24,32 +24,32 @@ public class MineHelicopterRoundRewards
 	{
 		if (RoundRewards.LeaderKills > 0)
 		{
-			RewardHelper.GiveReward(new LeaderKillerReward());
+			RewardHelper.GiveReward(new RewardBase("LeaderKiller", 2000));
 		}
 
 		if (RoundRewards.RevengeKills > 0)
 		{
-			RewardHelper.GiveReward(new RevengeReward());
+			RewardHelper.GiveReward(new RewardBase("Revenge", 1000));
 		}
 
 		if (RoundRewards.BestKillSeries >= KillSeriesLength)
 		{
-			RewardHelper.GiveReward(new KillSeriesReward());
+			RewardHelper.GiveReward(new RewardBase("KillSeries", 3000));
 		}
 
 		if (RoundRewards.StrongerOpponentKills > 0)
 		{
-			RewardHelper.GiveReward(new StrongerOpponentReward());
+			RewardHelper.GiveReward(new RewardBase("StrongerOpponent", 1500));
 		}
 
 		if (killedHelicopters >= HunterKills)
 		{
-			RewardHelper.GiveReward(new HunterReward());
+			RewardHelper.GiveReward(new RewardBase("Hunter", 4000));
 		}
 
 		if (killedHelicopters > 0 && RoundRewards.Deaths == 0 && RoundRewards.DamageTaken * 2 < RoundRewards.MaxHitPoints)
 		{
-			RewardHelper.GiveReward(new SurvivorReward());
+			RewardHelper.GiveReward(new RewardBase("Survivor", 2500));
 		}
 	}
 }

@@ -9,19 +9,25 @@ namespace Assets.Scripts.World.Players.Rewards
 	/// keys Reward&lt;Kind&gt; and Reward&lt;Kind&gt;Description) and a picture,
 	/// Resources/GUI/Textures/Rewards/&lt;Kind&gt;.
 	/// </summary>
-	public abstract class RewardBase
+	public class RewardBase
 	{
 		private const string IconFolder = "GUI/Textures/Rewards/";
+
+		public RewardBase(string kind, int money)
+		{
+			Kind = kind;
+			Money = money;
+		}
 
 		/// <summary>
 		/// The kind's name in the text keys and the picture's name, e.g. "Revenge".
 		/// </summary>
-		protected abstract string Kind { get; }
+		private string Kind { get; set; }
 
 		/// <summary>
 		/// Silver paid for the reward.
 		/// </summary>
-		public abstract int Money { get; }
+		public int Money { get; private set; }
 
 		public string Name
 		{

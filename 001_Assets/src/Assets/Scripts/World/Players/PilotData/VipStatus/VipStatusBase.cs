@@ -8,30 +8,39 @@ namespace Assets.Scripts.World.Players.PilotData.VipStatus
 	/// A VIP status bought in the store for a number of days: on purchase it pays silver, gold and a
 	/// boost, and while it lasts it gives discounts on armory, boosts and helicopters.
 	/// </summary>
-	public abstract class VipStatusBase
+	public class VipStatusBase
 	{
-		protected VipStatusBase()
+		private VipStatusBase(Product product, int days, int silverBonus, int goldBonus, int discountInPercentages, int helicopterDiscountInPercentages)
 		{
-			ExpiryTime = DateTime.UtcNow.AddDays(Days);
+			Product = product;
+			Days = days;
+			SilverBonus = silverBonus;
+			GoldBonus = goldBonus;
+			BoostBonus = UpgradeBonusKind.Xp;
+			BoostDays = days;
+			ArmoryDiscountInPercentages = discountInPercentages;
+			BoostDiscountInPercentages = discountInPercentages;
+			HelicopterDiscountInPercentages = helicopterDiscountInPercentages;
+			ExpiryTime = DateTime.UtcNow.AddDays(days);
 		}
 
-		public abstract Product Product { get; }
+		public Product Product { get; private set; }
 
-		public abstract int Days { get; }
+		public int Days { get; private set; }
 
-		public abstract int SilverBonus { get; }
+		public int SilverBonus { get; private set; }
 
-		public abstract int GoldBonus { get; }
+		public int GoldBonus { get; private set; }
 
-		public abstract UpgradeBonusKind BoostBonus { get; }
+		public UpgradeBonusKind BoostBonus { get; private set; }
 
-		public abstract int BoostDays { get; }
+		public int BoostDays { get; private set; }
 
-		public abstract int ArmoryDiscountInPercentages { get; }
+		public int ArmoryDiscountInPercentages { get; private set; }
 
-		public abstract int BoostDiscountInPercentages { get; }
+		public int BoostDiscountInPercentages { get; private set; }
 
-		public abstract int HelicopterDiscountInPercentages { get; }
+		public int HelicopterDiscountInPercentages { get; private set; }
 
 		/// <summary>
 		/// When the status ends (UTC). A new status ends Days days after it is made.
@@ -55,20 +64,21 @@ namespace Assets.Scripts.World.Players.PilotData.VipStatus
 		}
 
 		/// <summary>
-		/// The status a store product gives, or null for a product that is not a VIP status.
+		/// The status a store product gives, or null for a product that is not a VIP status. Each
+		/// gives an experience boost for its days, and the same discount on armory and boosts.
 		/// </summary>
 		public static VipStatusBase GetInstance(Product product)
 		{
 			switch (product)
 			{
 				case Product.Vip3Days:
-					return new VipStatus3Days();
+					return new VipStatusBase(product, 3, 50000, 10, 10, 5);
 				case Product.Vip14Days:
-					return new VipStatus14Days();
+					return new VipStatusBase(product, 14, 250000, 50, 15, 10);
 				case Product.Vip30Days:
-					return new VipStatus30Days();
+					return new VipStatusBase(product, 30, 600000, 120, 20, 15);
 				case Product.Vip365Days:
-					return new VipStatus365Days();
+					return new VipStatusBase(product, 365, 8000000, 1500, 30, 20);
 				default:
 					return null;
 			}
