@@ -1,16 +1,9 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.BoxCollider, a box of the given size around center (in the object's frame).
+// Stand-in for the Unity engine (not available here): UnityEngine.BoxCollider, a box of the given size around its origin (in the object's frame).
 namespace UnityEngine
 {
 	public class BoxCollider : Collider
 	{
-		private Vector3 centerValue = new Vector3(0f, 0f, 0f);
 		private Vector3 sizeValue = new Vector3(1f, 1f, 1f);
-
-		public Vector3 center
-		{
-			get { return centerValue; }
-			set { centerValue = value; }
-		}
 
 		public Vector3 size
 		{
@@ -20,7 +13,7 @@ namespace UnityEngine
 
 		internal override Bounds WorldBounds()
 		{
-			return LocalBoxBounds(centerValue, sizeValue);
+			return LocalBoxBounds(sizeValue);
 		}
 	}
 }

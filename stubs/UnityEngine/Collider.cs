@@ -11,8 +11,6 @@ namespace UnityEngine
 			set { enabledValue = value; }
 		}
 
-		public bool isTrigger { get; set; }
-
 		public Rigidbody attachedRigidbody
 		{
 			get
@@ -37,18 +35,18 @@ namespace UnityEngine
 
 		internal virtual Bounds WorldBounds()
 		{
-			return LocalBoxBounds(Vector3.zero, Vector3.one);
+			return LocalBoxBounds(Vector3.one);
 		}
 
-		internal Bounds LocalBoxBounds(Vector3 center, Vector3 size)
+		internal Bounds LocalBoxBounds(Vector3 size)
 		{
 			Transform frame = transform;
 			Vector3 half = size * 0.5f;
-			Bounds result = new Bounds(frame.TransformPoint(center), Vector3.zero);
+			Bounds result = new Bounds(frame.TransformPoint(Vector3.zero), Vector3.zero);
 			for (int corner = 0; corner < 8; corner++)
 			{
 				Vector3 offset = new Vector3((corner & 1) == 0 ? -half.x : half.x, (corner & 2) == 0 ? -half.y : half.y, (corner & 4) == 0 ? -half.z : half.z);
-				result.Encapsulate(frame.TransformPoint(center + offset));
+				result.Encapsulate(frame.TransformPoint(offset));
 			}
 			return result;
 		}

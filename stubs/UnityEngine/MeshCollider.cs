@@ -4,7 +4,5 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public bool convex { get; set; }
-
-		public bool smoothSphereCollisions { get; set; }
 	}
 }

@@ -8,41 +8,14 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 
-		private static Vector3 gravityValue = new Vector3(0f, -9.81f, 0f);
-		private static readonly HashSet<long> ignoredPairs = new HashSet<long>();
-		private static Dictionary<long, Collider[]> touching = new Dictionary<long, Collider[]>();
-
-		public static Vector3 gravity
-		{
-			get { return gravityValue; }
-			set { gravityValue = value; }
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hitInfo;
-			return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			RaycastHit hitInfo;
-			return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
-		}
+		private static HashSet<long> touching = new HashSet<long>();
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			RaycastHit hitInfo;
 			return Raycast(origin, direction, out hitInfo, distance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
@@ -55,29 +28,6 @@ namespace UnityEngine
 			return Cast(origin, direction, 0f, distance, layerMask, out hitInfo);
 		}
 
-		public static bool Raycast(Ray ray)
-		{
-			RaycastHit hitInfo;
-			return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, float distance)
-		{
-			RaycastHit hitInfo;
-			return Raycast(ray.origin, ray.direction, out hitInfo, distance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, float distance, int layerMask)
-		{
-			RaycastHit hitInfo;
-			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			return Raycast(ray.origin, ray.direction, out hitInfo, distance, DefaultRaycastLayers);
@@ -88,94 +38,20 @@ namespace UnityEngine
 			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			return RaycastAll(ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float distance)
-		{
-			return RaycastAll(ray.origin, ray.direction, distance, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
-		{
-			return RaycastAll(ray.origin, ray.direction, distance, layerMask);
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction)
-		{
-			return RaycastAll(origin, direction, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance)
-		{
-			return RaycastAll(origin, direction, distance, DefaultRaycastLayers);
-		}
-
-		// Every hit, nearest first.
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask)
-		{
-			List<RaycastHit> hits = Hits(origin, direction, 0f, distance, layerMask);
-			hits.Sort(delegate(RaycastHit a, RaycastHit b) { return a.distance.CompareTo(b.distance); });
-			return hits.ToArray();
-		}
-
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return SphereCast(origin, radius, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return SphereCast(origin, radius, direction, out hitInfo, distance, DefaultRaycastLayers);
-		}
-
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			return Cast(origin, direction, radius, distance, layerMask, out hitInfo);
 		}
 
-		public static void IgnoreCollision(Collider collider1, Collider collider2)
-		{
-			IgnoreCollision(collider1, collider2, true);
-		}
-
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
-		{
-			long key = PairKey(collider1, collider2);
-			if (ignore)
-			{
-				ignoredPairs.Add(key);
-			}
-			else
-			{
-				ignoredPairs.Remove(key);
-			}
-		}
-
+		// The nearest hit.
 		private static bool Cast(Vector3 origin, Vector3 direction, float radius, float distance, int layerMask, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
 			bool found = false;
-			foreach (RaycastHit hit in Hits(origin, direction, radius, distance, layerMask))
-			{
-				if (!found || hit.distance < hitInfo.distance)
-				{
-					hitInfo = hit;
-					found = true;
-				}
-			}
-			return found;
-		}
-
-		private static List<RaycastHit> Hits(Vector3 origin, Vector3 direction, float radius, float distance, int layerMask)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
 			Vector3 unit = direction.normalized;
 			if (unit == Vector3.zero)
 			{
-				return hits;
+				return false;
 			}
 			foreach (Collider collider in LiveColliders())
 			{
@@ -187,25 +63,21 @@ namespace UnityEngine
 				Bounds grown = box;
 				grown.Expand(2f * radius);
 				float entry;
-				Vector3 normal;
-				if (RayBox(origin, unit, grown, out entry, out normal) && entry <= distance)
+				if (RayBox(origin, unit, grown, out entry) && entry <= distance && (!found || entry < hitInfo.distance))
 				{
-					RaycastHit hit = new RaycastHit();
-					hit.distance = entry;
-					hit.normal = normal;
-					hit.point = radius > 0f ? box.ClosestPoint(origin + unit * entry) : origin + unit * entry;
-					hit.collider = collider;
-					hits.Add(hit);
+					hitInfo.distance = entry;
+					hitInfo.point = radius > 0f ? box.ClosestPoint(origin + unit * entry) : origin + unit * entry;
+					hitInfo.collider = collider;
+					found = true;
 				}
 			}
-			return hits;
+			return found;
 		}
 
 		// Slab test; a ray starting inside the box does not hit it (as with Unity's convex colliders).
-		private static bool RayBox(Vector3 origin, Vector3 direction, Bounds box, out float entry, out Vector3 normal)
+		private static bool RayBox(Vector3 origin, Vector3 direction, Bounds box, out float entry)
 		{
 			entry = 0f;
-			normal = Vector3.zero;
 			float near = float.NegativeInfinity;
 			float far = float.PositiveInfinity;
 			Vector3 low = box.min;
@@ -224,21 +96,8 @@ namespace UnityEngine
 				}
 				float t1 = (low[axis] - start) / step;
 				float t2 = (high[axis] - start) / step;
-				float side = -1f;
-				if (t1 > t2)
-				{
-					float swap = t1;
-					t1 = t2;
-					t2 = swap;
-					side = 1f;
-				}
-				if (t1 > near)
-				{
-					near = t1;
-					normal = Vector3.zero;
-					normal[axis] = side;
-				}
-				far = Math.Min(far, t2);
+				near = Math.Max(near, Math.Min(t1, t2));
+				far = Math.Min(far, Math.Max(t1, t2));
 				if (near > far)
 				{
 					return false;
@@ -266,77 +125,57 @@ namespace UnityEngine
 			return live;
 		}
 
+		internal static void Reset()
+		{
+			touching.Clear();
+		}
+
+		// After each frame's LateUpdate: pairs of live colliders with a Rigidbody on either side whose boxes overlap get
+		// OnCollisionEnter (the first frame) or OnCollisionStay, sent to both sides. Each collider's box and Rigidbody are
+		// found once a frame.
+		internal static void StepContacts()
+		{
+			List<Collider> live = LiveColliders();
+			int count = live.Count;
+			Bounds[] boxes = new Bounds[count];
+			Rigidbody[] bodies = new Rigidbody[count];
+			for (int i = 0; i < count; i++)
+			{
+				boxes[i] = live[i].bounds;
+				bodies[i] = live[i].attachedRigidbody;
+			}
+			List<Collider[]> pairs = new List<Collider[]>();
+			HashSet<long> now = new HashSet<long>();
+			for (int i = 0; i < count; i++)
+			{
+				for (int j = i + 1; j < count; j++)
+				{
+					if ((bodies[i] == null && bodies[j] == null) || (bodies[i] != null && bodies[i] == bodies[j]) || !boxes[i].Intersects(boxes[j]))
+					{
+						continue;
+					}
+					pairs.Add(new Collider[] { live[i], live[j] });
+					now.Add(PairKey(live[i], live[j]));
+				}
+			}
+			HashSet<long> before = touching;
+			touching = now;
+			foreach (Collider[] pair in pairs)
+			{
+				string message = before.Contains(PairKey(pair[0], pair[1])) ? "OnCollisionStay" : "OnCollisionEnter";
+				Bounds boxA = pair[0].bounds;
+				Bounds boxB = pair[1].bounds;
+				Vector3 point = (Vector3.Max(boxA.min, boxB.min) + Vector3.Min(boxA.max, boxB.max)) * 0.5f;
+				SendTo(pair[0], message, new Collision(pair[1], new ContactPoint[] { new ContactPoint(point) }));
+				SendTo(pair[1], message, new Collision(pair[0], new ContactPoint[] { new ContactPoint(point) }));
+			}
+		}
+
 		private static long PairKey(Collider a, Collider b)
 		{
 			long first = Math.Min(a.GetInstanceID(), b.GetInstanceID());
 			long second = Math.Max(a.GetInstanceID(), b.GetInstanceID());
 			return (first << 32) | (second & 0xffffffffL);
-		}
-
-		internal static void Reset()
-		{
-			gravityValue = new Vector3(0f, -9.81f, 0f);
-			ignoredPairs.Clear();
-			touching.Clear();
-		}
-
-		// After each frame's LateUpdate: pairs of live colliders with a Rigidbody on either side whose boxes overlap get
-		// OnCollisionEnter/Stay/Exit (OnTriggerEnter/Stay/Exit when either is a trigger), sent to both sides.
-		internal static void StepContacts()
-		{
-			List<Collider> live = LiveColliders();
-			Dictionary<long, Collider[]> now = new Dictionary<long, Collider[]>();
-			for (int i = 0; i < live.Count; i++)
-			{
-				for (int j = i + 1; j < live.Count; j++)
-				{
-					Collider a = live[i];
-					Collider b = live[j];
-					Rigidbody bodyA = a.attachedRigidbody;
-					Rigidbody bodyB = b.attachedRigidbody;
-					if ((bodyA == null && bodyB == null) || (bodyA != null && bodyA == bodyB))
-					{
-						continue;
-					}
-					long key = PairKey(a, b);
-					if (ignoredPairs.Contains(key) || !a.bounds.Intersects(b.bounds))
-					{
-						continue;
-					}
-					now[key] = new Collider[] { a, b };
-				}
-			}
-			Dictionary<long, Collider[]> before = touching;
-			touching = now;
-			foreach (KeyValuePair<long, Collider[]> pair in now)
-			{
-				SendPair(pair.Value[0], pair.Value[1], before.ContainsKey(pair.Key) ? "Stay" : "Enter");
-			}
-			foreach (KeyValuePair<long, Collider[]> pair in before)
-			{
-				if (!now.ContainsKey(pair.Key) && pair.Value[0] != null && pair.Value[1] != null)
-				{
-					SendPair(pair.Value[0], pair.Value[1], "Exit");
-				}
-			}
-		}
-
-		private static void SendPair(Collider a, Collider b, string stage)
-		{
-			if (a.isTrigger || b.isTrigger)
-			{
-				SendTo(a, "OnTrigger" + stage, b);
-				SendTo(b, "OnTrigger" + stage, a);
-				return;
-			}
-			Bounds boxA = a.bounds;
-			Bounds boxB = b.bounds;
-			Vector3 point = (Vector3.Max(boxA.min, boxB.min) + Vector3.Min(boxA.max, boxB.max)) * 0.5f;
-			Vector3 velocityA = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
-			Vector3 velocityB = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
-			Vector3 normalA = (boxA.center - boxB.center).normalized;
-			SendTo(a, "OnCollision" + stage, new Collision(b, new ContactPoint[] { new ContactPoint(point, normalA, a, b) }, velocityA - velocityB));
-			SendTo(b, "OnCollision" + stage, new Collision(a, new ContactPoint[] { new ContactPoint(point, -normalA, b, a) }, velocityB - velocityA));
 		}
 
 		// To the collider's object and, when it is another one, to its Rigidbody's object; disabled scripts included.

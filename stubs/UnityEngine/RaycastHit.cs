@@ -4,7 +4,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		private Vector3 m_Point;
-		private Vector3 m_Normal;
 		private float m_Distance;
 		private Collider m_Collider;
 
@@ -12,12 +11,6 @@ namespace UnityEngine
 		{
 			get { return m_Point; }
 			set { m_Point = value; }
-		}
-
-		public Vector3 normal
-		{
-			get { return m_Normal; }
-			set { m_Normal = value; }
 		}
 
 		public float distance
@@ -41,18 +34,6 @@ namespace UnityEngine
 					return null;
 				}
 				return m_Collider.transform;
-			}
-		}
-
-		public Rigidbody rigidbody
-		{
-			get
-			{
-				if (m_Collider == null)
-				{
-					return null;
-				}
-				return m_Collider.GetComponent<Rigidbody>();
 			}
 		}
 	}

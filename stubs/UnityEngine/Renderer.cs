@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not available here): UnityEngine.Renderer, what makes an object visible; it keeps its
-// materials and settings (nothing is drawn). bounds come from the transform, isVisible from the main camera's view.
+// materials and settings (nothing is drawn). isVisible: its position is within the main camera's view.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -77,22 +77,7 @@ namespace UnityEngine
 			}
 		}
 
-		// A box of the transform's scale around its position.
-		public Bounds bounds
-		{
-			get
-			{
-				Transform t = transform;
-				if (t == null)
-				{
-					return new Bounds(Vector3.zero, Vector3.zero);
-				}
-				Vector3 scale = t.lossyScale;
-				return new Bounds(t.position, new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
-			}
-		}
-
-		// Shown, and in front of the main camera within the screen.
+		// Shown, and its position in front of the main camera within the screen.
 		public bool isVisible
 		{
 			get
@@ -106,7 +91,7 @@ namespace UnityEngine
 				{
 					return false;
 				}
-				Vector3 point = camera.WorldToScreenPoint(bounds.center);
+				Vector3 point = camera.WorldToScreenPoint(transform.position);
 				return point.z > 0f && point.x >= 0f && point.x <= Screen.width && point.y >= 0f && point.y <= Screen.height;
 			}
 		}

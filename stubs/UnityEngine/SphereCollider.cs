@@ -3,14 +3,7 @@ namespace UnityEngine
 {
 	public class SphereCollider : Collider
 	{
-		private Vector3 centerValue = new Vector3(0f, 0f, 0f);
 		private float radiusValue = 0.5f;
-
-		public Vector3 center
-		{
-			get { return centerValue; }
-			set { centerValue = value; }
-		}
 
 		public float radius
 		{
@@ -23,7 +16,7 @@ namespace UnityEngine
 			Vector3 scale = transform.lossyScale;
 			float largest = Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
 			float diameter = 2f * radiusValue * largest;
-			return new Bounds(transform.TransformPoint(centerValue), new Vector3(diameter, diameter, diameter));
+			return new Bounds(transform.TransformPoint(Vector3.zero), new Vector3(diameter, diameter, diameter));
 		}
 	}
 }
