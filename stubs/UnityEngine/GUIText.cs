@@ -93,7 +93,7 @@ namespace UnityEngine
 			}
 			Rect screen = GetScreenRect();
 			Rect shown = new Rect(screen.x, Screen.height - screen.yMax, screen.width, screen.height);
-			return new GuiRecord("guitext", shown, text, null, true);
+			return new GuiRecord("guitext", shown, text, null);
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace UnityEngine
 			}
 			Rect screen = GetScreenRect();
 			Rect shown = new Rect(screen.x, Screen.height - screen.yMax, screen.width, screen.height);
-			return new GuiRecord("guitexture", shown, null, texture.name, true);
+			return new GuiRecord("guitexture", shown, null, texture.name);
 		}
 	}
 }

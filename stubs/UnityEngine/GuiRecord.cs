@@ -5,20 +5,18 @@ namespace UnityEngine
 {
 	public class GuiRecord
 	{
-		public GuiRecord(string kind, Rect rect, string text, string textureName, bool enabled)
+		public GuiRecord(string kind, Rect rect, string text, string textureName)
 		{
 			Kind = kind;
 			Rect = rect;
 			Text = text;
 			TextureName = textureName;
-			Enabled = enabled;
 		}
 
-		// label, button, repeatbutton, toggle, box, texture, textfield, textarea, passwordfield, slider, scrollbar,
-		// and guitexture, guitext for the GUITextures and GUITexts on screen.
+		// label, button, texture, textfield, slider, and guitexture, guitext for the GUITextures and GUITexts on screen.
 		public string Kind { get; private set; }
 
-		// On screen (GUI coordinates, y down), after group offsets and GUI.matrix.
+		// On screen (GUI coordinates, y down), after scroll view offsets.
 		public Rect Rect { get; private set; }
 
 		// The text shown (null for a texture).
@@ -26,9 +24,6 @@ namespace UnityEngine
 
 		// The texture's name (for a texture, or a content's image), else null.
 		public string TextureName { get; private set; }
-
-		// GUI.enabled when it was drawn.
-		public bool Enabled { get; private set; }
 
 		// One line: kind [x,y,w,h] text-or-texture-name.
 		public override string ToString()
