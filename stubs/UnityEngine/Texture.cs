@@ -1,17 +1,11 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.Texture, the base of textures (size and sampling settings).
+// Stand-in for the Unity engine (not available here): UnityEngine.Texture, the base of textures (size and a sampling setting).
 namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
+		public int width { get; internal set; }
 
-		public virtual int height { get; set; }
-
-		public FilterMode filterMode { get; set; }
-
-		public TextureWrapMode wrapMode { get; set; }
-
-		public int anisoLevel { get; set; }
+		public int height { get; internal set; }
 
 		public float mipMapBias { get; set; }
 	}

@@ -1,9 +1,0 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.TextureWrapMode, how a texture repeats.
-namespace UnityEngine
-{
-	public enum TextureWrapMode
-	{
-		Repeat = 0,
-		Clamp = 1
-	}
-}
