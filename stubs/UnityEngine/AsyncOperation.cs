@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not available here): UnityEngine.AsyncOperation, a level load in progress (see Application.LoadLevelAsync).
 namespace UnityEngine
 {
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		private bool done;
 
@@ -9,13 +9,6 @@ namespace UnityEngine
 		{
 			get { return done; }
 		}
-
-		public float progress
-		{
-			get { return done ? 1f : 0f; }
-		}
-
-		public int priority { get; set; }
 
 		internal void Complete()
 		{

@@ -1,38 +1,23 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.Coroutine, a running coroutine (nested enumerators, waits).
+// Stand-in for the Unity engine (not available here): UnityEngine.Coroutine, a running coroutine (waits for WaitForSeconds and WWW).
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
-		internal enum Phase
-		{
-			Fixed,
-			Normal,
-			EndOfFrame
-		}
-
-		private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		private readonly IEnumerator routine;
 		private object waitingFor;
 		private double resumeTime;
 		private int yieldFrame;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			Owner = owner;
-			Routine = routine;
-			MethodName = methodName;
-			stack.Push(routine);
+			this.routine = routine;
 		}
 
 		internal MonoBehaviour Owner { get; private set; }
-
-		internal IEnumerator Routine { get; private set; }
-
-		internal string MethodName { get; private set; }
 
 		internal bool Done { get; private set; }
 
@@ -41,22 +26,11 @@ namespace UnityEngine
 			Done = true;
 		}
 
-		// Whether what the coroutine last yielded lets it go on in this phase of the frame.
-		internal bool IsReady(Phase phase)
+		// Whether what the coroutine last yielded lets it go on: the seconds have passed, the WWW is done, anything else
+		// after one frame.
+		internal bool IsReady()
 		{
 			if (Done)
-			{
-				return false;
-			}
-			if (waitingFor is WaitForEndOfFrame)
-			{
-				return phase == Phase.EndOfFrame;
-			}
-			if (waitingFor is WaitForFixedUpdate)
-			{
-				return phase == Phase.Fixed;
-			}
-			if (phase != Phase.Normal)
 			{
 				return false;
 			}
@@ -64,66 +38,39 @@ namespace UnityEngine
 			{
 				return Time.ExactTime >= resumeTime;
 			}
-			Coroutine other = waitingFor as Coroutine;
-			if (other != null)
+			WWW www = waitingFor as WWW;
+			if (www != null)
 			{
-				return other.Done;
-			}
-			AsyncOperation operation = waitingFor as AsyncOperation;
-			if (operation != null)
-			{
-				return operation.isDone;
-			}
-			if (waitingFor != null)
-			{
-				// Anything else with an isDone property (such as WWW) is waited for.
-				PropertyInfo isDone = waitingFor.GetType().GetProperty("isDone", BindingFlags.Instance | BindingFlags.Public);
-				if (isDone != null && isDone.PropertyType == typeof(bool))
-				{
-					return (bool)isDone.GetValue(waitingFor, null);
-				}
+				return www.isDone;
 			}
 			return Time.frameCount > yieldFrame;
 		}
 
 		internal void Advance()
 		{
-			while (stack.Count > 0 && !Done)
+			bool more;
+			try
 			{
-				IEnumerator top = stack.Peek();
-				bool more;
-				try
-				{
-					more = top.MoveNext();
-				}
-				catch (Exception e)
-				{
-					EngineHost.ReportException(e);
-					Done = true;
-					return;
-				}
-				if (!more)
-				{
-					stack.Pop();
-					continue;
-				}
-				object yielded = top.Current;
-				IEnumerator nested = yielded as IEnumerator;
-				if (nested != null)
-				{
-					stack.Push(nested);
-					continue;
-				}
-				waitingFor = yielded;
-				yieldFrame = Time.frameCount;
-				WaitForSeconds wait = yielded as WaitForSeconds;
-				if (wait != null)
-				{
-					resumeTime = Time.ExactTime + wait.Seconds;
-				}
+				more = routine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				EngineHost.ReportException(e);
+				Done = true;
 				return;
 			}
-			Done = true;
+			if (!more)
+			{
+				Done = true;
+				return;
+			}
+			waitingFor = routine.Current;
+			yieldFrame = Time.frameCount;
+			WaitForSeconds wait = waitingFor as WaitForSeconds;
+			if (wait != null)
+			{
+				resumeTime = Time.ExactTime + wait.Seconds;
+			}
 		}
 	}
 }

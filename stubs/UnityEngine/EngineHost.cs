@@ -76,8 +76,8 @@ namespace UnityEngine
 			Application.LoadFirstLevel(firstLevel);
 		}
 
-		// Per frame: time advances 1/30 s; Start for new scripts; FixedUpdate; Update; coroutines and Invokes due;
-		// LateUpdate; contact messages; one OnGUI pass; end-of-frame coroutines; destroys; a pending level load;
+		// Per frame: time advances 1/30 s; Start for new scripts; Update; coroutines and Invokes due;
+		// LateUpdate; contact messages; one OnGUI pass; destroys; a pending level load;
 		// then the one-frame input (keys and buttons pressed/released, touches, typed text) is cleared.
 		public static void Frames(int count)
 		{
@@ -180,15 +180,12 @@ namespace UnityEngine
 		{
 			Time.NextFrame();
 			RunStarts();
-			SendToActive("FixedUpdate");
-			RunCoroutines(Coroutine.Phase.Fixed);
 			SendToActive("Update");
-			RunCoroutines(Coroutine.Phase.Normal);
+			RunCoroutines();
 			RunInvokes();
 			SendToActive("LateUpdate");
 			Physics.StepContacts();
 			RunGuiPass();
-			RunCoroutines(Coroutine.Phase.EndOfFrame);
 			ProcessDestroys();
 			Application.ProcessPendingLoad();
 			if (QuitRequested && !quitSent)
@@ -240,7 +237,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static void RunCoroutines(Coroutine.Phase phase)
+		private static void RunCoroutines()
 		{
 			foreach (Coroutine coroutine in coroutines.ToArray())
 			{
@@ -248,7 +245,7 @@ namespace UnityEngine
 				{
 					coroutine.Stop();
 				}
-				else if (coroutine.IsReady(phase))
+				else if (coroutine.IsReady())
 				{
 					coroutine.Advance();
 				}

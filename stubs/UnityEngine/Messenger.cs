@@ -62,16 +62,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static object CallForResult(MonoBehaviour target, string methodName, object value)
-		{
-			MethodInfo method = Find(target.GetType(), methodName);
-			if (method == null)
-			{
-				return null;
-			}
-			return Call(target, method, value);
-		}
-
 		private static object Call(MonoBehaviour target, MethodInfo method, object value)
 		{
 			ParameterInfo[] parameters = method.GetParameters();

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (not available here): UnityEngine.MonoBehaviour, a game script: messages, coroutines and Invoke.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -10,8 +9,6 @@ namespace UnityEngine
 		internal bool engineStarted;
 		internal bool engineEnabled;
 		internal bool engineDestroying;
-
-		public bool useGUILayout { get; set; }
 
 		internal override void RefreshState()
 		{
@@ -50,70 +47,19 @@ namespace UnityEngine
 		// Runs the enumerator at once up to its first yield, then once per frame as its yields allow.
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return StartCoroutineNamed(routine, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			IEnumerator routine = Messenger.CallForResult(this, methodName, value) as IEnumerator;
-			if (routine == null)
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be engineStarted!");
-				return null;
-			}
-			return StartCoroutineNamed(routine, methodName);
-		}
-
-		private Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)
-		{
 			if (routine == null)
 			{
 				return null;
 			}
 			if (gameObject != null && gameObject.engineInScene && !gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be engineStarted because the the game object '" + name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine coroutine = new Coroutine(this, routine, methodName);
+			Coroutine coroutine = new Coroutine(this, routine);
 			EngineHost.AddCoroutine(coroutine);
 			coroutine.Advance();
 			return coroutine;
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine coroutine in EngineHost.CoroutinesOf(this))
-			{
-				if (coroutine.MethodName == methodName)
-				{
-					coroutine.Stop();
-				}
-			}
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine coroutine in EngineHost.CoroutinesOf(this))
-			{
-				if (coroutine.Routine == routine)
-				{
-					coroutine.Stop();
-				}
-			}
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-			{
-				routine.Stop();
-			}
 		}
 
 		public void StopAllCoroutines()

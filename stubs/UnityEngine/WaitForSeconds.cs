@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not available here): UnityEngine.WaitForSeconds, a coroutine waits this long in game time.
 namespace UnityEngine
 {
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		public WaitForSeconds(float seconds)
 		{
