@@ -13,8 +13,7 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public string MethodName;
 			public double Due;
-			public float Rate;
-			public bool Cancelled;
+			public bool Done;
 		}
 
 		private class PendingDestroy
@@ -256,22 +255,11 @@ namespace UnityEngine
 		{
 			foreach (PendingInvoke invoke in invokes.ToArray())
 			{
-				if (invoke.Cancelled || invoke.Owner.engineDestroyed || Time.ExactTime + 1e-9 < invoke.Due)
+				if (invoke.Done || invoke.Owner.engineDestroyed || Time.ExactTime + 1e-9 < invoke.Due)
 				{
 					continue;
 				}
-				if (invoke.Rate > 0f)
-				{
-					invoke.Due += invoke.Rate;
-				}
-				else if (invoke.Rate == 0f)
-				{
-					invoke.Due = Time.ExactTime;
-				}
-				else
-				{
-					invoke.Cancelled = true;
-				}
+				invoke.Done = true;
 				if (!Messenger.Send(invoke.Owner, invoke.MethodName, null))
 				{
 					Debug.LogError("Trying to Invoke method: " + invoke.Owner.GetType().Name + "." + invoke.MethodName + " couldn't be called.");
@@ -305,7 +293,7 @@ namespace UnityEngine
 			objects.RemoveAll(IsDestroyedObject);
 			behaviours.RemoveAll(IsDestroyedObject);
 			coroutines.RemoveAll(IsFinished);
-			invokes.RemoveAll(IsCancelled);
+			invokes.RemoveAll(IsInvoked);
 			destroys.RemoveAll(IsDestroyedTarget);
 		}
 
@@ -319,9 +307,9 @@ namespace UnityEngine
 			return coroutine.Done || coroutine.Owner.engineDestroyed;
 		}
 
-		private static bool IsCancelled(PendingInvoke invoke)
+		private static bool IsInvoked(PendingInvoke invoke)
 		{
-			return invoke.Cancelled || invoke.Owner.engineDestroyed;
+			return invoke.Done || invoke.Owner.engineDestroyed;
 		}
 
 		private static bool IsDestroyedTarget(PendingDestroy pending)
@@ -406,37 +394,13 @@ namespace UnityEngine
 			return own;
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string methodName, float delay, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string methodName, float delay)
 		{
 			PendingInvoke invoke = new PendingInvoke();
 			invoke.Owner = owner;
 			invoke.MethodName = methodName;
 			invoke.Due = Time.ExactTime + delay;
-			invoke.Rate = rate;
 			invokes.Add(invoke);
-		}
-
-		internal static void CancelInvokes(MonoBehaviour owner, string methodName)
-		{
-			foreach (PendingInvoke invoke in invokes)
-			{
-				if (invoke.Owner == owner && (methodName == null || invoke.MethodName == methodName))
-				{
-					invoke.Cancelled = true;
-				}
-			}
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			foreach (PendingInvoke invoke in invokes)
-			{
-				if (!invoke.Cancelled && invoke.Owner == owner && (methodName == null || invoke.MethodName == methodName))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		internal static void QueueDestroy(Object target, float delay)
