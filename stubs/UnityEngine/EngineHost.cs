@@ -136,11 +136,6 @@ namespace UnityEngine
 			Input.AddTouch(new Vector2(x, UnityEngine.Screen.height - y), phase);
 		}
 
-		public static void SetAcceleration(Vector3 acceleration)
-		{
-			Input.SetAcceleration(acceleration);
-		}
-
 		// OnApplicationPause(paused) to every script, as when the player goes to or comes back from the background.
 		public static void ApplicationPause(bool paused)
 		{
@@ -159,20 +154,6 @@ namespace UnityEngine
 				}
 				Messenger.SendToObject(behaviour.gameObject, methodName, arg);
 			}
-		}
-
-		// The live scripts of the scene, in creation order.
-		public static IList<MonoBehaviour> AllBehaviours()
-		{
-			List<MonoBehaviour> live = new List<MonoBehaviour>();
-			foreach (MonoBehaviour behaviour in behaviours)
-			{
-				if (!behaviour.engineDestroyed)
-				{
-					live.Add(behaviour);
-				}
-			}
-			return live;
 		}
 
 		private static void RunFrame()
