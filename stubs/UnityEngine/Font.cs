@@ -11,7 +11,5 @@ namespace UnityEngine
 		{
 			this.name = name;
 		}
-
-		public Material material { get; set; }
 	}
 }

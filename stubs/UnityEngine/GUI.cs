@@ -120,9 +120,7 @@ namespace UnityEngine
 		public static void Label(Rect position, GUIContent content, GUIStyle style)
 		{
 			TakeControlName();
-			string text = content == null ? null : content.text;
-			string textureName = content == null || content.image == null ? null : content.image.name;
-			Record("label", ToAbsolute(position), text, textureName);
+			Record("label", ToAbsolute(position), content == null ? null : content.text, null);
 		}
 
 		public static void DrawTexture(Rect position, Texture image)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.GUIStyleState, the look of a GUIStyle in one state.
+// Stand-in for the Unity engine (not available here): UnityEngine.GUIStyleState, the look of a GUIStyle in one state (its text colour).
 namespace UnityEngine
 {
 	public class GUIStyleState
@@ -8,14 +8,11 @@ namespace UnityEngine
 			textColor = Color.black;
 		}
 
-		public Texture2D background { get; set; }
-
 		public Color textColor { get; set; }
 
 		internal GUIStyleState Copy()
 		{
 			GUIStyleState copy = new GUIStyleState();
-			copy.background = background;
 			copy.textColor = textColor;
 			return copy;
 		}

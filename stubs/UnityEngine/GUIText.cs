@@ -11,30 +11,17 @@ namespace UnityEngine
 			text = "";
 			anchor = TextAnchor.UpperLeft;
 			alignment = TextAnchor.UpperLeft;
-			lineSpacing = 1f;
-			tabSize = 4f;
-			richText = true;
 		}
 
 		public string text { get; set; }
 
 		public Font font { get; set; }
 
-		public int fontSize { get; set; }
-
-		public FontStyle fontStyle { get; set; }
-
 		public TextAnchor anchor { get; set; }
 
 		public TextAnchor alignment { get; set; }
 
 		public Vector2 pixelOffset { get; set; }
-
-		public float lineSpacing { get; set; }
-
-		public float tabSize { get; set; }
-
-		public bool richText { get; set; }
 
 		// The text's colour is its material's colour.
 		public Material material
@@ -43,7 +30,7 @@ namespace UnityEngine
 			{
 				if (ownMaterial == null)
 				{
-					ownMaterial = font != null && font.material != null ? new Material(font.material) : new Material();
+					ownMaterial = new Material();
 				}
 				return ownMaterial;
 			}
@@ -58,9 +45,7 @@ namespace UnityEngine
 
 		public override Rect GetScreenRect()
 		{
-			GUIStyle measure = new GUIStyle();
-			measure.fontSize = fontSize;
-			Vector2 size = measure.CalcSize(new GUIContent(text));
+			Vector2 size = new GUIStyle().CalcSize(new GUIContent(text));
 			Vector2 anchorPoint = ScreenAnchor() + pixelOffset;
 			float x = anchorPoint.x;
 			float y = anchorPoint.y - size.y;

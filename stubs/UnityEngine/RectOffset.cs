@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.RectOffset, the padding/margin/border of a GUIStyle.
+// Stand-in for the Unity engine (not available here): UnityEngine.RectOffset, the padding of a GUIStyle.
 namespace UnityEngine
 {
 	public class RectOffset
@@ -15,13 +15,13 @@ namespace UnityEngine
 			this.bottom = bottom;
 		}
 
-		public int left { get; set; }
+		public int left { get; private set; }
 
-		public int right { get; set; }
+		public int right { get; private set; }
 
-		public int top { get; set; }
+		public int top { get; private set; }
 
-		public int bottom { get; set; }
+		public int bottom { get; private set; }
 
 		public int horizontal
 		{
@@ -31,26 +31,6 @@ namespace UnityEngine
 		public int vertical
 		{
 			get { return top + bottom; }
-		}
-
-		public Rect Add(Rect rect)
-		{
-			return new Rect(rect.x - left, rect.y - top, rect.width + left + right, rect.height + top + bottom);
-		}
-
-		public Rect Remove(Rect rect)
-		{
-			return new Rect(rect.x + left, rect.y + top, rect.width - left - right, rect.height - top - bottom);
-		}
-
-		public override string ToString()
-		{
-			return "RectOffset (l:" + left + " r:" + right + " t:" + top + " b:" + bottom + ")";
-		}
-
-		internal RectOffset Copy()
-		{
-			return new RectOffset(left, right, top, bottom);
 		}
 	}
 }
