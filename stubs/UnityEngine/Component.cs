@@ -185,11 +185,6 @@ namespace UnityEngine
 			get { return attachedObject.light; }
 		}
 
-		public Animation animation
-		{
-			get { return attachedObject.animation; }
-		}
-
 		public ParticleSystem particleSystem
 		{
 			get { return attachedObject.particleSystem; }

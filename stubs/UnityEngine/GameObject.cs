@@ -177,17 +177,6 @@ namespace UnityEngine
 			{
 				return ownTransform;
 			}
-			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				Type[] required = { require.m_Type0, require.m_Type1, require.m_Type2 };
-				foreach (Type requiredType in required)
-				{
-					if (requiredType != null && GetComponent(requiredType) == null)
-					{
-						AddComponentInternal(requiredType, awaken);
-					}
-				}
-			}
 			Component component = (Component)Activator.CreateInstance(componentType, true);
 			// Unity's serializer gives a script's public array fields an empty array, never null.
 			if (component is MonoBehaviour)
@@ -550,11 +539,6 @@ namespace UnityEngine
 		public Light light
 		{
 			get { return GetComponent<Light>(); }
-		}
-
-		public Animation animation
-		{
-			get { return GetComponent<Animation>(); }
 		}
 
 		public ParticleSystem particleSystem

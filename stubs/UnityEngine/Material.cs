@@ -12,15 +12,9 @@ namespace UnityEngine
 		private Dictionary<string, Vector2> textureOffsets = new Dictionary<string, Vector2>();
 		private Dictionary<string, Vector2> textureScales = new Dictionary<string, Vector2>();
 
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-		}
-
 		public Material(Material source)
 		{
 			name = source.name;
-			shader = source.shader;
 			renderQueue = source.renderQueue;
 			colors = new Dictionary<string, Color>(source.colors);
 			floats = new Dictionary<string, float>(source.floats);
@@ -34,8 +28,6 @@ namespace UnityEngine
 		public Material()
 		{
 		}
-
-		public Shader shader { get; set; }
 
 		public int renderQueue { get; set; }
 

@@ -25,8 +25,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public HideFlags hideFlags { get; set; }
-
 		public int GetInstanceID()
 		{
 			return instanceId;
@@ -132,7 +130,7 @@ namespace UnityEngine
 		}
 
 		// Engine components (namespace UnityEngine) keep all their settings; game scripts keep what Unity
-		// serializes: public fields and [SerializeField] ones.
+		// serializes: public fields.
 		private static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			Behaviour fromBehaviour = from as Behaviour;
@@ -148,8 +146,7 @@ namespace UnityEngine
 				{
 					if (!engineType)
 					{
-						bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), true);
-						if (!serialized || field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly)
+						if (!field.IsPublic || field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly)
 						{
 							continue;
 						}

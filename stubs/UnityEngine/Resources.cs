@@ -11,8 +11,8 @@
 //     component Model/Body: MeshRenderer    a component on a child
 //     tag Model/Body: Player                tag; likewise "layer <path>: 4" and "inactive <path>: true"
 //     set Model/Body: BoxCollider.size = 1 2 3
-//                                           a field of a component of that object: a game script's public or
-//                                           [SerializeField] field (what Instantiate keeps), an engine component's
+//                                           a field of a component of that object: a game script's public
+//                                           field (what Instantiate keeps), an engine component's
 //                                           field or property. Values: numbers, true/false, enum members, text,
 //                                           "x y" / "x y z" vectors, "r g b a" colours, or "@" (the prefab's root) /
 //                                           "@Model/Body" (an object of the prefab: the GameObject, its Transform or
@@ -262,9 +262,9 @@ namespace UnityEngine
 			for (Type type = component.GetType(); type != null; type = type.BaseType)
 			{
 				FieldInfo field = type.GetField(memberName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (field != null && type.Namespace != "UnityEngine" && !field.IsPublic && !field.IsDefined(typeof(SerializeField), true))
+				if (field != null && type.Namespace != "UnityEngine" && !field.IsPublic)
 				{
-					throw new FormatException(where + ": " + componentName + "." + memberName + " is neither public nor [SerializeField], so Instantiate would not keep it");
+					throw new FormatException(where + ": " + componentName + "." + memberName + " is not public, so Instantiate would not keep it");
 				}
 				if (field != null)
 				{

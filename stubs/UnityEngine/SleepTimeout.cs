@@ -1,9 +1,0 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.SleepTimeout, values for Screen.sleepTimeout.
-namespace UnityEngine
-{
-	public sealed class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
-}
