@@ -5,24 +5,19 @@
 //
 // A prefab is a plain text file <path>.prefab, one statement a line; blank lines and lines starting with # are skipped.
 // A statement without a path applies to the prefab's root object; with a path, to that child (created as needed):
-//     name: HelicopterBase                  the root's name (default: the file's name)
 //     child: Model/Body                     a child object (and Model on the way)
 //     component: Helicopter                 a component on the root, by class name (simple or full), any loaded assembly
 //     component Model/Body: MeshRenderer    a component on a child
-//     tag Model/Body: Player                tag; likewise "layer <path>: 4" and "inactive <path>: true"
+//     layer Model/Body: 4                   the object's layer
 //     set Model/Body: BoxCollider.size = 1 2 3
 //                                           a field of a component of that object: a game script's public
-//                                           field (what Instantiate keeps), an engine component's
-//                                           field or property. Values: numbers, true/false, enum members, text,
-//                                           "x y" / "x y z" vectors, "r g b a" colours, or "@" (the prefab's root) /
-//                                           "@Model/Body" (an object of the prefab: the GameObject, its Transform or
-//                                           its component of the field's type)
+//                                           field (what Instantiate keeps), an engine component's field or
+//                                           property. Values: numbers, true/false, enum members, "x y z" vectors
 // Loading a prefab gives an inactive template (not in the scene, no messages) that Object.Instantiate clones.
 //
-// A path with no prefab gives: a TextAsset when a data file <path>.txt/.json/.xml/.bytes exists (bytes for .bytes);
-// otherwise a blank placeholder of the type asked for: Texture2D 64x64 or the size in <path>.texture (also when no type
-// is given), Material, AudioClip, Font, an empty template GameObject (for GameObject or a component type, holding that
-// component);
+// A path with no prefab gives: a TextAsset when a data file <path>.txt exists; otherwise a blank placeholder of the type
+// asked for: Texture2D 64x64 or the size in <path>.texture (also when no type is given), AudioClip, Font, an empty
+// template GameObject, or a new object of any other Object type with a parameterless constructor (Material, GUISkin);
 // TextAsset without a data file gives null. Loads are cached: the same path gives the same object.
 using System;
 using System.Collections.Generic;
@@ -34,7 +29,6 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		private static readonly string[] DataExtensions = { ".txt", ".json", ".xml", ".bytes" };
 		private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 		private static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
 		private static string rootFolder;
@@ -74,8 +68,7 @@ namespace UnityEngine
 			string file = Path.Combine(Root(), path.Replace('/', Path.DirectorySeparatorChar));
 			string shortName = path.Substring(path.LastIndexOf('/') + 1);
 			bool asObject = type == typeof(Object);
-			bool asComponent = typeof(Component).IsAssignableFrom(type);
-			if ((asObject || asComponent || type == typeof(GameObject)) && File.Exists(file + ".prefab"))
+			if ((asObject || type == typeof(GameObject)) && File.Exists(file + ".prefab"))
 			{
 				GameObject template;
 				if (!templates.TryGetValue(path, out template))
@@ -83,21 +76,11 @@ namespace UnityEngine
 					template = LoadPrefab(path, file + ".prefab", shortName);
 					templates[path] = template;
 				}
-				return asComponent ? template.GetComponent(type) : template;
+				return template;
 			}
-			if (asObject || type == typeof(TextAsset))
+			if ((asObject || type == typeof(TextAsset)) && File.Exists(file + ".txt"))
 			{
-				foreach (string extension in DataExtensions)
-				{
-					if (File.Exists(file + extension))
-					{
-						if (extension == ".bytes")
-						{
-							return new TextAsset(shortName, File.ReadAllBytes(file + extension));
-						}
-						return new TextAsset(shortName, File.ReadAllText(file + extension));
-					}
-				}
+				return new TextAsset(shortName, File.ReadAllText(file + ".txt"));
 			}
 			if (type == typeof(TextAsset))
 			{
@@ -111,14 +94,9 @@ namespace UnityEngine
 				texture.name = shortName;
 				return texture;
 			}
-			if (type == typeof(GameObject) || asComponent)
+			if (type == typeof(GameObject))
 			{
-				GameObject blank = new GameObject(shortName, false);
-				if (asComponent)
-				{
-					return blank.AddComponentInternal(type, false);
-				}
-				return blank;
+				return new GameObject(shortName, false);
 			}
 			if (type == typeof(AudioClip))
 			{
@@ -192,9 +170,6 @@ namespace UnityEngine
 				GameObject target = childPath == null ? root : Child(root, childPath);
 				switch (keyword)
 				{
-					case "name":
-						target.name = value;
-						break;
 					case "child":
 						Child(target, value);
 						break;
@@ -206,17 +181,11 @@ namespace UnityEngine
 						}
 						target.AddComponentInternal(type, false);
 						break;
-					case "tag":
-						target.tag = value;
-						break;
 					case "layer":
 						target.layer = int.Parse(value, CultureInfo.InvariantCulture);
 						break;
-					case "inactive":
-						target.SetActive(!bool.Parse(value));
-						break;
 					case "set":
-						SetMember(root, target, value, path + ".prefab line " + lineNumber);
+						SetMember(target, value, path + ".prefab line " + lineNumber);
 						break;
 					default:
 						throw new FormatException(path + ".prefab line " + lineNumber + ": unknown statement " + keyword);
@@ -243,7 +212,7 @@ namespace UnityEngine
 		}
 
 		// "Component.member = value"
-		private static void SetMember(GameObject root, GameObject target, string statement, string where)
+		private static void SetMember(GameObject target, string statement, string where)
 		{
 			int equals = statement.IndexOf('=');
 			int dot = statement.IndexOf('.');
@@ -268,57 +237,32 @@ namespace UnityEngine
 				}
 				if (field != null)
 				{
-					field.SetValue(component, ParseValue(root, text, field.FieldType, where));
+					field.SetValue(component, ParseValue(text, field.FieldType, where));
 					return;
 				}
 				// A game script's property is not kept by Instantiate (as in Unity), so only engine components take one.
 				PropertyInfo property = type.GetProperty(memberName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				if (property != null && property.CanWrite && type.Namespace == "UnityEngine")
 				{
-					property.SetValue(component, ParseValue(root, text, property.PropertyType, where), null);
+					property.SetValue(component, ParseValue(text, property.PropertyType, where), null);
 					return;
 				}
 			}
 			throw new FormatException(where + ": " + componentName + " has no member " + memberName);
 		}
 
-		private static object ParseValue(GameObject root, string text, Type type, string where)
+		private static object ParseValue(string text, Type type, string where)
 		{
-			if (text.StartsWith("@"))
-			{
-				GameObject referenced = text.Length == 1 ? root : Child(root, text.Substring(1));
-				if (type == typeof(GameObject))
-				{
-					return referenced;
-				}
-				if (type == typeof(Transform))
-				{
-					return referenced.transform;
-				}
-				return referenced.GetComponent(type);
-			}
-			if (type == typeof(string))
-			{
-				return text;
-			}
 			if (type.IsEnum)
 			{
 				return Enum.Parse(type, text);
 			}
-			string[] parts = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-			if (type == typeof(Vector2))
-			{
-				return new Vector2(Number(parts[0]), Number(parts[1]));
-			}
 			if (type == typeof(Vector3))
 			{
+				string[] parts = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				return new Vector3(Number(parts[0]), Number(parts[1]), Number(parts[2]));
 			}
-			if (type == typeof(Color))
-			{
-				return new Color(Number(parts[0]), Number(parts[1]), Number(parts[2]), parts.Length > 3 ? Number(parts[3]) : 1f);
-			}
-			if (type == typeof(bool) || type == typeof(int) || type == typeof(float) || type == typeof(double) || type == typeof(long))
+			if (type == typeof(bool) || type == typeof(int) || type == typeof(float))
 			{
 				return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 			}
