@@ -7,10 +7,8 @@ namespace UnityEngine
 
 		private static double gameTime;
 		private static double unscaledGameTime;
-		private static double levelLoadTime;
 		private static int frames;
 		private static float scale = 1f;
-		private static float fixedStep = 0.02f;
 
 		// Scaled time since the start, kept in double so long runs stay exact.
 		internal static double ExactTime
@@ -24,11 +22,6 @@ namespace UnityEngine
 		}
 
 		public static float deltaTime
-		{
-			get { return FrameSeconds * scale; }
-		}
-
-		public static float smoothDeltaTime
 		{
 			get { return FrameSeconds * scale; }
 		}
@@ -49,20 +42,9 @@ namespace UnityEngine
 			get { return (float)unscaledGameTime; }
 		}
 
-		public static float timeSinceLevelLoad
-		{
-			get { return (float)(gameTime - levelLoadTime); }
-		}
-
 		public static int frameCount
 		{
 			get { return frames; }
-		}
-
-		public static float fixedDeltaTime
-		{
-			get { return fixedStep; }
-			set { fixedStep = value; }
 		}
 
 		public static float timeScale
@@ -75,10 +57,8 @@ namespace UnityEngine
 		{
 			gameTime = 0;
 			unscaledGameTime = 0;
-			levelLoadTime = 0;
 			frames = 0;
 			scale = 1f;
-			fixedStep = 0.02f;
 		}
 
 		internal static void NextFrame()
@@ -86,11 +66,6 @@ namespace UnityEngine
 			frames++;
 			gameTime += FrameSeconds * scale;
 			unscaledGameTime += FrameSeconds;
-		}
-
-		internal static void LevelLoaded()
-		{
-			levelLoadTime = gameTime;
 		}
 	}
 }
