@@ -44,11 +44,6 @@ namespace UnityEngine
 			get { return ownTransform; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public bool activeSelf
 		{
 			get { return activeSelfValue; }
@@ -292,31 +287,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			foreach (Component component in components)
-			{
-				if (!component.engineDestroyed && type.IsInstanceOfType(component))
-				{
-					found.Add(component);
-				}
-			}
-			return found.ToArray();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			return (T)(object)GetComponentInChildren(typeof(T));
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			List<Component> found = new List<Component>();
-			CollectInChildren(type, false, true, found);
-			return found.Count > 0 ? found[0] : null;
-		}
-
 		public T[] GetComponentsInChildren<T>()
 		{
 			return GetComponentsInChildren<T>(false);
@@ -325,7 +295,7 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<Component> found = new List<Component>();
-			CollectInChildren(typeof(T), includeInactive, false, found);
+			CollectInChildren(typeof(T), includeInactive, found);
 			T[] result = new T[found.Count];
 			for (int i = 0; i < found.Count; i++)
 			{
@@ -334,19 +304,7 @@ namespace UnityEngine
 			return result;
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			List<Component> found = new List<Component>();
-			CollectInChildren(type, includeInactive, false, found);
-			return found.ToArray();
-		}
-
-		private void CollectInChildren(Type type, bool includeInactive, bool firstOnly, List<Component> found)
+		private void CollectInChildren(Type type, bool includeInactive, List<Component> found)
 		{
 			if (!includeInactive && engineInScene && !activeInHierarchy)
 			{
@@ -357,26 +315,12 @@ namespace UnityEngine
 				if (!component.engineDestroyed && type.IsInstanceOfType(component))
 				{
 					found.Add(component);
-					if (firstOnly)
-					{
-						return;
-					}
 				}
 			}
 			foreach (Transform child in ownTransform.ChildArray())
 			{
-				child.gameObject.CollectInChildren(type, includeInactive, firstOnly, found);
-				if (firstOnly && found.Count > 0)
-				{
-					return;
-				}
+				child.gameObject.CollectInChildren(type, includeInactive, found);
 			}
-		}
-
-		// SendMessage: every MonoBehaviour of this object (disabled ones too) with a method of that name.
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, object value)
@@ -400,51 +344,6 @@ namespace UnityEngine
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!activeInHierarchy)
-			{
-				return;
-			}
-			bool received = BroadcastTree(methodName, parameter);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-			{
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-			}
-		}
-
-		private bool BroadcastTree(string methodName, object parameter)
-		{
-			if (!activeInHierarchy)
-			{
-				return false;
-			}
-			bool received = Messenger.SendToObject(this, methodName, parameter);
-			foreach (Transform child in ownTransform.ChildArray())
-			{
-				if (child.gameObject.BroadcastTree(methodName, parameter))
-				{
-					received = true;
-				}
-			}
-			return received;
 		}
 
 		// Find: an active object by name, or by path ("a/b"; a leading "/" names a root).
@@ -476,74 +375,15 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] found = FindGameObjectsWithTag(tag);
-			return found.Length > 0 ? found[0] : null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject candidate in EngineHost.LiveObjects())
-			{
-				if (candidate.activeInHierarchy && candidate.tagValue == tag)
-				{
-					found.Add(candidate);
-				}
-			}
-			return found.ToArray();
-		}
-
 		// The old shortcuts to a component of the object.
 		public Renderer renderer
 		{
 			get { return GetComponent<Renderer>(); }
 		}
 
-		public AudioSource audio
-		{
-			get { return GetComponent<AudioSource>(); }
-		}
-
 		public GUIText guiText
 		{
 			get { return GetComponent<GUIText>(); }
-		}
-
-		public GUITexture guiTexture
-		{
-			get { return GetComponent<GUITexture>(); }
-		}
-
-		public Camera camera
-		{
-			get { return GetComponent<Camera>(); }
-		}
-
-		public Collider collider
-		{
-			get { return GetComponent<Collider>(); }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return GetComponent<Rigidbody>(); }
-		}
-
-		public Light light
-		{
-			get { return GetComponent<Light>(); }
-		}
-
-		public ParticleSystem particleSystem
-		{
-			get { return GetComponent<ParticleSystem>(); }
 		}
 	}
 }

@@ -26,34 +26,6 @@ namespace UnityEngine
 			return -1;
 		}
 
-		public static string LayerToName(int layer)
-		{
-			if (layer >= 0 && layer < builtInLayers.Length && builtInLayers[layer] != null)
-			{
-				return builtInLayers[layer];
-			}
-			return "";
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			for (int i = 0; i < layerNames.Length; i++)
-			{
-				int layer = NameToLayer(layerNames[i]);
-				if (layer != -1)
-				{
-					mask |= 1 << layer;
-				}
-			}
-			return mask;
-		}
-
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.m_Mask;
-		}
-
 		public static implicit operator LayerMask(int intVal)
 		{
 			LayerMask mask = new LayerMask();

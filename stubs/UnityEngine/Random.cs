@@ -45,20 +45,5 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 point = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (point.sqrMagnitude <= 1f)
-					{
-						return point;
-					}
-				}
-			}
-		}
 	}
 }

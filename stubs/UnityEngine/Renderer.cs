@@ -1,19 +1,13 @@
 // Stand-in for the Unity engine (not available here): UnityEngine.Renderer, what makes an object visible; it keeps its
-// materials and settings (nothing is drawn). isVisible: its position is within the main camera's view.
+// material (nothing is drawn). isVisible: its position is within the main camera's view.
 namespace UnityEngine
 {
 	public class Renderer : Component
 	{
 		private bool enabledValue = true;
-		private Material[] materialList = new Material[0];
-		// The instance id of the renderer that made materialList its own copies (Unity copies on first use of material/materials).
-		private int materialsOwnerId;
-
-		public Renderer()
-		{
-			castShadows = true;
-			receiveShadows = true;
-		}
+		private Material materialValue;
+		// The instance id of the renderer that made materialValue its own copy (Unity copies on first use of material).
+		private int materialOwnerId;
 
 		public bool enabled
 		{
@@ -21,59 +15,28 @@ namespace UnityEngine
 			set { enabledValue = value; }
 		}
 
-		public bool castShadows { get; set; }
-
-		public bool receiveShadows { get; set; }
-
-		public Material sharedMaterial
-		{
-			get { return materialList.Length == 0 ? null : materialList[0]; }
-			set
-			{
-				if (materialList.Length == 0)
-				{
-					materialList = new Material[1];
-				}
-				else
-				{
-					materialList = (Material[])materialList.Clone();
-				}
-				materialList[0] = value;
-			}
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])materialList.Clone(); }
-			set { materialList = value == null ? new Material[0] : (Material[])value.Clone(); }
-		}
-
-		// This renderer's own copy of its first material (made on first use, as Unity does).
+		// This renderer's own copy of its material (made on first use, as Unity does).
 		public Material material
 		{
 			get
 			{
-				MakeMaterialsOwn();
-				return sharedMaterial;
+				if (materialOwnerId != GetInstanceID())
+				{
+					Material own = new Material();
+					if (materialValue != null)
+					{
+						own = new Material(materialValue);
+						own.name = materialValue.name + " (Instance)";
+					}
+					materialValue = own;
+					materialOwnerId = GetInstanceID();
+				}
+				return materialValue;
 			}
 			set
 			{
-				sharedMaterial = value;
-				materialsOwnerId = GetInstanceID();
-			}
-		}
-
-		public Material[] materials
-		{
-			get
-			{
-				MakeMaterialsOwn();
-				return (Material[])materialList.Clone();
-			}
-			set
-			{
-				sharedMaterials = value;
-				materialsOwnerId = GetInstanceID();
+				materialValue = value;
+				materialOwnerId = GetInstanceID();
 			}
 		}
 
@@ -94,29 +57,6 @@ namespace UnityEngine
 				Vector3 point = camera.WorldToScreenPoint(transform.position);
 				return point.z > 0f && point.x >= 0f && point.x <= Screen.width && point.y >= 0f && point.y <= Screen.height;
 			}
-		}
-
-		private void MakeMaterialsOwn()
-		{
-			if (materialsOwnerId == GetInstanceID())
-			{
-				return;
-			}
-			Material[] own = new Material[materialList.Length];
-			for (int i = 0; i < materialList.Length; i++)
-			{
-				if (materialList[i] != null)
-				{
-					own[i] = new Material(materialList[i]);
-					own[i].name = materialList[i].name + " (Instance)";
-				}
-			}
-			if (own.Length == 0)
-			{
-				own = new Material[] { new Material() };
-			}
-			materialList = own;
-			materialsOwnerId = GetInstanceID();
 		}
 	}
 }
