@@ -14,17 +14,7 @@ namespace UnityEngine
 			get { return lines; }
 		}
 
-		public static bool isDebugBuild
-		{
-			get { return false; }
-		}
-
 		public static void Log(object message)
-		{
-			Write("Log", message);
-		}
-
-		public static void Log(object message, Object context)
 		{
 			Write("Log", message);
 		}
@@ -34,17 +24,7 @@ namespace UnityEngine
 			Write("Warning", message);
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			Write("Warning", message);
-		}
-
 		public static void LogError(object message)
-		{
-			Write("Error", message);
-		}
-
-		public static void LogError(object message, Object context)
 		{
 			Write("Error", message);
 		}
@@ -52,35 +32,6 @@ namespace UnityEngine
 		public static void LogException(Exception exception)
 		{
 			Write("Exception", exception);
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			Write("Exception", exception);
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-		{
 		}
 
 		private static void Write(string kind, object message)

@@ -16,7 +16,6 @@ namespace UnityEngine
 		private class Store
 		{
 			public Dictionary<string, int> Ints = new Dictionary<string, int>();
-			public Dictionary<string, float> Floats = new Dictionary<string, float>();
 			public Dictionary<string, string> Strings = new Dictionary<string, string>();
 		}
 
@@ -52,7 +51,6 @@ namespace UnityEngine
 		{
 			Store current = Current();
 			current.Ints.Remove(key);
-			current.Floats.Remove(key);
 			current.Strings.Remove(key);
 		}
 
@@ -63,33 +61,10 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			int value;
 			return Current().Ints.TryGetValue(key, out value) ? value : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Remove(key);
-			Current().Floats[key] = value;
-			Save();
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			float value;
-			return Current().Floats.TryGetValue(key, out value) ? value : defaultValue;
 		}
 
 		public static void SetString(string key, string value)
@@ -113,22 +88,7 @@ namespace UnityEngine
 		public static bool HasKey(string key)
 		{
 			Store current = Current();
-			return current.Ints.ContainsKey(key) || current.Floats.ContainsKey(key) || current.Strings.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Store current = Current();
-			current.Ints.Clear();
-			current.Floats.Clear();
-			current.Strings.Clear();
-			Save();
+			return current.Ints.ContainsKey(key) || current.Strings.ContainsKey(key);
 		}
 	}
 }

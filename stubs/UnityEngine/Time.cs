@@ -16,11 +16,6 @@ namespace UnityEngine
 			get { return gameTime; }
 		}
 
-		public static float time
-		{
-			get { return (float)gameTime; }
-		}
-
 		public static float deltaTime
 		{
 			get { return FrameSeconds * scale; }
