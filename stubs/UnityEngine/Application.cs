@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.Application, level loading, platform, paths and quitting.
+// Stand-in for the Unity engine (not available here): UnityEngine.Application, level loading, platform, the data folder, reachability, URLs and quitting.
 using System;
 using System.Collections.Generic;
 using System.IO;
