@@ -13,8 +13,7 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public string MethodName;
 			public double Due;
-			public float Rate;
-			public bool Cancelled;
+			public bool Done;
 		}
 
 		private class PendingDestroy
@@ -76,8 +75,8 @@ namespace UnityEngine
 			Application.LoadFirstLevel(firstLevel);
 		}
 
-		// Per frame: time advances 1/30 s; Start for new scripts; FixedUpdate; Update; coroutines and Invokes due;
-		// LateUpdate; contact messages; one OnGUI pass; end-of-frame coroutines; destroys; a pending level load;
+		// Per frame: time advances 1/30 s; Start for new scripts; Update; coroutines and Invokes due;
+		// LateUpdate; contact messages; one OnGUI pass; destroys; a pending level load;
 		// then the one-frame input (keys and buttons pressed/released, touches, typed text) is cleared.
 		public static void Frames(int count)
 		{
@@ -137,11 +136,6 @@ namespace UnityEngine
 			Input.AddTouch(new Vector2(x, UnityEngine.Screen.height - y), phase);
 		}
 
-		public static void SetAcceleration(Vector3 acceleration)
-		{
-			Input.SetAcceleration(acceleration);
-		}
-
 		// OnApplicationPause(paused) to every script, as when the player goes to or comes back from the background.
 		public static void ApplicationPause(bool paused)
 		{
@@ -162,33 +156,16 @@ namespace UnityEngine
 			}
 		}
 
-		// The live scripts of the scene, in creation order.
-		public static IList<MonoBehaviour> AllBehaviours()
-		{
-			List<MonoBehaviour> live = new List<MonoBehaviour>();
-			foreach (MonoBehaviour behaviour in behaviours)
-			{
-				if (!behaviour.engineDestroyed)
-				{
-					live.Add(behaviour);
-				}
-			}
-			return live;
-		}
-
 		private static void RunFrame()
 		{
 			Time.NextFrame();
 			RunStarts();
-			SendToActive("FixedUpdate");
-			RunCoroutines(Coroutine.Phase.Fixed);
 			SendToActive("Update");
-			RunCoroutines(Coroutine.Phase.Normal);
+			RunCoroutines();
 			RunInvokes();
 			SendToActive("LateUpdate");
 			Physics.StepContacts();
 			RunGuiPass();
-			RunCoroutines(Coroutine.Phase.EndOfFrame);
 			ProcessDestroys();
 			Application.ProcessPendingLoad();
 			if (QuitRequested && !quitSent)
@@ -240,7 +217,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static void RunCoroutines(Coroutine.Phase phase)
+		private static void RunCoroutines()
 		{
 			foreach (Coroutine coroutine in coroutines.ToArray())
 			{
@@ -248,7 +225,7 @@ namespace UnityEngine
 				{
 					coroutine.Stop();
 				}
-				else if (coroutine.IsReady(phase))
+				else if (coroutine.IsReady())
 				{
 					coroutine.Advance();
 				}
@@ -259,22 +236,11 @@ namespace UnityEngine
 		{
 			foreach (PendingInvoke invoke in invokes.ToArray())
 			{
-				if (invoke.Cancelled || invoke.Owner.engineDestroyed || Time.ExactTime + 1e-9 < invoke.Due)
+				if (invoke.Done || invoke.Owner.engineDestroyed || Time.ExactTime + 1e-9 < invoke.Due)
 				{
 					continue;
 				}
-				if (invoke.Rate > 0f)
-				{
-					invoke.Due += invoke.Rate;
-				}
-				else if (invoke.Rate == 0f)
-				{
-					invoke.Due = Time.ExactTime;
-				}
-				else
-				{
-					invoke.Cancelled = true;
-				}
+				invoke.Done = true;
 				if (!Messenger.Send(invoke.Owner, invoke.MethodName, null))
 				{
 					Debug.LogError("Trying to Invoke method: " + invoke.Owner.GetType().Name + "." + invoke.MethodName + " couldn't be called.");
@@ -308,7 +274,7 @@ namespace UnityEngine
 			objects.RemoveAll(IsDestroyedObject);
 			behaviours.RemoveAll(IsDestroyedObject);
 			coroutines.RemoveAll(IsFinished);
-			invokes.RemoveAll(IsCancelled);
+			invokes.RemoveAll(IsInvoked);
 			destroys.RemoveAll(IsDestroyedTarget);
 		}
 
@@ -322,9 +288,9 @@ namespace UnityEngine
 			return coroutine.Done || coroutine.Owner.engineDestroyed;
 		}
 
-		private static bool IsCancelled(PendingInvoke invoke)
+		private static bool IsInvoked(PendingInvoke invoke)
 		{
-			return invoke.Cancelled || invoke.Owner.engineDestroyed;
+			return invoke.Done || invoke.Owner.engineDestroyed;
 		}
 
 		private static bool IsDestroyedTarget(PendingDestroy pending)
@@ -409,37 +375,13 @@ namespace UnityEngine
 			return own;
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string methodName, float delay, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string methodName, float delay)
 		{
 			PendingInvoke invoke = new PendingInvoke();
 			invoke.Owner = owner;
 			invoke.MethodName = methodName;
 			invoke.Due = Time.ExactTime + delay;
-			invoke.Rate = rate;
 			invokes.Add(invoke);
-		}
-
-		internal static void CancelInvokes(MonoBehaviour owner, string methodName)
-		{
-			foreach (PendingInvoke invoke in invokes)
-			{
-				if (invoke.Owner == owner && (methodName == null || invoke.MethodName == methodName))
-				{
-					invoke.Cancelled = true;
-				}
-			}
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			foreach (PendingInvoke invoke in invokes)
-			{
-				if (!invoke.Cancelled && invoke.Owner == owner && (methodName == null || invoke.MethodName == methodName))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		internal static void QueueDestroy(Object target, float delay)
