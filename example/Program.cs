@@ -10,6 +10,10 @@ using UnityEngine;
 ///   key NAME      a key (a KeyCode name) pressed for one frame
 ///   hold NAME N   a key held for N frames
 ///   type TEXT     text typed in one frame
+///   tilt X Y Z    the device's tilt (Input.acceleration), kept until changed
+///   touch X Y     a finger tapping (X, Y)
+///   drag X1 Y1 X2 Y2 N   one finger from (X1, Y1) to (X2, Y2), moving over N frames
+///   background    the app sent to the background and brought back
 ///   screen        print what the last OnGUI pass showed, one line each
 ///   quit          stop
 /// </summary>
@@ -73,6 +77,18 @@ public static class Program
 			case "type":
 				EngineHost.Type(rest);
 				break;
+			case "tilt":
+				EngineHost.Tilt(Real(words, 0), Real(words, 1), Real(words, 2));
+				break;
+			case "touch":
+				EngineHost.Drag(Number(words, 0), Number(words, 1), Number(words, 0), Number(words, 1), 0);
+				break;
+			case "drag":
+				EngineHost.Drag(Number(words, 0), Number(words, 1), Number(words, 2), Number(words, 3), Number(words, 4));
+				break;
+			case "background":
+				EngineHost.Background();
+				break;
 			case "screen":
 				foreach (string shown in EngineHost.Screen())
 				{
@@ -86,11 +102,21 @@ public static class Program
 
 	private static int Number(string[] words, int index)
 	{
+		return int.Parse(NumberWord(words, index), CultureInfo.InvariantCulture);
+	}
+
+	private static float Real(string[] words, int index)
+	{
+		return float.Parse(NumberWord(words, index), CultureInfo.InvariantCulture);
+	}
+
+	private static string NumberWord(string[] words, int index)
+	{
 		if (index >= words.Length)
 		{
 			throw new FormatException("a number is missing");
 		}
-		return int.Parse(words[index], CultureInfo.InvariantCulture);
+		return words[index];
 	}
 
 	private static KeyCode Key(string[] words)

@@ -130,16 +130,43 @@ namespace UnityEngine
 			Input.SetAxis(axisName, value);
 		}
 
-		// A touch at (x, y) in GUI coordinates (top-left origin) for the next frame only; runs no frame.
-		public static void AddTouch(float x, float y, TouchPhase phase)
+		// The device's tilt (Input.acceleration), kept until changed.
+		public static void Tilt(float x, float y, float z)
 		{
-			Input.AddTouch(new Vector2(x, UnityEngine.Screen.height - y), phase);
+			Input.SetAcceleration(new Vector3(x, y, z));
 		}
 
-		// OnApplicationPause(paused) to every script, as when the player goes to or comes back from the background.
-		public static void ApplicationPause(bool paused)
+		// One finger put down at (fromX, fromY) in GUI coordinates (top-left origin), moved in even steps to (toX, toY)
+		// over the given frames, then lifted there (frames + 2 frames); with 0 frames it is a tap.
+		public static void Drag(float fromX, float fromY, float toX, float toY, int frames)
 		{
-			BroadcastMessageToAll("OnApplicationPause", paused);
+			float x = fromX;
+			float y = fromY;
+			TouchFrame(x, y, 0f, 0f, TouchPhase.Began);
+			for (int i = 1; i <= frames; i++)
+			{
+				float nextX = fromX + (toX - fromX) * i / frames;
+				float nextY = fromY + (toY - fromY) * i / frames;
+				TouchFrame(nextX, nextY, nextX - x, nextY - y, TouchPhase.Moved);
+				x = nextX;
+				y = nextY;
+			}
+			TouchFrame(x, y, 0f, 0f, TouchPhase.Ended);
+		}
+
+		private static void TouchFrame(float x, float y, float movedX, float movedY, TouchPhase phase)
+		{
+			Input.AddTouch(new Vector2(x, UnityEngine.Screen.height - y), new Vector2(movedX, -movedY), phase);
+			Frames(1);
+		}
+
+		// The app sent to the background and brought back: OnApplicationPause(true), then OnApplicationPause(false) to
+		// every script, with no frame between (the player stops in the background), then one frame.
+		public static void Background()
+		{
+			BroadcastMessageToAll("OnApplicationPause", true);
+			BroadcastMessageToAll("OnApplicationPause", false);
+			Frames(1);
 		}
 
 		// Unity's SendMessage to every live GameObject that has a script (once per object), as PUN sends its callbacks.

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.Input, keys, mouse, touches and typed text as set by the host for each frame.
+// Stand-in for the Unity engine (not available here): UnityEngine.Input, keys, mouse, touches, typed text and the device's tilt as set by the host.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +12,7 @@ namespace UnityEngine
 		private static readonly List<Touch> touchList = new List<Touch>();
 		private static Vector3 mouse;
 		private static string typed = "";
+		private static Vector3 tilt;
 
 		public static bool GetKey(KeyCode key)
 		{
@@ -88,10 +89,10 @@ namespace UnityEngine
 			get { return typed; }
 		}
 
-		// No device is tilted here.
+		// The device's tilt as the host set it.
 		public static Vector3 acceleration
 		{
-			get { return Vector3.zero; }
+			get { return tilt; }
 		}
 
 		// What the host sets (see EngineHost).
@@ -124,9 +125,14 @@ namespace UnityEngine
 			axes[axisName] = value;
 		}
 
-		internal static void AddTouch(Vector2 position, TouchPhase phase)
+		internal static void AddTouch(Vector2 position, Vector2 moved, TouchPhase phase)
 		{
-			touchList.Add(new Touch(position, phase));
+			touchList.Add(new Touch(position, moved, phase));
+		}
+
+		internal static void SetAcceleration(Vector3 value)
+		{
+			tilt = value;
 		}
 
 		// The one-frame part: keys and buttons pressed or released, touches and typed text.
@@ -144,6 +150,7 @@ namespace UnityEngine
 			EndFrame();
 			axes.Clear();
 			mouse = Vector3.zero;
+			tilt = Vector3.zero;
 		}
 	}
 }

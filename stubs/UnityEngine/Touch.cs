@@ -1,14 +1,16 @@
-// Stand-in for the Unity engine (not available here): UnityEngine.Touch, one finger on the screen (added by the host, see EngineHost.AddTouch).
+// Stand-in for the Unity engine (not available here): UnityEngine.Touch, one finger on the screen (added by the host, see EngineHost.Drag).
 namespace UnityEngine
 {
 	public struct Touch
 	{
 		private Vector2 m_Position;
+		private Vector2 m_PositionDelta;
 		private TouchPhase m_Phase;
 
-		internal Touch(Vector2 position, TouchPhase phase)
+		internal Touch(Vector2 position, Vector2 deltaPosition, TouchPhase phase)
 		{
 			m_Position = position;
+			m_PositionDelta = deltaPosition;
 			m_Phase = phase;
 		}
 
@@ -17,10 +19,10 @@ namespace UnityEngine
 			get { return m_Position; }
 		}
 
-		// The host's touches carry no movement since the last frame.
+		// The movement since the last frame.
 		public Vector2 deltaPosition
 		{
-			get { return Vector2.zero; }
+			get { return m_PositionDelta; }
 		}
 
 		public TouchPhase phase

@@ -114,9 +114,9 @@ namespace Game.Tests
 		/// <summary>
 		/// A first start at the main menu, then Play, Local: free flight on its map.
 		/// </summary>
-		public static void StartFreeFlight()
+		public static void StartFreeFlight(string platform = null)
 		{
-			StartAtMainMenu();
+			StartAtMainMenu(platform);
 			Click("Play");
 			Click("Local");
 			Frames(60);

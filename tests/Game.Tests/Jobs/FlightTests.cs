@@ -54,6 +54,35 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
+		public void OnAPhoneFreeFlightSteersByTiltAndPausesInTheBackground()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartFreeFlight("IPhonePlayer");
+				EngineHost.Tilt(0f, 0f, -1f);
+				GameRun.ClickAt(480, 320);
+				Helicopter mine = PlayerFactory.GetMineHelicopter();
+
+				Vector3 start = mine.Transform.position;
+				float heading = mine.Transform.rotation.eulerAngles.y;
+				EngineHost.Tilt(0f, -0.4f, -0.9f);
+				GameRun.Frames(30);
+				EngineHost.Tilt(0.4f, 0f, -0.9f);
+				GameRun.Frames(30);
+				Assert.True(Vector3.Distance(start, mine.Transform.position) > 10f);
+				Assert.NotEqual(heading, mine.Transform.rotation.eulerAngles.y);
+
+				// A finger held on the HUD's up button climbs.
+				float height = mine.Transform.position.y;
+				EngineHost.Drag(60, 460, 60, 460, 30);
+				Assert.True(mine.Transform.position.y > height + 10f);
+
+				EngineHost.Background();
+				Assert.True(GameRun.Shows("RESUME"));
+			});
+		}
+
+		[Fact]
 		public void TheFireKeysSpendTheArmoryOnProjectilesThatFlyAndExpire()
 		{
 			Isolated.Run(() =>

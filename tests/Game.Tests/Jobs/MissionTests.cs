@@ -50,6 +50,27 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
+		public void OnAPhoneTheTutorialsMovementLessonIsPassedByTilting()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.Start("Android");
+				EngineHost.Tilt(0f, 0f, -1f);
+				GameRun.Click("Yes");
+				GameRun.Frames(60);
+				GameRun.ClickAt(480, 320);
+				Assert.True(GameRun.Shows(LocalizationManager.ToLocalizedString(LocalizationKey.TutorialAccelerometrForward)));
+
+				foreach (Vector3 tilt in new[] { new Vector3(0f, -0.3f, -0.95f), new Vector3(0f, 0.3f, -0.95f), new Vector3(-0.3f, 0f, -0.95f), new Vector3(0.3f, 0f, -0.95f) })
+				{
+					EngineHost.Tilt(tilt.x, tilt.y, tilt.z);
+					GameRun.Frames(50);
+				}
+				Assert.True(GameRun.Shows(LocalizationManager.ToLocalizedString(LocalizationKey.LearningBulletEnemy)));
+			});
+		}
+
+		[Fact]
 		public void TheDefenceMissionIsLostWithTheThirdCrashAndPaysATenth()
 		{
 			Isolated.Run(() =>
