@@ -16,7 +16,7 @@ public static class Version
 			switch (Application.platform)
 			{
 				case RuntimePlatform.Android:
-					return UnityUtils.Device.Android;
+					return AndroidStore;
 				case RuntimePlatform.WP8Player:
 					return UnityUtils.Device.WindowsPhone;
 				case RuntimePlatform.MetroPlayerX86:
@@ -25,6 +25,26 @@ public static class Version
 					return UnityUtils.Device.metroStore;
 				default:
 					return UnityUtils.Device.Undefined;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The store the Android build is made for: the setting UNITY_ANDROID_STORE (an environment
+	/// variable) names Amazon or Samsung; any other value, or none, is the Google Play build.
+	/// </summary>
+	private static UnityUtils.Device AndroidStore
+	{
+		get
+		{
+			switch (System.Environment.GetEnvironmentVariable("UNITY_ANDROID_STORE"))
+			{
+				case "Amazon":
+					return UnityUtils.Device.Amazon_Market;
+				case "Samsung":
+					return UnityUtils.Device.SamsungAndroid;
+				default:
+					return UnityUtils.Device.Android;
 			}
 		}
 	}

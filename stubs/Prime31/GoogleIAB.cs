@@ -1,6 +1,7 @@
 // Stand-in for the Prime31 Google In-App Billing plugin (not available here): no Google Play store is reached.
-// Answers come at once through GoogleIABManager's events. The store holds only what a test hook has paid for,
-// until it is consumed; every purchase made by the game fails.
+// Answers come at once through GoogleIABManager's events; product details come from the store catalogue
+// (stubs/AppStores). The store holds only what a test hook has paid for, until it is consumed; every purchase
+// made by the game fails.
 using System.Collections.Generic;
 using System.Globalization;
 using Newtonsoft.Json;
@@ -17,14 +18,14 @@ public static class GoogleIAB
 	}
 
 	/// <summary>
-	/// Answers with the purchases held and the details of each product asked for.
+	/// Answers with the purchases held and the details of each product asked for that the catalogue sells.
 	/// </summary>
 	public static void queryInventory(string[] skus)
 	{
 		var details = new List<GoogleSkuInfo>();
-		foreach (string sku in skus)
+		foreach (StoreCatalogue.Item item in StoreCatalogue.Find("Google Play", skus))
 		{
-			details.Add(new GoogleSkuInfo(sku));
+			details.Add(new GoogleSkuInfo(item.Id));
 		}
 		GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(Owned), details);
 	}

@@ -1,5 +1,6 @@
 // Stand-in for the iOS StoreKit native binding (not available here): answers go, as from the native side,
-// by message to the game object named "StoreKitManager". Products asked for are returned; a purchase is cancelled.
+// by message to the game object named "StoreKitManager". Products asked for are answered from the store
+// catalogue (stubs/AppStores); a purchase is cancelled.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,8 +11,6 @@ public static class StoreKitBinding
 	private const string Receiver = "StoreKitManager";
 	private const string ProductSeparator = "||||";
 	private const string FieldSeparator = "|||";
-	private const string StandInPrice = "0.99";
-	private const string StandInCurrencySymbol = "$";
 	private static int receiptCount;
 
 	public static bool CanMakePayments()
@@ -39,20 +38,16 @@ public static class StoreKitBinding
 	}
 
 	/// <summary>
-	/// Sends "productsReceived" with one entry per distinct identifier asked for, entries joined by "||||",
-	/// each "identifier|||title|||description|||price|||currencySymbol": title and description are the
-	/// identifier, the price is "0.99" (invariant culture) and the symbol "$".
+	/// Sends "productsReceived" with one entry per distinct identifier asked for that the catalogue sells,
+	/// entries joined by "||||", each "identifier|||title|||description|||price|||currencySymbol" (the
+	/// catalogue's title serves as the description).
 	/// </summary>
 	public static void RequestProductData(string productIdentifiers)
 	{
 		var products = new List<string>();
-		var seen = new HashSet<string>();
-		foreach (string identifier in productIdentifiers.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+		foreach (StoreCatalogue.Item item in StoreCatalogue.Find("App Store", productIdentifiers.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)))
 		{
-			if (seen.Add(identifier))
-			{
-				products.Add(string.Join(FieldSeparator, new[] { identifier, identifier, identifier, StandInPrice, StandInCurrencySymbol }));
-			}
+			products.Add(string.Join(FieldSeparator, new[] { item.Id, item.Title, item.Title, item.Price, item.CurrencySymbol }));
 		}
 		Send("productsReceived", string.Join(ProductSeparator, products.ToArray()));
 	}

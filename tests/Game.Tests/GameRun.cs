@@ -17,9 +17,10 @@ namespace Game.Tests
 	{
 		/// <summary>
 		/// A first start on a new device (a fresh data folder), or a restart on the same one. Run it
-		/// inside Isolated.Run, so the game's static state is new, as in a new process.
+		/// inside Isolated.Run, so the game's static state is new, as in a new process. On Android,
+		/// androidStore picks the store edition (Amazon or Samsung; Google Play when null).
 		/// </summary>
-		public static void Start(string platform = null, bool restart = false)
+		public static void Start(string platform = null, bool restart = false, string androidStore = null)
 		{
 			if (!restart)
 			{
@@ -28,6 +29,7 @@ namespace Game.Tests
 				Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataFolder);
 			}
 			Environment.SetEnvironmentVariable("UNITY_PLATFORM", platform);
+			Environment.SetEnvironmentVariable("UNITY_ANDROID_STORE", androidStore);
 			Environment.SetEnvironmentVariable("UNITY_LOG", "0");
 			EngineHost.Start(GameStart.BuildLevel, GameStart.BootLevel);
 			Frames(30);

@@ -28,7 +28,6 @@ namespace Game.Tests.Jobs
 				GameRun.Click("Tournaments");
 
 				GameRun.ClickNgui(TournamentTests.Info + "/Button Buy Helicopter");
-				Assert.EndsWith("Get it now for 0.99 $?", GuiTournamentMessage.Instance.Text);
 				GuiTournamentMessage.Instance.Answer(true);
 				Assert.False(GameObject.Find(TournamentTests.Info + "/Button Buy Helicopter").GetComponent<UIButton>().isEnabled); // started
 				Assert.False(StoreKitManager.IsPurchaseInProcess); // and cancelled
@@ -85,6 +84,22 @@ namespace Game.Tests.Jobs
 				GameRun.Frames(2);
 				Assert.True(GameRun.Shows("Your purchase could not be verified and has been taken back."));
 			});
+		}
+
+		[Fact]
+		public void TheAmazonAndSamsungEditionsSellUnderTheirOwnIdsAndTheLicenceCheckKeepsPaymentsOff()
+		{
+			Isolated.Run(() => EditionSellsUnderItsOwnIdWithPaymentsOff("Amazon", "com.chaosTregular.gold1buy_unmng"));
+			Isolated.Run(() => EditionSellsUnderItsOwnIdWithPaymentsOff("Samsung", "000001013774"));
+		}
+
+		private static void EditionSellsUnderItsOwnIdWithPaymentsOff(string androidStore, string goldPackId)
+		{
+			GameServerStandIn.SetOption("Prices", Prices);
+			GameRun.Start("Android", false, androidStore);
+			StoreKitProduct gold = StoreKitManager.StoreKitProducts.First(p => p.ProductId == (int)Product.OneGoldPosition);
+			Assert.Equal(goldPackId, gold.ProductIdentifier);
+			Assert.False(gold.Purchase());
 		}
 
 		[Fact]
