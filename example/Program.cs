@@ -10,7 +10,8 @@ using UnityEngine;
 ///   key NAME      a key (a KeyCode name) pressed for one frame
 ///   hold NAME N   a key held for N frames
 ///   type TEXT     text typed in one frame
-///   screen        print what the last OnGUI pass showed, one line each
+///   tap PATH      a touch on the NGUI object at that path (as screen names it), then one frame
+///   screen        print what the last OnGUI pass showed, then the NGUI elements shown, one line each
 ///   quit          stop
 /// </summary>
 public static class Program
@@ -73,8 +74,19 @@ public static class Program
 			case "type":
 				EngineHost.Type(rest);
 				break;
+			case "tap":
+				if (!UICamera.Click(GameObject.Find(rest)))
+				{
+					throw new ArgumentException("no active NGUI object to tap: " + rest);
+				}
+				EngineHost.Frames(1);
+				break;
 			case "screen":
 				foreach (string shown in EngineHost.Screen())
+				{
+					Console.WriteLine(shown);
+				}
+				foreach (string shown in UICamera.Widgets())
 				{
 					Console.WriteLine(shown);
 				}
