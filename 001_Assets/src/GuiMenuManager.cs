@@ -56,6 +56,9 @@ public class GuiMenuManager : MonoBehaviour
 			common.MenuToLoadOnAwake = GameDialog.MainMenu;
 		}
 		AwakeDialog();
+		// The main menu's tournament news (GuiMenuTournamentNotification) comes with the tournaments.
+		GuiTournamentUpdater.LoadServerTime();
+		GuiTournamentUpdater.LoadTournaments(null);
 
 		if (common != null && common.NeedToShowTournamentMenuOnAwake)
 		{

@@ -1,12 +1,16 @@
 using System;
+using Assets.Scripts.Localization;
 using UnityEngine;
 
 /// <summary>
-/// The tournament screens' message box: a text with OK, or a question with Yes and No. The
-/// answer closes it and runs the action given for OK or Yes.
+/// The tournament screens' message box (NGUI, prefab "GUI/Prefabs/Tournament Message"): a text
+/// with OK, or a question with Yes and No. The answer closes it and runs the action given for OK
+/// or Yes.
 /// </summary>
 public class GuiTournamentMessage : MonoBehaviour
 {
+	private const string MessagePrefab = "GUI/Prefabs/Tournament Message";
+
 	private static GuiTournamentMessage instance;
 
 	private Action onAccept;
@@ -17,17 +21,13 @@ public class GuiTournamentMessage : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				instance = new GameObject("GuiTournamentMessage").AddComponent<GuiTournamentMessage>();
+				instance = ((GameObject)Instantiate(Resources.Load(MessagePrefab))).GetComponent<GuiTournamentMessage>();
+				instance.name = "Tournament Message";
 				instance.gameObject.SetActive(false);
 			}
 			return instance;
 		}
 	}
-
-	/// <summary>
-	/// The text shown.
-	/// </summary>
-	public string Text { get; private set; }
 
 	public void ShowOk(string message)
 	{
@@ -36,18 +36,32 @@ public class GuiTournamentMessage : MonoBehaviour
 
 	public void ShowOk(string message, Action onOk)
 	{
-		Show(message, onOk);
+		Show(message, onOk, false);
 	}
 
 	public void ShowYesNo(string message, Action onYes)
 	{
-		Show(message, onYes);
+		Show(message, onYes, true);
+	}
+
+	protected void Awake()
+	{
+		AddButton("Button Ok", LocalizationKey.Ok, true);
+		AddButton("Button Yes", LocalizationKey.Yes, true);
+		AddButton("Button No", LocalizationKey.No, false);
+	}
+
+	private void AddButton(string path, LocalizationKey text, bool accept)
+	{
+		Transform button = transform.FindChild(path);
+		GuiTournamentLocalizer.LocalizeLabel(button.FindChild("Label").GetComponent<UILabel>(), text);
+		button.GetComponent<ButtonBehavior>().ButtonClickEvent += delegate { Answer(accept); };
 	}
 
 	/// <summary>
 	/// The player's answer: OK or Yes (accept), or No.
 	/// </summary>
-	public void Answer(bool accept)
+	private void Answer(bool accept)
 	{
 		Action action = onAccept;
 		onAccept = null;
@@ -58,9 +72,12 @@ public class GuiTournamentMessage : MonoBehaviour
 		}
 	}
 
-	private void Show(string message, Action onAccepted)
+	private void Show(string message, Action onAccepted, bool isQuestion)
 	{
-		Text = message;
+		GuiTournamentLocalizer.LocalizeLabel(transform.FindChild("Label Text").GetComponent<UILabel>(), message);
+		transform.FindChild("Button Ok").gameObject.SetActive(!isQuestion);
+		transform.FindChild("Button Yes").gameObject.SetActive(isQuestion);
+		transform.FindChild("Button No").gameObject.SetActive(isQuestion);
 		onAccept = onAccepted;
 		gameObject.SetActive(true);
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assets.Scripts.GuiMenu;
 using Newtonsoft.Json;
 using Plugins.GameCenter.Web;
 using Plugins.Tournament;
@@ -8,7 +9,8 @@ using TournamentUtils.Models;
 /// <summary>
 /// Keeps the tournament data from the tournament service: the list of tournaments, the one the
 /// tournament screen has selected (reloaded on demand, SelectedTournamentLoaded tells when), the
-/// one the pilot is registered in, and the offset of this machine's clock from the server's.
+/// one the pilot is registered in, and the offset of this machine's clock from the server's. Each
+/// load of the list sets the main menu's tournament news (GuiMenuTournamentNotification).
 /// </summary>
 public class GuiTournamentUpdater
 {
@@ -34,7 +36,8 @@ public class GuiTournamentUpdater
 	public static List<Tournament> Tournaments { get; private set; }
 
 	/// <summary>
-	/// The tournament the pilot is registered in and that is not over; null when none.
+	/// The tournament the pilot is registered in and that is not over, one under way before one
+	/// that has not started; null when none.
 	/// </summary>
 	public static Tournament CurrentTournament { get; private set; }
 
@@ -101,6 +104,7 @@ public class GuiTournamentUpdater
 			{
 				UpdateCurrentTournament(tournament);
 			}
+			UpdateNotification();
 			if (onLoaded != null)
 			{
 				onLoaded();
@@ -144,20 +148,96 @@ public class GuiTournamentUpdater
 	}
 
 	/// <summary>
-	/// Takes the tournament as the current one when the pilot plays in it, and drops the current
-	/// one when fresh data shows the pilot no longer does.
+	/// Whether the tournament takes players, the pilot meets its entry rules (the fee apart) and
+	/// is not among its players yet.
+	/// </summary>
+	public static bool CanJoin(Tournament tournament)
+	{
+		return tournament.Status == TournamentStatus.Created && GuiTournamentViewInfo.CheckAllRequirements(tournament.Requirements, false) && !IsPilotAmong(tournament.Players);
+	}
+
+	/// <summary>
+	/// Whether the pilot is among the players (of a tournament or a game); not when there are none.
+	/// </summary>
+	public static bool IsPilotAmong(List<TournamentPlayer> players)
+	{
+		return players != null && players.Exists(player => player.UserId == Profile.UserId);
+	}
+
+	/// <summary>
+	/// Takes the tournament as the current one when the pilot plays in it (unless the current one
+	/// is under way and this one is not), and drops the current one when fresh data shows the
+	/// pilot no longer does.
 	/// </summary>
 	private static void UpdateCurrentTournament(Tournament tournament)
 	{
-		bool isPlaying = (tournament.Status == TournamentStatus.Created || tournament.Status == TournamentStatus.Active)
-			&& tournament.Players != null && tournament.Players.Exists(player => player.UserId == Profile.UserId);
+		bool isPlaying = (tournament.Status == TournamentStatus.Created || tournament.Status == TournamentStatus.Active) && IsPilotAmong(tournament.Players);
 		if (isPlaying)
 		{
-			CurrentTournament = tournament;
+			if (CurrentTournament == null || CurrentTournament.Id == tournament.Id || tournament.Status == TournamentStatus.Active)
+			{
+				CurrentTournament = tournament;
+			}
 		}
 		else if (CurrentTournament != null && CurrentTournament.Id == tournament.Id)
 		{
 			CurrentTournament = null;
+		}
+	}
+
+	/// <summary>
+	/// The main menu's news: the pilot's tournament under way (Playing) or not started yet
+	/// (Anounced), counting down to the pilot's next game in it, else to its start; else a
+	/// tournament the pilot may join (CanRegister); else Finished when one is over; else none. The
+	/// promotion banner names the first tournament the pilot may join.
+	/// </summary>
+	private static void UpdateNotification()
+	{
+		string banner = string.Empty;
+		bool anyFinished = false;
+		foreach (Tournament tournament in Tournaments)
+		{
+			anyFinished = anyFinished || tournament.Status == TournamentStatus.Finished;
+			if (banner.Length == 0 && CanJoin(tournament))
+			{
+				banner = tournament.Name;
+			}
+		}
+
+		DateTime? nextStart = null;
+		if (CurrentTournament != null)
+		{
+			GuiMenuTournamentNotification.TournamentStatusToDraw = CurrentTournament.Status == TournamentStatus.Active ? GuiMenuTournamentNotification.TournamentStatus.Playing : GuiMenuTournamentNotification.TournamentStatus.Anounced;
+			foreach (TournamentGame game in CurrentTournament.Games ?? new List<TournamentGame>())
+			{
+				if (game.Status != TournamentGameStatus.Finished && IsPilotAmong(game.Players) && (nextStart == null || game.StartTime < nextStart.Value))
+				{
+					nextStart = game.StartTime;
+				}
+			}
+			nextStart = nextStart ?? CurrentTournament.StartTime;
+		}
+		else if (banner.Length > 0)
+		{
+			GuiMenuTournamentNotification.TournamentStatusToDraw = GuiMenuTournamentNotification.TournamentStatus.CanRegister;
+		}
+		else
+		{
+			GuiMenuTournamentNotification.TournamentStatusToDraw = anyFinished ? GuiMenuTournamentNotification.TournamentStatus.Finished : GuiMenuTournamentNotification.TournamentStatus.Empty;
+		}
+		GuiMenuTournamentNotification.NextStartTime = nextStart;
+
+		if (GuiMenuTournamentNotification.AkcijaMessage != banner)
+		{
+			GuiMenuTournamentNotification.AkcijaMessage = banner;
+			if (banner.Length > 0)
+			{
+				AnimationManager.AkcijaFadeIn();
+			}
+			else
+			{
+				AnimationManager.AkcijaFadeOut();
+			}
 		}
 	}
 }

@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.IO.Compression;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -16,7 +18,7 @@ using UnityUtils.Secure;
 /// <item>/TournamentServiceNew.svc/Tournament/GetTournaments: JSON array of Tournament.</item>
 /// <item>/TournamentServiceNew.svc/Tournament/GetTournament?tournamentId: Tournament JSON.</item>
 /// <item>/TournamentServiceNew.svc/Tournament/RegisterUser?tournamentId&amp;userId&amp;pilotName: Tournament JSON.</item>
-/// <item>/TournamentServiceNew.svc/Tournament/GetVideoFileStream?gameId: the replay file's bytes.</item>
+/// <item>/TournamentServiceNew.svc/Tournament/GetVideoFileStream?gameId: the game's replay, zipped.</item>
 /// <item>/GameCenterService.svc/SearchUsersByUserProfileIds?userProfileIds=1,2: JSON array of User;
 /// /GameCenterService.svc/GetStickers: JSON array of Sticker.</item>
 /// <item>/GetUserFacebookCredential.ashx, body: the encrypted profile user id: the encrypted Facebook id ("" if none).</item>
@@ -244,13 +246,20 @@ public static partial class GameServerStandIn
 		return tournament.ToString(Formatting.None);
 	}
 
+	/// <summary>
+	/// The game's replay file from the replay folder, sent as the game downloads it: a zip holding
+	/// that one file.
+	/// </summary>
 	private static byte[] GetVideoFileStream(Dictionary<string, string> query)
 	{
 		int gameId = RequireInt(query, "gameId");
-		byte[] fileContent;
-		if (!videos.TryGetValue(gameId, out fileContent))
+		string path = Path.Combine(ReplayFolder, gameId + ".cv");
+		if (!File.Exists(path))
 			throw new RequestFailed(string.Format("404 Not Found: no video of game {0}", gameId));
-		return fileContent;
+		var zip = new MemoryStream();
+		using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+			archive.CreateEntryFromFile(path, Path.GetFileName(path));
+		return zip.ToArray();
 	}
 
 	private static List<JObject> Games(JObject tournament)

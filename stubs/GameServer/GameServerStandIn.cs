@@ -1,27 +1,60 @@
-// Stand-in for the game's web server (not available here): its data, held in memory for the run as JSON, and the stand-in's own calls with which a test or the example adds data and reads what the game stored.
+// Stand-in for the game's web server (not available here): its data, held in memory for the run as JSON, read at its start from GameServerData.json beside it, and the stand-in's own calls with which a test adds data and reads what the game stored.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Newtonsoft.Json.Linq;
 
 /// <summary>
-/// The game's web server, held in memory: tournaments with their games, results and videos,
-/// game-hub users and stickers, options, the money log and the hack log, and paid receipts. What
-/// the game stores is what it reads back; server time is this machine's UTC. The requests reach it through <see cref="Answer"/> (see the Requests part).
+/// The game's web server, held in memory: tournaments with their games and results, game-hub
+/// users and stickers, options, the money log and the hack log, and paid receipts; the replays of
+/// games are files in the Replays folder. What the game stores is what it reads back; server time
+/// is this machine's UTC. The requests reach it through <see cref="Answer"/> (see the Requests part).
 /// Every data member is a stand-in call: it is not part of the game's API.
 /// </summary>
 public static partial class GameServerStandIn
 {
 	private static readonly object Sync = new object();
 
+	private static readonly string DataFolder = Path.Combine(AppContext.BaseDirectory, "GameServer");
+
+	/// <summary>The replay of a game is the file &lt;game id&gt;.cv here, as VideoHelper writes it.</summary>
+	private static readonly string ReplayFolder = Path.Combine(DataFolder, "Replays");
+
 	private static List<JObject> tournaments = new List<JObject>();
 	private static List<JObject> users = new List<JObject>();
 	private static List<JObject> stickers = new List<JObject>();
-	private static Dictionary<int, byte[]> videos = new Dictionary<int, byte[]>();
 	private static JObject options = new JObject();
 	private static JArray moneyLog = new JArray();
 	private static JArray hackLog = new JArray();
 	private static List<string> paidReceipts = new List<string>();
 	private static int lastId;
+
+	/// <summary>
+	/// The server starts with the data of GameServerData.json (its top comment tells the form): a
+	/// number in a field whose name ends in "Time" is minutes from now.
+	/// </summary>
+	static GameServerStandIn()
+	{
+		JObject data = JObject.Parse(File.ReadAllText(Path.Combine(DataFolder, "GameServerData.json")));
+		var times = new List<JProperty>();
+		foreach (JToken token in data.Descendants())
+		{
+			JProperty property = token as JProperty;
+			if (property != null && property.Name.EndsWith("Time", StringComparison.Ordinal) && property.Value.Type == JTokenType.Integer)
+				times.Add(property);
+		}
+		DateTime start = DateTime.UtcNow;
+		foreach (JProperty property in times)
+			property.Value = start.AddMinutes((int)property.Value);
+		foreach (JToken tournament in data["Tournaments"])
+			AddTournament(tournament.ToString());
+		foreach (JToken user in data["Users"])
+			AddUser(user.ToString());
+		foreach (JToken sticker in data["Stickers"])
+			AddSticker(sticker.ToString());
+		foreach (JProperty option in ((JObject)data["Options"]).Properties())
+			SetOption(option.Name, option.Value);
+	}
 
 	/// <summary>
 	/// Stand-in call: adds or replaces a tournament, given as the JSON of a
@@ -41,17 +74,6 @@ public static partial class GameServerStandIn
 				tournaments.Remove(old);
 			tournaments.Add(tournament);
 			return id;
-		}
-	}
-
-	/// <summary>
-	/// Stand-in call: stores the replay file (the zip the game downloads) of a tournament game.
-	/// </summary>
-	public static void AddGameVideo(int gameId, byte[] fileContent)
-	{
-		lock (Sync)
-		{
-			videos[gameId] = fileContent;
 		}
 	}
 

@@ -10,8 +10,7 @@ namespace Game.Tests.Jobs
 {
 	public class StoreTests
 	{
-		// The server's price list: a gold pack (100 + 10%), a silver pack, the UH-60 and the 3-day VIP.
-		private const string Prices = "300,100,1,2,10|310,10000,0,1,0|405,0,0,9,0|500,0,0,3,0";
+		// The server's price list (its data file): a gold pack (100 + 10%), a silver pack, the UH-60 and the 3-day VIP.
 		private const string IosUh60 = "com.chaosarenagamedefault.uh60";
 		private const string GoogleGold = "com.lorrobexdefault.gold1buy_unmng";
 
@@ -20,16 +19,14 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", Prices);
-				TournamentTests.AddTournament(new { HelicopterModelType = (int)HelicopterModelType.Uh60 });
 				GameRun.StartAtMainMenu("IPhonePlayer");
 				StoreKitProduct uh60 = StoreKitManager.StoreKitProducts.Single(p => p.ProductIdentifier == IosUh60);
 				Assert.Equal((int)Product.HelicopterUh60, uh60.ProductId);
-				GameRun.Click("Tournaments");
+				TournamentTests.Open(3);
 
 				GameRun.ClickNgui(TournamentTests.Info + "/Button Buy Helicopter");
-				Assert.EndsWith("Get it now for 0.99 $?", GuiTournamentMessage.Instance.Text);
-				GuiTournamentMessage.Instance.Answer(true);
+				Assert.EndsWith("Get it now for 0.99 $?", GameRun.Label(TournamentTests.Message + "/Label Text"));
+				GameRun.ClickNgui(TournamentTests.Message + "/Button Yes");
 				Assert.False(GameObject.Find(TournamentTests.Info + "/Button Buy Helicopter").GetComponent<UIButton>().isEnabled); // started
 				Assert.False(StoreKitManager.IsPurchaseInProcess); // and cancelled
 				Assert.False(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.Uh60));
@@ -48,7 +45,6 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", Prices);
 				GameRun.Start("IPhonePlayer");
 				int silver = Profile.Pilot.Money;
 
@@ -71,7 +67,6 @@ namespace Game.Tests.Jobs
 			});
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", Prices);
 				GameRun.Start("Android", true);
 				Assert.True(GameRun.Shows("This copy of the game is not licensed, so purchases are switched off."));
 				Assert.False(StoreKitManager.StoreKitProducts.First().Purchase());
@@ -101,7 +96,6 @@ namespace Game.Tests.Jobs
 			});
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", Prices);
 				GameServerStandIn.AddPaidReceipt("paid");
 				GameRun.Start("Android", true);
 

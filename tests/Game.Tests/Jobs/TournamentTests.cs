@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -17,7 +16,21 @@ namespace Game.Tests.Jobs
 	public class TournamentTests
 	{
 		internal const string Info = "Tournament View Info";
+		internal const string Message = "Tournament Message";
 		private const string GameResult = "Tournament View Game Result";
+
+		/// <summary>
+		/// Opens the tournament screen from the main menu and selects the tournament in its list.
+		/// The server's data file holds 1 Spring Cup (open, fee 5), 2 Gold Cup (open, fee 50),
+		/// 3 Black Hawk Cup (open, UH-60 only), 4 Night Cup (registration closed), 5 Summer Cup
+		/// (under way, the pilot's game 52 two minutes ahead, a test drive in the AT-99) and
+		/// 6 Winter Cup (finished, the replay of its final 62).
+		/// </summary>
+		internal static void Open(int tournamentId)
+		{
+			GameRun.Click("Tournaments");
+			GameRun.ClickNgui("Tournaments Grid/Tournament " + tournamentId);
+		}
 
 		/// <summary>
 		/// A tournament open for registration (status 1) in two hours, with two players, an entry fee
@@ -88,73 +101,94 @@ namespace Game.Tests.Jobs
 			return text.ToString();
 		}
 
-		/// <summary>
-		/// An active tournament with these rules in which the pilot (user 903 on the server) plays
-		/// game 5, a semi-final of one minute against Ace starting in the given seconds, played from
-		/// its tree.
-		/// </summary>
-		private static void PlayOwnGame(object requirements, int startsInSeconds)
-		{
-			Profile.UserId = 903;
-			var pilot = new { UserId = Profile.UserId, Id = 3, PilotName = Profile.Pilot.Name };
-			var game = new { Id = 5, RoundLevel = 2, StatusId = 1, Duration = 1, RoomName = "Spring Cup 5", StartTime = DateTime.UtcNow.AddSeconds(startsInSeconds), Players = new object[] { new { UserId = 901, Id = 1, PilotName = "Ace" }, pilot } };
-			JObject tournament = JObject.Parse(GameServerStandIn.GetTournamentJson(AddTournament(requirements, 2, new[] { game })));
-			((JArray)tournament["Players"]).Add(JObject.FromObject(pilot));
-			GameServerStandIn.AddTournament(tournament.ToString());
-			GameRun.Click("Tournaments");
-			GameRun.ClickNgui(Info + "/Button Tree");
-			GameRun.ClickNgui("Tree/Games Grid/Game 5");
-			GameRun.Frames(OnlineRun.LoadFrames);
-		}
-
 		[Fact]
 		public void TheTournamentsButtonShowsTheTournamentAndJoiningTakesTheEntryFee()
 		{
 			Isolated.Run(() =>
 			{
-				int id = AddTournament();
 				GameRun.StartAtMainMenu();
-				GameRun.Click("Tournaments");
+				Open(4);
+				GameRun.ClickNgui("Button Register");
+				Assert.Equal("Registration is closed", GameRun.Label(Message + "/Label Text"));
+				GameRun.ClickNgui(Message + "/Button Ok");
+				Assert.Equal(20, Profile.Pilot.Gold);
 
+				GameRun.ClickNgui("Tournaments Grid/Tournament 1");
 				Assert.Equal("Spring Cup", GameRun.Label(Info + "/Label Name"));
-				Assert.Equal("Six pilots, one winner", GameRun.Label(Info + "/Label Description"));
+				Assert.Equal("Eight pilots, one winner", GameRun.Label(Info + "/Label Description"));
 				Assert.StartsWith("Starts: ", GameRun.Label(Info + "/Info Default/Label Time"));
 				Assert.Equal("2", GameRun.Label(Info + "/Button Players/Label"));
 				Assert.Equal("15 Gold!", GameRun.Label(Info + "/Info Default/Label Prize"));
 				Assert.Equal("[F0F0F0]Entry fee: 5 Gold\n", GameRun.Label(Info + "/Label Requirements List"));
-				Assert.Null(GameObject.Find(Info + "/Registered"));
 				GameRun.ClickNgui(Info + "/Button Players");
 				Assert.Equal("1. Ace\n2. Bee", GameRun.Label("Players/Label Players"));
 
 				GameRun.ClickNgui("Button Register");
 
 				Assert.Equal(15, Profile.Pilot.Gold);
-				Assert.Contains("\"UserId\": " + Profile.UserId, GameServerStandIn.GetTournamentJson(id));
-				Assert.NotNull(GameObject.Find(Info + "/Registered"));
+				Assert.Contains("\"UserId\": " + Profile.UserId, GameServerStandIn.GetTournamentJson(1));
+				Assert.Equal("Spring Cup", GameRun.Label(Info + "/Label Name"));
+				Assert.Equal("3", GameRun.Label(Info + "/Button Players/Label"));
 				Assert.Null(GameObject.Find("Button Register"));
 			});
 		}
-	
+
 		[Fact]
 		public void WithoutEnoughGoldJoiningOffersToTopUpAndTakesNothing()
 		{
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", "300,100,1,2,10");
-				int id = AddTournament();
-				GameRun.StartAtMainMenu("IPhonePlayer");
-				Profile.Pilot.Gold = 2;
-				GameRun.Click("Tournaments");
+				GameRun.StartAtMainMenu();
+				Open(2);
 
 				GameRun.ClickNgui("Button Register");
-				Assert.Equal("You need 3 more Gold. Do you want to top up?", GuiTournamentMessage.Instance.Text);
-				GuiTournamentMessage.Instance.Answer(true);
+				Assert.Equal("You need 30 more Gold. Do you want to top up?", GameRun.Label(Message + "/Label Text"));
+				GameRun.ClickNgui(Message + "/Button No");
+				Assert.Null(GameObject.Find(Message));
+				Assert.NotNull(GameObject.Find(Info));
+
+				GameRun.ClickNgui("Button Register");
+				GameRun.ClickNgui(Message + "/Button Yes");
 				GameRun.Frames(30);
 
-				Assert.Equal(2, Profile.Pilot.Gold);
-				Assert.DoesNotContain("\"UserId\": " + Profile.UserId, GameServerStandIn.GetTournamentJson(id));
+				Assert.Equal(20, Profile.Pilot.Gold);
+				Assert.DoesNotContain("\"UserId\": " + Profile.UserId, GameServerStandIn.GetTournamentJson(2));
 				Assert.Null(GameObject.Find(Info));
 				Assert.True(CommonGameObject.Instance.NeedToShowTournamentMenuOnAwake);
+			});
+		}
+
+		[Fact]
+		public void TheBackButtonAndEscapeLeaveTheTournamentScreenForTheMainMenu()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartAtMainMenu();
+				GameRun.Click("Tournaments");
+				Assert.DoesNotContain(GUI.LastPass, record => record.TextureName == "MenuLogo");
+				GameRun.ClickNgui("Button Back");
+				GameRun.Frames(30);
+				Assert.Null(GameObject.Find(Info));
+				Assert.Contains(GUI.LastPass, record => record.TextureName == "MenuLogo");
+
+				GameRun.Click("Tournaments");
+				GameRun.Key(KeyCode.Escape);
+				GameRun.Frames(30);
+				Assert.Null(GameObject.Find(Info));
+				Assert.Contains(GUI.LastPass, record => record.TextureName == "MenuLogo");
+			});
+		}
+
+		[Fact]
+		public void TheMainMenuCountsDownToThePilotsNextGameAndNamesATournamentToJoin()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartAtMainMenu();
+				GameRun.Frames(30);
+				Assert.True(GameRun.Shows("2m"), string.Join("\n", GameRun.Screen()));
+				Assert.True(GameRun.Shows("Spring Cup"));
+				Assert.Equal(GuiMenuTournamentNotification.TournamentStatus.Playing, GuiMenuTournamentNotification.TournamentStatusToDraw);
 			});
 		}
 
@@ -163,16 +197,15 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				AddTournament(new { HelicopterModelType = (int)HelicopterModelType.Uh1 });
+				int id = AddTournament(new { HelicopterModelType = (int)HelicopterModelType.Uh1 });
 				GameRun.StartAtMainMenu();
 				Profile.Pilot.Money = 100000;
-				GameRun.Click("Tournaments");
+				Open(id);
 				Assert.Equal("[FF1313]Helicopter: Uh1\n[F0F0F0]Entry fee: 5 Gold\n", GameRun.Label(Info + "/Label Requirements List"));
 				Assert.Null(GameObject.Find("Button Register"));
 
 				GameRun.ClickNgui(Info + "/Button Buy Helicopter");
-				GuiTournamentMessage.Instance.Answer(true);
-				GameRun.Frames(2);
+				GameRun.ClickNgui(Message + "/Button Yes");
 
 				Assert.True(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.Uh1));
 				Assert.Equal(40000, Profile.Pilot.Money);
@@ -187,7 +220,7 @@ namespace Game.Tests.Jobs
 			{
 				int id = AddTournament(new { HelicopterModelType = (int)HelicopterModelType.At99, IsHelicopterTestDrive = true });
 				GameRun.StartAtMainMenu();
-				GameRun.Click("Tournaments");
+				Open(id);
 
 				Assert.Null(GameObject.Find(Info + "/Info Default"));
 				Assert.Equal("heli at99", GameObject.Find(Info + "/Info Test Drive/Sprite Helicopter").GetComponent<UISprite>().spriteName);
@@ -200,28 +233,15 @@ namespace Game.Tests.Jobs
 		}
 	
 		[Fact]
-		public void ATestDriveTournamentsGameIsFlownInTheRequiredHelicopterWithoutOwningIt()
+		public void ThePilotsGameWaitsForItsStartCountingDownThenIsFlownInTheLentHelicopter()
 		{
 			Isolated.Run(() =>
 			{
 				GameRun.StartAtMainMenu();
-				PlayOwnGame(new { HelicopterModelType = (int)HelicopterModelType.At99, IsHelicopterTestDrive = true }, -5);
-
-				Helicopter mine = PlayerFactory.GetMineHelicopter();
-				Assert.Equal(HelicopterModelType.At99, mine.Model.Type);
-				Assert.Equal(HelicopterModelType.At99, mine.HelicopterModelTypeData.Type);
-				Assert.False(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.At99));
-				Assert.Equal(5, GameContent.Instance.PlayersRating.Tournament.Id);
-			});
-		}
-
-		[Fact]
-		public void ThePilotsGameWaitsForItsStartCountingDownThenTheRoundStarts()
-		{
-			Isolated.Run(() =>
-			{
-				GameRun.StartAtMainMenu();
-				PlayOwnGame(null, 20);
+				GameRun.Click("Tournaments");
+				GameRun.ClickNgui(Info + "/Button Tree");
+				GameRun.ClickNgui("Tree/Games Grid/Game 52");
+				GameRun.Frames(OnlineRun.LoadFrames);
 
 				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseWaitForRound, GuiMenuInGamePause.Dialog);
 				Func<int> seconds = () => int.Parse(GUI.LastPass.Select(record => record.Text ?? "").First(text => text.StartsWith("The next round starts in ")).Split(' ')[5]);
@@ -234,7 +254,11 @@ namespace Game.Tests.Jobs
 				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseStatistics, GuiMenuInGamePause.Dialog);
 				Assert.False(GameContent.Instance.GuiObject.activeSelf);
 				Assert.True(GameContent.Instance.PlayersRating.IsTournament);
-				Assert.Equal(Profile.UserId, PlayerFactory.GetMineHelicopter().UserOrderNamber);
+				Assert.Equal(52, GameContent.Instance.PlayersRating.Tournament.Id);
+				Helicopter mine = PlayerFactory.GetMineHelicopter();
+				Assert.Equal(HelicopterModelType.At99, mine.Model.Type);
+				Assert.Equal(HelicopterModelType.At99, mine.HelicopterModelTypeData.Type);
+				Assert.False(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.At99));
 			});
 		}
 
@@ -244,9 +268,9 @@ namespace Game.Tests.Jobs
 			Isolated.Run(() =>
 			{
 				string[] pilots = Enumerable.Range(1, 10).Select(i => "Pilot" + i).ToArray();
-				AddTournament(null, 3, new[] { FinishedGame(77, 1, pilots) });
+				int id = AddTournament(null, 3, new[] { FinishedGame(77, 1, pilots) });
 				GameRun.StartAtMainMenu();
-				GameRun.Click("Tournaments");
+				Open(id);
 				GameRun.ClickNgui(Info + "/Button Tree");
 				GameRun.ClickNgui("Tree/Games Grid/Game 77");
 
@@ -274,16 +298,14 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				var zip = new MemoryStream();
-				using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
-				using (var writer = new StreamWriter(archive.CreateEntry("77.cv").Open()))
-					writer.Write(Replay(30));
-				GameServerStandIn.AddGameVideo(77, zip.ToArray());
-				AddTournament(null, 3, new[] { FinishedGame(77, 1, "Ace") });
 				GameRun.StartAtMainMenu();
-				GameRun.Click("Tournaments");
+				Open(6);
 				GameRun.ClickNgui(Info + "/Button Tree");
-				GameRun.ClickNgui("Tree/Games Grid/Game 77");
+				GameRun.ClickNgui("Tree/Games Grid/Game 61");
+				GameRun.ClickNgui(GameResult + "/Button Download");
+				Assert.Equal("The replay could not be downloaded.", GameRun.Label(Message + "/Label Text"));
+				GameRun.ClickNgui(Message + "/Button Ok");
+				GameRun.ClickNgui("Tree/Games Grid/Game 62");
 				Assert.Null(GameObject.Find(GameResult + "/Button Play"));
 
 				GameRun.ClickNgui(GameResult + "/Button Download");
@@ -295,11 +317,11 @@ namespace Game.Tests.Jobs
 				}
 				GameRun.Frames(30);
 
-				float x = GameObject.Find("Video 5").transform.position.x;
+				float x = GameObject.Find("Video 901").transform.position.x;
 				GameRun.Frames(4);
-				Assert.Equal(x + 20, GameObject.Find("Video 5").transform.position.x);
-				Assert.Contains(UnityEngine.Object.FindObjectsOfType<GUIText>(), t => t.text == "Ace crashed");
-				Assert.Contains(UnityEngine.Object.FindObjectsOfType<ExplosionNew>(), e => e.transform.position == new Vector3(1, 2, 3));
+				Assert.Equal(x + 20, GameObject.Find("Video 901").transform.position.x);
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType<GUIText>(), t => t.text == "Bee crashed");
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType<ExplosionNew>(), e => e.transform.position == new Vector3(0, 50, 100));
 
 				GameRun.Frames(60);
 				Assert.False(MissionDescriptionVideo.IsVideoPlay);
@@ -349,12 +371,9 @@ namespace Game.Tests.Jobs
 			});
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.AddUser("{\"Name\":\"Ace\",\"UserId\":901,\"FBUserId\":\"1001\"}");
-				GameServerStandIn.AddUser("{\"Name\":\"Bee\",\"UserId\":902}");
-				AddTournament(null, 3, new[] { FinishedGame(71, 1, "Ace", "Bee"), FinishedGame(72, 2, "Ace", "Bee", "Cid") });
 				GameRun.Start(restart: true);
 				Assert.Equal("|1001|", ProfileDataLocal.ProfileData.FacebookPictures);
-				GameRun.Click("Tournaments");
+				Open(6);
 
 				string history = Info + "/Info History/";
 				Assert.Equal(new[] { "Ace", "Bee", "Cid" }, new[] { 1, 2, 3 }.Select(n => GameRun.Label(history + "Label Name " + n)));
