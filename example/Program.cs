@@ -14,7 +14,8 @@ using UnityEngine;
 ///   touch X Y     a finger tapping (X, Y)
 ///   drag X1 Y1 X2 Y2 N   one finger from (X1, Y1) to (X2, Y2), moving over N frames
 ///   background    the app sent to the background and brought back
-///   screen        print what the last OnGUI pass showed, one line each
+///   tap PATH      a touch on the NGUI object at that path (as screen names it), then one frame
+///   screen        print what the last OnGUI pass showed, then the NGUI elements shown, one line each
 ///   quit          stop
 /// </summary>
 public static class Program
@@ -89,8 +90,19 @@ public static class Program
 			case "background":
 				EngineHost.Background();
 				break;
+			case "tap":
+				if (!UICamera.Click(GameObject.Find(rest)))
+				{
+					throw new ArgumentException("no active NGUI object to tap: " + rest);
+				}
+				EngineHost.Frames(1);
+				break;
 			case "screen":
 				foreach (string shown in EngineHost.Screen())
+				{
+					Console.WriteLine(shown);
+				}
+				foreach (string shown in UICamera.Widgets())
 				{
 					Console.WriteLine(shown);
 				}

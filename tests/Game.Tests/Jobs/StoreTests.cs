@@ -10,8 +10,7 @@ namespace Game.Tests.Jobs
 {
 	public class StoreTests
 	{
-		// The server's price list: a gold pack (100 + 10%), a silver pack, the UH-60 and the 3-day VIP.
-		private const string Prices = "300,100,1,2,10|310,10000,0,1,0|405,0,0,9,0|500,0,0,3,0";
+		// The server's price list (its data file): a gold pack (100 + 10%), a silver pack, the UH-60 and the 3-day VIP.
 		private const string IosUh60 = "com.chaosarenagamedefault.uh60";
 		private const string GoogleGold = "com.lorrobexdefault.gold1buy_unmng";
 
@@ -20,15 +19,13 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", Prices);
-				TournamentTests.AddTournament(new { HelicopterModelType = (int)HelicopterModelType.Uh60 });
 				GameRun.StartAtMainMenu("IPhonePlayer");
 				StoreKitProduct uh60 = StoreKitManager.StoreKitProducts.Single(p => p.ProductIdentifier == IosUh60);
 				Assert.Equal((int)Product.HelicopterUh60, uh60.ProductId);
-				GameRun.Click("Tournaments");
+				TournamentTests.Open(3);
 
 				GameRun.ClickNgui(TournamentTests.Info + "/Button Buy Helicopter");
-				GuiTournamentMessage.Instance.Answer(true);
+				GameRun.ClickNgui(TournamentTests.Message + "/Button Yes");
 				Assert.False(GameObject.Find(TournamentTests.Info + "/Button Buy Helicopter").GetComponent<UIButton>().isEnabled); // started
 				Assert.False(StoreKitManager.IsPurchaseInProcess); // and cancelled
 				Assert.False(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.Uh60));
@@ -47,7 +44,6 @@ namespace Game.Tests.Jobs
 		{
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", Prices);
 				GameRun.Start("IPhonePlayer");
 				int silver = Profile.Pilot.Money;
 
@@ -70,7 +66,6 @@ namespace Game.Tests.Jobs
 			});
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", Prices);
 				GameRun.Start("Android", true);
 				Assert.True(GameRun.Shows("This copy of the game is not licensed, so purchases are switched off."));
 				Assert.False(StoreKitManager.StoreKitProducts.First().Purchase());
@@ -95,7 +90,6 @@ namespace Game.Tests.Jobs
 
 		private static void EditionSellsUnderItsOwnIdWithPaymentsOff(string androidStore, string goldPackId)
 		{
-			GameServerStandIn.SetOption("Prices", Prices);
 			GameRun.Start("Android", false, androidStore);
 			StoreKitProduct gold = StoreKitManager.StoreKitProducts.First(p => p.ProductId == (int)Product.OneGoldPosition);
 			Assert.Equal(goldPackId, gold.ProductIdentifier);
@@ -116,7 +110,6 @@ namespace Game.Tests.Jobs
 			});
 			Isolated.Run(() =>
 			{
-				GameServerStandIn.SetOption("Prices", Prices);
 				GameServerStandIn.AddPaidReceipt("paid");
 				GameRun.Start("Android", true);
 
