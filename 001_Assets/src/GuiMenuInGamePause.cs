@@ -165,7 +165,7 @@ public static class GuiMenuInGamePause
 
     public static void OnSingleplayerPlayNextClick()
     {
-        PlayerFactory.LoadTraining(MissionHelper.GetNextMission(PlayerFactory.MissionDescription));
+        PlayerFactory.LoadTraining(MissionManager.Instance.GetNextMission(PlayerFactory.MissionDescription));
     }
 
     public static void OnSingleplayerRestartClick()

@@ -77,19 +77,6 @@ public static class MissionHelper
 		return 0;
 	}
 
-	/// <summary>
-	/// The mission after the given one, the last wrapping round to the first, at the same
-	/// difficulty. After the tutorial comes the first mission, on Easy.
-	/// </summary>
-	public static MissionDescriptionBase GetNextMission(MissionDescriptionBase missionDescription)
-	{
-		List<MissionDescriptionBase> missions = GuiMenuChooseMission.AllMissions;
-		int number = GetMissionNumber(missionDescription);
-		MissionDescriptionBase next = missions[number < missions.Count ? number : 0];
-		next.ComplexityDegree = number == 0 ? ComplexityDegree.Easy : missionDescription.ComplexityDegree;
-		return next;
-	}
-
 	private static string GetEntry(string key, ComplexityDegree complexityDegree)
 	{
 		return key + "|" + (int)complexityDegree;
