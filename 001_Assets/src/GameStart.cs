@@ -99,7 +99,11 @@ public static class GameStart
 		}
 		content._Mission = contentObject.AddComponent<Assets.Scripts.MManager.MMission>();
 		contentObject.AddComponent<ProjectileFactory>();
-		contentObject.AddComponent<MissionManager>();
+		MissionManager missionManager = contentObject.AddComponent<MissionManager>();
+		// Where a mission's bots appear (the defence mission's attackers): a stretch of sky well
+		// away from the defended base at (390, 90, -35).
+		missionManager.MinBotArea = new Vector3(1500f, 150f, -1000f);
+		missionManager.MaxBotArea = new Vector3(2500f, 250f, 1000f);
 		contentObject.SetActive(true);
 	}
 

@@ -4,10 +4,12 @@ using Irrelevant.Assets.Scripts.World.Projectile;
 using UnityEngine;
 
 /// <summary>
-/// A bot: a helicopter flown by the computer on the machine that made it. In Attack it hunts the
-/// nearest opponent (one that shoots it becomes its target), turns towards it, keeps at fighting
+/// A bot: a helicopter flown by the computer on the machine that made it. In Attack it goes for
+/// the mission object of the highest Priority that is not on its team (the base of the defence
+/// mission), or for the nearest opponent when that one is nearer or when there is no such object
+/// (one that shoots it becomes its target); it turns towards its target, keeps at fighting
 /// distance and level with it, and fires when it points at it: the gun within its firing
-/// distance, rockets from Normal difficulty and homing missiles at Hard. With nobody to fight it
+/// distance, rockets from Normal difficulty and homing missiles at Hard. With nothing to fight it
 /// flies between random points of its area (MinPositions to MaxPositions). In Wait it hovers where
 /// it is (a training target).
 /// </summary>
@@ -60,6 +62,7 @@ public class HelicopterAI : Helicopter
 	private HelicopterBotState botState = HelicopterBotState.Attack;
 	private float missileReloadLeft;
 	private Helicopter target;
+	private MissionObject missionTarget;
 	private float retargetTimer;
 	private Vector3 wanderPoint;
 	private bool hasWanderPoint;
@@ -137,13 +140,25 @@ public class HelicopterAI : Helicopter
 		if (target == null || !target.IsActive || retargetTimer <= 0f)
 		{
 			target = FindNearestOpponent();
+			missionTarget = FindMissionTarget();
+			if (target != null && missionTarget != null
+				&& Vector3.Distance(Transform.position, missionTarget.transform.position) < Vector3.Distance(Transform.position, target.Transform.position))
+			{
+				target = null;
+			}
 			retargetTimer = RetargetSeconds;
 		}
 
 		Vector3 goal;
+		bool aiming = true;
 		if (target != null && target.Model != null && target.Model.Body != null)
 		{
 			goal = target.Model.Body.position;
+			Model.SetCrossHairPoint(goal);
+		}
+		else if (missionTarget != null)
+		{
+			goal = missionTarget.transform.position;
 			Model.SetCrossHairPoint(goal);
 		}
 		else
@@ -154,6 +169,7 @@ public class HelicopterAI : Helicopter
 				hasWanderPoint = true;
 			}
 			goal = wanderPoint;
+			aiming = false;
 			Model.SetCrossHairPoint(Transform.position + Transform.forward * 500f);
 		}
 
@@ -162,7 +178,7 @@ public class HelicopterAI : Helicopter
 		float distance = Vector3.Distance(Transform.position, goal);
 		axis.Rotation = Mathf.Clamp(heading / FullTurnDegrees, -1f, 1f);
 		axis.Vertical = Mathf.Clamp((goal.y - Transform.position.y) / FullClimbHeight, -1f, 1f);
-		if (target == null || distance > FightDistance)
+		if (!aiming || distance > FightDistance)
 		{
 			axis.Forward = Mathf.Abs(heading) < 90f ? 1f : 0f;
 		}
@@ -171,14 +187,21 @@ public class HelicopterAI : Helicopter
 			axis.Forward = -0.5f;
 		}
 
-		if (target != null && Mathf.Abs(heading) < AimDegrees)
+		if (aiming && Mathf.Abs(heading) < AimDegrees)
 		{
 			axis.IsFireBullet = distance < FireDistance();
 			axis.IsFireRocket = ComplexityDegree != ComplexityDegree.Easy && distance < FireDistance() / 2f;
 			// The bot aims its homing missiles itself; the fire button would use the player's lock.
 			if (ComplexityDegree == ComplexityDegree.Hard && distance < FireDistance() && missileReloadLeft <= 0f)
 			{
-				FireAutoAimingRocket(target);
+				if (target != null)
+				{
+					FireAutoAimingRocket(target);
+				}
+				else
+				{
+					FireAutoAimingRocket(missionTarget);
+				}
 				missileReloadLeft = MissileReloadSeconds;
 			}
 		}
@@ -198,6 +221,28 @@ public class HelicopterAI : Helicopter
 			default:
 				return 600f;
 		}
+	}
+
+	/// <summary>
+	/// The mission object of the highest Priority that is not on the bot's team (any when the bot
+	/// has none); null outside a mission or when none is left.
+	/// </summary>
+	private MissionObject FindMissionTarget()
+	{
+		MissionObject found = null;
+		if (MissionManager.Instance == null)
+		{
+			return null;
+		}
+		foreach (var missionObject in MissionManager.Instance.GetMissionObjects().Values)
+		{
+			if ((PlayerTeam == Team.Undefined || missionObject.PlayerTeam != PlayerTeam)
+				&& (found == null || missionObject.Priority > found.Priority))
+			{
+				found = missionObject;
+			}
+		}
+		return found;
 	}
 
 	/// <summary>

@@ -1,11 +1,14 @@
+using System.Collections.Generic;
+using Assets.Resources.Objects.Helicopters.Scripts;
 using UnityEngine;
 
 /// <summary>
-/// The base-defence stage. It ends when the base is destroyed or the player's helicopter dies three
-/// times.
+/// The base-defence stage. Bots of the other team attack the base; the stage ends when the base is
+/// destroyed, the player's helicopter dies three times, or every attacker is shot down (IsWon).
 /// </summary>
 public class MissionDefenceMain : MissionStateBase
 {
+	private readonly List<HelicopterAI> attackers = new List<HelicopterAI>();
 	private int countSelfDeath;
 	private readonly Vector3 basePosition = new Vector3(390, 90, -35);
 	private MainTargetObject mainTarget;
@@ -89,6 +92,45 @@ public class MissionDefenceMain : MissionStateBase
 		GuiManager.Instance.SetLivesText((3 - countSelfDeath).ToString());
 	 	InitMineHelicopterPosition();
 		LoadBase();
+		LoadAttackers();
+	}
+
+	/// <summary>
+	/// Whether every attacker is down while the base stands and lives are left.
+	/// </summary>
+	public bool IsWon
+	{
+		get { return attackers.Count == 0 && mainTarget.Health > 0 && countSelfDeath < 3; }
+	}
+
+	private void LoadAttackers()
+	{
+		// One attacker for each step of difficulty: Easy 1, Normal 2, Hard 3. They fly the MD 500, the
+		// model a new pilot starts with.
+		var count = (int)MissionManager.MissionDescription.ComplexityDegree;
+		var min = MissionManager.MinBotArea;
+		var max = MissionManager.MaxBotArea;
+		for (var i = 0; i < count; i++)
+		{
+			var position = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+			var bot = LoadBot(HelicopterModelType.Md500, position, Team.Team2);
+			bot.MinPositions = min;
+			bot.MaxPositions = max;
+			bot.HelicopterDied += OnAttackerDied;
+			attackers.Add(bot);
+		}
+	}
+
+	private void OnAttackerDied(object sender, System.EventArgs e)
+	{
+		// A downed attacker does not come back.
+		var bot = (HelicopterAI)sender;
+		attackers.Remove(bot);
+		GameObject.Destroy(bot.gameObject);
+		if (IsWon)
+		{
+			OnMissionStateEnded(new System.EventArgs());
+		}
 	}
 
 	private void InitMineHelicopterPosition()

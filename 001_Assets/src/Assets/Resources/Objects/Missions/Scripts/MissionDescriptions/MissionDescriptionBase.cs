@@ -102,10 +102,14 @@ namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 		}
 
 		/// <summary>
-		/// Makes the mission's stages afresh for a run; the description follows their ends.
+		/// Makes the mission's stages afresh for a run; the description follows their ends. The
+		/// description is kept between runs (RESTART), so the last run's manager stops hearing its
+		/// result.
 		/// </summary>
 		public MissionStateBase[] GetMissionStates(MissionManager manager)
 		{
+			MissionLose = null;
+			MissionWin = null;
 			missionStates = CreateMissionStates();
 			foreach (MissionStateBase state in missionStates)
 			{

@@ -1,14 +1,18 @@
 using Assets.Scripts.Localization;
+using UnityEngine;
 
 namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 {
 	/// <summary>
 	/// The base-defence mission: one stage (MissionDefenceMain) in which the player keeps the base
-	/// alive with three lives. That stage ends only when the base is destroyed or the third life is
-	/// lost, so its end loses the mission; the condition that wins it is not in this code.
+	/// alive with three lives against the attackers. It is won when the stage ends with every attacker
+	/// shot down, and lost when it ends with the base destroyed or the third life lost. After a crash
+	/// the player comes back at the stage's starting point.
 	/// </summary>
 	public class MissionDescriptionDefence : MissionDescriptionBase
 	{
+		private MissionDefenceMain defence;
+
 		/// <summary>
 		/// The map is not named by the mission's own code; the first map of the menu's list is used.
 		/// </summary>
@@ -34,6 +38,11 @@ namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 			get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionDefenceDescription); }
 		}
 
+		public override bool UseCastomRespawnPoint
+		{
+			get { return true; }
+		}
+
 		public override string Bonus1Label
 		{
 			get { return LocalizationManager.ToLocalizedString(LocalizationKey.MissionDefenceBonus1); }
@@ -52,14 +61,30 @@ namespace Assets.Resources.Objects.Missions.Scripts.MissionDescriptions
 			return GetMissionEarning();
 		}
 
+		/// <summary>
+		/// Where MissionDefenceMain places the player's helicopter at the start.
+		/// </summary>
+		public override Vector3 GetRespawnPoint()
+		{
+			return new Vector3(0, 100, 0);
+		}
+
 		protected override MissionStateBase[] CreateMissionStates()
 		{
-			return new MissionStateBase[] { new MissionDefenceMain() };
+			defence = new MissionDefenceMain();
+			return new MissionStateBase[] { defence };
 		}
 
 		protected override void OnLastStateEnded()
 		{
-			OnMissionLose();
+			if (defence.IsWon)
+			{
+				OnMissionWin();
+			}
+			else
+			{
+				OnMissionLose();
+			}
 		}
 	}
 }
