@@ -10,6 +10,11 @@ using System.Collections.Generic;
 public class ArmoryData
 {
 	private const int DefaultItemCount = 1;
+	private ArmoryItem selectedGun = ArmoryItem.GunDefault;
+	private ArmoryItem selectedRocket = ArmoryItem.RocketDefault;
+	private ArmoryItem selectedMissile = ArmoryItem.MissileDefault;
+	private ArmoryItem selectedActive = ArmoryItem.ActiveNone;
+	private ArmoryItem selectedPassive = ArmoryItem.PassiveNone;
 
 	public ArmoryData()
 	{
@@ -45,23 +50,37 @@ public class ArmoryData
 			new ArmoryItemBase(ArmoryItem.PassiveSpeed, ArmoryItemType.Passive, 4, true, 0),
 			new ArmoryItemBase(ArmoryItem.PassiveLock, ArmoryItemType.Passive, 3, true, 0)
 		};
-
-		SelectedGun = ArmoryItem.GunDefault;
-		SelectedRocket = ArmoryItem.RocketDefault;
-		SelectedMissile = ArmoryItem.MissileDefault;
-		SelectedActive = ArmoryItem.ActiveNone;
-		SelectedPassive = ArmoryItem.PassiveNone;
 	}
 
 	public List<ArmoryItemBase> Items { get; set; }
 
-	public ArmoryItem SelectedGun { get; set; }
+	public ArmoryItem SelectedGun
+	{
+		get { return selectedGun; }
+		set { Profile.Change(ref selectedGun, value); }
+	}
 
-	public ArmoryItem SelectedRocket { get; set; }
+	public ArmoryItem SelectedRocket
+	{
+		get { return selectedRocket; }
+		set { Profile.Change(ref selectedRocket, value); }
+	}
 
-	public ArmoryItem SelectedMissile { get; set; }
+	public ArmoryItem SelectedMissile
+	{
+		get { return selectedMissile; }
+		set { Profile.Change(ref selectedMissile, value); }
+	}
 
-	public ArmoryItem SelectedActive { get; set; }
+	public ArmoryItem SelectedActive
+	{
+		get { return selectedActive; }
+		set { Profile.Change(ref selectedActive, value); }
+	}
 
-	public ArmoryItem SelectedPassive { get; set; }
+	public ArmoryItem SelectedPassive
+	{
+		get { return selectedPassive; }
+		set { Profile.Change(ref selectedPassive, value); }
+	}
 }

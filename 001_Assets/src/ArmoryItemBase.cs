@@ -19,6 +19,7 @@ public class ArmoryItemBase
 	private readonly LocalizationKey nameKey;
 	private readonly LocalizationKey shortNameKey;
 	private readonly LocalizationKey descriptionKey;
+	private int countPurchased;
 	private Texture itemTexture;
 	private Texture itemLoadingTexture;
 	private Texture itemShortTexture;
@@ -30,7 +31,7 @@ public class ArmoryItemBase
 		ArmoryItemType = armoryItemType;
 		this.price = new SecureInt32(price);
 		IsGold = isGold;
-		CountPurchased = countPurchased;
+		this.countPurchased = countPurchased;
 		nameKey = GetKey(string.Empty);
 		shortNameKey = GetKey("Short");
 		descriptionKey = GetKey("Description");
@@ -43,7 +44,11 @@ public class ArmoryItemBase
 	/// <summary>
 	/// How many units the pilot owns.
 	/// </summary>
-	public int CountPurchased { get; set; }
+	public int CountPurchased
+	{
+		get { return countPurchased; }
+		set { Profile.Change(ref countPurchased, value); }
+	}
 
 	/// <summary>
 	/// The price of one pack, in gold when IsGold, otherwise in silver.

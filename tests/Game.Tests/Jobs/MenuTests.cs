@@ -263,6 +263,12 @@ namespace Game.Tests.Jobs
 				ClickAbove("INCENDIARY");
 				Assert.Equal(ArmoryItem.GunFire, ArmoryManager.SelectedGun);
 			});
+			Isolated.Run(() =>
+			{
+				GameRun.Start(restart: true);
+				Assert.Equal(ArmoryManager.GetPackSize(ArmoryItem.GunFire), ArmoryManager.GetCount(ArmoryItem.GunFire));
+				Assert.Equal(ArmoryItem.GunFire, ArmoryManager.SelectedGun);
+			});
 		}
 
 		[Fact]
