@@ -9,9 +9,10 @@ using UnityEngine;
 /// The Menu level's dispatcher: it runs the screen of DialogsHelper.CurrentDialog (its Awake
 /// when it opens, then its OnGui and Update every frame, and its Back on Escape), the logo
 /// animation, the alerts and the menu camera's turns, and keeps the menu's textures. A dialog
-/// whose screen is not in this code has nothing to run, so the player stays on the main menu.
+/// whose screen is not in this code is not opened from a screen (GuiMenuCommon.Click), and the
+/// menu entered on one shows the main menu.
 /// The purchase dialog's other bonuses tab is the daily bonus calendar; the avatar choice is
-/// drawn over any dialog while it is shown.
+/// drawn over any dialog while it is shown, and the profile dialog shows it until it closes.
 /// </summary>
 public class GuiMenuManager : MonoBehaviour
 {
@@ -72,14 +73,17 @@ public class GuiMenuManager : MonoBehaviour
 	{
 		GuiMenuCameraHelper.Update();
 		AnimationManager.Update();
+		bool alertWasUp = AlertHelper.IsActive;
 		if (!GuiMenuLoadingLevel.IsShowing)
 		{
 			UpdateDialog();
 		}
-		// The alert answers after the screen: the screens leave the keys alone while an alert is
-		// up, and the main menu marks the Enter that opened one (GuiMenuMain.IsEnterKeyPressed), so
-		// no key is taken by both.
-		AlertHelper.Update();
+		// The alert answers after the screen, and only an alert that was up before it: the screens
+		// leave the keys alone while an alert is up, and the key that opened one is not its answer.
+		if (alertWasUp)
+		{
+			AlertHelper.Update();
+		}
 	}
 
 	private void UpdateDialog()
@@ -154,7 +158,7 @@ public class GuiMenuManager : MonoBehaviour
 		return dialog == GameDialog.Purchase && GuiMenuPurchase.CurrentTab == GuiMenuPurchase.Tab.OtherBonuses;
 	}
 
-	private static bool HasScreen(GameDialog dialog)
+	public static bool HasScreen(GameDialog dialog)
 	{
 		switch (dialog)
 		{
@@ -163,6 +167,7 @@ public class GuiMenuManager : MonoBehaviour
 			case GameDialog.Armory:
 			case GameDialog.Multiplayer:
 			case GameDialog.NewServer:
+			case GameDialog.Profile:
 				return true;
 			default:
 				return IsDailyBonusPage(dialog);
@@ -191,6 +196,9 @@ public class GuiMenuManager : MonoBehaviour
 			case GameDialog.Purchase:
 				GuiMenuPurchase.NeedOpenDailyBonus = false;
 				GuiMenuDailyBonus.Awake();
+				break;
+			case GameDialog.Profile:
+				GuiMenuAvatarSelect.shown = true;
 				break;
 		}
 	}
@@ -243,6 +251,10 @@ public class GuiMenuManager : MonoBehaviour
 				break;
 			case GameDialog.NewServer:
 				GuiMenuNewServer.Update();
+				break;
+			case GameDialog.Profile:
+				// The avatar choice has closed (chosen or Escape).
+				GuiMenuCommon.Click.OnNextDialogClick(GameDialog.MainMenu);
 				break;
 		}
 	}

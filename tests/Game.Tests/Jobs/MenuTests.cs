@@ -178,8 +178,6 @@ namespace Game.Tests.Jobs
 			Isolated.Run(() =>
 			{
 				GameRun.StartAtMainMenu();
-				GameRun.Click("Profile");
-				Assert.Equal(GameDialog.MainMenu, DialogsHelper.CurrentDialog);
 				GameRun.Click("Options");
 				GameRun.Click("Settings");
 				Assert.Equal(GameDialog.MainMenu, DialogsHelper.CurrentDialog);
@@ -386,6 +384,24 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
+		public void TheHangarsEnterOnRepairAsksFirst()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartAtMainMenu();
+				ProfileHelicopterHelper.BuyHelicopter(HelicopterModelType.Mi24, false, true);
+				Profile.Pilot.Helicopter.Wear = 0.5f;
+				GameRun.Click("Hangar");
+				Press(KeyCode.DownArrow);
+				Press(KeyCode.Return);
+				Assert.True(GameRun.Shows("Are you sure?"), ScreenText());
+				Assert.Equal(0.5f, Profile.Pilot.Helicopter.Wear);
+				Press(KeyCode.Return);
+				Assert.Equal(1f, Profile.Pilot.Helicopter.Wear);
+			});
+		}
+
+		[Fact]
 		public void TheArmamentButtonOpensTheArmoryWhereItemsAreBoughtAfterAConfirmation()
 		{
 			Isolated.Run(() =>
@@ -414,6 +430,15 @@ namespace Game.Tests.Jobs
 				GameRun.Click("Yes");
 				Assert.Equal(before - price, isGold ? Profile.Pilot.Gold : Profile.Pilot.Money);
 				Assert.Equal(ArmoryManager.GetPackSize(ArmoryItem.RocketFire), ArmoryManager.GetCount(ArmoryItem.RocketFire));
+
+				// Short of money, the Yes raises the top-up offer, whose Yes leaves the player here.
+				Profile.Pilot.Money = 0;
+				Profile.Pilot.Gold = 0;
+				GameRun.Click("Purchase");
+				GameRun.Click("Yes");
+				Assert.True(GameRun.Shows("Notification"), ScreenText());
+				GameRun.Click("Yes");
+				Assert.Equal(GameDialog.Armory, DialogsHelper.CurrentDialog);
 
 				GameRun.Click("Hangar");
 				Assert.Equal(GameDialog.Helicopter, DialogsHelper.CurrentDialog);
@@ -481,13 +506,11 @@ namespace Game.Tests.Jobs
 			Isolated.Run(() =>
 			{
 				GameRun.StartAtMainMenu();
-				// Opened as the profile screen (not in this code) opens it.
-				GuiMenuAvatarSelect.shown = true;
-				GameRun.Frames(2);
+				GameRun.Click("Profile");
 				GuiRecord avatar = GUI.LastPass.First(record => record.TextureName == "a3");
 				GameRun.ClickAt(avatar.Rect.center.x, avatar.Rect.center.y);
 				Assert.Equal(3, Profile.Pilot.Avatar);
-				Assert.False(GuiMenuAvatarSelect.shown);
+				Assert.Equal(GameDialog.MainMenu, DialogsHelper.CurrentDialog);
 			});
 			Isolated.Run(() =>
 			{

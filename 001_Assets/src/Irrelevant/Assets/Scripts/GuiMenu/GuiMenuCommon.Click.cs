@@ -35,7 +35,8 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 
 			public static void OnNextDialogClick(GameDialog dialog, float delay)
 			{
-				if (hasPendingDialog && pendingDialog == dialog)
+				// A dialog whose screen is not in this code leaves the player on the open one.
+				if ((hasPendingDialog && pendingDialog == dialog) || (GuiMenuManager.Instance != null && !GuiMenuManager.HasScreen(dialog)))
 				{
 					return;
 				}

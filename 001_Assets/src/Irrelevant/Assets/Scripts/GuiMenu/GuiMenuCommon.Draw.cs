@@ -1111,6 +1111,11 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 				int missing = price - (isGold ? Profile.Pilot.Gold : Profile.Pilot.Money);
 				string currency = LocalizationManager.ToLocalizedString(isGold ? LocalizationKey.Gold : LocalizationKey.Silver);
 				string message = string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.YouDontHaveEnough), missing, currency);
+				// Raised from an alert's answer (a confirmation's Yes), this one outlives that alert's hiding.
+				if (AlertHelper.IsActive)
+				{
+					AlertHelper.DontHideOnFirstClick();
+				}
 
 				if (!offerRecharge || DialogsHelper.IsInGame || !MoneyHelper.IsPurchasePageAvailable || !NetworkManager.IsInternetAvailable)
 				{
