@@ -11,8 +11,9 @@ using UnityEngine;
 /// animation, the alerts and the menu camera's turns, and keeps the menu's textures. A dialog
 /// whose screen is not in this code is not opened from a screen (GuiMenuCommon.Click), and the
 /// menu entered on one shows the main menu.
-/// The purchase dialog's other bonuses tab is the daily bonus calendar; the avatar choice is
-/// drawn over any dialog while it is shown, and the profile dialog shows it until it closes.
+/// The purchase dialog's other bonuses tab is the daily bonus calendar or the free bonuses
+/// (GuiMenuPurchase); the avatar choice is drawn over any dialog while it is shown, and the
+/// profile dialog shows it until it closes.
 /// </summary>
 public class GuiMenuManager : MonoBehaviour
 {
@@ -195,6 +196,7 @@ public class GuiMenuManager : MonoBehaviour
 				break;
 			case GameDialog.Purchase:
 				GuiMenuPurchase.NeedOpenDailyBonus = false;
+				GuiMenuPurchase.IsFreeBonusListShown = false;
 				GuiMenuDailyBonus.Awake();
 				break;
 			case GameDialog.Profile:
@@ -227,7 +229,7 @@ public class GuiMenuManager : MonoBehaviour
 				{
 					GuiMenuCommon.Draw.DrawMainTopButton(LocalizationManager.ToLocalizedString(LocalizationKey.Back), BackFromDailyBonus);
 					GuiMenuCommon.Draw.DrawTitle(LocalizationManager.ToLocalizedString(LocalizationKey.DailyBonus));
-					GuiMenuDailyBonus.OnGui();
+					GuiMenuPurchase.DrawOtherBonuses();
 				}
 				break;
 		}

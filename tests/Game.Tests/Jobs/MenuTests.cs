@@ -489,12 +489,15 @@ namespace Game.Tests.Jobs
 				GameRun.Click("Back");
 				Assert.Equal("2", BonusBadge());
 
+				// Taken on the Bonus page's list (its tab, then the bonus's own button), once.
 				int money = Profile.Pilot.Money;
-				FreeBonusHelper.CompleteCurrentState(FreeBonus.Crashes);
-				FreeBonusHelper.CompleteCurrentState(FreeBonus.Crashes);
+				GameRun.Click("Bonus");
+				GameRun.Click("Bonus");
+				Assert.True(GameRun.Shows("Crash pilot") && GameRun.Shows("10 / 10"), ScreenText());
+				GameRun.Click("Bonus");
+				GameRun.Click("Bonus");
 				Assert.Equal(money + 50000, Profile.Pilot.Money);
 				Assert.True(FreeBonusHelper.IsBonusTaken(FreeBonus.Crashes));
-				GameRun.Click("Hangar");
 				GameRun.Click("Back");
 				Assert.Equal("1", BonusBadge());
 			});
