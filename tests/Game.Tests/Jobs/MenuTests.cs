@@ -384,6 +384,22 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
+		public void TheHangarsInfoShowsTheModelsDataUntilBack()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartAtMainMenu();
+				GameRun.Click("Hangar");
+				GameRun.Click("Info");
+				Assert.True(GameRun.Shows("Missiles") && GameRun.Shows("+24"), ScreenText());
+				Assert.Contains(GameRun.Screen(), line => line.Contains("This helicopter opens at the rank of"));
+				GameRun.Click("Back");
+				Assert.Equal(GameDialog.Helicopter, DialogsHelper.CurrentDialog);
+				Assert.True(GameRun.Shows("Wear"));
+			});
+		}
+
+		[Fact]
 		public void TheHangarsEnterOnRepairAsksFirst()
 		{
 			Isolated.Run(() =>
