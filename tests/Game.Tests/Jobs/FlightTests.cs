@@ -54,6 +54,20 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
+		public void ThePausesOptionsPageSetsTheProfilesSettings()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartFreeFlight();
+				GameRun.Key(KeyCode.Escape);
+				GameRun.Click("OPTIONS");
+				bool hdEffects = Profile.ProfileData.HdEffects;
+				GameRun.Click("HD effects");
+				Assert.NotEqual(hdEffects, Profile.ProfileData.HdEffects);
+			});
+		}
+
+		[Fact]
 		public void TheFireKeysSpendTheArmoryOnProjectilesThatFlyAndExpire()
 		{
 			Isolated.Run(() =>

@@ -195,6 +195,12 @@ namespace Assets.Scripts.Localization
 		OnlineFragsOnX2Bonus,
 		OnlineWinsBonus,
 
+		// Pause options
+		OptionsFlares,
+		OptionsHideChat,
+		OptionsHdEffects,
+		OptionsVibration,
+
 		// Multiplayer
 		NewServer,
 		SetOptions,
