@@ -457,10 +457,15 @@ public class GuiManager : UnityBehaviour
 	}
 
 	/// <summary>
-	/// The markers over the visible enemies (by team in a mission, by player otherwise).
+	/// The markers over the visible enemies (by team in a mission, by player otherwise); none
+	/// while the HUD is hidden (the pause pages, the round's end).
 	/// </summary>
 	public void UpdateEnemyIndicators(List<Helicopter> helicopters)
 	{
+		if (!hudVisible)
+		{
+			helicopters = new List<Helicopter>();
+		}
 		if (Options.GameType == GameType.Mission)
 		{
 			playersRating.UpdateEnemyIndicatorsInMission(helicopters);

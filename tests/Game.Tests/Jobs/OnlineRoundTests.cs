@@ -31,7 +31,13 @@ namespace Game.Tests.Jobs
 				Team winner;
 				string leader = PlayerFactory.GetHelicopter(GameContent.Instance.PlayersRating.GetRatingTable(out winner)[0].Key).UserName;
 				Assert.Equal(leader, Top(bot.UserName, "Pilot"));
+				// The enemy's marker is on the HUD only, not over the pause pages.
+				GameRun.PlaceAhead(bot, 300f);
+				GameRun.Frames(5);
+				Assert.Contains(GameRun.Screen(), line => line.EndsWith("ggui target"));
 				GameRun.Key(KeyCode.Escape);
+				GameRun.Frames(5);
+				Assert.DoesNotContain(GameRun.Screen(), line => line.EndsWith("ggui target"));
 				Assert.Equal(leader, Top(bot.UserName, "Pilot"));
 				GameRun.Click("CHAT");
 				EngineHost.Type("hello all");
