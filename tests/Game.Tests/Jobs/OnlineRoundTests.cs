@@ -114,6 +114,21 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
+		public void TheBottomPlayerOfARoundIsPaidTheMinimumEvenWithAPositiveRating()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartAtMainMenu();
+				OnlineRun.QuickJoin();
+				int mine = PlayerFactory.GetMineHelicopter().UserOrderNamber;
+				int bot = PlayerFactory.HelicoptersInScene.First(helicopter => !helicopter.IsMine).UserOrderNamber;
+				Team winner;
+				var results = GameContent.Instance.PlayersRating.CalculateExperience(mine + ":2,1,1,True;" + bot + ":5,3,1,True|4", out winner);
+				Assert.Equal(1000f * RankHelper.GetHelicopterExperienceMultiplier(Profile.Pilot.HelicopterModelType), results[mine].Experience, 3);
+			});
+		}
+
+		[Fact]
 		public void ThePaidRoomsBankGoesToTheLocalWinnerAndMenuLeavesIt()
 		{
 			Isolated.Run(() =>

@@ -268,9 +268,8 @@ namespace Assets.Scripts.World.Players
 					StoreTournamentGameResults(ratingTable);
 				}
 				// The table is sorted highest first, so the last row holds the lowest rating.
-				// Adding its absolute value to every rating shifts a negative bottom player to 0
-				// and doubles a positive one.
-				var maxRating = Mathf.Abs(ratingTable[ratingTable.Count - 1].Value.Rating);
+				// Subtracting it from every rating puts the bottom player at 0.
+				var maxRating = -ratingTable[ratingTable.Count - 1].Value.Rating;
 				var hitCount = (float)allHits;
 				// Round experience starts at the minimum when no hits were made and rises towards
 				// the maximum as allHits grows. With stake 100 and 100 hits, 1.01^-100 ≈ 0.37, so
