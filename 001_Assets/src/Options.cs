@@ -10,6 +10,10 @@ public static class Options
 {
 	private const string DeviceUniqueIdKey = "DeviceUniqueId";
 
+	/// <summary>The map and the round time (seconds) of a general round.</summary>
+	public const Level DefaultLevel = Level.MexicanGulf;
+	public const int DefaultGameTime = 300;
+
 	static Options()
 	{
 		Version = "1.0";
@@ -18,8 +22,8 @@ public static class Options
 		TournamentsEnabled = true;
 		CombatCoptersLink = string.Empty;
 		GameType = GameType.Deathmatch;
-		SelectedLevel = Level.MexicanGulf;
-		GameTime = 300;
+		SelectedLevel = DefaultLevel;
+		GameTime = DefaultGameTime;
 		RoundStake = 10000;
 		MaxPlayersWithoutServer = 7;
 		MaxPlayersWithoutServerCurrent = 7;

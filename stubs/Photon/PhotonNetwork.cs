@@ -281,7 +281,7 @@ public static class PhotonNetwork
 	}
 
 	/// <summary>
-	/// Leaves the room (OnLeftRoom); the room stays listed as it was. Back on the master server the lobby
+	/// Leaves the room (OnLeftRoom); the room stays listed, empty. Back on the master server the lobby
 	/// is joined again.
 	/// </summary>
 	public static bool LeaveRoom()
@@ -554,6 +554,7 @@ public static class PhotonNetwork
 	/// </summary>
 	private static void CleanUpRoom()
 	{
+		currentRoom.Leave();
 		currentRoom = null;
 		localPlayer.SetId(-1);
 	}

@@ -49,6 +49,14 @@ public class Room : RoomInfo
 	}
 
 	/// <summary>
+	/// The local player, its only player, leaves: the room is empty.
+	/// </summary>
+	internal void Leave()
+	{
+		playerCountField = 0;
+	}
+
+	/// <summary>
 	/// The room as the lobby lists it now.
 	/// </summary>
 	internal RoomInfo ToListed()

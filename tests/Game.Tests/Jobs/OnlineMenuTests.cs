@@ -20,7 +20,7 @@ namespace Game.Tests.Jobs
 				OnlineRun.MakeServer("Bravo", Level.HongKong, 240, 0, 3);
 				OnlineRun.OpenServerList();
 
-				foreach (string shown in new[] { "Bravo", "4:00", "1/3" })
+				foreach (string shown in new[] { "Bravo", "4:00", "0/3" })
 					Assert.True(GameRun.Shows(shown), shown);
 				Assert.Contains(GUI.LastPass, record => record.TextureName == "HongKong");
 				GameRun.Click("Bravo");
@@ -115,7 +115,7 @@ namespace Game.Tests.Jobs
 				Assert.Equal(3, PhotonNetwork.room.maxPlayers);
 				OnlineRun.LeaveToMenu();
 				OnlineRun.OpenServerList();
-				foreach (string shown in new[] { "Pilot's game", "5", "4:00", "1/3" })
+				foreach (string shown in new[] { "Pilot's game", "5", "4:00", "0/3" })
 					Assert.True(GameRun.Shows(shown), shown);
 			});
 		}
@@ -129,7 +129,9 @@ namespace Game.Tests.Jobs
 				OnlineRun.MakeServer("Bravo", Level.HongKong, 240, 0, 3);
 				OnlineRun.QuickJoin();
 
-				Assert.Equal(Options.SelectedLevel.ToString(), Application.loadedLevelName);
+				// A general round's own map and time, not those of the server made before.
+				Assert.Equal(Options.DefaultLevel.ToString(), Application.loadedLevelName);
+				Assert.Equal(Options.DefaultGameTime, Options.GameTime);
 				Assert.True(PhotonNetworkManager.IsJoinedGame && !PhotonNetworkManager.IsUserCustomServer);
 				string general = PhotonNetwork.room.name;
 				OnlineRun.LeaveToMenu();

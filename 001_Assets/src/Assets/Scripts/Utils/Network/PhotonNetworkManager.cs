@@ -232,11 +232,12 @@ namespace Assets.Scripts.Utils.Network
 			}
 
 			/// <summary>
-			/// No open room of the kind: a free one is made with the current options.
+			/// No open room of the kind: a free one is made with a general round's map and time (not
+			/// those of the game set up or joined last).
 			/// </summary>
 			private void OnPhotonRandomJoinFailed()
 			{
-				CreateGame(ConnectedToServerType, string.Empty, Options.SelectedLevel, Options.GameTime, 0, Options.MaxPlayersWithoutServer);
+				CreateGame(ConnectedToServerType, string.Empty, Options.DefaultLevel, Options.DefaultGameTime, 0, Options.MaxPlayersWithoutServer);
 			}
 
 			/// <summary>
