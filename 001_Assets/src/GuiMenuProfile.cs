@@ -2,7 +2,7 @@ using Assets.Scripts.Device;
 
 /// <summary>
 /// The profile screen's members that the main menu and the store use. The screen itself is not
-/// in this code.
+/// in this code; the profile dialog shows the avatar choice (GuiMenuManager).
 /// </summary>
 public static class GuiMenuProfile
 {
