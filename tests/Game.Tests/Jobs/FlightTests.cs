@@ -54,20 +54,6 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
-		public void ThePausesOptionsPageSetsTheProfilesSettings()
-		{
-			Isolated.Run(() =>
-			{
-				GameRun.StartFreeFlight();
-				GameRun.Key(KeyCode.Escape);
-				GameRun.Click("OPTIONS");
-				bool hdEffects = Profile.ProfileData.HdEffects;
-				GameRun.Click("HD effects");
-				Assert.NotEqual(hdEffects, Profile.ProfileData.HdEffects);
-			});
-		}
-
-		[Fact]
 		public void TheFireKeysSpendTheArmoryOnProjectilesThatFlyAndExpire()
 		{
 			Isolated.Run(() =>
@@ -265,6 +251,20 @@ namespace Game.Tests.Jobs
 				}
 				Assert.True(mine.HelicopterInfo.HitPoints < hitPoints);
 				Assert.True(Vector3.Distance(bot.Transform.position, mine.Transform.position) < distance);
+			});
+		}
+
+		[Fact]
+		public void ThePausesOptionsPageSetsTheProfilesSettings()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartFreeFlight();
+				GameRun.Key(KeyCode.Escape);
+				GameRun.Click("OPTIONS");
+				bool hdEffects = Profile.ProfileData.HdEffects;
+				GameRun.Click("HD effects");
+				Assert.NotEqual(hdEffects, Profile.ProfileData.HdEffects);
 			});
 		}
 	}
