@@ -31,7 +31,13 @@ namespace Game.Tests.Jobs
 				Team winner;
 				string leader = PlayerFactory.GetHelicopter(GameContent.Instance.PlayersRating.GetRatingTable(out winner)[0].Key).UserName;
 				Assert.Equal(leader, Top(bot.UserName, "Pilot"));
+				// The enemy's marker is on the HUD only, not over the pause pages.
+				GameRun.PlaceAhead(bot, 300f);
+				GameRun.Frames(5);
+				Assert.Contains(GameRun.Screen(), line => line.EndsWith("ggui target"));
 				GameRun.Key(KeyCode.Escape);
+				GameRun.Frames(5);
+				Assert.DoesNotContain(GameRun.Screen(), line => line.EndsWith("ggui target"));
 				Assert.Equal(leader, Top(bot.UserName, "Pilot"));
 				GameRun.Click("CHAT");
 				EngineHost.Type("hello all");
@@ -104,6 +110,21 @@ namespace Game.Tests.Jobs
 
 				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseStatistics, GuiMenuInGamePause.Dialog);
 				Assert.True(GameContent.Instance.PlayersRating.LeftGameTime > Options.GameTime - 5);
+			});
+		}
+
+		[Fact]
+		public void TheBottomPlayerOfARoundIsPaidTheMinimumEvenWithAPositiveRating()
+		{
+			Isolated.Run(() =>
+			{
+				GameRun.StartAtMainMenu();
+				OnlineRun.QuickJoin();
+				int mine = PlayerFactory.GetMineHelicopter().UserOrderNamber;
+				int bot = PlayerFactory.HelicoptersInScene.First(helicopter => !helicopter.IsMine).UserOrderNamber;
+				Team winner;
+				var results = GameContent.Instance.PlayersRating.CalculateExperience(mine + ":2,1,1,True;" + bot + ":5,3,1,True|4", out winner);
+				Assert.Equal(1000f * RankHelper.GetHelicopterExperienceMultiplier(Profile.Pilot.HelicopterModelType), results[mine].Experience, 3);
 			});
 		}
 
