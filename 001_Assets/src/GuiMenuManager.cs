@@ -57,6 +57,8 @@ public class GuiMenuManager : MonoBehaviour
 			DialogsHelper.CurrentDialog = common.MenuToLoadOnAwake;
 			common.MenuToLoadOnAwake = GameDialog.MainMenu;
 		}
+		// The menu scene shows the pilot's helicopter, which the hangar dresses and turns.
+		GuiMenuCommon.Helicopter.InitializeHelicopter();
 		AwakeDialog();
 		// The main menu's tournament news (GuiMenuTournamentNotification) comes with the tournaments.
 		GuiTournamentUpdater.LoadServerTime();
