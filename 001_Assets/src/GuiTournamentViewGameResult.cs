@@ -191,7 +191,8 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 
 	/// <summary>
 	/// Trims the replay cache only once it holds more than 30 archives, then deletes the oldest by
-	/// creation time until about 10 remain. With 35 files of distinct times, 25 are deleted.
+	/// creation time, each with the replay unpacked from it, until about 10 remain. With 35 files
+	/// of distinct times, 25 are deleted.
 	/// </summary>
 	private void ClearOldVideos()
 	{
@@ -226,6 +227,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 				try
 				{
 					FileWrapper.Delete(sortedList[current.Key]);
+					FileWrapper.Delete(Path.ChangeExtension(sortedList[current.Key], ".cv"));
 					num2--;
 					if (num2 > 0)
 					{

@@ -356,6 +356,23 @@ namespace Game.Tests.Jobs
 		}
 	
 		[Fact]
+		public void AReplayStoppedWithNoFrameSinceItsLastBlockIsReadWithoutAnEmptyBlock()
+		{
+			Isolated.Run(() =>
+			{
+				string path = Path.Combine(Path.GetTempPath(), "replay-" + Guid.NewGuid().ToString("N") + ".cv");
+				VideoHelper.StartVideoCapturing(path, new VideoHeader { Players = new Dictionary<string, string>() });
+				VideoHelper.StopVideoCapturing();
+				int frames = -1;
+				var headerRead = new ManualResetEventSlim();
+
+				VideoFileReader.StartRead(path, count => { frames = count; headerRead.Set(); });
+				Assert.True(headerRead.Wait(5000));
+				Assert.Equal(0, frames);
+			});
+		}
+	
+		[Fact]
 		public void WinnersPicturesComeFromTheDiskCacheAndExpiredOnesAreFetchedAgain()
 		{
 			Isolated.Run(() =>

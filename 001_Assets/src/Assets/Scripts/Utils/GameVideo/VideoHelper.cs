@@ -85,7 +85,7 @@ namespace Assets.Scripts.Utils.GameVideo
             {
                 IsVideoCapturingStarted = false;
                 // The loop exits after its current sleep once the flag is false; if it has not
-                // within 10 seconds it is aborted. The remaining partial block is then flushed.
+                // within 10 seconds it is let go. The remaining partial block is then flushed.
                 if (!threadCollectFrames.Join(TimeSpan.FromSeconds(10)))
                 {
                     StopVideoCapturingThread();
@@ -198,8 +198,8 @@ namespace Assets.Scripts.Utils.GameVideo
 		static void SaveVideo()
 		{
             // If the file was removed during recording, frames are dropped rather than written
-            // without a header.
-            if (FileWrapper.Exists(videoFilePath))
+            // without a header; with no frames left no block is written.
+            if (VideoFrames.Count > 0 && FileWrapper.Exists(videoFilePath))
 		    {
 		        string videoFramesStr = JsonUtils.SerializeToJson(VideoFrames) + Environment.NewLine;
                 FileWrapper.AppendAllText(videoFilePath, videoFramesStr);
@@ -215,7 +215,7 @@ namespace Assets.Scripts.Utils.GameVideo
                 try
                 {
                     var stopwatch = new Stopwatch();
-                    while (IsVideoCapturingStarted)
+                    while (IsVideoCapturingStarted && threadCollectFrames == Thread.CurrentThread)
                     {
                         stopwatch.Reset();
                         stopwatch.Start();
@@ -236,15 +236,8 @@ namespace Assets.Scripts.Utils.GameVideo
 
 		static void StopVideoCapturingThread()
 		{
-			if (threadCollectFrames != null)
-			{
-                // Only a thread in Running state is aborted; the reference is dropped either way.
-                if (threadCollectFrames.ThreadState == System.Threading.ThreadState.Running)
-				{
-					threadCollectFrames.Abort();
-				}
-				threadCollectFrames = null;
-			}
+            // A thread let go ends at its loop's next check, as it is no longer the capture thread.
+			threadCollectFrames = null;
 		}
 	}
 }
