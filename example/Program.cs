@@ -53,6 +53,9 @@ public static class Program
 				break;
 			}
 		}
+		// The process ends here, as a player's does, with any thread the game still runs (the
+		// replay capture of a tournament server whose round is not over).
+		Environment.Exit(0);
 	}
 
 	private static void Run(string line)

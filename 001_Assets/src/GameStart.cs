@@ -58,6 +58,13 @@ public static class GameStart
 
 		new GameObject("PlayerFactory").AddComponent<PlayerFactory>();
 		new GameObject("StoreKitManager").AddComponent<StoreKitManager>();
+
+		// Run as a tournament's own server when the setting names the game it plays.
+		string serverGame = Environment.GetEnvironmentVariable("TOURNAMENT_SERVER_GAME");
+		if (!string.IsNullOrEmpty(serverGame))
+		{
+			AutoLoadedServer.Start(int.Parse(serverGame));
+		}
 	}
 
 	private static void BuildMenu()

@@ -247,13 +247,16 @@ public static partial class GameServerStandIn
 	}
 
 	/// <summary>
-	/// The game's replay file from the replay folder, sent as the game downloads it: a zip holding
-	/// that one file.
+	/// The game's replay file, sent as the game downloads it: a zip holding that one file. It is
+	/// the one a tournament server recorded on this machine (Game/&lt;id&gt;.cv in the data folder,
+	/// where PlayersRating has VideoHelper write it), else the one in the replay folder.
 	/// </summary>
 	private static byte[] GetVideoFileStream(Dictionary<string, string> query)
 	{
 		int gameId = RequireInt(query, "gameId");
-		string path = Path.Combine(ReplayFolder, gameId + ".cv");
+		string path = Path.Combine(UnityEngine.Application.persistentDataPath, "Game", gameId + ".cv");
+		if (!File.Exists(path))
+			path = Path.Combine(ReplayFolder, gameId + ".cv");
 		if (!File.Exists(path))
 			throw new RequestFailed(string.Format("404 Not Found: no video of game {0}", gameId));
 		var zip = new MemoryStream();

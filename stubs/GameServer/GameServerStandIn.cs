@@ -7,8 +7,9 @@ using Newtonsoft.Json.Linq;
 /// <summary>
 /// The game's web server, held in memory: tournaments with their games and results, game-hub
 /// users and stickers, options, the money log and the hack log, and paid receipts; the replays of
-/// games are files in the Replays folder. What the game stores is what it reads back; server time
-/// is this machine's UTC. The requests reach it through <see cref="Answer"/> (see the Requests part).
+/// games are files in the Replays folder or those a tournament server recorded on this machine.
+/// What the game stores is what it reads back; server time is this machine's UTC. The requests
+/// reach it through <see cref="Answer"/> (see the Requests part).
 /// Every data member is a stand-in call: it is not part of the game's API.
 /// </summary>
 public static partial class GameServerStandIn

@@ -18,9 +18,10 @@ namespace Game.Tests
 		/// <summary>
 		/// A first start on a new device (a fresh data folder), or a restart on the same one. Run it
 		/// inside Isolated.Run, so the game's static state is new, as in a new process. On Android,
-		/// androidStore picks the store edition (Amazon or Samsung; Google Play when null).
+		/// androidStore picks the store edition (Amazon or Samsung; Google Play when null); a
+		/// serverGame starts the tournament server mode for that game.
 		/// </summary>
-		public static void Start(string platform = null, bool restart = false, string androidStore = null)
+		public static void Start(string platform = null, bool restart = false, string androidStore = null, string serverGame = null)
 		{
 			if (!restart)
 			{
@@ -30,6 +31,7 @@ namespace Game.Tests
 			}
 			Environment.SetEnvironmentVariable("UNITY_PLATFORM", platform);
 			Environment.SetEnvironmentVariable("UNITY_ANDROID_STORE", androidStore);
+			Environment.SetEnvironmentVariable("TOURNAMENT_SERVER_GAME", serverGame);
 			Environment.SetEnvironmentVariable("UNITY_LOG", "0");
 			EngineHost.Start(GameStart.BuildLevel, GameStart.BootLevel);
 			Frames(30);

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using Assets.Scripts.Utils.GameVideo;
 using Assets.Scripts.Utils.Network;
 using Irrelevant.Assets.Scripts.World.Players;
-using TournamentUtils.Models;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -131,25 +133,28 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
-		public void OnATournamentsOwnServerTheRoundEndsWithTheTournamentsPlacesAndItsReplayInTheDataFolder()
+		public void TheTournamentServerModePlaysItsGameStoresThePlacesAndRecordsTheReplay()
 		{
 			Isolated.Run(() =>
 			{
-				GameRun.StartAtMainMenu();
-				AutoLoadedServer.TournamentGame = new TournamentGame
+				var players = new[] { new { Id = 1, UserId = 901, PilotName = "Ace" }, new { Id = 2, UserId = 902, PilotName = "Bee" } };
+				var game = new { Id = 77, RoundLevel = 1, StatusId = 1, Duration = 1, RoomName = "Final 77", StartTime = DateTime.UtcNow.AddSeconds(-58), Players = players };
+				int tournamentId = TournamentTests.AddTournament(statusId: 2, games: new[] { game });
+				GameRun.Start(serverGame: "77");
+				for (int i = 0; i < 100 && GuiMenuInGamePause.Dialog != GuiMenuInGamePauseDialog.MultiplayerPauseRoundResult; i++)
 				{
-					Id = 77,
-					RoundLevel = 11,
-					Duration = 1,
-					StartTime = DateTime.UtcNow.AddMinutes(-1),
-					Players = new List<TournamentPlayer> { new TournamentPlayer { UserId = 5001, PilotName = "Ace" } }
-				};
-				OnlineRun.QuickJoin();
+					Thread.Sleep(50);
+					GameRun.Frames(5);
+				}
 
 				Assert.Equal(GuiMenuInGamePauseDialog.MultiplayerPauseRoundResult, GuiMenuInGamePause.Dialog);
-				Assert.True(GameRun.Shows("Ace"));
 				Assert.Equal(480f, GUI.LastPass.First(record => record.Text == "MAIN MENU").Rect.center.x);
-				Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Game", "77.cv")));
+				JToken stored = JObject.Parse(GameServerStandIn.GetTournamentJson(tournamentId))["Games"][0];
+				Assert.Equal(3, (int)stored["StatusId"]);
+				Assert.Contains(stored["Results"], result => (int)result["UserId"] == 901);
+				string[] replay = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "Game", "77.cv"));
+				Assert.Equal("Ace", JsonUtils.DeserializeJson<VideoHeader>(replay[0]).Players["901"]);
+				Assert.True(replay.Length > 1);
 			});
 		}
 

@@ -132,6 +132,28 @@ namespace Assets.Scripts.Utils.Network
 		}
 
 		/// <summary>
+		/// The tournament game's own server: leaves the game joined, if any, then makes the game's
+		/// room, with a place for its players and this server, and joins it as its master.
+		/// </summary>
+		public static void CreateTournamentGame(TournamentGame game)
+		{
+			InLobby(delegate
+			{
+				ConnectedToServerType = ServerType.General;
+				CreateTournamentRoom(game, game.Players.Count + 1);
+			});
+		}
+
+		/// <summary>
+		/// A tournament game's room, which no lobby lists: the current map, the game's length as
+		/// round time.
+		/// </summary>
+		private static void CreateTournamentRoom(TournamentGame game, int maxPlayers)
+		{
+			PhotonNetwork.CreateRoom(game.RoomName, false, true, maxPlayers, new Hashtable { { ServerInformation.MapKey, (int)Options.SelectedLevel }, { ServerInformation.GameTimeKey, game.Duration * 60 } }, null);
+		}
+
+		/// <summary>
 		/// Leaves the game; onLeft runs once it is left, at once when no game is joined.
 		/// </summary>
 		public static void LeaveGame(Action onLeft)
@@ -248,7 +270,7 @@ namespace Assets.Scripts.Utils.Network
 				TournamentGame game = NetworkManager.CurrentTournamentGame;
 				if (game != null)
 				{
-					PhotonNetwork.CreateRoom(game.RoomName, false, true, game.Players.Count, new Hashtable { { ServerInformation.MapKey, (int)Options.SelectedLevel }, { ServerInformation.GameTimeKey, game.Duration * 60 } }, null);
+					CreateTournamentRoom(game, game.Players.Count);
 					return;
 				}
 				AlertHelper.AddNotification(LocalizationManager.ToLocalizedString(LocalizationKey.ServerIsInactive));
