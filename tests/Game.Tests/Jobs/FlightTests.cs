@@ -32,6 +32,9 @@ namespace Game.Tests.Jobs
 				Assert.True(Vector3.Distance(start, mine.Transform.position) > 10f);
 				Assert.NotEqual(heading, mine.Transform.rotation.eulerAngles.y);
 				Assert.False(GameContent.OutWorld(mine.Transform.position));
+				// Every ten seconds flown count as today's flight time.
+				GameRun.Frames(270);
+				Assert.True(Profile.Pilot.TodayFlightSeconds >= 10, Profile.Pilot.TodayFlightSeconds.ToString());
 
 				GameRun.Key(KeyCode.Escape);
 				Assert.True(GameRun.Shows("RESUME"));
@@ -139,9 +142,6 @@ namespace Game.Tests.Jobs
 				ArmoryManager.SelectItem(ArmoryItem.GunFire, ArmoryItemType.Gun);
 				GameRun.Hold(KeyCode.Mouse0, 2);
 				Assert.Contains(UnityEngine.Object.FindObjectsOfType<ProjectileBase>(), projectile => projectile.name == "BulletRed(Clone)");
-
-				// The explosion of a missile that is gone here already (it reached another player first) is skipped.
-				ProjectileFactory.Instance.RpcShowAutoAimingRockerExplosion(-1, mine.Transform.position);
 			});
 		}
 

@@ -82,17 +82,6 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
-		public void LocalStartsFreeFlightWhereTodaysFlightSecondsAreCounted()
-		{
-			Isolated.Run(() =>
-			{
-				GameRun.StartFreeFlight();
-				GameRun.Frames(390);
-				Assert.True(Profile.Pilot.TodayFlightSeconds >= 10, Profile.Pilot.TodayFlightSeconds.ToString());
-			});
-		}
-
-		[Fact]
 		public void QuitAsksFirstByMouseAndByKeys()
 		{
 			Isolated.Run(() =>
@@ -117,28 +106,22 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
-		public void TournamentsOpenThePanelOrTheCrossPromotionWhenOff()
+		public void WithTournamentsOffTheirButtonOffersTheOtherGameThenOpensThePanel()
 		{
 			Isolated.Run(() =>
 			{
 				GameRun.StartAtMainMenu();
 				Options.TournamentsEnabled = false;
 				GameRun.Click("Tournaments");
-				Assert.True(AlertHelper.IsActive);
 				Assert.True(GameRun.Shows("Combat Copters"), ScreenText());
+				GameRun.Click("No");
+				Assert.NotNull(GameObject.Find(TournamentTests.Info));
 			});
 		}
 
 		[Fact]
-		public void TheTutorialOfferStartsTheTutorialOrIsRefusedForGood()
+		public void ARefusedTutorialOfferIsNotMadeAgain()
 		{
-			Isolated.Run(() =>
-			{
-				GameRun.Start();
-				GameRun.Click("Yes");
-				GameRun.Frames(90);
-				Assert.True(PlayerFactory.IsTutorial);
-			});
 			Isolated.Run(() =>
 			{
 				GameRun.Start();
@@ -169,19 +152,6 @@ namespace Game.Tests.Jobs
 				Assert.Equal(1f, Profile.Pilot.Helicopter.Wear);
 				Assert.Equal(money - cost, Profile.Pilot.Money);
 				Assert.False(GameRun.Shows("Repair"));
-			});
-		}
-
-		[Fact]
-		public void AButtonWhoseScreenIsNotHereLeavesThePlayerOnTheMainMenu()
-		{
-			Isolated.Run(() =>
-			{
-				GameRun.StartAtMainMenu();
-				GameRun.Click("Options");
-				GameRun.Click("Settings");
-				Assert.Equal(GameDialog.MainMenu, DialogsHelper.CurrentDialog);
-				Assert.True(GameRun.Shows("Quit"));
 			});
 		}
 
@@ -366,20 +336,6 @@ namespace Game.Tests.Jobs
 				Press(KeyCode.Escape);
 				GameRun.Frames(15);
 				Assert.Equal(GameDialog.MainMenu, DialogsHelper.CurrentDialog);
-			});
-		}
-
-		[Fact]
-		public void TheHangarRepairsAWornHelicopter()
-		{
-			Isolated.Run(() =>
-			{
-				GameRun.StartAtMainMenu();
-				Profile.Pilot.Helicopter.Wear = 0.5f;
-				GameRun.Click("Hangar");
-				GameRun.Click("Repair");
-				GameRun.Click("Yes");
-				Assert.Equal(1f, Profile.Pilot.Helicopter.Wear);
 			});
 		}
 

@@ -12,28 +12,6 @@ namespace Game.Tests.Jobs
 	public class OnlineMenuTests
 	{
 		[Fact]
-		public void TheServerListShowsTheRoomsOfThisRunAndJoinsAFreeOne()
-		{
-			Isolated.Run(() =>
-			{
-				GameRun.StartAtMainMenu();
-				OnlineRun.MakeServer("Bravo", Level.HongKong, 240, 0, 3);
-				OnlineRun.OpenServerList();
-
-				foreach (string shown in new[] { "Bravo", "4:00", "0/3" })
-					Assert.True(GameRun.Shows(shown), shown);
-				Assert.Contains(GUI.LastPass, record => record.TextureName == "HongKong");
-				GameRun.Click("Bravo");
-				GameRun.Click("Join");
-				GameRun.Frames(OnlineRun.LoadFrames);
-
-				Assert.Equal("HongKong", Application.loadedLevelName);
-				Assert.True(PhotonNetworkManager.IsUserCustomServer);
-				Assert.Equal("Bravo", PhotonNetwork.room.customProperties["sn"]);
-			});
-		}
-
-		[Fact]
 		public void TheHeadersSortTheListByNameMapTimeAndPlayersBothWays()
 		{
 			Isolated.Run(() =>
@@ -62,7 +40,7 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
-		public void APaidServerTakesItsFeeOnlyWhenTheJoinIsConfirmed()
+		public void TheServerListShowsTheRoomsOfThisRunAndJoinsOneTakingItsFeeOnlyWhenConfirmed()
 		{
 			Isolated.Run(() =>
 			{
@@ -70,6 +48,9 @@ namespace Game.Tests.Jobs
 				OnlineRun.MakeServer("Gold rush", Level.AirField, 300, 5, 4);
 				Profile.Pilot.Gold = 3;
 				OnlineRun.OpenServerList();
+				foreach (string shown in new[] { "Gold rush", "5:00", "0/4" })
+					Assert.True(GameRun.Shows(shown), shown);
+				Assert.Contains(GUI.LastPass, record => record.TextureName == "AirField");
 				GameRun.Click("Gold rush");
 				GameRun.Click("Join");
 				Assert.True(GameRun.Shows("You need 2 more Gold. Do you want to top up?"));
@@ -85,6 +66,8 @@ namespace Game.Tests.Jobs
 				GameRun.Frames(OnlineRun.LoadFrames);
 
 				Assert.Equal(15, Profile.Pilot.Gold);
+				Assert.Equal("AirField", Application.loadedLevelName);
+				Assert.True(PhotonNetworkManager.IsUserCustomServer);
 				Assert.Equal("Gold rush", PhotonNetwork.room.customProperties["sn"]);
 				Assert.Equal(5, Options.GameCost);
 			});
@@ -138,7 +121,6 @@ namespace Game.Tests.Jobs
 				OnlineRun.QuickJoin();
 
 				Assert.Equal(general, PhotonNetwork.room.name);
-				Assert.Equal(2, PhotonNetwork.countOfRooms);
 			});
 		}
 

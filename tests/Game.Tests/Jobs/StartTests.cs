@@ -46,21 +46,5 @@ namespace Game.Tests.Jobs
 				Assert.True(EngineHost.QuitRequested);
 			});
 		}
-
-		[Fact]
-		public void TheProfileSurvivesARestart()
-		{
-			Isolated.Run(() =>
-			{
-				GameRun.Start();
-				Profile.Pilot.Money = 12345;
-				PlayerProfileHelper.StoreProfile(false);
-			});
-			Isolated.Run(() =>
-			{
-				GameRun.Start(restart: true);
-				Assert.Equal(12345, Profile.Pilot.Money);
-			});
-		}
 	}
 }

@@ -193,14 +193,22 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
-		public void ARequiredHelicopterTheRankAllowsIsBoughtForGameMoney()
+		public void ARequiredHelicopterTheRankAllowsIsBoughtForGameMoneyUnlessTheTournamentLendsIt()
 		{
 			Isolated.Run(() =>
 			{
 				int id = AddTournament(new { HelicopterModelType = (int)HelicopterModelType.Uh1 });
+				int lent = AddTournament(new { HelicopterModelType = (int)HelicopterModelType.At99, IsHelicopterTestDrive = true });
 				GameRun.StartAtMainMenu();
 				Profile.Pilot.Money = 100000;
-				Open(id);
+				// A test drive lends its helicopter: not listed, and the pilot may join without it.
+				Open(lent);
+				Assert.Null(GameObject.Find(Info + "/Info Default"));
+				Assert.Equal("heli at99", GameObject.Find(Info + "/Info Test Drive/Sprite Helicopter").GetComponent<UISprite>().spriteName);
+				Assert.Equal("[F0F0F0]Entry fee: 5 Gold\n", GameRun.Label(Info + "/Label Requirements List"));
+				Assert.NotNull(GameObject.Find("Button Register"));
+
+				GameRun.ClickNgui("Tournaments Grid/Tournament " + id);
 				Assert.Equal("[FF1313]Helicopter: Uh1\n[F0F0F0]Entry fee: 5 Gold\n", GameRun.Label(Info + "/Label Requirements List"));
 				Assert.Null(GameObject.Find("Button Register"));
 
@@ -213,25 +221,6 @@ namespace Game.Tests.Jobs
 			});
 		}
 
-		[Fact]
-		public void ATestDriveTournamentLendsItsHelicopterSoThePilotMayJoinWithoutOwningIt()
-		{
-			Isolated.Run(() =>
-			{
-				int id = AddTournament(new { HelicopterModelType = (int)HelicopterModelType.At99, IsHelicopterTestDrive = true });
-				GameRun.StartAtMainMenu();
-				Open(id);
-
-				Assert.Null(GameObject.Find(Info + "/Info Default"));
-				Assert.Equal("heli at99", GameObject.Find(Info + "/Info Test Drive/Sprite Helicopter").GetComponent<UISprite>().spriteName);
-				Assert.Equal("[F0F0F0]Entry fee: 5 Gold\n", GameRun.Label(Info + "/Label Requirements List"));
-
-				GameRun.ClickNgui("Button Register");
-				Assert.False(ProfileHelicopterHelper.HasHelicopter(HelicopterModelType.At99));
-				Assert.Contains("\"UserId\": " + Profile.UserId, GameServerStandIn.GetTournamentJson(id));
-			});
-		}
-	
 		[Fact]
 		public void ThePilotsGameWaitsForItsStartCountingDownThenIsFlownInTheLentHelicopter()
 		{

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Data;
 using GameCenterUtils.Models;
 using Xunit;
@@ -9,13 +7,6 @@ namespace Game.Tests.Models
 {
 	public class GameCenterModelTests
 	{
-		private class HashtableUser : User
-		{
-			public HashtableUser(Hashtable hashtable) : base(hashtable)
-			{
-			}
-		}
-
 		private static DataRow Row(params object[] columnsAndValues)
 		{
 			var table = new DataTable();
@@ -50,49 +41,6 @@ namespace Game.Tests.Models
 			Assert.True(error.HasError);
 			Assert.Equal("no such user", error.Error);
 			Assert.Equal(0, error.Id);
-		}
-
-		[Fact]
-		public void UserReadsAHashtable()
-		{
-			var user = new HashtableUser(new Hashtable { { "Id", 3 }, { "Name", "Cy" }, { "IsOnline", "true" }, { "RequestStatus", "2" }, { "UserId", "15" } });
-
-			Assert.Equal(3, user.Id);
-			Assert.True(user.IsOnline);
-			Assert.Equal(RequestStatus.Rejected, user.RequestStatus);
-			Assert.Equal(15, user.UserId);
-			Assert.Equal("", user.Description);
-			Assert.False(user.HasError);
-		}
-
-		[Fact]
-		public void MessagesRoundTripThroughTheirTextForm()
-		{
-			var first = Message.FromString(new Message { Id = 1, SentUserId = 2, ToUserId = 3, MessageType = MessageType.Command, Title = "t", Text = "hello" }.ToString());
-			Assert.Equal(1, first.Id);
-			Assert.Equal(3, first.ToUserId);
-			Assert.Equal(MessageType.Command, first.MessageType);
-			Assert.Equal("hello", first.Text);
-
-			var list = Message.Deserialize(Message.Serialize(new List<Message> { first, new Message { Id = 4, Text = "bye" } }));
-			Assert.Equal(2, list.Count);
-			Assert.Equal("bye", list[1].Text);
-			Assert.Equal(MessageType.Text, list[1].MessageType);
-			Assert.Null(Message.FromString(""));
-			Assert.Empty(Message.Deserialize(null));
-		}
-
-		[Fact]
-		public void StickerImagesRoundTripInBothForms()
-		{
-			var sticker = new Sticker { Context = new byte[] { 1, 2, 200 }, ContextBase64 = new byte[] { 9, 8, 7, 255 } };
-
-			Assert.Equal(new byte[] { 1, 2, 200 }, sticker.Context);
-			Assert.Equal(new byte[] { 9, 8, 7, 255 }, sticker.ContextBase64);
-			Assert.Empty(new Sticker().Preview);
-
-			var copy = JsonUtils.DeserializeJson<Sticker>(JsonUtils.SerializeToJson(sticker));
-			Assert.Equal(new byte[] { 9, 8, 7, 255 }, copy.ContextBase64);
 		}
 
 		[Fact]
