@@ -123,9 +123,10 @@ namespace UnityEngine
 			EngineHost.QuitRequested = true;
 		}
 
+		// No browser here: the address is logged.
 		public static void OpenURL(string url)
 		{
-			EngineHost.LastOpenedUrl = url;
+			Debug.Log("OpenURL: " + url);
 		}
 
 		// The folder named by the environment variable UNITY_PERSISTENT_DATA_PATH, else ~/.local/share/helicopter-game.

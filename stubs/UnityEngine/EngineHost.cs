@@ -33,9 +33,6 @@ namespace UnityEngine
 		// Set by Application.Quit; the host stops.
 		public static bool QuitRequested { get; internal set; }
 
-		// The last address given to Application.OpenURL.
-		public static string LastOpenedUrl { get; internal set; }
-
 		// Exceptions thrown by the game's code during messages, coroutines and level building (each also logged).
 		public static IList<Exception> Exceptions
 		{
@@ -62,7 +59,6 @@ namespace UnityEngine
 			exceptions.Clear();
 			QuitRequested = false;
 			quitSent = false;
-			LastOpenedUrl = null;
 			Time.Reset();
 			Random.seed = 0; // the same sequence at every start, so runs repeat exactly
 			Input.Reset();
