@@ -78,8 +78,8 @@ public static class Options
 	public static bool TournamentsEnabled { get; set; }
 
 	/// <summary>
-	/// The store page of the sister game Combat Copters, offered when tournaments are off. This
-	/// build has tournaments and knows no such page.
+	/// The page opened by the Yes of the DownloadCombatCopters alert, which the Tournaments button
+	/// raises when tournaments are off. This build knows no such page, so it is empty.
 	/// </summary>
 	public static string CombatCoptersLink { get; set; }
 

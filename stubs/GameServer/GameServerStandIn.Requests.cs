@@ -385,7 +385,7 @@ public static partial class GameServerStandIn
 	}
 
 	/// <summary>
-	/// The body is the VK order id. A paid order is answered once with its product.
+	/// The body is the VK order id. No order is paid here, so each is refused.
 	/// </summary>
 	private static string VkCreditsCallback(Dictionary<string, string> query, string body)
 	{

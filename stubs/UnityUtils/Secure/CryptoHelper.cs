@@ -4,7 +4,7 @@ namespace UnityUtils.Secure
 {
 	public static class CryptoHelper
 	{
-		private const string Key = "LorroBexServer";
+		private const string Key = "GameServerKey";
 
 		/// <summary>
 		/// Each character is XOR-ed with the low four bits of the key character at its position, so
