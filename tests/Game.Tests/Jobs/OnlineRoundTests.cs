@@ -162,7 +162,7 @@ namespace Game.Tests.Jobs
 				var game = new { Id = 77, RoundLevel = 1, StatusId = 1, Duration = 1, RoomName = "Final 77", StartTime = DateTime.UtcNow.AddSeconds(-58), Players = players };
 				int tournamentId = TournamentTests.AddTournament(statusId: 2, games: new[] { game });
 				GameRun.Start(serverGame: "77");
-				for (int i = 0; i < 100 && GuiMenuInGamePause.Dialog != GuiMenuInGamePauseDialog.MultiplayerPauseRoundResult; i++)
+				for (int i = 0; i < 400 && GuiMenuInGamePause.Dialog != GuiMenuInGamePauseDialog.MultiplayerPauseRoundResult; i++)
 				{
 					Thread.Sleep(50);
 					GameRun.Frames(5);

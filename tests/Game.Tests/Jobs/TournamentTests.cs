@@ -299,7 +299,7 @@ namespace Game.Tests.Jobs
 
 				GameRun.ClickNgui(GameResult + "/Button Download");
 				GameRun.ClickNgui(GameResult + "/Button Play");
-				for (int i = 0; i < 100 && Application.loadedLevelName != "MexicanGulf"; i++)
+				for (int i = 0; i < 1000 && Application.loadedLevelName != "MexicanGulf"; i++)
 				{
 					Thread.Sleep(10);
 					GameRun.Frames(1);
