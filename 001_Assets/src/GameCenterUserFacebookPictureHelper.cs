@@ -207,7 +207,7 @@ public static class GameCenterUserFacebookPictureHelper
 	private static string GetFacebookUrl(this FacebookAvatar user, Action<FacebookAvatar> onUrlLoaded = null)
 	{
 		LoadFacebookUrl(user, onUrlLoaded);
-		return null;
+		return FacebookBinding.GetUrl(user.FacebookUserId);
 	}
 
 	private static void LoadFacebookUrl(FacebookAvatar user, Action<FacebookAvatar> onUrlLoaded = null)

@@ -354,8 +354,7 @@ public static class GuiMenuHangar
         {
             GuiMenuShop.Update();
         }
-
-        if (!Version.IsMobileOs || GameControllerApple.IsConnected || JoystickGameController.IsHasKnowPads)
+        else if (!Version.IsMobileOs || GameControllerApple.IsConnected || JoystickGameController.IsHasKnowPads)
         {
             MenuKeyboard.Update();
         }

@@ -13,7 +13,8 @@ using UnityEngine;
 /// menu entered on one shows the main menu.
 /// The purchase dialog's other bonuses tab is the daily bonus calendar or the free bonuses
 /// (GuiMenuPurchase); the avatar choice is drawn over any dialog while it is shown, and the
-/// profile dialog shows it until it closes.
+/// profile dialog shows it until it closes. While the tournament screen is up, the menu's screen
+/// under it is neither drawn nor updated.
 /// </summary>
 public class GuiMenuManager : MonoBehaviour
 {
@@ -108,6 +109,10 @@ public class GuiMenuManager : MonoBehaviour
 			return;
 		}
 		isAvatarSelectShown = false;
+		if (GuiTournamentMain.IsShown)
+		{
+			return;
+		}
 
 		if (IsBackPressed())
 		{
@@ -132,7 +137,7 @@ public class GuiMenuManager : MonoBehaviour
 		{
 			GuiMenuAvatarSelect.OnGui();
 		}
-		else
+		else if (!GuiTournamentMain.IsShown)
 		{
 			DrawScreen(DialogsHelper.CurrentDialog);
 		}

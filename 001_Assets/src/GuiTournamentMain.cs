@@ -42,6 +42,12 @@ public class GuiTournamentMain : MonoBehaviour
 		GuiTournamentUpdater.LoadTournaments(instance.OnTournamentsLoaded);
 	}
 
+	/// <summary>Whether the screen is up; the menu under it takes no clicks or keys then.</summary>
+	public static bool IsShown
+	{
+		get { return instance != null && instance.gameObject.activeSelf; }
+	}
+
 	public static void Hide()
 	{
 		if (instance != null)

@@ -153,7 +153,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 						UILabel component = base.transform.FindChild("Label Title").GetComponent<UILabel>();
 						UILabel component2 = base.transform.FindChild("Label Start Time").GetComponent<UILabel>();
 						// A paused game always shows time to start. A releasing game switches to
-						// time to end (start plus Duration seconds) once its start has passed.
+						// time to end (start plus Duration minutes) once its start has passed.
 						if (currentGame.Status == TournamentGameStatus.Created || dateTime > dateTime2)
 						{
 							GuiTournamentLocalizer.LocalizeLabel(component, LocalizationKey.GameInfo);
@@ -161,7 +161,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 						}
 						else
 						{
-							DateTime dateTime3 = DateTime.SpecifyKind(currentGame.StartTime, DateTimeKind.Utc).ToLocalTime() + TimeSpan.FromSeconds(currentGame.Duration);
+							DateTime dateTime3 = DateTime.SpecifyKind(currentGame.StartTime, DateTimeKind.Utc).ToLocalTime() + TimeSpan.FromSeconds(currentGame.Duration * 60);
 							num = (int)Mathf.Ceil((float)(dateTime3 - dateTime2).TotalMinutes);
 							if (num < 1)
 							{
@@ -346,6 +346,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 			missionDescriptionVideo.GameId = currentGame.Id;
 			missionDescriptionVideo.VideoHeader = VideoFileReader.Header;
 			missionDescriptionVideo.CountFrames = countVideoFrames;
+			missionDescriptionVideo.FilePath = Path.Combine(videoFolderPath, currentGame.Id + ".zip");
 			MissionDescriptionVideo missionDescription = missionDescriptionVideo;
 			PlayerFactory.LoadTraining(missionDescription, 0);
 		}

@@ -27,6 +27,9 @@ public class MissionDescriptionVideo : MissionDescriptionBase
 
 	public int CountFrames { get; set; }
 
+	/// <summary>The downloaded replay, read again from its start each time the replay plays.</summary>
+	public string FilePath { get; set; }
+
 	public override string Key
 	{
 		get { return "Video" + GameId; }
@@ -49,29 +52,34 @@ public class MissionDescriptionVideo : MissionDescriptionBase
 
 	protected override MissionStateBase[] CreateMissionStates()
 	{
-		return new MissionStateBase[] { new VideoPlayer(VideoHeader != null && VideoHeader.Framerate > 0 ? VideoHeader.Framerate : VideoHelper.VideoFps) };
+		return new MissionStateBase[] { new VideoPlayer(VideoHeader != null && VideoHeader.Framerate > 0 ? VideoHeader.Framerate : VideoHelper.VideoFps, FilePath) };
 	}
 
 	private class VideoPlayer : MissionStateBase
 	{
 		private readonly int framerate;
+		private readonly string filePath;
 		private readonly Dictionary<int, GameObject> helicopters = new Dictionary<int, GameObject>();
 		private float playedSeconds;
 		private int position;
 		private bool isPlaying;
 
-		public VideoPlayer(int framerate)
+		public VideoPlayer(int framerate, string filePath)
 		{
 			this.framerate = framerate;
+			this.filePath = filePath;
 		}
 
 		public override void Init(MissionManager manager)
 		{
 			base.Init(manager);
 			IsVideoPlay = true;
-			isPlaying = true;
+			isPlaying = false;
 			position = -1;
 			playedSeconds = 0f;
+			// The reader may stand at the end or in the middle (a replay played again): the
+			// frames play once it has read the file's start again.
+			VideoFileReader.StartRead(filePath, delegate { isPlaying = true; });
 		}
 
 		/// <summary>

@@ -110,21 +110,25 @@ public static class UpgradeHelper
 	}
 
 	/// <summary>
-	/// Buys the level for the selected helicopter. Only the next level can be bought, and nothing
-	/// happens when the money is short.
+	/// Buys the level for the selected helicopter. Only the next level can be bought; when the
+	/// money is short, the not-enough message is shown instead.
 	/// </summary>
 	public static void BuyUpgrade(HelicopterUpgradeType helicopterUpgradeType, HelicopterUpgradeLevel helicopterUpgradeLevel)
 	{
 		PilotHelicopter helicopter = Profile.Pilot.Helicopter;
 		if (helicopterUpgradeLevel == HelicopterUpgradeLevel.WithoutUpgrade
-			|| GetNextUpgradeLevel(helicopter.GetUpgradeLevel(helicopterUpgradeType)) != helicopterUpgradeLevel
-			|| !IsEnoughMoneyToBuyUpgrade(helicopterUpgradeType, helicopterUpgradeLevel))
+			|| GetNextUpgradeLevel(helicopter.GetUpgradeLevel(helicopterUpgradeType)) != helicopterUpgradeLevel)
 		{
 			return;
 		}
 
 		int price = MoneyHelper.GetCostOfUpgrade(helicopter.HelicopterModelType, helicopterUpgradeType, helicopterUpgradeLevel, true);
 		bool isGold = helicopterUpgradeLevel == HelicopterUpgradeLevel.Level3;
+		if (!IsEnoughMoneyToBuyUpgrade(helicopterUpgradeType, helicopterUpgradeLevel))
+		{
+			Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw.ShowNotEnoughMoneyMessage(isGold, price);
+			return;
+		}
 		if (isGold)
 		{
 			Profile.Pilot.Gold -= price;

@@ -325,6 +325,11 @@ namespace Game.Tests.Jobs
 
 				Press(KeyCode.DownArrow);
 				Assert.True(GameRun.Shows("FLARES"), ScreenText());
+				// The Enter that closes the info overlay buys nothing.
+				GameRun.Click("Info");
+				Press(KeyCode.Return);
+				Assert.False(GameRun.Shows("Missiles"), ScreenText());
+				Assert.Equal(money, Profile.Pilot.Money);
 				Press(KeyCode.RightArrow);
 				Press(KeyCode.RightArrow);
 				Assert.True(GameRun.Shows("INCENDIARY") && GameRun.Shows("STANDARD BULLETS"), ScreenText());
@@ -332,6 +337,11 @@ namespace Game.Tests.Jobs
 				Press(KeyCode.Return);
 				Assert.Equal(HelicopterUpgradeLevel.Level1, Profile.Pilot.Helicopter.GetUpgradeLevel(HelicopterUpgradeType.Bullet));
 				Assert.Equal(money - price, Profile.Pilot.Money);
+				Profile.Pilot.Money = 100;
+				Press(KeyCode.Return);
+				Assert.Contains(GameRun.Screen(), line => line.Contains("more Silver"));
+				Assert.Equal(HelicopterUpgradeLevel.Level1, Profile.Pilot.Helicopter.GetUpgradeLevel(HelicopterUpgradeType.Bullet));
+				Press(KeyCode.Escape);
 
 				Press(KeyCode.Escape);
 				GameRun.Frames(15);

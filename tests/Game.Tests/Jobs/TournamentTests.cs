@@ -166,6 +166,8 @@ namespace Game.Tests.Jobs
 				GameRun.StartAtMainMenu();
 				GameRun.Click("Tournaments");
 				Assert.DoesNotContain(GUI.LastPass, record => record.TextureName == "MenuLogo");
+				GameRun.ClickAt(205, 570); // where the main menu's Hangar is, under the screen
+				Assert.Equal(GameDialog.MainMenu, DialogsHelper.CurrentDialog);
 				GameRun.ClickNgui("Button Back");
 				GameRun.Frames(30);
 				Assert.Null(GameObject.Find(Info));
@@ -257,7 +259,8 @@ namespace Game.Tests.Jobs
 			Isolated.Run(() =>
 			{
 				string[] pilots = Enumerable.Range(1, 10).Select(i => "Pilot" + i).ToArray();
-				int id = AddTournament(null, 3, new[] { FinishedGame(77, 1, pilots) });
+				var underWay = new { Id = 78, RoundLevel = 3, StatusId = 2, Duration = 5, StartTime = DateTime.UtcNow.AddMinutes(-1), Players = new object[0] };
+				int id = AddTournament(null, 3, new[] { FinishedGame(77, 1, pilots), underWay });
 				GameRun.StartAtMainMenu();
 				Open(id);
 				GameRun.ClickNgui(Info + "/Button Tree");
@@ -279,6 +282,11 @@ namespace Game.Tests.Jobs
 				GameRun.Frames(120);
 				Assert.Equal(1, paging.CurrentPage);
 				Assert.Equal(-700f, page.localPosition.x);
+
+				// A game under way counts down to its end, Duration minutes after its start.
+				GameRun.ClickNgui("Tree/Games Grid/Game 78");
+				GameRun.Frames(1);
+				Assert.Equal("Ends in 4 min", GameRun.Label(GameResult + "/Label Start Time"));
 			});
 		}
 
@@ -315,6 +323,21 @@ namespace Game.Tests.Jobs
 				GameRun.Frames(60);
 				Assert.False(MissionDescriptionVideo.IsVideoPlay);
 				Assert.Equal(GuiMenuInGamePauseDialog.SingleplayerComplete, GuiMenuInGamePause.Dialog);
+
+				// Played again, the replay plays from its start; its pause page leads back to the tournaments.
+				GameRun.Click("RESTART");
+				for (int i = 0; i < 1000 && GameObject.Find("Video 901") == null; i++)
+				{
+					Thread.Sleep(10);
+					GameRun.Frames(1);
+				}
+				Assert.True(MissionDescriptionVideo.IsVideoPlay);
+				GameRun.Key(KeyCode.Escape);
+				GameRun.Frames(1);
+				Assert.True(GameRun.Shows("TOURNAMENTS") && !GameRun.Shows("RESTART"), string.Join("\n", GameRun.Screen()));
+				GameRun.Click("TOURNAMENTS");
+				GameRun.Frames(OnlineRun.LoadFrames);
+				Assert.NotNull(GameObject.Find(Info));
 			});
 		}
 
@@ -385,6 +408,8 @@ namespace Game.Tests.Jobs
 				Assert.Equal(new[] { "Ace", "Bee", "Cid" }, new[] { 1, 2, 3 }.Select(n => GameRun.Label(history + "Label Name " + n)));
 				Assert.Equal("User1001", GameObject.Find(history + "Texture Avatar 1").GetComponent<UITexture>().mainTexture.name);
 				Assert.Null(GameObject.Find(history + "Texture Avatar 2").GetComponent<UITexture>().mainTexture);
+				GameRun.ClickNgui(history + "Texture Avatar 1");
+				Assert.Contains(Debug.LoggedLines, line => line.EndsWith("OpenURL: http://www.facebook.com/1001"));
 			});
 		}
 	}

@@ -254,8 +254,7 @@ namespace Assets.Scripts.Utils.Network
 			}
 
 			/// <summary>
-			/// No open room of the kind: a free one is made with a general round's map and time (not
-			/// those of the game set up or joined last).
+			/// No open room of the kind: a free one is made with a general round's map and time.
 			/// </summary>
 			private void OnPhotonRandomJoinFailed()
 			{

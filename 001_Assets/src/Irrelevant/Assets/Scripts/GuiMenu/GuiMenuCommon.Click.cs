@@ -1,4 +1,5 @@
 using System;
+using Assets.Scripts.GuiMenu;
 using Irrelevant.Assets.Scripts.Utils;
 
 namespace Irrelevant.Assets.Scripts.GuiMenu
@@ -35,9 +36,19 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 
 			public static void OnNextDialogClick(GameDialog dialog, float delay)
 			{
-				// A dialog whose screen is not in this code leaves the player on the open one.
-				if ((hasPendingDialog && pendingDialog == dialog) || (GuiMenuManager.Instance != null && !GuiMenuManager.HasScreen(dialog)))
+				if (hasPendingDialog && pendingDialog == dialog)
 				{
+					return;
+				}
+				// A dialog whose screen is not in this code leaves the player on the open one, as it
+				// was: the main menu's logo and banner, faded out by the button, come back.
+				if (GuiMenuManager.Instance != null && !GuiMenuManager.HasScreen(dialog))
+				{
+					if (DialogsHelper.CurrentDialog == GameDialog.MainMenu && (AnimationManager.animationPhaseLogo == AnimationManager.AnimationPhaseLogo.LogoFadeOut
+						|| AnimationManager.animationPhaseLogo == AnimationManager.AnimationPhaseLogo.NotVisible))
+					{
+						AnimationManager.LogoFadeIn();
+					}
 					return;
 				}
 
