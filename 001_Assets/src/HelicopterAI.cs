@@ -224,20 +224,15 @@ public class HelicopterAI : Helicopter
 	}
 
 	/// <summary>
-	/// The mission object of the highest Priority that is not on the bot's team (any when the bot
-	/// has none); null outside a mission or when none is left.
+	/// The mission object of the highest Priority that is not on the bot's team; null when none is
+	/// left.
 	/// </summary>
 	private MissionObject FindMissionTarget()
 	{
 		MissionObject found = null;
-		if (MissionManager.Instance == null)
-		{
-			return null;
-		}
 		foreach (var missionObject in MissionManager.Instance.GetMissionObjects().Values)
 		{
-			if ((PlayerTeam == Team.Undefined || missionObject.PlayerTeam != PlayerTeam)
-				&& (found == null || missionObject.Priority > found.Priority))
+			if (missionObject.PlayerTeam != PlayerTeam && (found == null || missionObject.Priority > found.Priority))
 			{
 				found = missionObject;
 			}

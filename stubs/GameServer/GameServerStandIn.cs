@@ -49,12 +49,10 @@ public static partial class GameServerStandIn
 			property.Value = start.AddMinutes((int)property.Value);
 		foreach (JToken tournament in data["Tournaments"])
 			AddTournament(tournament.ToString());
-		foreach (JToken user in data["Users"])
-			AddUser(user.ToString());
+		users.AddRange(data["Users"].Children<JObject>());
 		foreach (JToken sticker in data["Stickers"])
 			AddSticker(sticker.ToString());
-		foreach (JProperty option in ((JObject)data["Options"]).Properties())
-			SetOption(option.Name, option.Value);
+		options = (JObject)data["Options"];
 	}
 
 	/// <summary>
@@ -79,25 +77,6 @@ public static partial class GameServerStandIn
 	}
 
 	/// <summary>
-	/// Stand-in call: adds a game-hub user, given as the JSON of a GameCenterUtils.Models.User (Id is
-	/// the hub id, UserId the game profile id, FBUserId its Facebook id). A missing or zero Id gets a
-	/// new one. Returns the hub id.
-	/// </summary>
-	public static int AddUser(string userJson)
-	{
-		lock (Sync)
-		{
-			JObject user = JObject.Parse(userJson);
-			int id = GiveId(user);
-			JObject old = FindById(users, id);
-			if (old != null)
-				users.Remove(old);
-			users.Add(user);
-			return id;
-		}
-	}
-
-	/// <summary>
 	/// Stand-in call: adds a sticker, given as the JSON of a GameCenterUtils.Models.Sticker. A
 	/// missing or zero Id gets a new one. Returns the sticker's id.
 	/// </summary>
@@ -109,17 +88,6 @@ public static partial class GameServerStandIn
 			int id = GiveId(sticker);
 			stickers.Add(sticker);
 			return id;
-		}
-	}
-
-	/// <summary>
-	/// Stand-in call: sets one of the options (prices and settings) the server hands out.
-	/// </summary>
-	public static void SetOption(string name, JToken value)
-	{
-		lock (Sync)
-		{
-			options[name] = value;
 		}
 	}
 

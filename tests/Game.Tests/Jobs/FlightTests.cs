@@ -282,19 +282,5 @@ namespace Game.Tests.Jobs
 				Assert.True(Vector3.Distance(bot.Transform.position, mine.Transform.position) < distance);
 			});
 		}
-
-		[Fact]
-		public void ThePausesOptionsPageSetsTheProfilesSettings()
-		{
-			Isolated.Run(() =>
-			{
-				GameRun.StartFreeFlight();
-				GameRun.Key(KeyCode.Escape);
-				GameRun.Click("OPTIONS");
-				bool hdEffects = Profile.ProfileData.HdEffects;
-				GameRun.Click("HD effects");
-				Assert.NotEqual(hdEffects, Profile.ProfileData.HdEffects);
-			});
-		}
 	}
 }

@@ -47,6 +47,9 @@ namespace Game.Tests.Jobs
 				Assert.True(GameRun.Shows("Pilot: hello all"));
 				Assert.Equal("hello all", GameContent.Instance.ChatMessages.Last().Message);
 				GameRun.Click("OPTIONS");
+				GameRun.Click("Hide chat");
+				Assert.True(Profile.ProfileData.HideChat);
+				Assert.False(GameRun.Shows("CHAT"), string.Join("\n", GameRun.Screen()));
 				GameRun.Click("RESUME");
 				Assert.False(GameContent.Instance.IsPaused);
 

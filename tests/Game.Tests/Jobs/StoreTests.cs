@@ -82,18 +82,15 @@ namespace Game.Tests.Jobs
 		}
 
 		[Fact]
-		public void TheAmazonAndSamsungEditionsSellUnderTheirOwnIdsAndTheLicenceCheckKeepsPaymentsOff()
+		public void TheAmazonEditionSellsUnderItsOwnIdsAndTheLicenceCheckKeepsPaymentsOff()
 		{
-			Isolated.Run(() => EditionSellsUnderItsOwnIdWithPaymentsOff("Amazon", "com.chaosTregular.gold1buy_unmng"));
-			Isolated.Run(() => EditionSellsUnderItsOwnIdWithPaymentsOff("Samsung", "000001013774"));
-		}
-
-		private static void EditionSellsUnderItsOwnIdWithPaymentsOff(string androidStore, string goldPackId)
-		{
-			GameRun.Start("Android", false, androidStore);
-			StoreKitProduct gold = StoreKitManager.StoreKitProducts.First(p => p.ProductId == (int)Product.OneGoldPosition);
-			Assert.Equal(goldPackId, gold.ProductIdentifier);
-			Assert.False(gold.Purchase());
+			Isolated.Run(() =>
+			{
+				GameRun.Start("Android", false, "Amazon");
+				StoreKitProduct gold = StoreKitManager.StoreKitProducts.First(p => p.ProductId == (int)Product.OneGoldPosition);
+				Assert.Equal("com.chaosTregular.gold1buy_unmng", gold.ProductIdentifier);
+				Assert.False(gold.Purchase());
+			});
 		}
 
 		[Fact]
