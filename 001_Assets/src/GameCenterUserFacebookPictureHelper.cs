@@ -206,17 +206,18 @@ public static class GameCenterUserFacebookPictureHelper
 
 	private static string GetFacebookUrl(this FacebookAvatar user, Action<FacebookAvatar> onUrlLoaded = null)
 	{
-		LoadFacebookUrl(user, onUrlLoaded);
-		return FacebookBinding.GetUrl(user.FacebookUserId);
+		return LoadFacebookUrl(user, onUrlLoaded);
 	}
 
-	private static void LoadFacebookUrl(FacebookAvatar user, Action<FacebookAvatar> onUrlLoaded = null)
+	private static string LoadFacebookUrl(FacebookAvatar user, Action<FacebookAvatar> onUrlLoaded = null)
 	{
-		OnFacebookUrlLoaded(user, FacebookBinding.GetUrl(user.FacebookUserId));
+		string url = FacebookBinding.GetUrl(user.FacebookUserId);
+		OnFacebookUrlLoaded(user, url);
 		if (onUrlLoaded != null)
 		{
 			onUrlLoaded(user);
 		}
+		return url;
 	}
 
 	private static void LoadFacebookPicture(FacebookAvatar user, Action<FacebookAvatar> onFacebookAvatarLoaded = null)

@@ -57,6 +57,19 @@ namespace Game.Tests.Jobs
 		}
 
 		/// <summary>
+		/// Runs frames while the condition holds, at most 1000, letting the replay reader's thread run
+		/// between them.
+		/// </summary>
+		private static void FramesWhile(Func<bool> condition)
+		{
+			for (int i = 0; i < 1000 && condition(); i++)
+			{
+				Thread.Sleep(10);
+				GameRun.Frames(1);
+			}
+		}
+
+		/// <summary>
 		/// A played game of the round (1 the final) with its players (user ids 901, 902, ...) and
 		/// their results in that order of places.
 		/// </summary>
@@ -307,11 +320,7 @@ namespace Game.Tests.Jobs
 
 				GameRun.ClickNgui(GameResult + "/Button Download");
 				GameRun.ClickNgui(GameResult + "/Button Play");
-				for (int i = 0; i < 1000 && Application.loadedLevelName != "MexicanGulf"; i++)
-				{
-					Thread.Sleep(10);
-					GameRun.Frames(1);
-				}
+				FramesWhile(() => Application.loadedLevelName != "MexicanGulf");
 				GameRun.Frames(30);
 
 				float x = GameObject.Find("Video 901").transform.position.x;
@@ -326,11 +335,7 @@ namespace Game.Tests.Jobs
 
 				// Played again, the replay plays from its start; its pause page leads back to the tournaments.
 				GameRun.Click("RESTART");
-				for (int i = 0; i < 1000 && GameObject.Find("Video 901") == null; i++)
-				{
-					Thread.Sleep(10);
-					GameRun.Frames(1);
-				}
+				FramesWhile(() => GameObject.Find("Video 901") == null);
 				Assert.True(MissionDescriptionVideo.IsVideoPlay);
 				GameRun.Key(KeyCode.Escape);
 				GameRun.Frames(1);
