@@ -141,7 +141,10 @@ public class GuiMenuManager : MonoBehaviour
 		{
 			DrawScreen(DialogsHelper.CurrentDialog);
 		}
-		AnimationManager.OnGui();
+		if (DialogsHelper.CurrentDialog == GameDialog.MainMenu)
+		{
+			AnimationManager.OnGui();
+		}
 		AlertHelper.OnGui();
 	}
 

@@ -436,6 +436,7 @@ namespace Game.Tests.Jobs
 				GameRun.Click("No");
 				GameRun.Frames(30);
 				Assert.True(GameRun.Shows("Take today's bonus!"), ScreenText());
+				Assert.DoesNotContain(GUI.LastPass, record => record.TextureName == "MenuLogo");
 				int money = Profile.Pilot.Money;
 				GameRun.Click("DAY 1");
 				GameRun.Click("DAY 1");
