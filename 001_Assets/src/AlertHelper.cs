@@ -337,14 +337,17 @@ public static class AlertHelper
 	{
 		if (onOkClick != null)
 		{
+            // The check box's value goes after the alert's own parameters on each click, which
+            // stay as they were given.
+            object[] parameters = parametersOk;
             if (drawCheckBox)
             {
                 List<object> list = parametersOk != null ? new List<object>(parametersOk) : new List<object>();
                 list.Add(checkBoxValue);
-                parametersOk = list.ToArray();
+                parameters = list.ToArray();
             }
 
-			onOkClick(parametersOk);
+			onOkClick(parameters);
 		}//if
 		Hide(null);
 	}//OnOkClick

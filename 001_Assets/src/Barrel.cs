@@ -51,8 +51,8 @@ public class Barrel : PhotonUnityBehaviour
 
     public void Hit(int playerId, int damage)
     {
-        // Only negative hit points return early, so a barrel at exactly zero can explode again.
-        if (this.HitPoints < 0)
+        // A barrel that has already exploded takes no more hits.
+        if (this.HitPoints <= 0 || this.isExploded)
         {
             return;
         }
@@ -121,7 +121,7 @@ public class Barrel : PhotonUnityBehaviour
                     if (bodyObject != null)
                     {
                         var helicopter = bodyObject.gameObject.GetComponent<Helicopter>();
-                        if (helicopter != null)
+                        if (helicopter != null && !this.isExploded)
                         {
                             this.Explode(helicopter.UserOrderNamber);
                         }

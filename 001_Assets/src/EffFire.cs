@@ -61,10 +61,11 @@ public class EffRocketStart : EffFire
     }
 
     /// <summary>
-    /// This private Update hides the base Update, so the fire child is never turned off here.
+    /// This private Update hides the base Update, so it runs the base one for the fire child first.
     /// </summary>
     private void Update()
     {
+        base.Update();
         if (this.smokeEffectCountDown < 0 && this.SmokeEmitter.gameObject.active)
         {
             this.SmokeEmitter.gameObject.active = false;

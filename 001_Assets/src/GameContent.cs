@@ -150,8 +150,8 @@ public class GameContent : UnityBehaviour
 
 	public static Quaternion GetRandomRotation()
 	{
-		// Only the y component varies, so the rotation is yaw only, with no pitch or roll.
-		return new Quaternion(0, Random.Range(-Mathf.PI, Mathf.PI), 0, 1);
+		// A yaw only, any way round, with no pitch or roll.
+		return Quaternion.Euler(0, Random.Range(-180f, 180f), 0);
 	}
 
 	public static bool OutWorld( Vector3 pos )

@@ -1889,7 +1889,8 @@ public static class GuiMenuHangar
 		isIconButtonSelected = false;
 		isBuyingSkin = false;
 		ResetSkinIcon();
-		if (isSkinIconSelected)
+		// Opening the panel starts its list from the top.
+		if (!wasSkinIconSelected)
 		{
 			slider.Reset();
 		}

@@ -551,6 +551,7 @@ public static class GuiMenuMain
             isCursorOnDropUpsLocalOnline = false;
             isOnlineSelected = false;
             isPersonalSelected = false;
+            isOfflineSelected = false;
 
             isCursorOnDropUpsProfileStatistics = false;
             isStatisticsOnProfileSelected = false;
@@ -861,6 +862,7 @@ public static class GuiMenuMain
                     isCursorOnDropUpsLocalOnline = false;
                     isOnlineSelected = false;
                     isPersonalSelected = false;
+                    isOfflineSelected = false;
                 }
             }
             if (CurrentTabButton == TabButtons.Profile && CanUseGameCenter)
@@ -1754,6 +1756,7 @@ public static class GuiMenuMain
             rect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left + 2 + (int)(progressBarRepairWidth * wear), 432, (int)(progressBarRepairWidth * (1 - wear)), texture.height, left, 430);
             GUI.DrawTexture(rect, texture);
         }
+        ColorHelper.ResetOpacity();
     }
 
     private static void DrawRepairButton()

@@ -371,7 +371,13 @@ public static class GuiMenuMultiplayer
                         {
                             // Gold is taken only inside the confirmation callback, just before
                             // connecting. Dismissing the alert costs nothing. The callback reads
-                            // selectedServer when it runs, not when the alert was made.
+                            // selectedServer when it runs, not when the alert was made: a server
+                            // that filled up or left the list meanwhile is no longer selected, and
+                            // nothing is taken or joined.
+                            if (selectedServer == null)
+                            {
+                                return;
+                            }
                             Profile.Pilot.Gold -= selectedServer.GameCost.Value;
                             Connect();
                         });

@@ -73,9 +73,11 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 		{
 			return null;
 		}
+		result = new List<VideoFrame>();
 		VideoFileReader.StartRead(text, delegate(int i)
 		{
-			// Frames are read until the first null, at most 10000, pausing 1 ms between reads.
+			// Frames are read into the returned list until the first null, at most 10000, pausing
+			// 1 ms between reads; the list fills on the reader's thread after this returns.
 			for (int position = 0; position < 10000; position++)
 			{
 				VideoFrame videoFrame = VideoFileReader.GetVideoFrameAtPosition(position);
@@ -83,11 +85,11 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 				{
 					break;
 				}
+				result.Add(videoFrame);
 				Thread.Sleep(1);
 			}
 			VideoFileReader.EndRead();
 		});
-		result = new List<VideoFrame>();
 		return result;
 	}
 

@@ -312,9 +312,10 @@ public class GuiTournamentViewInfo : MonoBehaviour
             objectHistoryInfo.transform.FindChild("Texture Avatar 2").GetComponent<ButtonBehavior>().ButtonClickEvent += OnFacebook2Click;
             objectHistoryInfo.transform.FindChild("Texture Avatar 3").GetComponent<ButtonBehavior>().ButtonClickEvent += OnFacebook3Click;
 
-            // By the names used here, round level 1 is the final and 2 the semifinal.
+            // By the names used here, round level 1 is the final and 2 the semifinal. A semifinal
+            // with fewer than three results has no third place.
             var finalGame = currentTournament.Games.Find(g => g.RoundLevel == 1);
-            var semifinalGame = currentTournament.Games.Find(g => g.RoundLevel == 2);
+            var semifinalGame = currentTournament.Games.Find(g => g.RoundLevel == 2 && g.Results != null && g.Results.Count > 2);
 
             // Fewer than two final results means no winners are shown. The labels and avatars keep
             // whatever they showed before.

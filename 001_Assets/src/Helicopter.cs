@@ -953,11 +953,18 @@ public class Helicopter : UnityBehaviour
                     this.fireRocketTime -= Time.unscaledDeltaTime;
                     if ((int)this.fireRocketTime < (int)prevTime)
                     {
+                        bool wasActive = this.IsActive;
                         this.HelicopterInfo.SetDamage(this.fireRocketDamage);
                         this.Model.ShakeCamera();
 
                         if (this.HelicopterInfo.HitPoints <= 0.1)
                         {
+                            // The tick that takes the last hit points is a kill for the player whose
+                            // missile set the fire, as a hit's is.
+                            if (wasActive && this.IsLocal)
+                            {
+                                PlayerFactory.AddScore(this.lazyDamagePlayerId, this.UserOrderNamber, 1);
+                            }
                             this.fireRocketTime = 0;
                             this.lazyDamagePlayerId = 0;
                         }

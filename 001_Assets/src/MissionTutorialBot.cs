@@ -104,8 +104,9 @@ public class MissionTutorialBot : MissionStateBase
             animateLabelSlide = MissionDescriptionTutorial.AnimateGUIMessageSlide(ref labeTextRect, ref labelContent, ref forceAnimateHeight);
         GUI.Label(labeTextRect, labelContent, MissionDescriptionTutorial.textAreaStyle);
 
-        // Same condition under which Init created outerGlow; on the other paths it stays null.
-        if (Version.IsMobileOs && Assets.Scripts.Utils.GameControllerApple.IsConnected)
+        // Init created outerGlow only for a controller connected then; on the other paths it stays
+        // null, also when a controller is connected later.
+        if (outerGlow != null)
             UpdateButtonGlowGUI();
 
         GuiManager.Instance.ShowLearningGUIElements(5);
@@ -151,7 +152,7 @@ public class MissionTutorialBot : MissionStateBase
                     {
                         // With an Apple controller the same glow image is kept and only shifted to
                         // the next button.
-                        if (Assets.Scripts.Utils.GameControllerApple.IsConnected)
+                        if (outerGlow != null)
                             MissionDescriptionTutorial.MoveGUITextureRealativeItself(ref outerGlow, new Vector2(-1.73f, -1.76f));
                         else
                         {
@@ -183,7 +184,7 @@ public class MissionTutorialBot : MissionStateBase
 
                     if (Version.IsMobileOs)
                     {
-                        if (Assets.Scripts.Utils.GameControllerApple.IsConnected)
+                        if (outerGlow != null)
                             MissionDescriptionTutorial.MoveGUITextureRealativeItself(ref outerGlow, new Vector2(-1.71f, 1.76f));
                         else
                         {

@@ -165,7 +165,8 @@ public class MissionTutorialCalibrate : MissionStateBase
                
                 isCurrentMission = false;
 
-                if (!JoystickGameController.IsHasKnowPads)
+                // The hint images exist wherever InitGuiTextures ran, a desktop with a pad included.
+                if (outerGlow != null)
                 {
                     GameObject.Destroy(outerGlow.gameObject);
                     GameObject.Destroy(tutorialImage.gameObject);

@@ -282,9 +282,8 @@ public class PlayerFactory : UnityBehaviour
 					                 actor._type == MReference.ActorType.Vehicle)
 				                 .ToList();
 		}
-		// Callers such as GetVisibleActors iterate the result without a null check, so they need a
-		// mission to be loaded.
-		return null;
+		// Without a mission there are no actors; callers such as GetVisibleActors iterate the result.
+		return new List<MActor>();
 	}
 
 	/// <summary>

@@ -287,6 +287,7 @@ public class ProjectileFactory : UnityBehaviour
                         }
                         var removeIndex = RocketHitEffectsCache.IndexOf(pairToRemove);
                         RocketHitEffectsCache.RemoveAt(removeIndex);
+                        Destroy(pairToRemove.Value);
                         // Removing at the same index keeps the timeout list aligned with the
                         // effect list.
                         RocketHitEffectsCacheTimeouts.RemoveAt(removeIndex);
@@ -798,12 +799,15 @@ public class ProjectileFactory : UnityBehaviour
             // Explosions are recorded for replay only during a tournament game.
             if (AutoLoadedServer.TournamentGame != null)
             {
-                FrameExplosions.Add(new ExplosionFrameData
-                                        {
-                                            ExplosionType = ExplosionType.AutoAimingRocketExplosion,
-                                            Position = position,
-                                            Params = new[] { Parser.To(projectileId, string.Empty) }
-                                        });
+                lock (FrameExplosions)
+                {
+                    FrameExplosions.Add(new ExplosionFrameData
+                                            {
+                                                ExplosionType = ExplosionType.AutoAimingRocketExplosion,
+                                                Position = position,
+                                                Params = new[] { Parser.To(projectileId, string.Empty) }
+                                            });
+                }
             }
         }
 
@@ -826,14 +830,17 @@ public class ProjectileFactory : UnityBehaviour
 
                 if (AutoLoadedServer.TournamentGame != null)
                 {
-                    FrameExplosions.Add(new ExplosionFrameData
-                                            {
-                                                ExplosionType = ExplosionType.HelicopterExplosion,
-                                                Position =
-                                                    collisionPoint != Vector3.zero
-                                                        ? collisionPoint
-                                                        : helicopter.Transform.position
-                                            });
+                    lock (FrameExplosions)
+                    {
+                        FrameExplosions.Add(new ExplosionFrameData
+                                                {
+                                                    ExplosionType = ExplosionType.HelicopterExplosion,
+                                                    Position =
+                                                        collisionPoint != Vector3.zero
+                                                            ? collisionPoint
+                                                            : helicopter.Transform.position
+                                                });
+                    }
                 }
             }
         }
@@ -854,14 +861,17 @@ public class ProjectileFactory : UnityBehaviour
 
                 if (AutoLoadedServer.TournamentGame != null)
                 {
-                    FrameExplosions.Add(new ExplosionFrameData
-                                            {
-                                                ExplosionType = ExplosionType.HelicopterWaterExplosion,
-                                                Position =
-                                                    collisionPoint != Vector3.zero
-                                                        ? collisionPoint
-                                                        : helicopter.Transform.position
-                                            });
+                    lock (FrameExplosions)
+                    {
+                        FrameExplosions.Add(new ExplosionFrameData
+                                                {
+                                                    ExplosionType = ExplosionType.HelicopterWaterExplosion,
+                                                    Position =
+                                                        collisionPoint != Vector3.zero
+                                                            ? collisionPoint
+                                                            : helicopter.Transform.position
+                                                });
+                    }
                 }
             }
         }
@@ -954,12 +964,15 @@ public class ProjectileFactory : UnityBehaviour
 
                 if (AutoLoadedServer.TournamentGame != null)
                 {
-                    StartedAutoAimingRockets.Add(new AutoAimingRocketFrameData
-                                                     {
-                                                         Id = uniqueId,
-                                                         SentUserId = playerId,
-                                                         TargetUserId = fireTargetUserId
-                                                     });
+                    lock (StartedAutoAimingRockets)
+                    {
+                        StartedAutoAimingRockets.Add(new AutoAimingRocketFrameData
+                                                         {
+                                                             Id = uniqueId,
+                                                             SentUserId = playerId,
+                                                             TargetUserId = fireTargetUserId
+                                                         });
+                    }
                 }
             }
         }

@@ -101,9 +101,12 @@ public class RocketWithAutoAimingVideo : UnityBehaviour
         }
     }
 
+    /// <summary>
+    /// Finds the rocket among all replay rockets, those an IRCM diverted included.
+    /// </summary>
     public static void RemoveRocket(int rocketId)
     {
-        var rocket = ActiveRockets.Find(r => r.Id == rocketId);
+        var rocket = Array.Find((RocketWithAutoAimingVideo[])FindObjectsOfType(typeof(RocketWithAutoAimingVideo)), r => r.Id == rocketId);
         if (rocket != null)
         {
             ActiveRockets.Remove(rocket);

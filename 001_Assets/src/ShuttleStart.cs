@@ -101,6 +101,8 @@ public class ShuttleStart : UnityBehaviour
             {
                 foreach (GameObject go in StationarParticleSystemObjects)
                 {
+                    // As at the launch, a null entry ends the list of effects that were started.
+                    if (go == null) break;
                     ParticleSystem ps = go.GetComponent<ParticleSystem>();
                     if (ps != null)
                     {

@@ -117,6 +117,21 @@ namespace Game.Tests.Jobs
 				GameRun.Hold(KeyCode.Mouse2, 2);
 				Assert.Equal(missiles - 1, info.AutoAimingRockets);
 
+				// A nuclear launch holds the homing missiles back for 120 s, counted also once another
+				// missile is chosen.
+				ArmoryManager.AddBonus(ArmoryItem.MissileNuclear, 1);
+				ArmoryManager.SelectItem(ArmoryItem.MissileNuclear, ArmoryItemType.Missile);
+				for (int frame = 0; frame < 300 && !(frame > 60 && AutoAimingManager.IsAimTaken); frame++)
+				{
+					GameRun.PlaceAhead(bot, 300f);
+					GameRun.Frames(1);
+				}
+				GameRun.Hold(KeyCode.Mouse2, 2);
+				Assert.InRange(mine.nucleareRocketTime, 119.9f, 120f);
+				ArmoryManager.SelectItem(ArmoryItem.MissileDefault, ArmoryItemType.Missile);
+				GameRun.Frames(30);
+				Assert.InRange(mine.nucleareRocketTime, 118.9f, 119f);
+
 				// The shield: R raises it from the one bought.
 				ArmoryManager.AddBonus(ArmoryItem.ActiveShield, 1);
 				ArmoryManager.SelectItem(ArmoryItem.ActiveShield, ArmoryItemType.Active);
@@ -254,11 +269,19 @@ namespace Game.Tests.Jobs
 
 				// It tumbles about each of its axes at its own rate.
 				Barrel other = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Barrel"))).GetComponent<Barrel>();
+				int explosions = 0;
+				other.Exploded += (exploded, playerId) => explosions++;
 				GameRun.Frames(1);
 				other.Hit(mine.UserOrderNamber, 1);
 				GameRun.Frames(1);
 				Vector3 turn = other.transform.rotation.eulerAngles;
 				Assert.False(Mathf.Abs(turn.x - turn.y) < 0.0001f && Mathf.Abs(turn.y - turn.z) < 0.0001f);
+
+				// Once exploded, neither a hit nor a helicopter flying into it sets it off again.
+				other.Hit(mine.UserOrderNamber, 1);
+				mine.Transform.position = other.transform.position;
+				GameRun.Frames(2);
+				Assert.Equal(1, explosions);
 			});
 		}
 

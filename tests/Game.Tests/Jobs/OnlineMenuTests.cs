@@ -61,6 +61,18 @@ namespace Game.Tests.Jobs
 				GameRun.Click("No");
 				Assert.Equal(20, Profile.Pilot.Gold);
 				Assert.False(PhotonNetworkManager.IsJoinedGame);
+
+				// A server gone from the list while its fee is asked for is neither paid for nor joined.
+				GameRun.Click("Join");
+				PhotonNetwork.Disconnect();
+				GameRun.Frames(2);
+				GameRun.Click("Yes");
+				Assert.Equal(20, Profile.Pilot.Gold);
+				Assert.False(PhotonNetworkManager.IsJoinedGame);
+				PhotonNetworkManager.Connect();
+				GameRun.Frames(2);
+				GameRun.Click("Gold rush");
+
 				GameRun.Click("Join");
 				GameRun.Click("Yes");
 				GameRun.Frames(OnlineRun.LoadFrames);

@@ -52,6 +52,11 @@ namespace Game.Tests.Jobs
 				Assert.False(GameRun.Shows("CHAT"), string.Join("\n", GameRun.Screen()));
 				GameRun.Click("RESUME");
 				Assert.False(GameContent.Instance.IsPaused);
+				// Back on the HUD the marker is made anew; the one taken down went with its object.
+				GameRun.PlaceAhead(bot, 300f);
+				GameRun.Frames(5);
+				Assert.Contains(GameRun.Screen(), line => line.EndsWith("ggui target"));
+				Assert.DoesNotContain(GuiManager.Instance.transform.Cast<Transform>(), element => element.name == "GuiImage" && element.GetComponent<GuiImage>() == null);
 
 				OnlineRun.LeaveToMenu();
 				Assert.Equal("Menu", Application.loadedLevelName);

@@ -204,6 +204,17 @@ namespace Game.Tests.Jobs
 				Assert.True(GameRun.Shows("2m"), string.Join("\n", GameRun.Screen()));
 				Assert.True(GameRun.Shows("Spring Cup"));
 				Assert.Equal(GuiMenuTournamentNotification.TournamentStatus.Playing, GuiMenuTournamentNotification.TournamentStatusToDraw);
+
+				// A click clears the banner, which then leaves with the logo and does not come back empty.
+				Rect banner = GUI.LastPass.First(record => record.TextureName == "MenuAction").Rect;
+				GameRun.ClickAt(banner.x + banner.width / 2, banner.y + banner.height / 2);
+				Assert.False(GameRun.Shows("Spring Cup"));
+				GameRun.Click("Hangar");
+				GameRun.Frames(30);
+				GameRun.Key(KeyCode.Escape);
+				GameRun.Frames(60);
+				Assert.Contains(GUI.LastPass, record => record.TextureName == "MenuLogo");
+				Assert.DoesNotContain(GUI.LastPass, record => record.TextureName == "MenuAction");
 			});
 		}
 
@@ -407,6 +418,7 @@ namespace Game.Tests.Jobs
 			{
 				GameRun.Start(restart: true);
 				Assert.Equal("|1001|", ProfileDataLocal.ProfileData.FacebookPictures);
+				int twoInSemifinal = AddTournament(null, 3, new[] { FinishedGame(81, 2, "Dan", "Eve"), FinishedGame(82, 1, "Dan", "Eve") });
 				Open(6);
 
 				string history = Info + "/Info History/";
@@ -415,6 +427,10 @@ namespace Game.Tests.Jobs
 				Assert.Null(GameObject.Find(history + "Texture Avatar 2").GetComponent<UITexture>().mainTexture);
 				GameRun.ClickNgui(history + "Texture Avatar 1");
 				Assert.Contains(Debug.LoggedLines, line => line.EndsWith("OpenURL: http://www.facebook.com/1001"));
+
+				// After a semifinal of two there are two winners and no third.
+				GameRun.ClickNgui("Tournaments Grid/Tournament " + twoInSemifinal);
+				Assert.Equal(new[] { "Dan", "Eve" }, new[] { 1, 2 }.Select(n => GameRun.Label(history + "Label Name " + n)));
 			});
 		}
 	}

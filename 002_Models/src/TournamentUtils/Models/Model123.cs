@@ -204,9 +204,7 @@ namespace TournamentUtils.Models {
                     this.Deaths = Parser.To<int>(array[3], 0);
                     this.Frags = Parser.To<int>(array[4], 0);
                     this.Place = Parser.To<int>(array[5], 0);
-                    // Rating passes through float, so a double value can lose precision on the
-                    // round trip.
-                    this.Rating = Parser.To<float>(array[6], 0);
+                    this.Rating = Parser.To<double>(array[6], 0);
                 }
             }
         }

@@ -161,8 +161,8 @@ namespace Assets.Scripts.GuiMenu
             else 
                 animationPhaseLogo = AnimationPhaseLogo.NotVisible;
 
-            // With an empty message, the banner phase is left as it is.
-            if (!string.IsNullOrEmpty(GuiMenuTournamentNotification.AkcijaMessage))
+            // The banner goes with the logo, also when a click has cleared its message.
+            if (animationPhaseAkcija != AnimationPhaseAkcija.NotVisible)
             {
                 if (animationPhaseAkcija == AnimationPhaseAkcija.Akcija)
                     animationPhaseAkcija = AnimationPhaseAkcija.AkcijaFadeOut;

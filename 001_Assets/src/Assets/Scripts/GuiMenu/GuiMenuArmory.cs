@@ -359,8 +359,9 @@ namespace Assets.Scripts.GuiMenu
 				Rect pTexRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, rowIndex, 388, 134, 76, 480, 408);
 
 				// Gap that makes the frames fill the box less 9 on each side. Example: a 444-wide
-				// box with 3 frames 134 wide gives (444 - 18 - 402) / 2 = 12.
-				int tIndent = Mathf.RoundToInt((nearestRowRect.width - 18f - itemCounter * pTexRect.width) / (itemCounter - 1));
+				// box with 3 frames 134 wide gives (444 - 18 - 402) / 2 = 12; a single frame takes
+				// the whole rest as its gap.
+				int tIndent = Mathf.RoundToInt((nearestRowRect.width - 18f - itemCounter * pTexRect.width) / Mathf.Max(itemCounter - 1, 1));
 				float px = 9f + (tIndent + pTexRect.width) * itemIndex;
 
 				texRect.x = ix + px;

@@ -21,7 +21,8 @@ namespace Assets.Scripts.Utils.GameVideo
         public const int FramesInBlock = 100;
         public const int VideoFps = 15;
 		/// <summary>
-		/// Also the lock guarding all capture state.
+		/// Also the lock guarding the capture state; the event lists the game thread fills are
+		/// locked on themselves.
 		/// </summary>
 		static readonly List<VideoFrame> VideoFrames = new List<VideoFrame>();
 		static VideoHeader currentVideoHeader;
@@ -81,15 +82,16 @@ namespace Assets.Scripts.Utils.GameVideo
 
 		public static void StopVideoCapturing()
 		{
+            IsVideoCapturingStarted = false;
+            // The loop exits after its current sleep once the flag is false; if it has not
+            // within 10 seconds it is let go. The join waits outside the lock, which the loop's
+            // collection takes. The remaining partial block is then flushed.
+            if (!threadCollectFrames.Join(TimeSpan.FromSeconds(10)))
+            {
+                StopVideoCapturingThread();
+            }
             lock (VideoFrames)
             {
-                IsVideoCapturingStarted = false;
-                // The loop exits after its current sleep once the flag is false; if it has not
-                // within 10 seconds it is let go. The remaining partial block is then flushed.
-                if (!threadCollectFrames.Join(TimeSpan.FromSeconds(10)))
-                {
-                    StopVideoCapturingThread();
-                }
                 SaveVideo();
                 VideoFrames.Clear();
             }
@@ -127,9 +129,12 @@ namespace Assets.Scripts.Utils.GameVideo
 		{
 			if (ProjectileFactory.FrameExplosions.Count > 0)
 			{
-				// Move then clear, so an event is not repeated in later frames.
-				frame.FrameExplosions.AddRange(ProjectileFactory.FrameExplosions);
-				ProjectileFactory.FrameExplosions.Clear();
+				lock (ProjectileFactory.FrameExplosions)
+				{
+					// Move then clear, so an event is not repeated in later frames.
+					frame.FrameExplosions.AddRange(ProjectileFactory.FrameExplosions);
+					ProjectileFactory.FrameExplosions.Clear();
+				}
 			}
 		}
 
@@ -163,8 +168,11 @@ namespace Assets.Scripts.Utils.GameVideo
 		{
 			if (PlayersRating.FrameMessages.Count > 0)
 			{
-				frame.FrameMessages.AddRange(PlayersRating.FrameMessages);
-				PlayersRating.FrameMessages.Clear();
+				lock (PlayersRating.FrameMessages)
+				{
+					frame.FrameMessages.AddRange(PlayersRating.FrameMessages);
+					PlayersRating.FrameMessages.Clear();
+				}
 			}
 		}
 
@@ -183,8 +191,11 @@ namespace Assets.Scripts.Utils.GameVideo
         {
             if (ProjectileFactory.StartedAutoAimingRockets.Count > 0)
             {
-                frame.StartedAutoAimingRockets.AddRange(ProjectileFactory.StartedAutoAimingRockets);
-                ProjectileFactory.StartedAutoAimingRockets.Clear();
+                lock (ProjectileFactory.StartedAutoAimingRockets)
+                {
+                    frame.StartedAutoAimingRockets.AddRange(ProjectileFactory.StartedAutoAimingRockets);
+                    ProjectileFactory.StartedAutoAimingRockets.Clear();
+                }
             }
         }
 

@@ -79,7 +79,9 @@ namespace Assets.Scripts.World.Players
 			{
 				var helicopterName = ((Helicopter)o).UserName;
 				if (AutoLoadedServer.TournamentGame != null) {
-					FrameMessages.Add(new MessageFrameData() { MessageType = GuiMessageType.UserCrashed, MessageParams = new string[] { helicopterName } });
+					lock (FrameMessages) {
+						FrameMessages.Add(new MessageFrameData() { MessageType = GuiMessageType.UserCrashed, MessageParams = new string[] { helicopterName } });
+					}
 				}
 				GuiManager.Instance.AddMessage(string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.UserCrashed), helicopterName));
 			};
@@ -87,7 +89,9 @@ namespace Assets.Scripts.World.Players
 		public event EventHandler<UserHitEventArgs> UserHit = (o, e) =>
 			{
 				if (AutoLoadedServer.TournamentGame != null) {
-					FrameMessages.Add(new MessageFrameData() { MessageType = GuiMessageType.UserHit, MessageParams = new string[] { e.Helicopter.UserName, e.OpponentHelicopter.UserName } });
+					lock (FrameMessages) {
+						FrameMessages.Add(new MessageFrameData() { MessageType = GuiMessageType.UserHit, MessageParams = new string[] { e.Helicopter.UserName, e.OpponentHelicopter.UserName } });
+					}
 				}
 				GuiManager.Instance.AddMessage(string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.UserKilled), e.Helicopter.UserName, e.OpponentHelicopter.UserName));
 			};
@@ -115,14 +119,18 @@ namespace Assets.Scripts.World.Players
 				{
 					var helicopterName = ((Helicopter)o).UserName;
 					if (AutoLoadedServer.TournamentGame != null) {
-						FrameMessages.Add(new MessageFrameData() { MessageType = GuiMessageType.UserCrashed, MessageParams = new string[] { helicopterName } });
+						lock (FrameMessages) {
+							FrameMessages.Add(new MessageFrameData() { MessageType = GuiMessageType.UserCrashed, MessageParams = new string[] { helicopterName } });
+						}
 					}
 					GuiManager.Instance.AddMessage(string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.UserCrashed), helicopterName));
 				};
 			UserHit = (o, e) =>
 				{
 					if (AutoLoadedServer.TournamentGame != null) {
-						FrameMessages.Add(new MessageFrameData() { MessageType = GuiMessageType.UserHit, MessageParams = new string[] { e.Helicopter.UserName, e.OpponentHelicopter.UserName } });
+						lock (FrameMessages) {
+							FrameMessages.Add(new MessageFrameData() { MessageType = GuiMessageType.UserHit, MessageParams = new string[] { e.Helicopter.UserName, e.OpponentHelicopter.UserName } });
+						}
 					}
 					GuiManager.Instance.AddMessage(string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.UserKilled), e.Helicopter.UserName, e.OpponentHelicopter.UserName));
 				};
@@ -193,7 +201,7 @@ namespace Assets.Scripts.World.Players
 					FinishRound();
 				} else {
 					var leftTime = (int)leftGameTime;
-					if (Math.Abs(leftTime - this.LeftGameTime) > 0.1f) {
+					if (leftTime != this.LeftTime) {
 						LeftTime = leftTime;
 						GuiManager.Instance.SetTimer(LeftTime);
 					}

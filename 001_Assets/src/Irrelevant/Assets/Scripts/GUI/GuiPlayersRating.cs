@@ -307,7 +307,7 @@ namespace Irrelevant.Assets.Scripts.GUI
             {
                 foreach (var point in this.indicatorsArrow)
                 {
-                    Object.DestroyObject(point);
+                    Object.DestroyObject(point.gameObject);
                 }
             }
 
@@ -375,7 +375,7 @@ namespace Irrelevant.Assets.Scripts.GUI
             {
                 foreach (var point in this.indicatorsArrow)
                 {
-                    Object.DestroyObject(point);
+                    Object.DestroyObject(point.gameObject);
                 }
             }
 
@@ -509,7 +509,7 @@ namespace Irrelevant.Assets.Scripts.GUI
             {
                 foreach (var point in this.radarPoints)
                 {
-                    Object.DestroyObject(point);
+                    Object.DestroyObject(point.gameObject);
                 }
             }
 
@@ -600,7 +600,7 @@ namespace Irrelevant.Assets.Scripts.GUI
             {
                 foreach (var point in this.radarPoints)
                 {
-                    Object.DestroyObject(point);
+                    Object.DestroyObject(point.gameObject);
                 }
             }
 
@@ -691,7 +691,7 @@ namespace Irrelevant.Assets.Scripts.GUI
 			{
 				foreach (var point in this.radarActorsPoints)
 				{
-					Object.DestroyObject(point);
+					Object.DestroyObject(point.gameObject);
 				}
 			}
 			
@@ -1104,8 +1104,10 @@ namespace Irrelevant.Assets.Scripts.GUI
 
             // сдвигаем выигравшую команду вправо
             var i = 0;
-            // Own helicopter for highlighting rows in team mode.
+            // Own helicopter's id for highlighting rows in team mode; 0 (no row) for a viewer with no
+            // helicopter of his own.
             var mineHelicopter = PlayerFactory.GetMineHelicopter();
+            var mineHelicopterOrderNumber = mineHelicopter != null ? mineHelicopter.UserOrderNamber : 0;
             var winCount = 0;
             foreach (var player in playersRating)
             {
@@ -1126,7 +1128,7 @@ namespace Irrelevant.Assets.Scripts.GUI
                         var fixPos = 0f;
 
                         var textPosition = Vector2.zero;
-                        if (player.Key == mineHelicopter.UserOrderNamber)
+                        if (player.Key == mineHelicopterOrderNumber)
                         {
                             fixPos = 2f;
                             textPosition.y = -2;
@@ -1136,7 +1138,7 @@ namespace Irrelevant.Assets.Scripts.GUI
 
                         // Rows start one row (38 px) down, which leaves the top slot for the
                         // winning team's bar at -121.
-                        slider.SetElementPosition(player.Key == mineHelicopter.UserOrderNamber ? new Vector2(fixPos + 60, -122 - (38 * i + 38)) : new Vector2(fixPos + 62, -121 - (38 * i + 38)), new Vector2(0, 1), this.scale);
+                        slider.SetElementPosition(player.Key == mineHelicopterOrderNumber ? new Vector2(fixPos + 60, -122 - (38 * i + 38)) : new Vector2(fixPos + 62, -121 - (38 * i + 38)), new Vector2(0, 1), this.scale);
                         name.SetElementPosition(new Vector2(fixPos + 103, -111 - (38 * i + 38)), new Vector2(0, 1), this.scale);
 
                         name.SetLabelPosition(new Vector2(fixPos + textPosition.x + 38, -126 + textPosition.y - (38 * i + 38)), new Vector2(0, 1), this.scale);
@@ -1173,7 +1175,7 @@ namespace Irrelevant.Assets.Scripts.GUI
                         var fixPos = 0f;
 
                         var textPosition = Vector2.zero;
-                        if (player.Key == mineHelicopter.UserOrderNamber)
+                        if (player.Key == mineHelicopterOrderNumber)
                         {
                             fixPos = 2f;
                             textPosition.y = -2;
@@ -1184,7 +1186,7 @@ namespace Irrelevant.Assets.Scripts.GUI
                         // i continues from the winners' count, so losing players follow directly
                         // below the winners. The extra 46 px leaves room for the losing team's
                         // bar.
-                        slider.SetElementPosition(player.Key == mineHelicopter.UserOrderNamber ? new Vector2(fixPos + 60, -122 - (38 * i + 38 + 26 + 20)) : new Vector2(fixPos + 62, -121 - (38 * i + 38 + 26 + 20)), new Vector2(0, 1), this.scale);
+                        slider.SetElementPosition(player.Key == mineHelicopterOrderNumber ? new Vector2(fixPos + 60, -122 - (38 * i + 38 + 26 + 20)) : new Vector2(fixPos + 62, -121 - (38 * i + 38 + 26 + 20)), new Vector2(0, 1), this.scale);
                         name.SetElementPosition(new Vector2(fixPos + 103, -111 - (38 * i + 38 + 26 + 20)), new Vector2(0, 1), this.scale);
 
                         name.SetLabelPosition(new Vector2(fixPos + textPosition.x + 38, -126 + textPosition.y - (38 * i + 38 + 26 + 20)), new Vector2(0, 1), this.scale);

@@ -200,14 +200,6 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                 if (!PlayerFactory.IsHelicopterVisible(pos1, forhit))
                     continue;
 
-                // The current target wins over any nearer one as long as it still qualifies, so
-                // the lock does not jump between targets.
-                if (helicopter.UserOrderNamber == prevHelicopterId)
-                {
-                    nearestHelicopter = helicopter;
-                    break;
-                }
-
                 float dist = (pos - ct.position).magnitude;
 
                 // Only the default missile uses the base range; every other missile scales it by
@@ -216,6 +208,14 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
 
                 if (dist < MaxAutoAimingDistanceKoek)
                 {
+                    // The current target wins over any nearer one as long as it still qualifies,
+                    // in range included, so the lock does not jump between targets.
+                    if (helicopter.UserOrderNamber == prevHelicopterId)
+                    {
+                        nearestHelicopter = helicopter;
+                        break;
+                    }
+
                     if (dist < minDist)
                     {
                         minDist = dist;

@@ -30,8 +30,8 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                 helicopter.IsFireIrcm = helicopter.ControlAxis.IsFireIRCM;
                 
 
-                // The nuclear cooldown only counts down while the nuclear missile is selected.
-                if(ArmoryManager.SelectedMissile == ArmoryItem.MissileNuclear)
+                // The nuclear cooldown counts down whichever missile is selected.
+                if(helicopter.nucleareRocketTime > 0)
                     helicopter.nucleareRocketTime -= Time.unscaledDeltaTime;
 
 
