@@ -52,7 +52,7 @@ public class Barrel : PhotonUnityBehaviour
     public void Hit(int playerId, int damage)
     {
         // A barrel that has already exploded takes no more hits.
-        if (this.HitPoints <= 0 || this.isExploded)
+        if (this.isExploded)
         {
             return;
         }
