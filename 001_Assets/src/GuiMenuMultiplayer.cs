@@ -146,7 +146,7 @@ public static class GuiMenuMultiplayer
             SortServers.SortType.ServerName);
         DrawCaption(
             LocalizationManager.ToLocalizedString(LocalizationKey.Cost), ServerCostLeft, 75,
-            SortServers.SortType.ServerName);
+            SortServers.SortType.Cost);
         DrawCaption(
             LocalizationManager.ToLocalizedString(LocalizationKey.Map), ServerMapLeft, 95, SortServers.SortType.Map);
         DrawCaption(
@@ -442,6 +442,7 @@ public static class GuiMenuMultiplayer
         public enum SortType
         {
             ServerName,
+            Cost,
             Map,
             Players,
             Time
@@ -516,7 +517,7 @@ public static class GuiMenuMultiplayer
 
         static void SetDefaultSortDirection()
         {
-            // Name and map default to ascending. Time and players default to descending.
+            // Name and map default to ascending. Cost, time and players default to descending.
             if (sortType == SortType.ServerName || sortType == SortType.Map)
             {
                 ascending = true;
@@ -547,6 +548,9 @@ public static class GuiMenuMultiplayer
                 case SortType.Time:
                     SortByTime();
                     break;
+                case SortType.Cost:
+                    SortByCost();
+                    break;
                 case SortType.Players:
                     SortByPlayers();
                     break;
@@ -571,6 +575,14 @@ public static class GuiMenuMultiplayer
             listOfServers.Sort((s1, s2) =>
                 {
                     return (s1.GameTime.CompareTo(s2.GameTime))*(ascending ? 1 : -1);
+                });
+        }
+
+        private static void SortByCost()
+        {
+            listOfServers.Sort((s1, s2) =>
+                {
+                    return (s1.GameCost.Value.CompareTo(s2.GameCost.Value))*(ascending ? 1 : -1);
                 });
         }
 

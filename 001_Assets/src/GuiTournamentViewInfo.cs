@@ -267,6 +267,14 @@ public class GuiTournamentViewInfo : MonoBehaviour
     }
 
     /// <summary>
+    /// The updater outlives this panel, so its handler is taken off here.
+    /// </summary>
+    protected void OnDestroy()
+    {
+        GuiTournamentUpdater.Instance.SelectedTournamentLoaded -= OnSelectedTournamentLoaded;
+    }
+
+    /// <summary>
     /// Unscaled time keeps the countdown refreshing while the game's time scale is 0. Refreshes
     /// every 20 seconds.
     /// </summary>

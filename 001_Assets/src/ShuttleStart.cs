@@ -85,7 +85,7 @@ public class ShuttleStart : UnityBehaviour
             if (ps != null && ps.isPlaying == false)
                 ps.Play();
             Transform.Translate(Vector3.up * ShuttleSpeed * Time.unscaledDeltaTime, Space.World);
-            ShuttleSpeed += ShuttleAccel;
+            ShuttleSpeed += ShuttleAccel * Time.unscaledDeltaTime;
             // The exhaust's z scale tracks the current speed, stretching the plume as the shuttle
             // speeds up.
             ParticleSystemObject.transform.localScale = new Vector3(10, 10, ShuttleSpeed);

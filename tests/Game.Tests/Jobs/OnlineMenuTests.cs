@@ -12,14 +12,14 @@ namespace Game.Tests.Jobs
 	public class OnlineMenuTests
 	{
 		[Fact]
-		public void TheHeadersSortTheListByNameMapTimeAndPlayersBothWays()
+		public void TheHeadersSortTheListByNameMapTimePlayersAndCostBothWays()
 		{
 			Isolated.Run(() =>
 			{
 				GameRun.StartAtMainMenu();
-				OnlineRun.MakeServer("alpha", Level.MexicanGulf, 600, 0, 8);
+				OnlineRun.MakeServer("alpha", Level.MexicanGulf, 600, 1, 8);
 				OnlineRun.MakeServer("Bravo", Level.HongKong, 240, 0, 3);
-				OnlineRun.MakeServer("charlie", Level.Islands, 420, 0, 5);
+				OnlineRun.MakeServer("charlie", Level.Islands, 420, 2, 5);
 				OnlineRun.OpenServerList();
 
 				Assert.Equal("Bravo charlie alpha", Order());
@@ -27,7 +27,7 @@ namespace Game.Tests.Jobs
 				string[] orders =
 				{
 					"alpha charlie Bravo", "alpha Bravo charlie", "charlie Bravo alpha", "charlie Bravo alpha",
-					"alpha Bravo charlie", "alpha charlie Bravo", "Bravo charlie alpha", "alpha Bravo charlie"
+					"alpha Bravo charlie", "alpha charlie Bravo", "Bravo charlie alpha", "charlie alpha Bravo"
 				};
 				for (int i = 0; i < clicks.Length; i++)
 				{
