@@ -64,9 +64,6 @@ namespace GameCenterUtils.Models
 			Error = Parser.To( hashTable[ "Error" ], "" );  
 			stringContextBase64 = (string)hashTable[ "stringContextBase64" ];
 			stringPreviewBase64 = (string)hashTable[ "stringPreviewBase64" ];
-			stringContextBase64 = (string)hashTable[ "stringContextBase64" ];
-			stringPreviewBase64 = (string)hashTable[ "stringPreviewBase64" ];
-			stringPreviewBase64 = (string)hashTable[ "stringPreviewBase64" ];
 			price = Parser.To( hashTable[ "price" ], 1 );
 			groupName = (string)hashTable[ "groupName" ];  
 			orderNumber = Parser.To( hashTable[ "orderNumber" ], 0 );
