@@ -1714,7 +1714,7 @@ public class ArmoryManager
                     }
                     catch (Exception ex)
                     {
-                        Logger.lol(ex.GetBaseException().Message);
+                        Logger.Log(ex.GetBaseException().Message);
                         SetDefaultArmorySettings();
                     }
                     finally

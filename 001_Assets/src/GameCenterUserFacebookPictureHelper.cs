@@ -119,7 +119,7 @@ public static class GameCenterUserFacebookPictureHelper
 				}
 				catch (Exception exception)
 				{
-					Logger.lol(exception.GetBaseException().Message);
+					Logger.Log(exception.GetBaseException().Message);
 					//delete image file from disk
 					try
 					{

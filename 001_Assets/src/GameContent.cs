@@ -277,7 +277,7 @@ public class GameContent : UnityBehaviour
 
 	public void InitializeRating( string startRating )
 	{
-		Logger.lol("InitializeRating startRating=" + startRating);
+		Logger.Log("InitializeRating startRating=" + startRating);
 		if ( !PlayerFactory.IsTrainingFreeFlyMission && !PhotonNetworkManager.IsUserCustomServer )
 		{
 			switch ( Options.GameType )
@@ -305,20 +305,20 @@ public class GameContent : UnityBehaviour
 		if ( NetworkManager.CurrentTournamentGame != null )
 		{
 			PlayersRating = new PlayersRating( NetworkManager.CurrentTournamentGame );
-		    Logger.lol("created reating for " + NetworkManager.CurrentTournamentGame.Players);
+		    Logger.Log("created reating for " + NetworkManager.CurrentTournamentGame.Players);
             if (!string.IsNullOrEmpty(startRating))
             {
                 // Only the tournament branch merges a start rating here; the list branch passes it
                 // to the constructor instead.
                 PlayersRating.SynkRating(startRating, leftTime);
-                Logger.lol("SynkRating");
+                Logger.Log("SynkRating");
             }
         }
 		else if ( AutoLoadedServer.TournamentGame != null )
 			PlayersRating = new PlayersRating( AutoLoadedServer.TournamentGame );
 		else
 		{
-		    Logger.lol("created reating for " + PlayerFactory.GetHelicoptersList().Count);
+		    Logger.Log("created reating for " + PlayerFactory.GetHelicoptersList().Count);
             PlayersRating = new PlayersRating(PlayerFactory.GetHelicoptersList(), leftTime, startRating);
 		}
 		LogEventStartRound();
@@ -909,7 +909,7 @@ public class GameContent : UnityBehaviour
 		GuiMenuCursor.ShowCursor = true;
 		GuiObject.SetActive( true );
 		GuiMenuInGamePause.Initialize();
-        Logger.lol("ActivateGui");
+        Logger.Log("ActivateGui");
 	}
 
 	private void InstantiateHelicopter()

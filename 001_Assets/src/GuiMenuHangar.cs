@@ -200,7 +200,7 @@ public static class GuiMenuHangar
             // later stickers close the gap.
             if (!int.TryParse(stickerPair.Key, out stickerId) || stickerPair.Value == null)
             {
-                Logger.lol(string.Format("Sticker with key {0} NOT PARSE to INT32", stickerPair.Key));
+                Logger.Log(string.Format("Sticker with key {0} NOT PARSE to INT32", stickerPair.Key));
                 continue;
             }
 

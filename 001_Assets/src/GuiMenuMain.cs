@@ -634,7 +634,7 @@ public static class GuiMenuMain
                     IsEnterKeyPressed = true;
                     if (CurrentNavigationButtonType != NavigationButtonType.None)
                     {
-                        Logger.lol("CheckNavButtons");
+                        Logger.Log("CheckNavButtons");
                         CheckNavButtons();
                     }
                 }

@@ -181,7 +181,7 @@ public class GuiTournamentMain : MonoBehaviour
 			Tournament registered = JsonUtils.DeserializeJsonBase<Tournament>(result);
 			if (request.HasError || registered.HasError)
 			{
-				Logger.lol("RegisterUser failed: " + (request.HasError ? request.Error : result));
+				Logger.Log("RegisterUser failed: " + (request.HasError ? request.Error : result));
 				GuiTournamentMessage.Instance.ShowOk(request.HasError ? LocalizationManager.ToLocalizedString(LocalizationKey.NoNetwork) : registered.Error);
 				return;
 			}

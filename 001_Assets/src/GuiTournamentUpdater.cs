@@ -94,7 +94,7 @@ public class GuiTournamentUpdater
 		{
 			if (sender.HasError)
 			{
-				Logger.lol("GetTournaments failed: " + sender.Error);
+				Logger.Log("GetTournaments failed: " + sender.Error);
 				return;
 			}
 
@@ -121,7 +121,7 @@ public class GuiTournamentUpdater
 		{
 			if (sender.HasError)
 			{
-				Logger.lol("GetServerUtcDateTime failed: " + sender.Error);
+				Logger.Log("GetServerUtcDateTime failed: " + sender.Error);
 				return;
 			}
 
@@ -134,14 +134,14 @@ public class GuiTournamentUpdater
 	{
 		if (sender.HasError)
 		{
-			Logger.lol("GetTournament failed: " + sender.Error);
+			Logger.Log("GetTournament failed: " + sender.Error);
 			return null;
 		}
 
 		Tournament tournament = JsonUtils.DeserializeJsonBase<Tournament>(result);
 		if (tournament.HasError)
 		{
-			Logger.lol("GetTournament: " + tournament.Error);
+			Logger.Log("GetTournament: " + tournament.Error);
 			return null;
 		}
 		return tournament;

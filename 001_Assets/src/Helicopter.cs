@@ -1003,7 +1003,7 @@ public class Helicopter : UnityBehaviour
     {
         if(this.isHacker)
         {
-            Logger.lol("HACKER DETECTED!!!!!!!!");
+            Logger.Log("HACKER DETECTED!!!!!!!!");
             return this.isHacker;
         }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class Logger
 {
-	public static void lol(object message)
+	public static void Log(object message)
 	{
 		Debug.Log(message);
 	}

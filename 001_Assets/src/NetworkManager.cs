@@ -145,7 +145,7 @@ public static class NetworkManager
 			return;
 		}
 
-		Download(url, filePath, loaded, delegate(string error) { Logger.lol("Download of " + url + " failed: " + error); });
+		Download(url, filePath, loaded, delegate(string error) { Logger.Log("Download of " + url + " failed: " + error); });
 	}
 
 	/// <summary>
@@ -243,7 +243,7 @@ public static class NetworkManager
 				catch (JsonException e)
 				{
 					// A receipt that cannot be read can never be checked, so it is dropped.
-					Logger.lol("Unreadable receipt " + path + ": " + e.Message);
+					Logger.Log("Unreadable receipt " + path + ": " + e.Message);
 					FileWrapper.Delete(path);
 					continue;
 				}
@@ -266,7 +266,7 @@ public static class NetworkManager
 		{
 			if (sender.HasError)
 			{
-				Logger.lol("GetOptions failed: " + sender.Error);
+				Logger.Log("GetOptions failed: " + sender.Error);
 				return;
 			}
 			string prices = (string)JObject.Parse(result)["Prices"];
@@ -286,7 +286,7 @@ public static class NetworkManager
 		{
 			if (sender.HasError)
 			{
-				Logger.lol("GetStickers failed: " + sender.Error);
+				Logger.Log("GetStickers failed: " + sender.Error);
 				return;
 			}
 			StickersUtils.SetStickers(JsonUtils.DeserializeJsonList<Sticker>(result));
@@ -299,7 +299,7 @@ public static class NetworkManager
 		{
 			if (sender.HasError)
 			{
-				Logger.lol(url + " failed: " + sender.Error);
+				Logger.Log(url + " failed: " + sender.Error);
 			}
 			if (onAnswered != null)
 			{

@@ -390,7 +390,7 @@ public class PlayerFactory : UnityBehaviour
 			GameContent.Instance.DestroyBot();
 		}
 
-		Logger.lol("isMasterClient=" + PhotonNetwork.isMasterClient);
+		Logger.Log("isMasterClient=" + PhotonNetwork.isMasterClient);
 		if (PhotonNetwork.isMasterClient)
 		{
 			// Tournament games assign team and spawn point through RpcTournamentPlayerConnected
@@ -415,9 +415,9 @@ public class PlayerFactory : UnityBehaviour
 						startRating = GameContent.Instance.PlayersRating.GetRatingString();
 					}
 
-					Logger.lol("startRating=" + startRating);
-					Logger.lol("startPoint=" + startPoint);
-					Logger.lol("playerTeam=" + playerTeam);
+					Logger.Log("startRating=" + startRating);
+					Logger.Log("startPoint=" + startPoint);
+					Logger.Log("playerTeam=" + playerTeam);
 					PhotonRpcFunctions.SetGameInfo(
 						player, (int)playerTeam, startRating, startPoint, (int)Options.SelectedLevel, Options.RoundStake, (int)Options.GameType, Options.GameTime);
 				}
@@ -761,7 +761,7 @@ public class PlayerFactory : UnityBehaviour
 					DateTime currentTime = DateTime.Now - TimeSpan.FromMilliseconds(GuiTournamentUpdater.TimeOffset);
 					Options.StartTime = PhotonNetwork.time
 						- (currentTime - DateTime.SpecifyKind(NetworkManager.CurrentTournamentGame.StartTime, DateTimeKind.Utc).ToLocalTime()).TotalSeconds;
-					Logger.lol("Options.StartTime=" + Options.StartTime);
+					Logger.Log("Options.StartTime=" + Options.StartTime);
 				}
 				else
 				{
@@ -781,7 +781,7 @@ public class PlayerFactory : UnityBehaviour
 				}
 				else
 				{
-					Logger.lol(string.Format("Options.StartTime ={0}", Options.StartTime));
+					Logger.Log(string.Format("Options.StartTime ={0}", Options.StartTime));
 					Instance.StartCoroutine(NeedToStartGame(1, true));
 				}
 			}

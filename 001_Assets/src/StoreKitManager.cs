@@ -320,8 +320,8 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
         {
             if (product.ProductIdentifier.Equals(productIdentifier))
             {
-                Logger.lol(product.MoneyWithBonus);
-                Logger.lol(product.BonusValue + "%");
+                Logger.Log(product.MoneyWithBonus);
+                Logger.Log(product.BonusValue + "%");
                 money = product.MoneyWithBonus;
             }
         }
@@ -355,7 +355,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
 
     public static void onEndValidationPurchaseHandler(WwwRequest sender, string result)
     {
-        Logger.lol("onEndValidationPurchaseHandler=" + result);
+        Logger.Log("onEndValidationPurchaseHandler=" + result);
 
         var purchaseResult = new VerificationPurchaseResult();
         try
@@ -383,7 +383,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
         }
         catch
         {
-            Logger.lol("Verification Server Error");
+            Logger.Log("Verification Server Error");
         }
         finally
         {
@@ -400,7 +400,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
     #pragma warning disable 168
     public void MemoryWarning(string error)
     {
-        Logger.lol("MemoryWarning");
+        Logger.Log("MemoryWarning");
         CommonGameObject.Instance.FreeMemory();
         Profile.SynchronizeWithPlayerPrefsImmediately();
     }
@@ -633,7 +633,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
             if (StoreKitProducts.Count == 0)
             {
                 LoadProducts();
-                Logger.lol("StoreKitProducts C " + StoreKitProducts.Count);
+                Logger.Log("StoreKitProducts C " + StoreKitProducts.Count);
                 // With the products known, the receipts kept from an earlier run are checked.
                 if (StoreKitProducts.Count > 0)
                     NetworkManager.CheckAdjournedPurchases();
@@ -644,7 +644,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
     #region Static Methods
     private static void AndroinSamsungPurchaseFailed()
     {
-        Logger.lol("AndroinSamsungPurchaseFailed");
+        Logger.Log("AndroinSamsungPurchaseFailed");
         if (PurchaseFailed != null)
         {
             PurchaseFailed("Samsung purchase failed");
@@ -653,7 +653,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
 
     private static void AndroinSamsungPurchaseSuccessful(string id)
     {
-        Logger.lol("AndroinSamsungPurchaseSuccessful:" + id);
+        Logger.Log("AndroinSamsungPurchaseSuccessful:" + id);
         if (PurchaseSuccessful != null)
         {
             //native iOS code sends receipt
@@ -1520,7 +1520,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
 
                 if (!CanMakePayments)
                 {
-                    Logger.lol("You cannot make a purchase.");
+                    Logger.Log("You cannot make a purchase.");
                 }
             }
         }
@@ -1579,7 +1579,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
     {
         GoogleIAB.setAutoVerifySignatures(false); 
         canMakePayments = ValidationManager.IsValidApk;
-        Logger.lol("billingSupportedEvent: " + canMakePayments);
+        Logger.Log("billingSupportedEvent: " + canMakePayments);
         GoogleIAB.queryInventory(new string[0]);
     }
 
@@ -1826,7 +1826,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
                 = tempProductList.Where(storeKitProductFromServer => product1.ProductIdentifier.ToLower() == storeKitProductFromServer.ProductIdentifier.ToLower())
                                  .ToList();
             
-            Logger.lol("tempProduct" + storeKitProductFromServer.Count);
+            Logger.Log("tempProduct" + storeKitProductFromServer.Count);
             if (storeKitProductFromServer.Count > 0)
             {
                 product.BonusValue = storeKitProductFromServer[0].BonusValue;
@@ -1838,22 +1838,22 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
 
     private static void printProductsList(string productString)
     {
-        Logger.lol("********** TESTING:");
-        Logger.lol("********** BASE STRING:\n");
+        Logger.Log("********** TESTING:");
+        Logger.Log("********** BASE STRING:\n");
         string[] storeKitProducts = productString.Split(PricesDelimiter);
         for (int i = 0; i < storeKitProducts.Length; i += 10)
         {
             string str = string.Empty;
             for (int j = 0; j < 10; j++)
                 if (j + i < storeKitProducts.Length) str += storeKitProducts[j + i] + "\n";
-            Logger.lol(string.Empty + str);
+            Logger.Log(string.Empty + str);
         }
-        Logger.lol("********** BASE STRING END:\n");
+        Logger.Log("********** BASE STRING END:\n");
         foreach (var product in StoreKitProducts)
         {
-            Logger.lol("***** ITEM : " + product.ProductId + "\n***** IDENT: " + product.ProductIdentifier + "\n***** TITLE: " + product.Title + "\n***** DESCR: " + product.Description + "\n***** PRICE: " + product.Price + "\n***** CURR : " + product.CurrencySymbol + "\n***** MONEY: " + product.MoneyToBuy + "\n");
+            Logger.Log("***** ITEM : " + product.ProductId + "\n***** IDENT: " + product.ProductIdentifier + "\n***** TITLE: " + product.Title + "\n***** DESCR: " + product.Description + "\n***** PRICE: " + product.Price + "\n***** CURR : " + product.CurrencySymbol + "\n***** MONEY: " + product.MoneyToBuy + "\n");
         }
-        Logger.lol("********** TESTING END");
+        Logger.Log("********** TESTING END");
     }
 
     private static void ParseAndSetStoreKitProducts(string products, PlatformType platformType)
@@ -1914,7 +1914,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
         {
             PurchaseFailed("Amazon purchase failed");
         }
-        Logger.lol("purchaseFailedEvent");
+        Logger.Log("purchaseFailedEvent");
     }
 
     private static void PurchaseSuccessfulEvent(AmazonReceipt receipt)
@@ -1925,7 +1925,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
             //Android/iOS code can't pass many parameters in a string
             PurchaseSuccessful(receipt.sku, string.Empty, 1);
         }
-        Logger.lol("purchaseSuccessfulEvent: " + receipt);
+        Logger.Log("purchaseSuccessfulEvent: " + receipt);
     }
 
     private static void RemoveEventHandlers()
@@ -1963,12 +1963,12 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
 
     private static void productListRequestFailed(string error)
     {
-        Logger.lol("productListRequestFailed: " + error);
+        Logger.Log("productListRequestFailed: " + error);
     }
 
     private static void purchaseCancelled(string error)
     {
-        Logger.lol("purchaseCancelled: " + error);
+        Logger.Log("purchaseCancelled: " + error);
         if (GuiMenuMain.IsBuyingUnlock)
             GuiMenuProfile.OnUnlockContentFailed();
         IsPurchaseInProcess = false;
@@ -1976,7 +1976,7 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
 
     private static void purchaseFailed(string error)
     {
-        Logger.lol("purchaseFailed: " + error);
+        Logger.Log("purchaseFailed: " + error);
         if (GuiMenuMain.IsBuyingUnlock)
             GuiMenuProfile.OnUnlockContentFailed();
         IsPurchaseInProcess = false;
@@ -1984,13 +1984,13 @@ public class StoreKitManager : UnityBehaviour, IStoreKitCallbacks
 
     public void resultSuccess(string productIdentifie)
     {
-        Logger.lol("resultSuccess: " + productIdentifie);
+        Logger.Log("resultSuccess: " + productIdentifie);
         PurchaseSuccessful(productIdentifie, null, 1);
     }
 
     public void resultFailed(string error)
     {
-        Logger.lol("resultFailed: " + error);
+        Logger.Log("resultFailed: " + error);
         PurchaseFailed(error);
     }
 

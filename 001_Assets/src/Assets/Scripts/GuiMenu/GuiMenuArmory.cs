@@ -509,7 +509,7 @@ namespace Assets.Scripts.GuiMenu
 
 		private static void OnBuySuccess(object[] objects)
 		{
-			Logger.lol("OnBuySuccess " + currentArmoryItem);
+			Logger.Log("OnBuySuccess " + currentArmoryItem);
 			// Buys quantity 1 of whatever is selected when the alert is confirmed, at the VIP
 			// armory discount.
 			ArmoryManager.PurchaseItem(currentArmoryItem, 1, VipStatusHelper.ArmoryDiscountInPercentages);
@@ -517,7 +517,7 @@ namespace Assets.Scripts.GuiMenu
 
 		private static void OnBuyRefuse(object[] objects)
 		{
-			Logger.lol("OnBuyRefuse " + currentArmoryItem);
+			Logger.Log("OnBuyRefuse " + currentArmoryItem);
 		}
 		
 		private static void OnIconClick(object[] objects)

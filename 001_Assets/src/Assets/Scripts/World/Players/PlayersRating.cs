@@ -686,7 +686,7 @@ namespace Assets.Scripts.World.Players
 
 		private void InitializePlayer(int playerId)
 		{
-			Logger.lol("InitializePlayer=" + playerId);
+			Logger.Log("InitializePlayer=" + playerId);
 			// Id 0 is never added to the table.
 			if (playerId == 0)
 				return;
@@ -723,7 +723,7 @@ namespace Assets.Scripts.World.Players
 
 		private void ParseAndSetRating(string rating)
 		{
-			Logger.lol("ParseAndSetRating=" + rating);
+			Logger.Log("ParseAndSetRating=" + rating);
 			players = new Dictionary<int, RatingRecord>();
 			if (!string.IsNullOrEmpty(rating))
 			{
@@ -758,7 +758,7 @@ namespace Assets.Scripts.World.Players
 
 		private void PenaltyForUnavalability(IEnumerable<Helicopter> helicopters)
 		{
-			Logger.lol("PenaltyForUnavalability " + LeftTime + " Duration=" + (Tournament.Duration * 60 - Options.TimeToReadyTournament));
+			Logger.Log("PenaltyForUnavalability " + LeftTime + " Duration=" + (Tournament.Duration * 60 - Options.TimeToReadyTournament));
 			var currentPlayerIds = helicopters.Where(h => h.UserOrderNamber > 0).Select(h => h.UserOrderNamber).ToList();
 			var allPlayerIds = players.Keys.ToList();
 			foreach (int playerId in allPlayerIds)
@@ -801,7 +801,7 @@ namespace Assets.Scripts.World.Players
 			storeTournamentGameResultsAttentions++;
 			TournamentRequests.StoreGameResults(gameResultsString, Tournament.TournamentId, Tournament.RoundLevel, Profile.UserId, (wwwRequest, result) =>
 				{
-					Logger.lol(result);
+					Logger.Log(result);
 					var response = JsonUtils.DeserializeJsonBase<NextGameTime>(result);
 					if (response.HasError)
 					{
@@ -815,7 +815,7 @@ namespace Assets.Scripts.World.Players
 					}
 					else
 					{
-						Logger.lol(response.StartTime);
+						Logger.Log(response.StartTime);
 						// NextStartTime is the number of seconds from the server-corrected local
 						// now until the server's UTC start time.
 						var local = DateTime.Now - TimeSpan.FromMilliseconds(GuiTournamentUpdater.TimeOffset);
@@ -853,7 +853,7 @@ namespace Assets.Scripts.World.Players
 					if (Tournament.Results.Count > 0)
 					{
 						string gameResultsString = Tournament.SerializeResults();
-						Logger.lol("gameResultsString=" + gameResultsString);
+						Logger.Log("gameResultsString=" + gameResultsString);
 						StoreResults(gameResultsString);
 					}
 				}

@@ -175,13 +175,13 @@ namespace Irrelevant.Assets.Scripts.GUI
                 string playerName = null;
                 bool isVip = false;
 
-                Logger.lol("player.Key=" + player.Key);
+                Logger.Log("player.Key=" + player.Key);
                 Helicopter playerHeli;
                 if (dict.TryGetValue(player.Key, out playerHeli))
                 {
                     playerName = playerHeli.UserName;
                     isVip = playerHeli.HasVipStatus;
-                    Logger.lol("1");
+                    Logger.Log("1");
                 }
                 else if (NetworkManager.CurrentTournamentGame != null)
                 {
@@ -189,13 +189,13 @@ namespace Irrelevant.Assets.Scripts.GUI
                     if (p != null)
                     {
                        playerName  = p.PilotName;
-                        Logger.lol("22");
+                        Logger.Log("22");
                     }
-                    Logger.lol("23");
+                    Logger.Log("23");
                 }
                 
-                Logger.lol("helicopterName=" + playerName);
-                Logger.lol("mineHelicopterUserId=" + mineHelicopterUserId);
+                Logger.Log("helicopterName=" + playerName);
+                Logger.Log("mineHelicopterUserId=" + mineHelicopterUserId);
                
                 // A slider is made only for players with a resolved name, and only when the own id
                 // is known. The index i skips the others, so the tail of sliders and names can
@@ -247,8 +247,8 @@ namespace Irrelevant.Assets.Scripts.GUI
                     this.playersSliders.Add(playerId, i);
 
                     playerName1.Text = string.Format("{0}{1}", isVip ? "(VIP) " : string.Empty, playerName);
-                    Logger.lol("add slider " + i);
-                    Logger.lol("add slider for " + playerId);
+                    Logger.Log("add slider " + i);
+                    Logger.Log("add slider for " + playerId);
                     i++;
                 }
             }
@@ -958,7 +958,7 @@ namespace Irrelevant.Assets.Scripts.GUI
                 }
                 else
                 {
-                    Logger.lol("NOT CONTAINS:" + this.playersSliders.Count);
+                    Logger.Log("NOT CONTAINS:" + this.playersSliders.Count);
                 }
             }
         }

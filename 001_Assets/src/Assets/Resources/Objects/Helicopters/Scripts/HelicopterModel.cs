@@ -602,7 +602,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                         if (GuiManager.Instance != null && GuiManager.Instance.CameraView == CameraState.ThirdPerson)
                         {
                             leftEffFire.Shoot();
-                            Logger.lol("Shoot");
+                            Logger.Log("Shoot");
                         }
                     }
                     else
@@ -613,7 +613,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                             if (dist < 500.0f)
                             {
                                 leftEffFire.Shoot();
-                                Logger.lol("Shoot");
+                                Logger.Log("Shoot");
                             }
                         }
                     }
@@ -631,7 +631,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                         if (GuiManager.Instance != null && GuiManager.Instance.CameraView == CameraState.ThirdPerson)
                         {
                             rightEffFire.Shoot();
-                            Logger.lol("Shoot");
+                            Logger.Log("Shoot");
                         }
                     }
                     else
@@ -642,7 +642,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                             if (dist < 500.0f)
                             {
                                 rightEffFire.Shoot();
-                                Logger.lol("Shoot");
+                                Logger.Log("Shoot");
                             }
                         }
                     }
@@ -1037,10 +1037,10 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
             effectRocketStartLeft = InstantiateEffect<EffRocketStart>(rocketStartLeft, "Prefabs/eff rocket_start");
             effectRocketStartRight = InstantiateEffect<EffRocketStart>(rocketStartRight, "Prefabs/eff rocket_start");
 
-            Logger.lol("bulletStartLeft " + effectBulletStartLeft);
-            Logger.lol("bulletStartRight " + effectBulletStartRight);
-            Logger.lol("rocketStartLeft " + effectRocketStartLeft);
-            Logger.lol("rocketStartRight " + effectRocketStartRight);
+            Logger.Log("bulletStartLeft " + effectBulletStartLeft);
+            Logger.Log("bulletStartRight " + effectBulletStartRight);
+            Logger.Log("rocketStartLeft " + effectRocketStartLeft);
+            Logger.Log("rocketStartRight " + effectRocketStartRight);
 
             EffectDeathSmoke = InstantiateEffect<ParticleSystem>(BodyObject, "Prefabs/eff heli_smoke");
             EffectDeathSmoke.gameObject.SetActive(false);
