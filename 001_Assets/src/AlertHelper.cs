@@ -210,10 +210,10 @@ public static class AlertHelper
 
 		int width = menuMainWindowMini.width;
 		int height = menuMainWindowMini.height;
-		Rect lol = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left, top, width, height,
+		Rect windowRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left, top, width, height,
 				Consts.MainWindowLeftNotScaleFrom, Consts.MainWindowTopNotScaleFrom);
 
-		GUI.DrawTexture(lol, menuMainWindowMini);
+		GUI.DrawTexture(windowRect, menuMainWindowMini);
 
 		int topCaption = 77;
 

@@ -59,8 +59,7 @@ public static class GuiMenuAvatarSelect
         var style = StyleHelper.LabelStyle;
         FontHelper.SetFontSize(FontSize.Pt18);
         style.alignment = TextAnchor.UpperCenter;
-        var texutre = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/Avatars/a" + index];
-        var col = active;
+        var texture = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/Avatars/a" + index];
 
         // Cells are 100 units plus a gap of 6 vertically and 10 horizontally; for row 2, column 4,
         // top = 206 and left = 480, before scaling.
@@ -70,10 +69,10 @@ public static class GuiMenuAvatarSelect
         var rect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left, top, CellWidth, CellHeight,
             LeftNotScaleFrom, TopNotScaleFrom);
 
-        GUI.DrawTexture(rect, texutre);
-        if (col)
+        GUI.DrawTexture(rect, texture);
+        if (active)
         {
-            texutre = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/CalendarFrame"];
+            texture = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/CalendarFrame"];
             // Unscaled time keeps the frame pulsing even when timeScale is zero. The value moves
             // one unit per second between about 0.3 and 1. It is shared static state and only the
             // active cell advances it, once per draw call.
@@ -87,7 +86,7 @@ public static class GuiMenuAvatarSelect
                 sign = 1;
             }
             ColorHelper.SetOpacity(opocity);
-            GUI.DrawTexture(rect, texutre);
+            GUI.DrawTexture(rect, texture);
             ColorHelper.ResetOpacity();
         }
 

@@ -171,7 +171,7 @@ public static class GuiMenuDailyBonus
 		}
 		else if (dayState.IsGivenMoney)
 		{
-			DrawCoinAndMoney(x, y + 25, (int)dayState.Money.Value, dayState.IsGold);
+			DrawCoinAndMoney(x, y + 25, dayState.Money.Value, dayState.IsGold);
 		}
 		else if (dayState.IsGivenUpgradeBonuses)
 		{

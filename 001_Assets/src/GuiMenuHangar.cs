@@ -135,10 +135,10 @@ public static class GuiMenuHangar
                 MoneyHelper.GetCostOfAllUpgradesForCurrentPilot() +
                 HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(Profile.Pilot.HelicopterModelType).Cost;
             string fullName = HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(Profile.Pilot.HelicopterModelType).FullName;
-            bool isGoldMoneyBonus = !HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(Profile.Pilot.HelicopterModelType).IsGold;
+            bool isSilverMoneyBonus = !HelicopterModelTypeDataFactory.GetHelicopterModelTypeData(Profile.Pilot.HelicopterModelType).IsGold;
             AlertHelper.AddAlert(
                 LocalizationManager.ToLocalizedString(LocalizationKey.AreYouSure),
-                LocalizationManager.ToLocalizedString(LocalizationKey.Sell) + " " + fullName + " " + LocalizationManager.ToLocalizedString(LocalizationKey.ForInSell) + " " + MoneyHelper.GetFormattedMoneyString((int) (moneyBonusForSell * MoneyHelper.MoneyBackPercentage), isGoldMoneyBonus) + "?",
+                LocalizationManager.ToLocalizedString(LocalizationKey.Sell) + " " + fullName + " " + LocalizationManager.ToLocalizedString(LocalizationKey.ForInSell) + " " + MoneyHelper.GetFormattedMoneyString((int) (moneyBonusForSell * MoneyHelper.MoneyBackPercentage), isSilverMoneyBonus) + "?",
                 true,
                 OnSellClick,
                 new object[]
@@ -370,19 +370,19 @@ public static class GuiMenuHangar
         // Six bonuses, cast from the indices 0 to 5.
         for (int bonusIndex = 0; bonusIndex < 6; bonusIndex++)
         {
-            var upgtaBonus = (UpgradeBonus)bonusIndex;
-            bool isInstall = UpgradeBonusHelper.IsUpgradeBonusInstalled(upgtaBonus); 
-            Texture icon = UpgradeBonusHelper.GetIconForUpgradeBonus(upgtaBonus);
-            int HEIGHT = (int)icon.height;
+            var upgradeBonus = (UpgradeBonus)bonusIndex;
+            bool isInstall = UpgradeBonusHelper.IsUpgradeBonusInstalled(upgradeBonus); 
+            Texture icon = UpgradeBonusHelper.GetIconForUpgradeBonus(upgradeBonus);
+            int HEIGHT = icon.height;
             float koef = (float)icon.height / (float)HEIGHT;
             // Each icon sits its height plus 2 below the previous one, so the first is at 60 +
             // height + 2.
             top = top + HEIGHT + 2;   //СДВИГ ИКОНОК   
-            var kafeHeight = (int)(HEIGHT);
-            var kafeWidth = (int)(icon.width / (float)koef);
-            int needScroll = (int)((screenRightPosition - kafeWidth) / 2);
+            var kafeHeight = HEIGHT;
+            var kafeWidth = (int)(icon.width / koef);
+            int needScroll = (screenRightPosition - kafeWidth) / 2;
             int needAdditional = 0;
-            switch (upgtaBonus)
+            switch (upgradeBonus)
             {
                 case UpgradeBonus.Xp: needAdditional = 7; break;
                 case UpgradeBonus.Repair: needAdditional = 1; break;
@@ -491,7 +491,6 @@ public static class GuiMenuHangar
     /// </summary>
     private static void DrawDamageParameter(int index, bool needSetFontSize)
     {
-        bool setSize = needSetFontSize;
         GuiMenuCommon.Draw.DrawHelicopterParameter(
                                                     index,
                                                     LocalizationManager.ToLocalizedString(LocalizationKey.Damage),
@@ -504,7 +503,7 @@ public static class GuiMenuHangar
                                                     GetDamageString(HelicopterUpgradeType.Rocket),
                                                     GetDamageString(HelicopterUpgradeType.AutoAimingRocket),
                                                     true,
-                                                    false, setSize);
+                                                    false, needSetFontSize);
     }
 
     private static void DrawDialogName()
@@ -655,9 +654,9 @@ public static class GuiMenuHangar
                                         UpgradeHelper.GetNumberOfStarsForUpgradeLevel(UpgradeHelper.GetUpgradeLevel(helicopterUpgradeType)));
             if (!ArmoryManager.IsDefaultItem(helicopterUpgradeType))
             {
-                int cout = ArmoryManager.GetCountForUpgradeType(helicopterUpgradeType);
+                int itemCount = ArmoryManager.GetCountForUpgradeType(helicopterUpgradeType);
                 GuiMenuCommon.Draw.DrawStringOnIcon(
-                                                    cout.ToString(),
+                                                    itemCount.ToString(),
                                                     null,
                                                     SelectUpgradeType,
                                                     new object[] { helicopterUpgradeType },
@@ -1498,7 +1497,7 @@ public static class GuiMenuHangar
 			ChangeHelicopter();
 		}
 
-		GuiMenuCommon.Click.OnNextDialogClick(GameDialog.Purchase, 0.3F);
+		GuiMenuCommon.Click.OnNextDialogClick(GameDialog.Purchase, AnimationManager.AnimationDurationToSwitchMenuDialogs);
 	}
 
 	private static void OnBuyRefuse(object[] objects)
@@ -2167,12 +2166,12 @@ public static class GuiMenuHangar
 			GuiMenuHangar.OnSkinClick(new object[] { GetSkinByType(currentSkinType) });
 		}
 
-		private static Skin GetSkinByType(SkinType prevSkinType)
+		private static Skin GetSkinByType(SkinType skinType)
 		{
 			// Expects a non-empty skin list. The first entry is the fallback when no skin has the
 			// requested type. Only the first skin of a type is ever picked.
 			Skin currentSkin = GuiMenuHangar.possibleSkinListIncludingDefaultSkin[0];
-			var skinList = GuiMenuHangar.possibleSkinListIncludingDefaultSkin.Where(skin => prevSkinType == SkinHelper.GetSkinType(skin)).ToList();
+			var skinList = GuiMenuHangar.possibleSkinListIncludingDefaultSkin.Where(skin => skinType == SkinHelper.GetSkinType(skin)).ToList();
 			if (skinList.Count > 0)
 			{
 				currentSkin = skinList[0];

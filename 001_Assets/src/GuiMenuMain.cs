@@ -266,7 +266,7 @@ public static class GuiMenuMain
         {
             HideDropUps();
 
-            float animationTime = 0.3f;
+            float animationTime = AnimationManager.AnimationDurationToSwitchMenuDialogs;
             AnimationManager.LogoFadeOut();
             GuiMenuCameraHelper.AnimateCameraRotationTo(-10f, animationTime);
 
@@ -1106,25 +1106,23 @@ public static class GuiMenuMain
         forceOnState = forceOnState || (navigationButtonType == MenuKeyboard.CurrentNavigationButtonType && (!Version.IsMobileOs || GameControllerApple.IsConnected || JoystickGameController.IsHasKnowPads));
         forceOnState = forceOnState && !isAnimatingOnStartUp;
 
-        var isActive = isAnimating;
-
         GuiMenuCommon.Draw.DrawIcon(iconTexture, iconLabel, NavigationButtonPressed,
-                       new object[] { navigationButtonType }, index, 6, forceOnState, isActive: !isActive, opacity: opacity);
+                       new object[] { navigationButtonType }, index, 6, forceOnState, isActive: !isAnimating, opacity: opacity);
     }
 
     private static void DrawHangarStatusIcon()
     {
         var icon = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuTournamentStatusIconNew"];
 
-        int y = 162;
-        int x = 504;
+        int left = 162;
+        int top = 504;
 
         if (!Version.IsMobileOs && DialogsHelper.CurrentDialog == GameDialog.MainMenu)
-            x += 10;
+            top += 10;
 
         if (icon != null)
         {
-            var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y + 20 - icon.width / 2, x + 17, icon.width, icon.height, y, x);
+            var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left + 20 - icon.width / 2, top + 17, icon.width, icon.height, left, top);
             GUI.DrawTexture(iconRect, icon);
         }
     }
@@ -1199,18 +1197,18 @@ public static class GuiMenuMain
 
         if(isInternetAvaliable)
         {
-            int y = 810;
-            int x = 504;
+            int left = 810;
+            int top = 504;
 
             if (!Version.IsMobileOs && DialogsHelper.CurrentDialog == GameDialog.MainMenu)
-                x += 10;
+                top += 10;
 
             int countReceiver = GuiMenuGameCenter.UnreadCommandsCount + GuiMenuGameCenter.UnreadMessagesCount + GuiMenuGameCenter.FriendRequestsCount;
             if (countReceiver > 0)
             {
                 var icon = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuGameCenterIconNew"];
 
-                var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y + 17, x + 15, icon.width, icon.height, y, x);
+                var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left + 17, top + 15, icon.width, icon.height, left, top);
 
                 var opacity = 1f;
                 if (isAnimatingOnStartUp)
@@ -1229,7 +1227,7 @@ public static class GuiMenuMain
                 guiStyle.alignment = TextAnchor.UpperCenter;
                 FontHelper.SetFontSize(FontSize.Pt24);
 
-                iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y, x + 14, 60, 100, y, x);
+                iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left, top + 14, 60, 100, left, top);
                 LabelHelper.GuiLabel(iconRect, countReceiver.ToString(), guiStyle);
 
                 ColorHelper.ResetOpacity();
@@ -1241,18 +1239,18 @@ public static class GuiMenuMain
     {
         if (NetworkManager.IsInternetAvailable)
         {
-            int y = 733;
-            int x = GuiMenuCommon.Draw.GetLeftForIcon(3, 6) - 53;
+            int left = 733;
+            int leftNotScaleFrom = GuiMenuCommon.Draw.GetLeftForIcon(3, 6) - 53;
 
-            int extraUpForDown = 417;
-            int extraUp = 514;
+            int top = 417;
+            int topNotScaleFrom = 514;
 
             int countReceiver = PhotonNetworkManager.UserServers.Count;
             if (countReceiver > 0)
             {
                 var icon = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuGameCenterIconNew"];
 
-                var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y + 17 - 10, extraUpForDown + 15 - 10, icon.width, icon.height, x, extraUp);
+                var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left + 17 - 10, top + 15 - 10, icon.width, icon.height, leftNotScaleFrom, topNotScaleFrom);
 
                 var opacity = 1f;
                 if (isAnimatingOnStartUp)
@@ -1271,7 +1269,7 @@ public static class GuiMenuMain
                 guiStyle.alignment = TextAnchor.UpperCenter;
                 FontHelper.SetFontSize(FontSize.Pt24);
 
-                iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y - 10, extraUpForDown + 14 - 10, 60, 100, x, extraUp);
+                iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left - 10, top + 14 - 10, 60, 100, leftNotScaleFrom, topNotScaleFrom);
                 LabelHelper.GuiLabel(iconRect, countReceiver.ToString(), guiStyle);
 
                 ColorHelper.ResetOpacity();
@@ -1281,18 +1279,18 @@ public static class GuiMenuMain
 
     private static void DrawAvailableNotCompletedMissionCountIcon()
     {
-        int y = 283;
-        int x = GuiMenuCommon.Draw.GetLeftForIcon(3, 6) - 53;
+        int left = 283;
+        int leftNotScaleFrom = GuiMenuCommon.Draw.GetLeftForIcon(3, 6) - 53;
 
-        int extraUpForDown = 417;
-        int extraUp        = 514;
+        int top = 417;
+        int topNotScaleFrom = 514;
 
         int countReceiver = MissionHelper.GetNotCompletedMissionCount();
         if (countReceiver > 0)
         {
             var icon = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuGameCenterIconNew"];
          
-            var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y + 17 - 10, extraUpForDown + 15 - 10, icon.width, icon.height, x, extraUp);
+            var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left + 17 - 10, top + 15 - 10, icon.width, icon.height, leftNotScaleFrom, topNotScaleFrom);
             GUI.DrawTexture(iconRect, icon);
 
             var guiStyle = StyleHelper.LabelStyle;
@@ -1300,7 +1298,7 @@ public static class GuiMenuMain
             guiStyle.alignment = TextAnchor.UpperCenter;
             FontHelper.SetFontSize(FontSize.Pt24);
 
-            iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y - 10, extraUpForDown + 14 - 10, 60, 100, x, extraUp);
+            iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left - 10, top + 14 - 10, 60, 100, leftNotScaleFrom, topNotScaleFrom);
             LabelHelper.GuiLabel(iconRect, countReceiver.ToString(), guiStyle);
         }
     }
@@ -1439,11 +1437,11 @@ public static class GuiMenuMain
     {
         var icon = GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuTournamentIconNew"];
 
-        int y = 324;
-        int x = 514;
+        int left = 324;
+        int top = 514;
 
         if (!Version.IsMobileOs && DialogsHelper.CurrentDialog == GameDialog.MainMenu)
-            x += 10;
+            top += 10;
 
         var opacity = 1f;
         if (isAnimatingOnStartUp)
@@ -1454,7 +1452,7 @@ public static class GuiMenuMain
         if (!NetworkManager.IsInternetAvailable)
             opacity *= 0.5f;
 
-        var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y + 149 - icon.width, x, icon.width, icon.height, y, x);
+        var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left + 149 - icon.width, top, icon.width, icon.height, left, top);
 
         ColorHelper.SetOpacity(opacity);
         GUI.DrawTexture(iconRect, icon);
@@ -1468,11 +1466,11 @@ public static class GuiMenuMain
 
         if (icon != null && string.IsNullOrEmpty(GuiMenuTournamentNotification.TournamentTimeLeft))
         {
-            int y = 324;
-            int x = 504;
+            int left = 324;
+            int top = 504;
 
             if (!Version.IsMobileOs && DialogsHelper.CurrentDialog == GameDialog.MainMenu)
-                x += 10;
+                top += 10;
 
             int countReceiver = 1;
             if (countReceiver > 0)
@@ -1485,7 +1483,7 @@ public static class GuiMenuMain
                 if (!NetworkManager.IsInternetAvailable)
                     opacity *= 0.5f;
 
-                var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y + 20 - icon.width/2, x + 17, icon.width, icon.height, y, x);
+                var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left + 20 - icon.width/2, top + 17, icon.width, icon.height, left, top);
                 ColorHelper.SetOpacity(opacity);
                 GUI.DrawTexture(iconRect, icon);
                 ColorHelper.ResetOpacity();
@@ -1500,15 +1498,15 @@ public static class GuiMenuMain
     {
         if (!string.IsNullOrEmpty(GuiMenuTournamentNotification.TournamentTimeLeft))
         {
-            int y = 324;
-            int x = 504;
+            int left = 324;
+            int top = 504;
 
             if (!Version.IsMobileOs && DialogsHelper.CurrentDialog == GameDialog.MainMenu)
-                x += 10;
+                top += 10;
 
             FontHelper.SetFontSize(FontSize.Pt30);
 
-            var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, y - 30, x + 13, 100, 100, y, x);
+            var iconRect = RectHelper.CreateScaledRect(ScaleType.ScalePosition, left - 30, top + 13, 100, 100, left, top);
             GUIStyle guiStyle = StyleHelper.LabelStyle;
             guiStyle.normal.textColor = ColorHelper.OrangeColor;
             guiStyle.alignment = TextAnchor.UpperCenter;

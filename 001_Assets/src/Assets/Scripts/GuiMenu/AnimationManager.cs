@@ -25,10 +25,9 @@ namespace Assets.Scripts.GuiMenu
         {
             get
             {
-                Texture texture = Options.GameVersionTypeByBundle == VersionType.Hd
+                return Options.GameVersionTypeByBundle == VersionType.Hd
                                       ? GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuLogoHd"]
                                       : GuiMenuManager.Instance.MainMenuTextures["GUI/Textures/Menu3/MenuLogo"];
-                return texture;
             }
         }
 

@@ -58,7 +58,7 @@ namespace Assets.Scripts.GuiMenu
 
 		public static void Back()
 		{
-			GuiMenuCommon.Click.OnNextDialogClick(GameDialog.Helicopter, 0.3f);
+			GuiMenuCommon.Click.OnNextDialogClick(GameDialog.Helicopter, AnimationManager.AnimationDurationToSwitchMenuDialogs);
 		}
 
 		public static void OnGui()
