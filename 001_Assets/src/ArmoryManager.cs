@@ -188,7 +188,7 @@ public class ArmoryManager
 			// selected. A value above the owned count is silently ignored.
 			if(IsDefaultItem(SelectedGun) || value <= armoryItem.CountPurchased)
 			{
-				armoryItem.CountPurchased = (int)value;
+				armoryItem.CountPurchased = value;
 			}
         }
     }
@@ -212,7 +212,7 @@ public class ArmoryManager
 			// Same rule as CountGun: only the default rocket may be raised through this setter.
 			if(IsDefaultItem(SelectedRocket) || value <= armoryItem.CountPurchased)
 			{
-				armoryItem.CountPurchased = (int)value;
+				armoryItem.CountPurchased = value;
 			}
         }
     }
@@ -236,7 +236,7 @@ public class ArmoryManager
 			// Same rule as CountGun: only the default missile may be raised through this setter.
 			if(IsDefaultItem(SelectedMissile) || value <= armoryItem.CountPurchased)
 			{
-				armoryItem.CountPurchased = (int)value;
+				armoryItem.CountPurchased = value;
 			}
         }
     }
@@ -267,7 +267,7 @@ public class ArmoryManager
                 // lowered or kept.
                 if (IsDefaultItem(SelectedActive) || value <= armoryItem.CountPurchased)
                 {
-                    armoryItem.CountPurchased = (int)value;
+                    armoryItem.CountPurchased = value;
                 }
             }
         }
@@ -299,7 +299,7 @@ public class ArmoryManager
                 // lowered or kept.
                 if (IsDefaultItem(SelectedPassive) || value <= armoryItem.CountPurchased)
                 {
-                    armoryItem.CountPurchased = (int)value;
+                    armoryItem.CountPurchased = value;
                 }
             }
         }
@@ -1020,8 +1020,7 @@ public class ArmoryManager
     /// <returns>The guns.</returns>
     private static List<ArmoryItemBase> GetGuns()
     {
-        List<ArmoryItemBase> list = Items.Where(item => item.ArmoryItemType == ArmoryItemType.Gun).ToList();
-        return list;
+        return Items.Where(item => item.ArmoryItemType == ArmoryItemType.Gun).ToList();
     }
 
     /// <summary>
@@ -1030,8 +1029,7 @@ public class ArmoryManager
     /// <returns>The rockets.</returns>
     private static List<ArmoryItemBase> GetRockets()
     {
-        List<ArmoryItemBase> list = Items.Where(item => item.ArmoryItemType == ArmoryItemType.Rocket).ToList();
-        return list;
+        return Items.Where(item => item.ArmoryItemType == ArmoryItemType.Rocket).ToList();
     }
 
     /// <summary>
@@ -1040,8 +1038,7 @@ public class ArmoryManager
     /// <returns>The missiles.</returns>
     private static List<ArmoryItemBase> GetMissiles()
     {
-        List<ArmoryItemBase> list = Items.Where(item => item.ArmoryItemType == ArmoryItemType.Missile).ToList();
-        return list;
+        return Items.Where(item => item.ArmoryItemType == ArmoryItemType.Missile).ToList();
     }
 
     /// <summary>
@@ -1050,8 +1047,7 @@ public class ArmoryManager
     /// <returns>The actives.</returns>
     private static List<ArmoryItemBase> GetActives()
     {
-        List<ArmoryItemBase> list = Items.Where(item => item.ArmoryItemType == ArmoryItemType.Active).ToList();
-        return list;
+        return Items.Where(item => item.ArmoryItemType == ArmoryItemType.Active).ToList();
     }
 
     /// <summary>
@@ -1060,8 +1056,7 @@ public class ArmoryManager
     /// <returns> The passives.</returns>
     private static List<ArmoryItemBase> GetPassives()
     {
-        List<ArmoryItemBase> list = Items.Where(item => item.ArmoryItemType == ArmoryItemType.Passive).ToList();
-        return list;
+        return Items.Where(item => item.ArmoryItemType == ArmoryItemType.Passive).ToList();
     }
 
 	/// <summary>
@@ -1679,11 +1674,11 @@ public class ArmoryManager
     {
         // Same first-match rule as for guns. With no passive bit set the result is PassiveNone.
         var passiveList = GetPassives();
-        foreach (ArmoryItemBase missile in passiveList)
+        foreach (ArmoryItemBase passive in passiveList)
         {
-            var bit = 1 << (int)missile.ArmoryItem;
+            var bit = 1 << (int)passive.ArmoryItem;
             if ((byteMask & bit) != 0)
-                return missile.ArmoryItem;
+                return passive.ArmoryItem;
         }
         return ArmoryItem.PassiveNone;
     }

@@ -257,14 +257,12 @@ public static class GameCenterUserFacebookPictureHelper
 	#region Common
 	private static string GetFullFilePathWithNameAndExtension(string fileName)
 	{
-		string fullPathAndExtension = String.Empty;
 		string path = Application.persistentDataPath + "/Facebook";
 		if (!DirectoryWrapper.Exists(path))
 		{
 			DirectoryWrapper.CreateDirectory(path);
 		}
-		fullPathAndExtension = String.Format("{0}/{1}", path, fileName);
-		return fullPathAndExtension;
+		return String.Format("{0}/{1}", path, fileName);
 	}
 
 	#endregion

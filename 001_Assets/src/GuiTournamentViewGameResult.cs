@@ -66,15 +66,15 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 	public List<VideoFrame> ProcessVideoFile(int gameId, out VideoHeader videoHeader)
 	{
 		List<VideoFrame> result;
-		string text;
+		string filePath;
 		videoHeader = null;
-		text = Path.Combine(videoFolderPath, gameId + ".zip");
-		if (!FileWrapper.Exists(text))
+		filePath = Path.Combine(videoFolderPath, gameId + ".zip");
+		if (!FileWrapper.Exists(filePath))
 		{
 			return null;
 		}
 		result = new List<VideoFrame>();
-		VideoFileReader.StartRead(text, delegate(int i)
+		VideoFileReader.StartRead(filePath, delegate(int i)
 		{
 			// Frames are read into the returned list until the first null, at most 10000, pausing
 			// 1 ms between reads; the list fills on the reader's thread after this returns.
@@ -114,10 +114,10 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 	protected void Start()
 	{
 		Transform transform = base.transform;
-		UILabel component = transform.FindChild("Label Header Name").GetComponent<UILabel>();
-		UILabel component2 = transform.FindChild("Label Header Rating").GetComponent<UILabel>();
-		GuiTournamentLocalizer.LocalizeLabel(component, LocalizationKey.PlayerName);
-		GuiTournamentLocalizer.LocalizeLabel(component2, LocalizationKey.PlayerRating);
+		UILabel headerNameLabel = transform.FindChild("Label Header Name").GetComponent<UILabel>();
+		UILabel headerRatingLabel = transform.FindChild("Label Header Rating").GetComponent<UILabel>();
+		GuiTournamentLocalizer.LocalizeLabel(headerNameLabel, LocalizationKey.PlayerName);
+		GuiTournamentLocalizer.LocalizeLabel(headerRatingLabel, LocalizationKey.PlayerRating);
 	}
 
 	protected void Update()
@@ -141,36 +141,36 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 					if (currentGame.Status == TournamentGameStatus.Created || currentGame.Status == TournamentGameStatus.Started)
 					{
 						timer = 10f;
-						DateTime dateTime = DateTime.SpecifyKind(currentGame.StartTime, DateTimeKind.Utc).ToLocalTime();
+						DateTime startTime = DateTime.SpecifyKind(currentGame.StartTime, DateTimeKind.Utc).ToLocalTime();
 						// Shifts local time by the server offset from GuiTournamentUpdater so the
 						// countdown follows server time.
-						DateTime dateTime2 = DateTime.Now - TimeSpan.FromMilliseconds(GuiTournamentUpdater.TimeOffset);
+						DateTime serverNow = DateTime.Now - TimeSpan.FromMilliseconds(GuiTournamentUpdater.TimeOffset);
 						// Minutes are rounded up and floored at 1, so 90 seconds left shows 2 and
 						// an overdue start shows 1.
-						int num = (int)Mathf.Ceil((float)(dateTime - dateTime2).TotalMinutes);
-						if (num < 1)
+						int minutesLeft = (int)Mathf.Ceil((float)(startTime - serverNow).TotalMinutes);
+						if (minutesLeft < 1)
 						{
-							num = 1;
+							minutesLeft = 1;
 						}
-						UILabel component = base.transform.FindChild("Label Title").GetComponent<UILabel>();
-						UILabel component2 = base.transform.FindChild("Label Start Time").GetComponent<UILabel>();
-						// A paused game always shows time to start. A releasing game switches to
+						UILabel titleLabel = base.transform.FindChild("Label Title").GetComponent<UILabel>();
+						UILabel startTimeLabel = base.transform.FindChild("Label Start Time").GetComponent<UILabel>();
+						// A created game always shows time to start. A started game switches to
 						// time to end (start plus Duration minutes) once its start has passed.
-						if (currentGame.Status == TournamentGameStatus.Created || dateTime > dateTime2)
+						if (currentGame.Status == TournamentGameStatus.Created || startTime > serverNow)
 						{
-							GuiTournamentLocalizer.LocalizeLabel(component, LocalizationKey.GameInfo);
-							GuiTournamentLocalizer.LocalizeLabel(component2, string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.TimeToStart), num));
+							GuiTournamentLocalizer.LocalizeLabel(titleLabel, LocalizationKey.GameInfo);
+							GuiTournamentLocalizer.LocalizeLabel(startTimeLabel, string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.TimeToStart), minutesLeft));
 						}
 						else
 						{
-							DateTime dateTime3 = DateTime.SpecifyKind(currentGame.StartTime, DateTimeKind.Utc).ToLocalTime() + TimeSpan.FromSeconds(currentGame.Duration * 60);
-							num = (int)Mathf.Ceil((float)(dateTime3 - dateTime2).TotalMinutes);
-							if (num < 1)
+							DateTime endTime = DateTime.SpecifyKind(currentGame.StartTime, DateTimeKind.Utc).ToLocalTime() + TimeSpan.FromSeconds(currentGame.Duration * 60);
+							minutesLeft = (int)Mathf.Ceil((float)(endTime - serverNow).TotalMinutes);
+							if (minutesLeft < 1)
 							{
-								num = 1;
+								minutesLeft = 1;
 							}
-							GuiTournamentLocalizer.LocalizeLabel(component, LocalizationKey.GameInfo);
-							GuiTournamentLocalizer.LocalizeLabel(component2, string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.TimeToEnd), num));
+							GuiTournamentLocalizer.LocalizeLabel(titleLabel, LocalizationKey.GameInfo);
+							GuiTournamentLocalizer.LocalizeLabel(startTimeLabel, string.Format(LocalizationManager.ToLocalizedString(LocalizationKey.TimeToEnd), minutesLeft));
 						}
 					}
 				}
@@ -199,26 +199,25 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 	private void ClearOldVideos()
 	{
 		string[] files = DirectoryWrapper.GetFiles(videoFolderPath, "*.zip");
-		if (files.Length <= 30)
+		if (files.Length <= MaxVideoFiles)
 		{
 			return;
 		}
 		SortedList<DateTime, string> sortedList = new SortedList<DateTime, string>();
-		string[] array = files;
-		int num = 0;
-		while (num < array.Length)
+		int index = 0;
+		while (index < files.Length)
 		{
-			string text = array[num];
-			DateTime creationTimeUtc = FileWrapper.GetCreationTimeUtc(text);
+			string file = files[index];
+			DateTime creationTimeUtc = FileWrapper.GetCreationTimeUtc(file);
 			// Files sharing a creation time keep only the first one seen, so the others are
 			// neither counted nor deleted here.
 			if (!sortedList.ContainsKey(creationTimeUtc))
 			{
-				sortedList.Add(creationTimeUtc, text);
+				sortedList.Add(creationTimeUtc, file);
 			}
-			num++;
+			index++;
 		}
-		int num2 = sortedList.Count - 10;
+		int filesToDelete = sortedList.Count - DefaultVideoFiles;
 		using (IEnumerator<KeyValuePair<DateTime, string>> enumerator = sortedList.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
@@ -230,8 +229,8 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 				{
 					FileWrapper.Delete(sortedList[current.Key]);
 					FileWrapper.Delete(Path.ChangeExtension(sortedList[current.Key], ".cv"));
-					num2--;
-					if (num2 > 0)
+					filesToDelete--;
+					if (filesToDelete > 0)
 					{
 						continue;
 					}
@@ -248,7 +247,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 	{
 		// Unplayed games are listed by pilot name and numbered from 1 in that order.
 		game.Players.Sort((TournamentPlayer p1, TournamentPlayer p2) => string.Compare(p1.PilotName, p2.PilotName));
-		int num = 1;
+		int number = 1;
 		currentPage = 0;
 		// Eight rows per page. 17 players give 3 pages, and an empty list still gives 1 page
 		// because integer division truncates toward zero.
@@ -260,12 +259,12 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 			while (enumerator.MoveNext())
 			{
 				TournamentPlayer current = enumerator.Current;
-				Transform transform = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("GUI/Prefabs/Tournament Game Result Item"))).transform;
-				transform.parent = gridResults.transform;
-				transform.localPosition = Vector3.zero;
-				transform.localScale = Vector3.one;
-				transform.GetComponent<GuiTournamentGameResultItem>().LoadUnknowResult(current, num);
-				num++;
+				Transform itemTransform = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("GUI/Prefabs/Tournament Game Result Item"))).transform;
+				itemTransform.parent = gridResults.transform;
+				itemTransform.localPosition = Vector3.zero;
+				itemTransform.localScale = Vector3.one;
+				itemTransform.GetComponent<GuiTournamentGameResultItem>().LoadUnknowResult(current, number);
+				number++;
 			}
 		}
 	}
@@ -278,20 +277,20 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 		countPages = (game.Results.Count - 1) / 8 + 1;
 		pagingResults.Init(countPages);
 		pagingResults.SetPage(currentPage);
-		UILabel component = base.transform.FindChild("Label Title").GetComponent<UILabel>();
-		UILabel component2 = base.transform.FindChild("Label Start Time").GetComponent<UILabel>();
-		GuiTournamentLocalizer.LocalizeLabel(component, LocalizationKey.GameResults);
-		component2.text = string.Empty;
+		UILabel titleLabel = base.transform.FindChild("Label Title").GetComponent<UILabel>();
+		UILabel startTimeLabel = base.transform.FindChild("Label Start Time").GetComponent<UILabel>();
+		GuiTournamentLocalizer.LocalizeLabel(titleLabel, LocalizationKey.GameResults);
+		startTimeLabel.text = string.Empty;
 		using (List<TournamentGameResult>.Enumerator enumerator = game.Results.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
 				TournamentGameResult current = enumerator.Current;
-				Transform transform = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("GUI/Prefabs/Tournament Game Result Item"))).transform;
-				transform.parent = gridResults.transform;
-				transform.localPosition = Vector3.zero;
-				transform.localScale = Vector3.one;
-				transform.GetComponent<GuiTournamentGameResultItem>().LoadResult(game, current);
+				Transform itemTransform = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("GUI/Prefabs/Tournament Game Result Item"))).transform;
+				itemTransform.parent = gridResults.transform;
+				itemTransform.localPosition = Vector3.zero;
+				itemTransform.localScale = Vector3.one;
+				itemTransform.GetComponent<GuiTournamentGameResultItem>().LoadResult(game, current);
 			}
 		}
 	}
@@ -316,14 +315,14 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 	{
 		if (currentGame != null)
 		{
-			string text = Path.Combine(videoFolderPath, currentGame.Id + ".zip");
-			if (FileWrapper.Exists(text))
+			string filePath = Path.Combine(videoFolderPath, currentGame.Id + ".zip");
+			if (FileWrapper.Exists(filePath))
 			{
 				ShowButton(buttonPlay, false);
 				GuiTournamentLoading.Instance.Show();
 				// The reader reports the frame count through this callback. Update picks up the
 				// flag, hides the loading indicator and starts the player.
-				VideoFileReader.StartRead(text, delegate(int countFrames)
+				VideoFileReader.StartRead(filePath, delegate(int countFrames)
 				{
 					isStartVideoPlayer = true;
 					countVideoFrames = countFrames;
@@ -349,8 +348,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 			missionDescriptionVideo.VideoHeader = VideoFileReader.Header;
 			missionDescriptionVideo.CountFrames = countVideoFrames;
 			missionDescriptionVideo.FilePath = Path.Combine(videoFolderPath, currentGame.Id + ".zip");
-			MissionDescriptionVideo missionDescription = missionDescriptionVideo;
-			PlayerFactory.LoadTraining(missionDescription, 0);
+			PlayerFactory.LoadTraining(missionDescriptionVideo, 0);
 		}
 		else
 		{
@@ -369,12 +367,12 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 			Vector3 localPosition = anchorResults.localPosition;
 			if (!isPagingAnimation)
 			{
-				float num = -700f * (float)currentPage;
+				float pageX = -PageWidth * (float)currentPage;
 				// A drag more than 50 units past the current page's offset moves exactly one page,
 				// clamped to the first and last page.
-				if (Mathf.Abs(num - localPosition.x) > 50f)
+				if (Mathf.Abs(pageX - localPosition.x) > PagingDelta)
 				{
-					if (localPosition.x < num)
+					if (localPosition.x < pageX)
 					{
 						currentPage++;
 						if (currentPage >= countPages)
@@ -395,17 +393,17 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 				}
 			}
 			// Page n rests at x = -700 * n, so page 2 sits at -1400.
-			float num2 = -700f * (float)currentPage;
-			if (Mathf.Abs(localPosition.x - num2) > 0.1f)
+			float targetX = -PageWidth * (float)currentPage;
+			if (Mathf.Abs(localPosition.x - targetX) > 0.1f)
 			{
 				// Eases toward the target at three times the remaining distance per second, at
 				// least 1 unit per frame, rounded to whole units so it settles exactly.
-				float num3 = (num2 - localPosition.x) * 3f * Time.unscaledDeltaTime;
-				if (Mathf.Abs(num3) < 1f)
+				float step = (targetX - localPosition.x) * 3f * Time.unscaledDeltaTime;
+				if (Mathf.Abs(step) < 1f)
 				{
-					num3 = Mathf.Sign(num3);
+					step = Mathf.Sign(step);
 				}
-				localPosition.x += num3;
+				localPosition.x += step;
 				localPosition.x = Mathf.Round(localPosition.x);
 				anchorResults.localPosition = localPosition;
 			}
@@ -414,9 +412,9 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 		{
 			isPagingAnimation = false;
 		}
-		float num4 = anchorResults.localPosition.x - anchorPosition.x;
+		float deltaX = anchorResults.localPosition.x - anchorPosition.x;
 		// The camera turns by a tenth of this frame's horizontal page movement.
-		GuiMenuCameraHelper.RotateCamera(num4 * 0.1f);
+		GuiMenuCameraHelper.RotateCamera(deltaX * 0.1f);
 		anchorPosition = anchorResults.localPosition;
 	}
 
@@ -427,8 +425,8 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 		if (!isDestroy)
 		{
 			base.transform.FindChild("Label Start Time").GetComponent<UILabel>().text = string.Empty;
-			string text = Path.Combine(videoFolderPath, currentGame.Id + ".zip");
-			if (!FileWrapper.Exists(text))
+			string filePath = Path.Combine(videoFolderPath, currentGame.Id + ".zip");
+			if (!FileWrapper.Exists(filePath))
 			{
 				ShowButton(buttonDownload, true);
 			}
@@ -439,7 +437,7 @@ public class GuiTournamentViewGameResult : MonoBehaviour
 		}
 	}
 
-	private void VideoDownloadingError(string obj)
+	private void VideoDownloadingError(string error)
 	{
 		if (!isDestroy)
 		{

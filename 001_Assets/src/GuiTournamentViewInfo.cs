@@ -172,20 +172,20 @@ public class GuiTournamentViewInfo : MonoBehaviour
         baseTransform = transform;
 
         LoadPlayerListButton(tournament);
-        var btnRefresh = baseTransform.FindChild("Button Players").GetComponent<ButtonBehavior>();
+        var btnPlayers = baseTransform.FindChild("Button Players").GetComponent<ButtonBehavior>();
         // Handlers are removed before adding so repeated loads never subscribe twice and one click
         // never fires twice.
-        btnRefresh.ButtonClickEvent -= OnButtonPlayersClick;
-        btnRefresh.ButtonClickEvent += OnButtonPlayersClick;
-        // No players button for History or Ended tournaments.
-        btnRefresh.gameObject.SetActive(tournament.Status != TournamentStatus.Finished && tournament.Status != TournamentStatus.CancelledNotEnoughPlayers);
+        btnPlayers.ButtonClickEvent -= OnButtonPlayersClick;
+        btnPlayers.ButtonClickEvent += OnButtonPlayersClick;
+        // No players button for Finished or CancelledNotEnoughPlayers tournaments.
+        btnPlayers.gameObject.SetActive(tournament.Status != TournamentStatus.Finished && tournament.Status != TournamentStatus.CancelledNotEnoughPlayers);
 
-        var btnPress = baseTransform.FindChild("Button Tree").GetComponent<ButtonBehavior>();
-        btnPress.ButtonClickEvent -= OnButtonTreeClick;
-        btnPress.ButtonClickEvent += OnButtonTreeClick;
-        // The tree button is hidden for Ended and WaitingForRegistration, and whenever
+        var btnTree = baseTransform.FindChild("Button Tree").GetComponent<ButtonBehavior>();
+        btnTree.ButtonClickEvent -= OnButtonTreeClick;
+        btnTree.ButtonClickEvent += OnButtonTreeClick;
+        // The tree button is hidden for CancelledNotEnoughPlayers and Created, and whenever
         // NextRoundLevel is 10 or more.
-        btnPress.gameObject.SetActive(tournament.Status != TournamentStatus.CancelledNotEnoughPlayers && tournament.Status != TournamentStatus.Created && tournament.NextRoundLevel < 10);
+        btnTree.gameObject.SetActive(tournament.Status != TournamentStatus.CancelledNotEnoughPlayers && tournament.Status != TournamentStatus.Created && tournament.NextRoundLevel < 10);
 
         // Hidden by default. LoadRequirements shows it again only when the required helicopter is
         // missing during registration.
@@ -289,7 +289,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills the winners footer for History tournaments only. The three players are reset first, so
+    /// Fills the winners footer for Finished tournaments only. The three players are reset first, so
     /// avatar clicks do nothing for other tournaments or when the data is incomplete.
     /// </summary>
     private void LoadFooter()
@@ -443,7 +443,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// In History the label shows the player count, even 0, and stays blank when Players is null.
+    /// When Finished the label shows the player count, even 0, and stays blank when Players is null.
     /// Otherwise an empty or missing list shows the localized "players list" text instead of a
     /// count.
     /// </summary>
@@ -504,7 +504,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Null region shows the combined flag. Asia and AsiaEast share a flag, and any other region
+    /// Null region shows the combined flag. Asia and Japan share a flag, and any other region
     /// falls back to the EU flag.
     /// </summary>
     private void LoadRegion(Transform trans)
@@ -540,7 +540,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
 
     /// <summary>
     /// Builds the requirements list as NGUI colour-tagged lines: red [FF1313] for unmet, white
-    /// [F0F0F0] for met. History tournaments are always white. With no requirements it returns
+    /// [F0F0F0] for met. Finished tournaments are always white. With no requirements it returns
     /// without touching the label.
     /// </summary>
     private void LoadRequirements()
@@ -592,7 +592,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
                 string white = "[F0F0F0]";
                 string color;
 
-                // && binds tighter than ||, so this reads History || (min && max).
+                // && binds tighter than ||, so this reads Finished || (min && max).
                 if (currentTournament.Status == TournamentStatus.Finished || CheckMinExperience((int) currentTournament.Requirements.MinExperience) && CheckMaxExperience((int) currentTournament.Requirements.MaxExperience))
                 {
                     color = white;
@@ -756,7 +756,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
             }
         }
 
-        // A test-drive helicopter switches the panel to the test-drive layout, except in History.
+        // A test-drive helicopter switches the panel to the test-drive layout, except when Finished.
         // LoadTime's ShowDefaultInfo runs before this, so the switch takes effect.
         if (currentTournament.Requirements.IsHelicopterTestDrive ?? false)
         {
@@ -965,7 +965,7 @@ public class GuiTournamentViewInfo : MonoBehaviour
             GuiTournamentLocalizer.LocalizeLabel(testDriveTimeLabel, LocalizationKey.InProgress);
             break;
 
-            // History, Ended and any other status show only the start date.
+            // Finished, CancelledNotEnoughPlayers and any other status show only the start date.
             default:
             ShowHistoryInfo();
             var timeLabel = objectHistoryInfo.transform.FindChild("Label Time").GetComponent<UILabel>();

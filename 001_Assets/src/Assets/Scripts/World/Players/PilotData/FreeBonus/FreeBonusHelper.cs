@@ -28,8 +28,7 @@ namespace Assets.Scripts.World.Players.PilotData.FreeBonus
         /// </summary>
         public static FreeBonusBase GetBonus(FreeBonus freeBonus)
         {
-            FreeBonusBase freeBonusBase = Profile.Pilot.FreeBonuses.FirstOrDefault(bonus => bonus.FreeBonus == freeBonus);
-            return freeBonusBase;
+            return Profile.Pilot.FreeBonuses.FirstOrDefault(bonus => bonus.FreeBonus == freeBonus);
         }
 
         public static bool IsBonusTaken(FreeBonus freeBonus)
