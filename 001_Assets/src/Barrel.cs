@@ -27,7 +27,7 @@ public class Barrel : PhotonUnityBehaviour
     private ParticleSystem particleSystem;
     public float emissionTimeOut = 2;
 
-    public delegate void ExplosionEvent(Barrel b, int hitPlayerId);
+    public delegate void ExplosionEvent(Barrel barrel, int hitPlayerId);
 
     public event ExplosionEvent Exploded;
 

@@ -972,8 +972,7 @@ public class GameContent : UnityBehaviour
 		{
 			// Flattens the water mesh vertically. Prefabs without a "water" child keep their
 			// scale.
-			var ls = new Vector3( t.localScale.x, 0.001f, t.localScale.z );
-			t.localScale = ls;
+			t.localScale = new Vector3( t.localScale.x, 0.001f, t.localScale.z );
 		}
 		WaterReflectionHelper.ChangeWaterReflectionLevel( Profile.ProfileData.WaterReflectionLevel );
 	}

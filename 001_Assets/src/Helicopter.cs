@@ -372,10 +372,10 @@ public class Helicopter : UnityBehaviour
 
         if (this.IsLocal && this.HelicopterInfo.AutoAimingRockets > 0)
         {
-            Vector3 forward;
             Vector3 start;
-            this.Model.CalculateStartAndForwardForRocket(ref this.isLeftRocket, out forward, out start);
-            ProjectileFactory.FireRocketWithAutoAiming(ProjectileType.RocketWithAutoAiming, forward, start, this.UserOrderNamber, this.HelicopterInfo.AutoAimingRocketDamage, 300f, target != null ? target.UserOrderNamber : 0);
+            Vector3 forward;
+            this.Model.CalculateStartAndForwardForRocket(ref this.isLeftRocket, out start, out forward);
+            ProjectileFactory.FireRocketWithAutoAiming(ProjectileType.RocketWithAutoAiming, start, forward, this.UserOrderNamber, this.HelicopterInfo.AutoAimingRocketDamage, 300f, target != null ? target.UserOrderNamber : 0);
             this.HelicopterInfo.AutoAimingRockets--;
         }
     }
@@ -388,10 +388,10 @@ public class Helicopter : UnityBehaviour
         if (this.IsLocal && this.HelicopterInfo.AutoAimingRockets > 0)
         {
             this.HelicopterInfo.AutoAimingRockets--;
-            Vector3 forward;
             Vector3 start;
-            this.Model.CalculateStartAndForwardForRocket(ref this.isLeftRocket, out forward, out start);
-            ProjectileFactory.FireRocketWithAutoAiming(ProjectileType.RocketWithAutoAiming, forward, start, this.UserOrderNamber, this.HelicopterInfo.AutoAimingRocketDamage, 300f, target != null ? target.UserId : 0);
+            Vector3 forward;
+            this.Model.CalculateStartAndForwardForRocket(ref this.isLeftRocket, out start, out forward);
+            ProjectileFactory.FireRocketWithAutoAiming(ProjectileType.RocketWithAutoAiming, start, forward, this.UserOrderNamber, this.HelicopterInfo.AutoAimingRocketDamage, 300f, target != null ? target.UserId : 0);
         }
     }
 
@@ -400,10 +400,10 @@ public class Helicopter : UnityBehaviour
         if (ArmoryManager.CountGun > 0 || !IsLocal)
         {
             this.HelicopterInfo.Bullets--;
-            Vector3 forward;
             Vector3 start;
-            this.Model.CalculateStartAndForwardForBullet(ref this.isLeftBullet, out forward, out start, this.ArmoryBullet);
-            ProjectileFactory.FireBullet(forward, start, this.UserOrderNamber, this.HelicopterInfo.BulletDamage, 2000f, (int)this.ArmoryBullet);
+            Vector3 forward;
+            this.Model.CalculateStartAndForwardForBullet(ref this.isLeftBullet, out start, out forward, this.ArmoryBullet);
+            ProjectileFactory.FireBullet(start, forward, this.UserOrderNamber, this.HelicopterInfo.BulletDamage, 2000f, (int)this.ArmoryBullet);
         }
     }
 
@@ -491,10 +491,10 @@ public class Helicopter : UnityBehaviour
         if (ArmoryManager.CountRocket > 0 || !IsLocal)
         {
             this.HelicopterInfo.Rockets--;
-            Vector3 forward;
             Vector3 start;
-            this.Model.CalculateStartAndForwardForRocket(ref this.isLeftRocket, out forward, out start);
-            ProjectileFactory.FireRocket(forward, start, this.UserOrderNamber, this.HelicopterInfo.RocketDamage, 800f, (int)this.ArmoryRocket);
+            Vector3 forward;
+            this.Model.CalculateStartAndForwardForRocket(ref this.isLeftRocket, out start, out forward);
+            ProjectileFactory.FireRocket(start, forward, this.UserOrderNamber, this.HelicopterInfo.RocketDamage, 800f, (int)this.ArmoryRocket);
         }
     }
 
@@ -1583,16 +1583,16 @@ public class Helicopter : UnityBehaviour
     public void SharpMoveDownAction()
     {
         RaycastHit hit;
-        bool wasHit = true;
+        bool noHit = true;
         if (Physics.Raycast(this.Model.Body.position, Vector3.down, out hit, 75f, 1 << 4))
         {
             this.PhysicsControlAxis.CalmSpeed = 3f;
             this.PhysicsControlAxis.Vertical = (-hit.distance * 7 / 75);
             this.HelicopterInfo.Energy = 0;
-            wasHit = false;
+            noHit = false;
         }
         
-        if(wasHit)
+        if(noHit)
         {
             this.PhysicsControlAxis.CalmSpeed = 3f;
             this.PhysicsControlAxis.Vertical = -10;

@@ -229,17 +229,17 @@ public class PlayerFactory : UnityBehaviour
 	/// </returns>
 	public static Dictionary<int, Helicopter> GetHelicoptersDictionary()
 	{
-		Dictionary<int, Helicopter> helicopterses = new Dictionary<int, Helicopter>();
+		Dictionary<int, Helicopter> helicoptersByUserId = new Dictionary<int, Helicopter>();
 		foreach (Helicopter helicopter in GetHelicoptersList())
 		{
 			// The first helicopter per user id is kept; later duplicates are ignored.
-			if (!helicopterses.ContainsKey(helicopter.UserOrderNamber))
+			if (!helicoptersByUserId.ContainsKey(helicopter.UserOrderNamber))
 			{
-				helicopterses.Add(helicopter.UserOrderNamber, helicopter);
+				helicoptersByUserId.Add(helicopter.UserOrderNamber, helicopter);
 			}
 		}
 
-		return helicopterses;
+		return helicoptersByUserId;
 	}
 
 	/// <summary>
@@ -460,28 +460,28 @@ public class PlayerFactory : UnityBehaviour
 	/// <summary>
 	/// The helicopter created.
 	/// </summary>
-	/// <param name="h">
-	/// The h.
+	/// <param name="helicopter">
+	/// The helicopter.
 	/// </param>
-	public static void HelicopterCreated(Helicopter h)
+	public static void HelicopterCreated(Helicopter helicopter)
 	{
 		lock (ActiveHelicopters)
 		{
-			ActiveHelicopters.Add(h);
+			ActiveHelicopters.Add(helicopter);
 		}
 	}
 
 	/// <summary>
 	/// The helicopter destroyed.
 	/// </summary>
-	/// <param name="h">
-	/// The h.
+	/// <param name="helicopter">
+	/// The helicopter.
 	/// </param>
-	public static void HelicopterDestroyed(Helicopter h)
+	public static void HelicopterDestroyed(Helicopter helicopter)
 	{
 		lock (ActiveHelicopters)
 		{
-			ActiveHelicopters.Remove(h);
+			ActiveHelicopters.Remove(helicopter);
 		}
 	}
 
@@ -711,8 +711,7 @@ public class PlayerFactory : UnityBehaviour
 	public static List<MActor> GetVisibleActors(Team team)
 	{
 		List<MActor> visibleHelicopters = new List<MActor>();
-		List<MActor> h1 = PlayerFactory.GetActorsList(null,null);
-		foreach (MActor helicopter in h1)
+		foreach (MActor helicopter in PlayerFactory.GetActorsList(null,null))
 		{
 			if (helicopter != null)
 			{
@@ -972,8 +971,7 @@ public class PlayerFactory : UnityBehaviour
 
 	private static List<MActor> GetVisibleActors()
 	{
-		List<MActor> h1 = PlayerFactory.GetActorsList(null, null);
-		return h1.Where(h => h != null).ToList();
+		return PlayerFactory.GetActorsList(null, null).Where(h => h != null).ToList();
 	}
 
 	private static void LoadMenuLevelForCurrentUser()

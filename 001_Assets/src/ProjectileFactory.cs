@@ -234,11 +234,11 @@ public class ProjectileFactory : UnityBehaviour
 
         if (enoughObjects)
         {
-            int tmp;
+            int indexOfPair;
             // An idle effect of this kind is reused first, and a new one is made only if none is
-            // idle. Either way tmp indexes the matching timeout list.
-            var hitEffectObject = GetRocketEffect(isWater, armoryItem, out tmp)
-                ?? CreateNewRocketEffect(isWater, armoryItem, out tmp);
+            // idle. Either way indexOfPair indexes the matching timeout list.
+            var hitEffectObject = GetRocketEffect(isWater, armoryItem, out indexOfPair)
+                ?? CreateNewRocketEffect(isWater, armoryItem, out indexOfPair);
             if (hitEffectObject != null)
             {
                 hitEffectObject.transform.position = point;
@@ -247,7 +247,7 @@ public class ProjectileFactory : UnityBehaviour
                 var cacheToUse = isWater
                     ? RocketHitEffectsCacheWaterTimeouts
                     : RocketHitEffectsCacheTimeouts;
-                cacheToUse[tmp] = ps.duration;
+                cacheToUse[indexOfPair] = ps.duration;
                 SetActiveWithAllChild(hitEffectObject, true);
                 ps.Play(true);
             }
@@ -738,7 +738,7 @@ public class ProjectileFactory : UnityBehaviour
             CorrectExplosionPosition(projectileId, ref position);
 
             ProjectileBase projectile;
-            GameObject nuclearExplosion1 = null;
+            GameObject nuclearExplosion = null;
             if (Projectiles.TryGetValue(projectileId, out projectile)
                 && projectile.ArmoryItemType == ArmoryItem.MissileNuclear)
             {
@@ -746,10 +746,10 @@ public class ProjectileFactory : UnityBehaviour
                 {
                     if (!effObj.activeInHierarchy)
                     {
-                        nuclearExplosion1 = effObj;
-                        nuclearExplosion1.transform.position = position;
+                        nuclearExplosion = effObj;
+                        nuclearExplosion.transform.position = position;
                         var effect = effObj.GetComponent<AtomicBombEffect>();
-                        nuclearExplosion1.SetActive(true);
+                        nuclearExplosion.SetActive(true);
 
                         AudioManager.Play(AudioEvent.NucleareMissile, 1, 1.5f);
 
@@ -766,21 +766,21 @@ public class ProjectileFactory : UnityBehaviour
                 // A new nuclear effect is created only while fewer than
                 // MaxNucleareHitEffectsObjects exist. When all 8 are playing, no nuclear effect is
                 // shown for this hit.
-                if (nuclearExplosion1 == null
+                if (nuclearExplosion == null
                     && RocketNuclearHitCache.Count < MaxNucleareHitEffectsObjects)
                 {
-                    nuclearExplosion1 = (GameObject)Instantiate(
+                    nuclearExplosion = (GameObject)Instantiate(
                             GetExplosionByArmoryItem(projectile.ArmoryItemType),
                             position,
                             Quaternion.identity);
 
                     AudioManager.Play(AudioEvent.NucleareMissile, 1, 1.5f);
-                    RocketNuclearHitCache.Add(nuclearExplosion1);
+                    RocketNuclearHitCache.Add(nuclearExplosion);
 
                     // Falls back to 8 seconds when the prefab has no AtomicBombEffect to supply
                     // Max.
                     var timeout = 8f;
-                    var effect = nuclearExplosion1.GetComponent<AtomicBombEffect>();
+                    var effect = nuclearExplosion.GetComponent<AtomicBombEffect>();
                     if (effect != null)
                     {
                         effect.OwnerId = projectile.PlayerId;
@@ -998,13 +998,12 @@ public class ProjectileFactory : UnityBehaviour
 
         for (int i = 0; i < RocketHitEffectsCache.Count; i++)
         {
-            var ef = RocketHitEffectsCache[i];
-            if (ef.Value.activeInHierarchy)
+            var pair = RocketHitEffectsCache[i];
+            if (pair.Value.activeInHierarchy)
             {
                 RocketHitEffectsCacheTimeouts[i] -= Time.unscaledDeltaTime;
                 if (RocketHitEffectsCacheTimeouts[i] < 0)
                 {
-                    var pair = RocketHitEffectsCache[i];
                     SetActiveWithAllChild(pair.Value, false);
                 }
             }

@@ -40,9 +40,9 @@ public class Rocket : ClientProjectileBase
 
     protected override void Update()
     {
-        Vector3 cameraToRocketSegment = (this.CameraTransform.position - this.Transform.position).normalized;
+        Vector3 rocketToCameraDirection = (this.CameraTransform.position - this.Transform.position).normalized;
         // Turns the tail toward the camera so the trail faces the viewer.
-        Vector3 newForward = Vector3.RotateTowards(this.Transform.forward, cameraToRocketSegment, Mathf.PI / 2.0f, 0.0f);
+        Vector3 newForward = Vector3.RotateTowards(this.Transform.forward, rocketToCameraDirection, Mathf.PI / 2.0f, 0.0f);
 
         BodyTransform.localRotation = Quaternion.LookRotation(Vector3.forward, newForward);
 

@@ -19,10 +19,10 @@ public class ShuttleStartCollider : UnityBehaviour
                 var grandParent = parent.parent;
                 if (grandParent != null)
                 {
-                    var trasform = grandParent.parent;
-                    if (trasform != null)
+                    var greatGrandParent = grandParent.parent;
+                    if (greatGrandParent != null)
                     {
-                        var vehicle = trasform.gameObject.GetComponent<Helicopter>();
+                        var vehicle = greatGrandParent.gameObject.GetComponent<Helicopter>();
                         if (vehicle != null)
                         {
                             vehicle.Hit(0, 1000, 0, ProjectileType.ExplosionWave);

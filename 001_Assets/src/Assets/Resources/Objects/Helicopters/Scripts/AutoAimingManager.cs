@@ -179,7 +179,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                     continue;
 
                 Vector3 pos = helicopter.Model.Body.position;
-                Transform ct = camera.transform;
+                Transform cameraTransform = camera.transform;
                 Vector3 point = camera.WorldToScreenPoint(pos);
                 point.z = 0;
                 // Only helicopters within a screen radius of 65 UI-scaled pixels from the centre
@@ -191,22 +191,19 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
 
                 // Also requires the target to be within 65 degrees of camera forward; this rejects
                 // points behind the camera that still project near the centre.
-                if (Vector3.Angle(ct.forward, pos - ct.position) >= 65)
+                if (Vector3.Angle(cameraTransform.forward, pos - cameraTransform.position) >= 65)
                     continue;
 
-                Vector3 forhit = pos - ct.position;
-                Vector3 pos1 = ct.position;
-
-                if (!PlayerFactory.IsHelicopterVisible(pos1, forhit))
+                if (!PlayerFactory.IsHelicopterVisible(cameraTransform.position, pos - cameraTransform.position))
                     continue;
 
-                float dist = (pos - ct.position).magnitude;
+                float dist = (pos - cameraTransform.position).magnitude;
 
                 // Only the default missile uses the base range; every other missile scales it by
                 // the coefficient.
-                float MaxAutoAimingDistanceKoek = ArmoryManager.SelectedMissile == ArmoryItem.MissileDefault ? Options.MaxAutoAimingDistance : Options.MaxAutoAimingDistance * Options.MaxAutoAimingDistanceKoefficient;
+                float maxAutoAimingDistance = ArmoryManager.SelectedMissile == ArmoryItem.MissileDefault ? Options.MaxAutoAimingDistance : Options.MaxAutoAimingDistance * Options.MaxAutoAimingDistanceKoefficient;
 
-                if (dist < MaxAutoAimingDistanceKoek)
+                if (dist < maxAutoAimingDistance)
                 {
                     // The current target wins over any nearer one as long as it still qualifies,
                     // in range included, so the lock does not jump between targets.

@@ -93,10 +93,9 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                     {
                         if (GuiTournamentUpdater.CurrentTournament.Requirements.HelicopterModelType.HasValue)
                         {
-                            var modelTypeTournamentNullable = GuiTournamentUpdater.CurrentTournament.Requirements.HelicopterModelType;
-                            var modelTypeTournament = modelTypeTournamentNullable.Value;
+                            var modelTypeTournament = GuiTournamentUpdater.CurrentTournament.Requirements.HelicopterModelType.Value;
 
-                            if ((int)modelTypeTournament != (int)modelType)
+                            if (modelTypeTournament != (int)modelType)
                             {
                                 Type = (HelicopterModelType)modelTypeTournament;
                                 // Index 1 of the possible skin list is used; the list must hold at
@@ -1162,7 +1161,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                                 }
 
 
-                                var isAutoRepairEnabled = false;
+                                var isTargetLocked = false;
 
                                 if (isHeliFound)
                                 {
@@ -1185,7 +1184,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                                         var crossHairPoint = closest.Model.Body.position + velocityVector * flyingTime;
 
                                         SetCrossHairPoint(crossHairPoint);
-                                        isAutoRepairEnabled = true;
+                                        isTargetLocked = true;
                                     }
                                     else
                                     {
@@ -1213,7 +1212,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                                     }
                                 }
 
-                                GuiManager.Instance.UpdateCrossHairTargetLocked(isAutoRepairEnabled);
+                                GuiManager.Instance.UpdateCrossHairTargetLocked(isTargetLocked);
 
                                 updateCrossHairTimer.ResetTimer();
                             }
@@ -1285,7 +1284,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                                     }
                                 }
 
-                                var isAutoRepairEnabled = false;
+                                var isTargetLocked = false;
 
                                 if (isActorFound)
                                 {
@@ -1294,10 +1293,8 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                                     // lead.
                                     if ((distToActor < 1500.0f && distToActor * closestScreen < 10000.0f) && helicopter.HelicopterModelTypeData.IsAutocorrectCrosshair)
                                     {
-                                        var crossHairPoint = closest.transform.position;
-
-                                        SetCrossHairPoint(crossHairPoint);
-                                        isAutoRepairEnabled = true;
+                                        SetCrossHairPoint(closest.transform.position);
+                                        isTargetLocked = true;
                                     }
                                     else
                                     {
@@ -1320,7 +1317,7 @@ namespace Assets.Resources.Objects.Helicopters.Scripts
                                     }
                                 }
 
-                                GuiManager.Instance.UpdateCrossHairTargetLocked(isAutoRepairEnabled);
+                                GuiManager.Instance.UpdateCrossHairTargetLocked(isTargetLocked);
 
                                 updateCrossHairForActorsTimer.ResetTimer();
                             }
