@@ -567,7 +567,7 @@ public static class GuiMenuInGameMultiplayerRoundResult
 
     private static void DrawResultListOnSliderForTournament()
     {
-        var c = 0;
+        var rowIndex = 0;
         var items = 0;
 
         // Sorting by rating, highest first, sets the places: an entry's position after this sort
@@ -596,12 +596,12 @@ public static class GuiMenuInGameMultiplayerRoundResult
 
             if (tournamentCurrentGameResult.UserId == mineUserId)
             {
-                SetGoodGame(c + 1, roundResults.Count);
+                SetGoodGame(rowIndex + 1, roundResults.Count);
                 needToShowItemAsPlayer = true;
 
                 tournamentLevel = TournamentRoundLevel;
                 // Places are 1-based: the first entry after sorting is place 1.
-                tournamentMyPlace = c + 1;
+                tournamentMyPlace = rowIndex + 1;
                 // The cap is drawn in the final round for every place, and in the semi-final only
                 // for place 3.
                 needToDrawTournamentCapOnMe = (tournamentLevel == 1)
@@ -715,24 +715,24 @@ public static class GuiMenuInGameMultiplayerRoundResult
 
 			// For the local player the same flag is passed three times, so the row is drawn big,
 			// highlighted and with its reward line.
-			Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw.DrawStatisticsItem(userID, userFBId, gameCenterUserId, needToShowItemAsPlayer, needToShowItemAsPlayer, items, (c + 1).ToString(), rank,
+			Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw.DrawStatisticsItem(userID, userFBId, gameCenterUserId, needToShowItemAsPlayer, needToShowItemAsPlayer, items, (rowIndex + 1).ToString(), rank,
                                                        userName, userColor, money, experience, tournamentCurrentGameResult.Frags,
                                                        tournamentCurrentGameResult.Deaths + tournamentCurrentGameResult.Crashes,
                                                        rewardStringLeftPart, rewardStringRightPart, needToShowRewardRank, heliType, needToShowItemAsPlayer,
                                                        needToDrawTournamentCapOnMe, label, tex, lastGold, rewardGold);
             items += step;
-            c++;
+            rowIndex++;
         }
     }
 
     private static void DrawResultListOnSliderForMultiplayer()
     {
-        var c = 0;
+        var rowIndex = 0;
         var items = 0;
 
         foreach (var kvp in roundResults)
         {
-            var userIDString = kvp.Key;
+            var userId = kvp.Key;
             var result = kvp.Value;
             var needToShowItemAsPlayer = false;
 
@@ -743,9 +743,9 @@ public static class GuiMenuInGameMultiplayerRoundResult
 
             // Keys of roundResults are compared with the local helicopter's order number found in
             // Initialize, so keys must use that numbering.
-            if (userIDString == mineUserId)
+            if (userId == mineUserId)
             {
-                SetGoodGame(c + 1, roundResults.Count);
+                SetGoodGame(rowIndex + 1, roundResults.Count);
                 needToShowItemAsPlayer = true;
                 rank = Profile.Pilot.Rank;
                 step = Irrelevant.Assets.Scripts.GuiMenu.Consts.StatisticsItemBigHeight;
@@ -768,11 +768,11 @@ public static class GuiMenuInGameMultiplayerRoundResult
 
 			// Unlike the tournament list, rows follow the dictionary's enumeration order, and the
 			// shown place number is just that position.
-			Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw.DrawStatisticsItem(result.ProfileUserId, result.FacebookUserId, result.GameCenterUserId, needToShowItemAsPlayer, needToShowItemAsPlayer, items, (c + 1).ToString(), rank,
+			Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon.Draw.DrawStatisticsItem(result.ProfileUserId, result.FacebookUserId, result.GameCenterUserId, needToShowItemAsPlayer, needToShowItemAsPlayer, items, (rowIndex + 1).ToString(), rank,
                                                         result.UserName, result.UserColor, result.Money, (int)result.Experience, result.HitCount, result.DeathCount,
                                                         rewardStringLeftPart, rewardStringRightPart, needToShowRewardRank, result.HelicopterModel);
             items += step;
-            c++;
+            rowIndex++;
         }
     }
 

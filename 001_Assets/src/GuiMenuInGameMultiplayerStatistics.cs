@@ -158,8 +158,8 @@ public static partial class GuiMenuInGameMultiplayerStatistics
             return;
         }
 
-        Team leftTeam;
-        var table = GameContent.Instance.PlayersRating.GetRatingTable(out leftTeam);
+        Team winTeam;
+        var table = GameContent.Instance.PlayersRating.GetRatingTable(out winTeam);
 
         if (table == null)
         {
@@ -184,10 +184,8 @@ public static partial class GuiMenuInGameMultiplayerStatistics
         DrawListOnSlider(table);
         Slider.EndSlider();
 
-        var yByY = Consts.MainWindowSmallLeftNotScaleFrom;
-        var xByY = Consts.MainWindowSmallTopNotScaleFrom;
         // The scroll bar is drawn after EndSlider, just right of the table, so it is not clipped
         // or scrolled with the content.
-        Slider.DrawVerticalScrollBar(left + width, 71, height, yByY, xByY);
+        Slider.DrawVerticalScrollBar(left + width, 71, height, Consts.MainWindowSmallLeftNotScaleFrom, Consts.MainWindowSmallTopNotScaleFrom);
     }
 }

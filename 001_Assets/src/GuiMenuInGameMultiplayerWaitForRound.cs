@@ -136,9 +136,9 @@ public static class GuiMenuInGameMultiplayerWaitForRound
 
         var width = 300;
         var height = 100;
-        var plusLeft = 8;
+        var textTopOffset = 8;
         var text = helicopter.UserName;
-        box = RectHelper.CreateScaledRect(ScaleType.ScalePosition, 10, top + plusLeft, width, height);
+        box = RectHelper.CreateScaledRect(ScaleType.ScalePosition, 10, top + textTopOffset, width, height);
         
         var style = StyleHelper.LabelStyle;
         style.normal.textColor = isSelected ? ColorHelper.AlmostWhiteColor : ColorHelper.LightBlueColor;
@@ -163,8 +163,7 @@ public static class GuiMenuInGameMultiplayerWaitForRound
 
     private static void OnSelectCamera(object[] objects)
     {
-        var helicopter = (Helicopter)objects[0];
-        helicopterToView = helicopter;
+        helicopterToView = (Helicopter)objects[0];
         GameContent.SetCameraView(helicopterToView);
     }
 }

@@ -120,9 +120,9 @@ public static class GuiMenuMultiplayer
 
         // The Create button is shown only when the pilot's experience reaches the minimum for
         // RankHelper.MinRankForCreatingPersonalServers.
-        bool MinRankForCreatingServers = Profile.Pilot.Experience >= RankHelper.GetMinExperienceForRank(RankHelper.MinRankForCreatingPersonalServers);
+        bool hasMinRankForCreatingServers = Profile.Pilot.Experience >= RankHelper.GetMinExperienceForRank(RankHelper.MinRankForCreatingPersonalServers);
 
-        if (MinRankForCreatingServers)
+        if (hasMinRankForCreatingServers)
         {
             GuiMenuCommon.Draw.DrawRightLeftButtonOnMainWindow(OnCreateClick, null, createText, leftDisabled: false, applyLeftOffset:false);
         }
@@ -476,13 +476,13 @@ public static class GuiMenuMultiplayer
             {
                 listOfServers = new List<ServerInformation>();
                 CountOfUnfilledServers = 0;
-                foreach (ServerInformation group in PhotonNetworkManager.UserServers)
+                foreach (ServerInformation server in PhotonNetworkManager.UserServers)
                 {
-                    if (!group.HasMaxConnections)
+                    if (!server.HasMaxConnections)
                     {
                         CountOfUnfilledServers++; 
                     }
-                    listOfServers.Add(group);
+                    listOfServers.Add(server);
                 }
                 Sort();
                 return listOfServers;

@@ -142,8 +142,8 @@ public class MissionDefenceMain : MissionStateBase
 
 	private void LoadBase()
 	{
-		// Must stay at the same point as basePosition, where the destruction explosion is spawned.
-		var obj = InstantiateObject("Objects/Missions/Prefabs/base", new Vector3(390, 90, -35), Quaternion.identity);
+		// Placed at basePosition, where the destruction explosion is spawned.
+		var obj = InstantiateObject("Objects/Missions/Prefabs/base", basePosition, Quaternion.identity);
 		mainTarget = obj.GetComponent<MainTargetObject>();
 		var health = 400000f / (int)MissionManager.MissionDescription.ComplexityDegree;
 		mainTarget.Init(MissionManager.NextMissionObjectIndex, Team.Team1, health, MissionManager, false);

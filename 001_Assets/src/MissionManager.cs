@@ -294,8 +294,8 @@ public class MissionManager : UnityBehaviour
 		var endEvent = "m_end_" + missionNumber + MissionDescription.Key + "_" + MissionDescription.ComplexityDegree;
 		var level = "lvl" + ((int)Profile.Pilot.Rank);
 		// Wear lost during the mission times 100. For example, wear going from 0.8 to 0.5 logs 30.
-		int gemsEarned = Mathf.RoundToInt((helicopterWear - Profile.Pilot.Helicopter.Wear) * 100.0f);
-		Assets.Plugins.Analytics.Analytics.LogEvent("Mission", endEvent, level, gemsEarned);
+		int wearLost = Mathf.RoundToInt((helicopterWear - Profile.Pilot.Helicopter.Wear) * 100.0f);
+		Assets.Plugins.Analytics.Analytics.LogEvent("Mission", endEvent, level, wearLost);
 	}
 
 	private void LogEventMissionWin()

@@ -82,7 +82,7 @@ public class MissionTutorialCalibrate : MissionStateBase
             isCalibrated = true;
             InitGuiTextures();
             PlayerFactory.GetMineHelicopter().ControlAxis.UnLockAxis(Irrelevant.Assets.Resources.Objects.Helicopters.Scripts.HelicopterControlAxis.AxisLock.ForwardAxis);
-            labelContent.text = labelContent.text = JoystickGameController.IsHasKnowPads ?
+            labelContent.text = JoystickGameController.IsHasKnowPads ?
                 Assets.Scripts.Localization.LocalizationManager.ToLocalizedString(Assets.Scripts.Localization.LocalizationKey.TutorialLeftStickForward) :
                 Assets.Scripts.Localization.LocalizationManager.ToLocalizedString(Assets.Scripts.Localization.LocalizationKey.TutorialKeyboardForward);
         }

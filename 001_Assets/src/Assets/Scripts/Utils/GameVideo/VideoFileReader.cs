@@ -77,7 +77,7 @@ namespace Assets.Scripts.Utils.GameVideo
                     {
                         lock (currentStream)
                         {
-                            int startFrame = position/100;
+                            int startFrame = position/VideoHelper.FramesInBlock;
                             // Leaves one offset after startFrame for the second block. With 3
                             // blocks there are 4 offsets; position 350 gives 3, clamped to 2.
                             if (startFrame + 1 >= videoFramePositions.Count)
@@ -96,7 +96,7 @@ namespace Assets.Scripts.Utils.GameVideo
                             }   
                             // Assumes each earlier block holds exactly 100 frames, as the writer
                             // flushes them.
-                            skippedFramesCount = startFrame*100;
+                            skippedFramesCount = startFrame*VideoHelper.FramesInBlock;
                             videoFrame = GetVideoFrameAtPosition(position);
                         }
                     }
@@ -290,7 +290,7 @@ namespace Assets.Scripts.Utils.GameVideo
                     } while (data != -1);
                     // One newline per line including the header: header plus 3 blocks gives 3 ×
                     // 100 = 300. The last block may be shorter, so this is an upper estimate.
-                    framesCount *= 100;
+                    framesCount *= VideoHelper.FramesInBlock;
                     string header = ReadBlock(0);
                     if (!string.IsNullOrEmpty(header))
                     {

@@ -16,7 +16,7 @@ namespace Assets.Scripts.Utils.GameVideo
     public static class VideoHelper
     {
         /// <summary>
-        /// The reader hard-codes 100 frames per block, so these must stay equal.
+        /// The reader splits the file into blocks of this size too.
         /// </summary>
         public const int FramesInBlock = 100;
         public const int VideoFps = 15;

@@ -168,7 +168,7 @@ namespace Assets.Scripts.World.Players
 				{
 					Map = Options.SelectedLevel,
 					ProtocolVersion = 1,
-					Framerate = 15,
+					Framerate = VideoHelper.VideoFps,
 					Players = AutoLoadedServer.TournamentGame.Players.ToDictionary(player => Parser.To<string>(player.UserId), player => player.PilotName)
 				});
 			}
@@ -667,9 +667,7 @@ namespace Assets.Scripts.World.Players
 			float diff = RankHelper.GetHelicopterExperienceMultiplier(opponentHelicopter.HelicopterModelType.GetValueOrDefault()) - RankHelper.GetHelicopterExperienceMultiplier(ownHelicopter.HelicopterModelType.GetValueOrDefault());
 			// Equal models give 2.51. A stronger opponent model raises the multiplier and a weaker
 			// one lowers it.
-			float multiplier = 2.51f + diff;
-
-			return multiplier;
+			return 2.51f + diff;
 		}
 
 		private float GetPlayerRating(int playerId)
@@ -680,8 +678,7 @@ namespace Assets.Scripts.World.Players
 
 		private Team GetWinTeam()
 		{
-			Team winTeam = Team.Undefined;
-			return winTeam;
+			return Team.Undefined;
 		}
 
 		private void InitializePlayer(int playerId)

@@ -237,16 +237,16 @@ namespace Irrelevant.Assets.Scripts.GUI
                     // set just above.
                     guiSliderParamerts.TexturePath = (playerId == mineHelicopterUserId) ? "Textures/ggui player name on" : "Textures/ggui player name";
 
-                    GuiLabel playerName1;
-                    GuiManager.Instance.InitGuiElement(out playerName1, guiSliderParamerts);
+                    GuiLabel playerNameLabel;
+                    GuiManager.Instance.InitGuiElement(out playerNameLabel, guiSliderParamerts);
 
                     // playersSliders maps player id to slot index. Slot order follows the order of
                     // playersRating at build time.
                     this.sliders[i] = guiSlider;
-                    this.names[i] = playerName1;
+                    this.names[i] = playerNameLabel;
                     this.playersSliders.Add(playerId, i);
 
-                    playerName1.Text = string.Format("{0}{1}", isVip ? "(VIP) " : string.Empty, playerName);
+                    playerNameLabel.Text = string.Format("{0}{1}", isVip ? "(VIP) " : string.Empty, playerName);
                     Logger.Log("add slider " + i);
                     Logger.Log("add slider for " + playerId);
                     i++;
@@ -768,13 +768,13 @@ namespace Irrelevant.Assets.Scripts.GUI
                             angle = -angle;
                         }
                         
-                        Quaternion distance = Quaternion.Euler(0, 0, angle);
+                        Quaternion rotation = Quaternion.Euler(0, 0, angle);
                         var localPoint = Vector2.up;
                         // Radar radius is 60 px for 2000 world units, and farther targets stay on
                         // the rim. For example, a target 1000 away is drawn 30 px from the centre,
                         // and one 5000 away at 60 px.
                         localPoint *= Mathf.Clamp01(diff.magnitude / 2000) * 60f;
-                        localPoint = distance * localPoint;
+                        localPoint = rotation * localPoint;
                         
                         // A point follows the visibility of its helicopter's model, so a hidden
                         // model is not revealed on the radar.
@@ -807,14 +807,14 @@ namespace Irrelevant.Assets.Scripts.GUI
 				var center = new Vector2(-90, -90 - 40 - 35f);
 				for (int i = 0; i < this.radarActors.Count; i++)
 				{
-					var helic = this.radarActors[i];
+					var actor = this.radarActors[i];
 					// Проверяем здесь, потому что вертолет может выйти из игры в процессе
-					if (helic._gameobject != null)
+					if (actor._gameobject != null)
 					{
 						// Same projection as UpdateRadarPosition: 2000 world units map to a 60 px
 						// radius around the same centre. Unlike helicopters, actor points are not
 						// tied to model visibility.
-						Vector3 diff = helic._gameobject.transform.position - Helicopter.MinePosition;
+						Vector3 diff = actor._gameobject.transform.position - Helicopter.MinePosition;
 						diff.y = 0;
 						
 						float angle = Vector3.Angle(mineVector, diff);
@@ -825,10 +825,10 @@ namespace Irrelevant.Assets.Scripts.GUI
 							angle = -angle;
 						}
 						
-						Quaternion distance = Quaternion.Euler(0, 0, angle);
+						Quaternion rotation = Quaternion.Euler(0, 0, angle);
 						var localPoint = Vector2.up;
 						localPoint *= Mathf.Clamp01(diff.magnitude / 2000) * 60f;
-						localPoint = distance * localPoint;
+						localPoint = rotation * localPoint;
 						
 						// с центром
 						this.radarActorsPoints[i].SetElementPosition(center + localPoint, new Vector2(1, 1), this.scale);
