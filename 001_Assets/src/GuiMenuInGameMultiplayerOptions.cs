@@ -1,5 +1,6 @@
 using Assets.Scripts.GuiMenu.Tools;
 using Assets.Scripts.Localization;
+using Irrelevant.Assets.Scripts.GuiMenu;
 using static Irrelevant.Assets.Scripts.GuiMenu.GuiMenuCommon;
 
 /// <summary>
@@ -46,6 +47,6 @@ public static class GuiMenuInGameMultiplayerOptions
 
 	private static void DrawOption(int row, LocalizationKey label, bool isChecked, Delegates.DelegateWithManyParameters onClick)
 	{
-		Draw.DrawCheckBox(isChecked, LocalizationManager.ToLocalizedString(label), 330, 150 + row * 60, onClick, null, 480, 320);
+		Draw.DrawCheckBox(isChecked, LocalizationManager.ToLocalizedString(label), 330, 150 + row * 60, onClick, null, Consts.MainWindowSmallLeftNotScaleFrom, Consts.MainWindowSmallTopNotScaleFrom);
 	}
 }

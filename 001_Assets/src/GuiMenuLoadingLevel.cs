@@ -51,7 +51,7 @@ public static class GuiMenuLoadingLevel
 	public static void OnGui()
 	{
 		Texture background = CommonGameObject.Instance.LoadingLevelTextures[NeedToDrawTournamentBack ? TournamentBackgroundTexture : BackgroundTexture];
-		Rect fullScreen = RectHelper.CreateScaledRect(ScaleType.ScalePositionAndSize, 0, 0, DeviceMultipliers.DefaultWidth, DeviceMultipliers.DefaultHeight, -1, -1);
+		Rect fullScreen = RectHelper.CreateScaledRect(ScaleType.ScalePositionAndSize, 0, 0, DeviceMultipliers.DefaultWidth, DeviceMultipliers.DefaultHeight, RectHelper.NoAnchor, RectHelper.NoAnchor);
 		GUI.DrawTexture(fullScreen, background);
 
 		GUIStyle style = StyleHelper.LabelStyle;

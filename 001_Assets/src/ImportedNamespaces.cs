@@ -1,4 +1,4 @@
-// Namespaces of the game's own code that first-commit files import (using directives) without using a
+// Namespaces of the game's own code that some files import (using directives) without using a
 // type from them. They are declared here so those imports resolve.
 
 namespace Assets.Resources.Objects.Missions.Scripts.MissionInitializeClasses.Trainings

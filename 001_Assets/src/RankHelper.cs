@@ -25,7 +25,7 @@ public static class RankHelper
 	};
 
 	/// <summary>
-	/// Plain names: the first commit names no text key for ranks.
+	/// Plain names: there is no text key for ranks.
 	/// </summary>
 	private static readonly string[] Names =
 	{

@@ -48,8 +48,8 @@ public static class UpgradeHelper
 	}
 
 	/// <summary>
-	/// The name of the parameter in the list of the helicopter's parameters. Plain names: the first
-	/// commit names no text key for them.
+	/// The name of the parameter in the list of the helicopter's parameters. Plain names: there is
+	/// no text key for them.
 	/// </summary>
 	public static string GetNameForUpgradeTypeParameter(HelicopterUpgradeType helicopterUpgradeType)
 	{

@@ -146,8 +146,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 										bool isLocked = false, string hint = null)
 			{
 				int left = GetLeftForIcon(index, count);
-				bool takesClicks = isActive;
-				ColorHelper.SetOpacity(takesClicks ? opacity : opacity * DisabledOpacity);
+				ColorHelper.SetOpacity(isActive ? opacity : opacity * DisabledOpacity);
 
 				Rect rect = IconRowRect(left, 0, IconWidth, IconHeight);
 				GUI.DrawTexture(rect, GetTexture(isSelected || isPressed ? IconFrameSelectedTexture : IconFrameTexture));
@@ -169,7 +168,7 @@ namespace Irrelevant.Assets.Scripts.GuiMenu
 				}
 				ColorHelper.ResetOpacity();
 
-				if (takesClicks)
+				if (isActive)
 				{
 					ButtonHelper.Button(rect, onClick, parameters);
 				}

@@ -41,7 +41,7 @@ namespace Assets.Scripts.World.Players.PilotData.Skins
 		}
 
 		/// <summary>
-		/// Plain names: the first commit names no text key for paint kinds.
+		/// Plain names: the text table has no key for paint kinds.
 		/// </summary>
 		public static string GetNameForSkinType(SkinType skinType)
 		{
