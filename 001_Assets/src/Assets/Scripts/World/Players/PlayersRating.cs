@@ -277,7 +277,7 @@ namespace Assets.Scripts.World.Players
 				}
 				// The table is sorted highest first, so the last row holds the lowest rating.
 				// Subtracting it from every rating puts the bottom player at 0.
-				var maxRating = -ratingTable[ratingTable.Count - 1].Value.Rating;
+				var ratingOffset = -ratingTable[ratingTable.Count - 1].Value.Rating;
 				var hitCount = (float)allHits;
 				// Round experience starts at the minimum when no hits were made and rises towards
 				// the maximum as allHits grows. With stake 100 and 100 hits, 1.01^-100 ≈ 0.37, so
@@ -296,7 +296,7 @@ namespace Assets.Scripts.World.Players
 						if (helicoptersDictionary.ContainsKey(playerId))
 						{
 							var helicopter = helicoptersDictionary[playerId];
-							float rating = record.Value.Rating + maxRating;
+							float rating = record.Value.Rating + ratingOffset;
 							// A shifted rating of 0 yields exactly the minimum, and higher ratings
 							// approach roundExperience. For example, 3 gives roundExperience -
 							// (roundExperience - min) / 2.744.
@@ -407,18 +407,18 @@ namespace Assets.Scripts.World.Players
 			var rating = 0f;
 			rating = CalculateRating(opponentPlayerId);
 			var helicopter = PlayerFactory.GetHelicopter(playerId);
-			var mainPlayer = PlayerFactory.GetHelicopter(opponentPlayerId);
+			var opponent = PlayerFactory.GetHelicopter(opponentPlayerId);
 
-			if (helicopter != null && mainPlayer != null && helicopter.IsMine)
+			if (helicopter != null && opponent != null && helicopter.IsMine)
 			{
 				Team team;
 				// The table is read before this hit changes any rating, so "first" is the leader
 				// as it stood before the kill.
 				var sortedPlayer = GetRatingTable(out team);
-				if (!mainPlayer.IsAi)
+				if (!opponent.IsAi)
 				{
 					var first = sortedPlayer.ElementAt(0);
-					RoundRewards.AddKill(first.Key == opponentPlayerId, opponentPlayerId, (int)mainPlayer.Rank);
+					RoundRewards.AddKill(first.Key == opponentPlayerId, opponentPlayerId, (int)opponent.Rank);
 				}
 			}
 
